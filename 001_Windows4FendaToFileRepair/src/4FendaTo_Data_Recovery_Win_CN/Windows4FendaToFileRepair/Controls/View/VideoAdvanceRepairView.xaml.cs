@@ -1,0 +1,23 @@
+using System.IO;
+using System.Windows;
+using System.Windows.Controls;
+using TS.Common;
+using CYSAREX.Language;
+using Windows4FendaToFileRepair.Common;
+using Windows4FendaToFileRepair.Controls.Custom;
+using Windows4FendaToFileRepair.Models;
+using FileInfo = TS.Common.Context.FileInfo;
+
+namespace Windows4FendaToFileRepair.Controls.View
+{
+    /// <summary>
+    /// VideoAdvanceRepairView.xaml 的交互逻辑
+    /// </summary>
+    public partial class VideoAdvanceRepairView : UserControl
+    {
+        public VideoAdvanceRepairView()
+        {
+            InitializeComponent();
+        }
+    }
+}

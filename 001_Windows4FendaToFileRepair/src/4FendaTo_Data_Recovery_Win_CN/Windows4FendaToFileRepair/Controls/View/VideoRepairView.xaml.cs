@@ -1,0 +1,20 @@
+using System.Windows;
+using System.Windows.Controls;
+using CYSAREX.Language;
+using Windows4FendaToFileRepair.Common;
+using Windows4FendaToFileRepair.Controls.Custom;
+using Windows4FendaToFileRepair.Models;
+
+namespace Windows4FendaToFileRepair.Controls.View
+{
+    /// <summary>
+    /// VideoRepairView.xaml 的交互逻辑
+    /// </summary>
+    public partial class VideoRepairView : UserControl
+    {
+        public VideoRepairView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using System.Windows;
+using TS.Common.log;
+using TS.MvvmLight;
+using TS.MvvmLight.Command;
+using Windows4FendaToFileRepair.Sentry;
+
+namespace Windows4FendaToFileRepair.ViewModels
+{
+    public class AiExpandTipsVM : TS.MvvmLight.ViewModelBase
+    {
+
+        public DelegateCommand ExecuteCloseCommand { get; }
+
+        private void OnClose()
+        {
+            if (Application.Current.MainWindow is SubMainWindow)
+            {
+                (Application.Current.MainWindow as SubMainWindow).ShowModelTransion(false);
+            }
+        }
+
+        public AiExpandTipsVM()
+        {
+            ExecuteCloseCommand = new DelegateCommand(OnClose, () => true);
+        }
+
+    }
+}

@@ -1,0 +1,771 @@
+using System.Collections.Concurrent;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Threading;
+using Microsoft.WindowsAPICodePack.Dialogs;
+using Microsoft.WindowsAPICodePack.Shell;
+using NLog.LayoutRenderers;
+using TS.Common.log;
+using TS.MvvmLight;
+using TS.MvvmLight.Command;
+using TS.Updater;
+using Windows4FendaToFileRepair.Common;
+using Windows4FendaToFileRepair.GAStatistics;
+using Windows4FendaToFileRepair.Helper;
+using Windows4FendaToFileRepair.Models;
+using Windows4FendaToFileRepair.Sentry;
+using Windows4FendaToFileRepair.Stores;
+using Windows4FendaToFileRepair.Windows;
+using Windows4FendaToFileRepair.Windows.Controls;
+using MessageBox = System.Windows.MessageBox;
+using RepairType = Windows4FendaToFileRepair.Models.RepairType;
+using TaskExtensions = System.Threading.Tasks.TaskExtensions;
+
+namespace Windows4FendaToFileRepair.ViewModels
+{
+    public abstract partial class CommonVMBase<T> : ViewModelBase where T : FileRepair
+    {
+        private void ExecuteRemoveFile_Handler(object obj)
+        {
+            foreach (var item in FileNotices.ToList())
+            {
+                if (item.FullName == (string)obj)
+                    RemoveFile(item);
+            }
+
+            WaitRepairedFileCount = _fileDic.Count;
+        }
+
+        public DelegateCommand<object> ExecuteRemoveFile => new DelegateCommand<object>(ExecuteRemoveFile_Handler,
+            (a) => IsCanOpenAddFile);
+
+        private void ExecuteRemoveAllFiles_Handler()
+        {
+            if (!IsCanGobackAction)
+                return;
+            FileNotices.Clear();
+            _fileDic.Clear();
+            _outfileDic.Clear();
+            WaitRepairedFileCount = _fileDic.Count;
+        }
+
+        public DelegateCommand ExecuteRemoveAllFiles => new DelegateCommand(ExecuteRemoveAllFiles_Handler,
+            () => IsCanOpenAddFile);
+
+        private bool _oldQuestionnaireIsShow;
+        private bool _newQuestionnaireIsShow;
+
+        private bool _questionnaireIsShow;
+
+        private void QuestionnaireClose()
+        {
+            IsShowQuestionnaire = false;
+            IsShowOldQuestionnaire = false;
+            IsShowNewQuestionnaire = false;
+            
+            GAAfterHistoryRemove(false);
+            MoveWaitFileQuestionnaire();
+        }
+
+        public DelegateCommand ExecuteQuestionnaireClose => new DelegateCommand(QuestionnaireClose, CanExecute);
+
+        private void QuestionnaireOpen()
+        {
+            Utils.LoadTxFormSafeUrl($"{AppTools.PRODUCT_AI_DOC}");
+
+            switch (RepairType)
+            {
+                case RepairType.GoogleDrive:
+                    GaAddClickAdd();
+                    break;
+                default:
+                    GaAddFileClickAdd("top");
+                    break;
+            }
+
+            GaShowQuestionEntry(RepairType);
+            OnLoadQuestionnaireResource();
+            QuestionnaireClose();
+            StaticConfig.IsAiExpand = true;
+            GAAfterExpandAiClick();
+        }
+
+        public DelegateCommand ExecuteQuestionnaireOpen => new DelegateCommand(QuestionnaireOpen, CanExecute);
+
+        public bool IsShowOldQuestionnaire
+        {
+            get { return _oldQuestionnaireIsShow; }
+            set
+            {
+                _oldQuestionnaireIsShow = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public bool IsShowNewQuestionnaire
+        {
+            get { return _newQuestionnaireIsShow; }
+            set
+            {
+                _newQuestionnaireIsShow = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public bool IsShowQuestionnaire
+        {
+            get
+            {
+                return _questionnaireIsShow;
+            }
+            set
+            {
+                _questionnaireIsShow = value;
+                OnPropertyChanged();
+            }
+        }
+
+        private bool _isLightTheme;
+        public bool IsLightTheme
+        {
+            get { return _isLightTheme; }
+            set
+            {
+                _isLightTheme = value;
+                OnPropertyChanged();
+            }
+        }
+
+        private string _batchId;
+
+        public string BatchId
+        {
+            get { return _batchId; }
+            set
+            {
+                _batchId = value;
+                OnPropertyChanged();
+            }
+        }
+
+        private bool _isShowBuyToast;
+
+        public bool IsShowBuyToast
+        {
+            get { return _isShowBuyToast; }
+            set
+            {
+                _isShowBuyToast = value;
+                OnPropertyChanged();
+            }
+        }
+
+        private bool _isRegistered;
+        public bool IsRegistered
+        {
+            get { return _isRegistered; }
+            set
+            {
+                _isRegistered = value;
+                OnPropertyChanged();
+            }
+        }
+
+        private string _supportFormat;
+        public string SupportFormat
+        {
+            get { return _supportFormat; }
+            set
+            {
+                _supportFormat = value;
+                OnPropertyChanged();
+            }
+        }
+
+        protected RepairType _repairType;
+        public RepairType RepairType
+        {
+            get => _repairType;
+            set
+            {
+                _repairType = value;
+                OnPropertyChanged();
+            }
+        }
+
+        private bool _isStop = false;
+
+        public bool IsStop
+        {
+            get => _isStop;
+            set
+            {
+                _isStop = value;
+                OnPropertyChanged();
+            }
+        }
+
+        private bool _isStartRepaired;
+
+        public bool IsStartRepaired
+        {
+            get { return _isStartRepaired; }
+            set
+            {
+                _isStartRepaired = value;
+                OnPropertyChanged();
+            }
+        }
+
+        private bool _isSelectedRepairResult;
+        public bool IsSelectedRepairResult
+        {
+            get { return _isSelectedRepairResult; }
+            set
+            {
+                _isSelectedRepairResult = value;
+                OnPropertyChanged();
+            }
+        }
+
+
+
+        private bool _isUnread;
+        public bool IsUnread
+        {
+            get { return _isUnread; }
+            set
+            {
+                _isUnread = value;
+                OnPropertyChanged();
+            }
+        }
+
+        private ObservableCollection<T> _unrepairedFiles;
+
+        public ObservableCollection<T> UnrepairedFiles
+        {
+            get
+            {
+                if (_unrepairedFiles == null)
+                    _unrepairedFiles = new ObservableCollection<T>();
+                return _unrepairedFiles;
+            }
+            set
+            {
+                _unrepairedFiles = value;
+                OnPropertyChanged();
+            }
+        }
+
+        private ObservableCollection<T> _repairedFiles;
+
+        public ObservableCollection<T> RepairedFiles
+        {
+            get
+            {
+                if (_repairedFiles == null)
+                    _repairedFiles = new ObservableCollection<T>();
+                return _repairedFiles;
+            }
+            set
+            {
+                _repairedFiles = value;
+                OnPropertyChanged();
+            }
+        }
+
+        private ObservableCollection<T> _tryRepairedFiles;
+
+        public ObservableCollection<T> TryRepairedFiles
+        {
+            get
+            {
+                if (_tryRepairedFiles == null)
+                    _tryRepairedFiles = new ObservableCollection<T>();
+                return _tryRepairedFiles;
+            }
+            set
+            {
+                _tryRepairedFiles = value;
+                OnPropertyChanged();
+            }
+        }
+
+
+        private int _totalRepairedFileCount;
+
+        public int TotalRepairedFileCount
+        {
+            get { return _totalRepairedFileCount; }
+            set
+            {
+                _totalRepairedFileCount = value;
+                OnPropertyChanged();
+            }
+        }
+
+
+        private int _unRepairedFileCount;
+
+        public int UnRepairedFileCount
+        {
+            get { return _unRepairedFileCount; }
+            set
+            {
+                _unRepairedFileCount = value;
+                OnPropertyChanged();
+            }
+        }
+
+        private int _failRepairedFileCount;
+
+        public int FailRepairedFileCount
+        {
+            get { return _failRepairedFileCount; }
+            set
+            {
+                _failRepairedFileCount = value;
+                OnPropertyChanged();
+            }
+        }
+
+        private int _repairedFileCount;
+
+        public int RepairedFileCount
+        {
+            get { return _repairedFileCount; }
+            set
+            {
+                _repairedFileCount = value;
+                OnPropertyChanged();
+            }
+        }
+
+
+        private int _repairedSumFileCount;
+
+        public int RepairedSumFileCount
+        {
+            get { return _repairedSumFileCount; }
+            set
+            {
+                _repairedSumFileCount = value;
+                OnPropertyChanged();
+            }
+        }
+
+        private int _waitRepairedFileCount;
+
+        public int WaitRepairedFileCount
+        {
+            get { return _waitRepairedFileCount; }
+            set
+            {
+                _waitRepairedFileCount = value;
+                OnPropertyChanged();
+            }
+        }
+
+
+        private ObservableCollection<FileNotice> _fileNotices;
+
+        private long _addFileTime = 0;
+        private long _completedFileTime = 0;
+        private long _sumCompletedFileTime = 0;
+
+        private bool _isAllowExport;
+
+        public bool IsAllowExport
+        {
+            get { return _isAllowExport; }
+            set
+            {
+                _isAllowExport = value;
+                OnPropertyChanged();
+            }
+        }
+
+        private bool _isImportDemoEnable;
+
+        public bool IsImportDemoEnable
+        {
+            get { return _isImportDemoEnable; }
+            set
+            {
+                _isImportDemoEnable = value;
+                OnPropertyChanged();
+            }
+        }
+
+        private bool _isDefaultPage;
+
+        public bool IsDefaultPage
+        {
+            get { return _isDefaultPage; }
+            set
+            {
+                _isDefaultPage = value;
+                OnPropertyChanged();
+            }
+        }
+
+        private bool _isImportFile;
+
+        protected bool IsImportFile
+        {
+            get { return _isImportFile; }
+            set
+            {
+                _isImportFile = value;
+                OnPropertyChanged();
+            }
+        }
+
+        protected ObservableCollection<FileNotice> FileNotices
+        {
+            get
+            {
+                if (_fileNotices == null)
+                    _fileNotices = new ObservableCollection<FileNotice>();
+                return _fileNotices;
+            }
+            set
+            {
+                _fileNotices = value;
+                OnPropertyChanged();
+            }
+        }
+
+        protected readonly SafeDictionary<string, string> _fileDic = new SafeDictionary<string, string>();
+
+        protected SafeDictionary<string, string> FileDic => _fileDic;
+
+        private int _recordStartCount = 0;
+
+        protected int RecordStartCount
+        {
+            get => _recordStartCount;
+            set => _recordStartCount = value;
+        }
+
+
+        private int _recordSuccessStartCount = 0;
+
+        protected int RecordSuccessStartCount
+        {
+            get => _recordSuccessStartCount;
+            set => _recordSuccessStartCount = value;
+        }
+
+        private int _recordCurrentCount = 0;
+
+        protected int RecordCurrentCount
+        {
+            get => _recordCurrentCount;
+            set => _recordCurrentCount = value;
+        }
+
+        protected bool IsGaHomeRepair { get; } = true;
+
+        private bool _isBefore = true;
+
+        protected bool IsBefore
+        {
+            get { return _isBefore; }
+            set
+            {
+                _isBefore = value;
+                OnPropertyChanged();
+            }
+        }
+
+        protected readonly AutoResetEvent AutoResetEvent = new AutoResetEvent(true);
+
+        protected bool IsGaBefore => IsBefore;
+
+        private bool _isCanOpenAddFile = true;
+
+        private bool IsCanOpenAddFile
+        {
+            get => _isCanOpenAddFile;
+            set
+            {
+                _isCanOpenAddFile = value;
+                OnPropertyChanged();
+            }
+        }
+
+        private QuestionnaireResourceBatch _questionnaireResources;
+
+        protected bool CanExecute()
+        {
+            return true;
+        }
+
+        protected void OnShowQuestionnaire(bool isDemo, bool isHaveDecode = false, QuestionnaireResourceBatch resources = null)
+        {
+            _questionnaireResources = resources;
+            IsShowQuestionnaire = true;
+        }
+
+        /// <summary>
+        /// 整体修复
+        /// </summary>
+        /// <param name="repairNum">修复视频的数量</param>
+        private void GAAfterBatchRepair(object repairNum)
+        {
+            Task.Run(() =>
+            {
+                if (IsStop)
+                    IsStop = false;
+                long totalRepairedTime = _sumCompletedFileTime - _addFileTime;
+                GaResultSingleAdd($"{RecordSuccessStartCount}/{RecordStartCount}", "--", "-_-",
+                    "-_-", "-_-");
+                GarefinedHomeOperateAdd(IsGaBefore ? "before" : "after", GaFunnelAreaPageView.page_vidcom_result, GaFunnelAreaPageView.page_vidcom_folder,
+                    "batchrepair", RepairType,
+                    RecordStartCount, RecordSuccessStartCount, RecordCurrentCount, totalRepairedTime);
+            });
+        }
+
+        /// <summary>
+        /// 问卷弹出时点击移除按钮统计（视频、音频、文档、图片）
+        /// </summary>
+        protected void GAPopupRemoveClickRemove(bool isAll)
+        {
+            Task.Run(() => { GaAddAdditionalClickRemove(isAll); });
+        }
+
+        /// <summary>
+        /// 问卷弹出时点击关闭按钮统计（视频、音频、文档、图片）
+        /// </summary>
+        protected void GAPopupRemoveClickClose(bool isAll)
+        {
+            Task.Run(() => { GaAddAdditionalClickClose(isAll); });
+        }
+
+        /// <summary>
+        /// 问卷弹出时的自动移除按钮
+        /// </summary>
+        private void GAAutoRemove(bool isAll)
+        {
+            Task.Run(() => { GaAddAdditionalClickAutoRemove(isAll); });
+        }
+
+        /// <summary>
+        /// 修复历史区移除单个元素按钮或清空按钮统计（视频、音频、文档、图片）
+        /// </summary>
+        protected void GAAfterHistoryRemove(bool isAll)
+        {
+            if (!IsCanGobackAction)
+                return;
+            Task.Run(() => { GaAddHomeClickArrange(isAll); });
+        }
+
+        /// <summary>
+        /// 添加文件夹打开按钮点击统计（视频、音频、文档、图片）
+        /// </summary>
+        protected void GaAddClickAdd()
+        {
+            GarefinedHomeFolderPageViewAdd("clickFolder");
+
+        }
+
+        /// <summary>
+        /// 添加文件拖拽统计（视频、音频、文档、图片）
+        /// </summary>
+        protected  void GaAddDraggerAdd()
+        {
+            Task.Run(() =>
+            {
+                GarefinedHomeAdClickAdd("DragFile", "drag");
+
+            });
+        }
+
+        /// <summary>
+        /// 添加文件按钮点击统计（视频、音频、文档、图片）
+        /// </summary>
+        protected void GaAddFileClickAdd(string label)
+        {
+            Task.Run(() =>
+            {
+                GarefinedHomeAdClickAdd("AddFile", label);
+
+            });
+        }
+
+        /// <summary>
+        /// 全部文件开始修复按钮点击统计（视频、音频、文档、图片）
+        /// </summary>
+        protected void GaTriggerAllStartAdd()
+        {
+            Task.Run(() =>
+            {
+                switch (RepairType)
+                {
+                    case RepairType.Video:
+                        GaResultVideoAllAdd("start");
+                        break;
+                    case RepairType.Audio:
+                        GaResultAudioAllAdd("start");
+                        break;
+                    case RepairType.Doc:
+                        GaResultDocAllAdd("start");
+                        break;
+                    case RepairType.Image:
+                        GaResultPictureAllAdd("start");
+                        break;
+                    case RepairType.GoProVideo:
+                        GaResultVideoAllAdd("goprostart");
+                        break;
+                    case RepairType.DroneVideo:
+                        GaResultVideoAllAdd("dronestart");
+                        break;
+                   
+                    case RepairType.GoogleDrive:
+                        GaDrivingResultAllAdd("start");
+                        break;
+                }
+            });
+        }
+
+        /// <summary>
+        /// 修复结果页统计全部文件（视频、音频、文档、图片）
+        /// </summary>
+        /// <param name="label"></param>
+        protected void GaResultAllAdd(string label, string count)
+        {
+            switch (RepairType)
+            {
+                case RepairType.Video:
+                    GaResultVideoAllAdd(label, count);
+                    break;
+                case RepairType.Audio:
+                    GaResultAudioAllAdd(label, count);
+                    break;
+                case RepairType.Doc:
+                    GaResultDocAllAdd(label, count);
+                    break;
+                case RepairType.Image:
+                    GaResultPictureAllAdd(label, count);
+                    break;
+
+                case RepairType.GoProVideo:
+                    GaResultVideoAllAdd(label, count);
+                    break;
+                case RepairType.DroneVideo:
+                    GaResultVideoAllAdd(label, count);
+                    break;
+                
+
+                case RepairType.GoogleDrive:
+                    GaDrivingResultAllAdd(label, count);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// 单个文件开始修复按钮点击统计（视频、音频、文档、图片）
+        /// </summary>
+        protected void GaTriggerSingleStartAdd()
+        {
+            Task.Run(() =>
+            {
+                switch (RepairType)
+                {
+                    case RepairType.Video:
+                        GaResultVideoSingleAdd("start");
+                        break;
+                    case RepairType.Audio:
+                        GaResultAudioSingleAdd("start");
+                        break;
+                    case RepairType.Doc:
+                        GaResultDocSingleAdd("start");
+                        break;
+                    case RepairType.Image:
+                        GaResultPictureSingleAdd("start");
+                        break;
+                    case RepairType.GoProVideo:
+                        GaResultVideoSingleAdd("goprostart");
+                        break;
+                    case RepairType.DroneVideo:
+                        GaResultVideoSingleAdd("dronestart");
+                        break;
+
+                    case RepairType.GoogleDrive:
+                        GaDrivingResultSingleAdd("start");
+                        break;
+                }
+            });
+        }
+
+        protected void GaResultSingleAdd(string result, string code, string format, string size, string decodable)
+        {
+            switch (RepairType)
+            {
+                case RepairType.Video:
+                    GaResultVideoSingleAdd(result, format, size, code);
+                    break;
+                case RepairType.Audio:
+                    GaResultAudioSingleAdd(result, format, size, code);
+                    break;
+                case RepairType.Doc:
+                    GaResultDocSingleAdd(result, format, size, code);
+                    break;
+                case RepairType.Image:
+                    GaResultPictureSingleAdd(result, format, size, code);
+                    break;
+
+                case  RepairType.GoProVideo:
+                    GaResultVideoSingleAdd(result, format, size, code);
+                    break;
+                case  RepairType.DroneVideo:
+                    GaResultVideoSingleAdd(result, format, size, code);
+                    break;
+
+                case RepairType.GoogleDrive:
+                    GaDrivingResultSingleAdd(result, format, size, decodable, code);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// 点击来进行展示
+        /// </summary>
+        /// <param name="repairType"></param>
+        public void GaShowQuestionEntry(RepairType repairType, bool isNew = false)
+        {
+            StaticConfig.LastUserChoseFileType = repairType.ToString();
+            _fileLocationExpand = "top";
+            GarefinedCommonHomeExpandAdd($"{StaticConfig.LastUserChoseFileType}", $"{_fileLocationExpand}", AppTools.ProductType.ProductEnName,
+                AppTools.ProductType.ProductVersion, true, isNew);
+        }
+
+        private void GaFunnelAreaClickAdd(string clickLabel)
+        {
+            GaFunnelAreaClick(clickLabel, GaClickArea.ad_basket, AppTools.ProductType.ProductEnName,
+                AppTools.ProductType.ProductVersion);
+        }
+
+        private void GaExpandShow(RepairType repairType)
+        {
+            StaticConfig.LastUserChoseFileType = repairType.ToString();
+            _fileLocationExpand = "top";
+            GarefinedCommonHomeExpandShow($"{StaticConfig.LastUserChoseFileType}", $"{_fileLocationExpand}", AppTools.ProductType.ProductEnName,
+                AppTools.ProductType.ProductVersion, true);
+        }
+
+        /// <summary>
+        /// 点击来进行展示
+        /// </summary>
+        /// <param name="repairType"></param>
+        public void GaShowQuestionnare(RepairType repairType)
+        {
+        }
+    }
+}

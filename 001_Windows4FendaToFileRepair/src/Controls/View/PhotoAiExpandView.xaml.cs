@@ -1,0 +1,28 @@
+using System.Windows.Controls;
+using System.Windows.Input;
+using Windows4FendaToFileRepair.Models;
+using Windows4FendaToFileRepair.Utils;
+
+namespace Windows4FendaToFileRepair.Controls.View
+{
+    /// <summary>
+    /// PhotoAiExpandView.xaml 的交互逻辑
+    /// </summary>
+    public partial class PhotoAiExpandView : UserControl
+    {
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public PhotoAiExpandView()
+        {
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void TipImage_MouseEnter(object sender, MouseEventArgs e)
+        {
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void AnimationButton_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+        }
+    }
+}

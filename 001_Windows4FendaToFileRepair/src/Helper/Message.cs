@@ -1,0 +1,13 @@
+namespace Windows4FendaToFileRepair.Helper
+{
+	public enum MessageIcon : byte
+	{
+		Info,
+		Warn,
+		PEWarn,
+		Question,
+		Error,
+		Ok,
+		Sad
+	}
+}

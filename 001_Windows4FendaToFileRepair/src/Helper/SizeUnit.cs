@@ -1,0 +1,13 @@
+using System;
+
+namespace Windows4FendaToFileRepair.Helper
+{
+    public enum SizeUnit : byte
+    {
+        Auto,
+        GB,
+        MB,
+        KB,
+        Byte
+    };
+}

@@ -1,0 +1,19 @@
+using RYLogViewer.Controls.ViewModel;
+using TS.Utility;
+using Windows4FendaToFileRepair.Controls.EventHander;
+using Windows4FendaToFileRepair.Controls.ViewModel;
+using static System.Net.Mime.MediaTypeNames;
+
+namespace Windows4FendaToFileRepair.Controls.View
+{
+    /// <summary>
+    /// PdfEnhanceConfigView.xaml 的交互逻辑
+    /// </summary>
+    public partial class PdfEnhanceConfigView
+    {
+        public PdfEnhanceConfigView()
+        {
+            InitializeComponent();
+        }
+    }
+}

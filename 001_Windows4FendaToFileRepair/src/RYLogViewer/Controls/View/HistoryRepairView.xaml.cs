@@ -1,0 +1,73 @@
+using RYLogViewer.Controls.Enums;
+using RYLogViewer.Controls.ViewModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using Windows4FendaToFileRepair.Controls.Custom;
+using Windows4FendaToFileRepair.Controls.ViewModel;
+using Windows4FendaToFileRepair.Language;
+using Windows4FendaToFileRepair.Pages;
+using Windows4FendaToFileRepair.Utils;
+
+namespace Windows4FendaToFileRepair.Controls.View
+{
+    /// <summary>
+    /// HistoryRepairView.xaml 的交互逻辑
+    /// </summary>
+    public partial class HistoryRepairView : UserControl
+    {
+        public static readonly DependencyProperty HistorySourceProperty = DependencyProperty.Register(
+           "HistorySource",
+           typeof(string),
+           typeof(HistoryRepairView),
+           new PropertyMetadata(default(string)));
+
+        public string HistorySource
+        {
+            get { return (string)GetValue(HistorySourceProperty); }
+            set { SetValue(HistorySourceProperty, value); }
+        }
+        public HistoryRepairView()
+        {
+            InitializeComponent();
+            DataContext = new HistoryRepairViewModel();
+        }
+
+        private void GoToRepair_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void TreeDataGrid_SizeChanged(object sender, SizeChangedEventArgs e)
+        {
+
+        }
+
+        private void Refresh_Click(object sender, RoutedEventArgs e)
+        {
+        }
+
+        private void Button_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+
+        }
+
+        private void Video_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+        }
+
+        private void GetImage_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+        /// <summary>
+        /// Download
+        /// </summary>
+        private void Download_Click(object sender, RoutedEventArgs e)
+        {
+        }
+
+ 
+
+    }
+}

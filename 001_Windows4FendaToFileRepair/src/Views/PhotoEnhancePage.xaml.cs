@@ -1,0 +1,19 @@
+using System.Windows;
+using System.Windows.Controls;
+using CYSAREX.Language;
+using Windows4FendaToFileRepair.Common;
+using Windows4FendaToFileRepair.ViewModels;
+
+namespace Windows4FendaToFileRepair.Views
+{
+    /// <summary>
+    /// PhotoEnhancePage.xaml 的交互逻辑
+    /// </summary>
+    public partial class PhotoEnhancePage : Page
+    {
+        public PhotoEnhancePage()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using System.Windows;
+using System.Windows.Controls;
+using TS.Log;
+using Windows4FendaToFileRepair.Common;
+using Windows4FendaToFileRepair.ViewModels;
+
+namespace Windows4FendaToFileRepair.Views
+{
+    /// <summary>
+    /// PhotoNavigationPage.xaml 的交互逻辑
+    /// </summary>
+    public partial class PhotoNavigationPage : Page
+    {
+        public PhotoNavigationPage()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System.Windows;
+using System.Windows.Controls;
+using CYSAREX.Language;
+using TS.Log;
+using Windows4FendaToFileRepair.Utils;
+using Windows4FendaToFileRepair.ViewModels;
+
+namespace Windows4FendaToFileRepair.Views
+{
+    /// <summary>
+    /// PhotoRepairPage.xaml 的交互逻辑
+    /// </summary>
+    public partial class PhotoRepairPage : Page
+    {
+        public PhotoRepairPage()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using Newtonsoft.Json;
+
+namespace Windows4FendaToFileRepair.Models
+{
+    public class CreateTaskResponse : AiResponse
+    {
+        [JsonProperty("data")]
+        public TaskData Data { get; set; }
+    }
+
+    public class TaskData
+    {
+        [JsonProperty("task_id")]
+        public string TaskId { get; set; }
+
+        [JsonProperty("upload_url")]
+        public string UploadUrl { get; set; }
+
+        [JsonProperty("original_file_key")]
+        public string OriginalFileKey { get; set; }
+
+        [JsonProperty("status")]
+        public string Status { get; set; }
+    }
+}

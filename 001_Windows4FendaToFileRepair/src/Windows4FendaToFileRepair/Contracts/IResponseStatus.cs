@@ -1,0 +1,14 @@
+namespace Windows4FendaToFileRepair.Contracts;
+
+internal interface IResponseStatus
+{
+	int sid { get; set; }
+
+	string type { get; set; }
+
+	bool error { get; set; }
+
+	int errorCode { get; set; }
+
+	string errorDetail { get; set; }
+}

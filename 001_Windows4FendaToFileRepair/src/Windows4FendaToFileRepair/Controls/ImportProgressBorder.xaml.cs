@@ -1,0 +1,17 @@
+using System.Windows;
+using System.Windows.Controls;
+using Windows4FendaToFileRepair.Models.Common;
+
+namespace Windows4FendaToFileRepair.Controls
+{
+    /// <summary>
+    /// ImportProgressBorder.xaml 的交互逻辑
+    /// </summary>
+    public partial class ImportProgressBorder : Border
+    {
+        public ImportProgressBorder()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using System.Windows;
+using Windows4FendaToFileRepair.Helpers;
+using Windows4FendaToFileRepair.VModels;
+using Windows4FendaToFileRepair.Views;
+using TS.MvvmLight.Common.Messenger;
+
+namespace Windows4FendaToFileRepair.Dialogs
+{
+    /// <summary>
+    /// AboutDialog.xaml 的交互逻辑
+    /// </summary>
+    public partial class AboutDialog
+    {
+        public AboutDialog()
+        {
+            InitializeComponent();
+        }
+        
+        private void OpenDetailClick(object sender, RoutedEventArgs e)
+        {
+            MessengerInstance.Send($"{DataReportHelpers.EVENT_WHATS_NEW_CLICK}||{homeAddress.Text}");
+            DataStatisticsUtils.CollectDataEvent(DataReportHelpers.EVENT_WHATS_NEW_CLICK,this.GetType().ToString());
+            MessengerInstance.WindowManager.ShowWindow<MainVM>(new MainWindow());
+        }
+
+        private void RequestNavigateClick(object sender, RoutedEventArgs e)
+        {
+            DataStatisticsUtils.CollectDataEvent(DataReportHelpers.EVENT_WHATS_NEW_OLDLINK_GO);
+        }
+    }
+}

@@ -1,0 +1,346 @@
+using System.Configuration;
+using CYSAREX.Language;
+using TS.Log;
+using TS.Path;
+using Windows4FendaToFileRepair.UpdateFunction;
+
+namespace Windows4FendaToFileRepair.Helper
+{
+	public sealed class AppConfigHelper
+	{
+		private static readonly object lockObj;
+
+		private static AppConfigHelper mInstance;
+
+		private bool _isShowRegister;
+
+		private string _openRegisterAddress;
+
+		private string _downloadUpdateConfigUrl;
+
+		private string _downloadServiceUrl;
+
+		private bool _isDebug;
+
+		private bool _isDeleteHistory;
+
+		private bool _isClearRepairListTip;
+
+		private AutoConfig _autoConfig;
+
+		private readonly Configuration _config;
+
+		public static AppConfigHelper Instance
+		{
+			get
+			{
+				return null;
+			}
+		}
+
+		public bool IsShowRegister
+		{
+			get
+			{
+				return default(bool);
+			}
+			set
+			{
+			}
+		}
+
+		public string OpenRegisterAddress
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+			}
+		}
+
+		public string DownloadConfigUrl
+		{
+			get
+			{
+				return null;
+			}
+			private set
+			{
+			}
+		}
+
+		public string DownloadServiceUrl
+		{
+			get
+			{
+				return null;
+			}
+			private set
+			{
+			}
+		}
+
+		public bool IsDebug
+		{
+			get
+			{
+				return default(bool);
+			}
+			private set
+			{
+			}
+		}
+
+		public string PendingRepairTempDirectory
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+			}
+		}
+
+		public bool IsDeleteHistory
+		{
+			get
+			{
+				return default(bool);
+			}
+			set
+			{
+			}
+		}
+
+		public bool IsClearRepairListTip
+		{
+			get
+			{
+				return default(bool);
+			}
+			set
+			{
+			}
+		}
+
+		public string AddEnhanceLog
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+			}
+		}
+
+		public string UsesLightTheme
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+			}
+		}
+
+		public string ShowRepairQuestionnaire
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+			}
+		}
+
+		public string ShowEnhanceQuestionnaire
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+			}
+		}
+
+		public string ShowVideoRepairCollectQuestionnaire
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+			}
+		}
+
+		public string ShowPhotoRepairCollectQuestionnaire
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+			}
+		}
+
+		public string ShowDocRepairCollectQuestionnaire
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+			}
+		}
+
+		public string ShowAudioRepairCollectQuestionnaire
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+			}
+		}
+
+		public string UsesAdvanceRepair
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+			}
+		}
+
+		public string IsCollectFileTip
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+			}
+		}
+
+		public string IsAiEnhance
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+			}
+		}
+
+		public string IsShowAiExpandTip
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+			}
+		}
+
+		public string DisCountGetTime
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+			}
+		}
+
+		public string ReportGaUserType
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+			}
+		}
+
+		public AutoConfig AutoConfig
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+			}
+		}
+
+		private AppConfigHelper()
+		{
+		}
+
+		public string RootDir
+		{
+			get
+			{
+				return null;
+			}
+		}
+
+		public string ComputerVersion
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+			}
+		}
+
+		public string ClickCloudEnhance
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+			}
+		}
+
+		public T GetAppSettingValue<T>(string key, T defaultValue)
+		{
+			return default(T);
+		}
+
+		public void SetAppSettingValue(string key, string value)
+		{
+		}
+
+		public void InitConfig()
+		{
+		}
+
+		static AppConfigHelper()
+		{
+			lockObj = new object();
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace Windows4FendaToFileRepair.Models;
+
+public enum AddFileError
+{
+	None,
+	NotSupported,
+	Already,
+	LowerSize
+}

@@ -1,0 +1,9 @@
+namespace Windows4FendaToFileRepair.Models;
+
+public enum AdvanceRepairType
+{
+	None,
+	Checking,
+	CheckFail,
+	CheckSuccess
+}

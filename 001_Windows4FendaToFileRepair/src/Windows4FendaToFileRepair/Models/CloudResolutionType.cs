@@ -1,0 +1,9 @@
+namespace Windows4FendaToFileRepair.Models;
+
+public enum CloudResolutionType
+{
+	X2,
+	HD,
+	FullHD,
+	UltraHD
+}

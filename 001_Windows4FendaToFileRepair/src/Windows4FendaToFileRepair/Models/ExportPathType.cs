@@ -1,0 +1,9 @@
+namespace Windows4FendaToFileRepair.Models;
+
+public enum ExportPathType : byte
+{
+	None,
+	Respective,
+	Optional,
+	Default
+}

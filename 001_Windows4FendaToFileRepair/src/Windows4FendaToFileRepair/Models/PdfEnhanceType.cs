@@ -1,0 +1,10 @@
+namespace Windows4FendaToFileRepair.Models;
+
+public enum PdfEnhanceType : byte
+{
+	None,
+	HighLow,
+	HighMild,
+	HighExtreme,
+	Custom
+}

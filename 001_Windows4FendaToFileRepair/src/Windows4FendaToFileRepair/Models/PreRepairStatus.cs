@@ -1,0 +1,11 @@
+namespace Windows4FendaToFileRepair.Models;
+
+public enum PreRepairStatus : byte
+{
+	None,
+	Waiting,
+	Repairing,
+	Success,
+	Fail,
+	ReRepair
+}

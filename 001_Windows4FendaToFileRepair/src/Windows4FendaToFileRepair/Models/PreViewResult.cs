@@ -1,0 +1,8 @@
+namespace Windows4FendaToFileRepair.Models;
+
+public enum PreViewResult : byte
+{
+	None,
+	PreView,
+	Export
+}

@@ -1,0 +1,8 @@
+namespace Windows4FendaToFileRepair.Models;
+
+public enum PreViewType : byte
+{
+	None,
+	Compared,
+	Scroll
+}

@@ -1,0 +1,7 @@
+namespace Windows4FendaToFileRepair.Models;
+
+public enum QuestionnaireTipsType : byte
+{
+	None,
+	Questionnaire
+}

@@ -1,0 +1,15 @@
+namespace Windows4FendaToFileRepair.Models;
+
+public enum RepairExportConvertFormat : byte
+{
+	None,
+	MP4,
+	MOV,
+	AVI,
+	MKV,
+	JPG,
+	PNG,
+	WEBP,
+	MP3,
+	WAV
+}

@@ -1,0 +1,9 @@
+namespace Windows4FendaToFileRepair.Models;
+
+public enum RepairProcessStage : byte
+{
+	None,
+	AnalyzingFileStructure,
+	RestoringReadableContent,
+	VerifyingRepairResult
+}

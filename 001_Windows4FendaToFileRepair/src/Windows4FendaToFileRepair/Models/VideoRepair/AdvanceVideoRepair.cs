@@ -1,0 +1,36 @@
+using TS.MvvmLight;
+
+namespace Windows4FendaToFileRepair.Models
+{
+    public class AdvanceVideoRepair : BindBase
+    {
+        public AdvanceVideoRepair(FileRepair file, FileRepair exampleFileRepair)
+        {
+            
+        }
+
+        /// <summary>
+        /// 文件后缀兼容性
+        /// </summary>
+        public bool ExtensionCompare
+        {
+            get;set;
+        }
+
+        /// <summary>
+        /// 分辨率相近
+        /// </summary>
+        public bool ResolutionCompare
+        {
+            get;set;
+        }
+
+        /// <summary>
+        /// 编码一致
+        /// </summary>
+        public bool FileEncodingCompare
+        {
+            get;set;
+        }
+    }
+}

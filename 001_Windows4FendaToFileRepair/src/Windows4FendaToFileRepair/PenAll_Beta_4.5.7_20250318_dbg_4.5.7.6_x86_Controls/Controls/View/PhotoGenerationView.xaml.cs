@@ -1,0 +1,43 @@
+using RYLogViewer.Controls.Config;
+using RYLogViewer.Controls.Enums;
+using RYLogViewer.Controls.ViewModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using TS.Downloader;
+using Windows4FendaToFileRepair.Controls.Custom;
+using Windows4FendaToFileRepair.Controls.EventHander;
+using Windows4FendaToFileRepair.Controls.ViewModel;
+using Windows4FendaToFileRepair.Language;
+using Windows4FendaToFileRepair.Pages;
+using Windows4FendaToFileRepair.Utils;
+using Windows4FendaToFileRepair.Views;
+
+
+namespace Windows4FendaToFileRepair.Controls.View
+{
+    /// <summary>
+    /// PhotoGenerationView.xaml 的交互逻辑
+    /// </summary>
+    public partial class PhotoGenerationView : UserControl
+    {
+        #region 构造函数
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        public PhotoGenerationView()
+        {
+            InitializeComponent();
+        }
+
+    
+        #endregion
+        private void TipImage_MouseEnter(object sender, MouseEventArgs e)
+        {
+        }
+
+        private void ListBoxItem_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+        }
+    }
+}

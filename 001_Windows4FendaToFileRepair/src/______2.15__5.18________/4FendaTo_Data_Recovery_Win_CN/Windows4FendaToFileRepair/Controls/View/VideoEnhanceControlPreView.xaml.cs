@@ -1,0 +1,31 @@
+using System.CodeDom;
+using System.Drawing.Imaging;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Interop;
+using System.Windows.Threading;
+using Windows4FendaToFileRepair.Common;
+using Windows4FendaToFileRepair.Models;
+using Windows4FendaToFileRepair.Tool;
+using Windows4FendaToFileRepair.ViewModels;
+using TS.Monitor;
+using TS.Common.Context;
+using Microsoft.WindowsAPICodePack.Dialogs;
+using CYSAREX.Language;
+using Windows4FendaToFileRepair.Interface;
+using Windows4FendaToFileRepair.Interface.VideoRepair;
+
+
+namespace Windows4FendaToFileRepair.Controls.View
+{
+    /// <summary>
+    /// VideoEnhanceControlPreView.xaml 的交互逻辑
+    /// </summary>
+    public partial class VideoEnhanceControlPreView : Border
+    {
+        public VideoEnhanceControlPreView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace CYSAREX.Media
+{
+    public static class MediaSetting
+    {
+        public static string LAVFilterPath { get; set; }
+    }
+}
