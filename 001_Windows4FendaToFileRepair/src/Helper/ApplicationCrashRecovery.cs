@@ -4,14 +4,6 @@ using System.Windows;
 
 namespace Windows4FendaToFileRepair.Helper
 {
-    public enum RestartEnums
-    {
-        Cnret = 0,
-        Rnret = 1,
-        Crit = 1,
-        Anyhw = 2
-    }
-
 
     public static class CrashRecoveryApi
     {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime;
-using Windows4FendaToFileRepair.Managers;
 using System.Runtime.ExceptionServices;
 using System.Security;
 using System.Windows;
@@ -10,7 +9,6 @@ using System.Windows.Resources;
 using System.Windows.Interop;
 using MemoryMappedFiles = System.IO.MemoryMappedFiles;
 using System.Collections.Concurrent;
-using TS.Downloader;
 
 namespace Windows4FendaToFileRepair.Helper
 {

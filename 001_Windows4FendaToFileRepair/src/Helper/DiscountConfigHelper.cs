@@ -1,8 +1,5 @@
 using System;
 using System.ComponentModel;
-using Windows4FendaToFileRepair.AccountCenter.Constants;
-using Windows4FendaToFileRepair.Model;
-using TS.Downloader;
 using ILog = CYSAREX.Language.ILog;
 using LanguageManager = CYSAREX.Language.LanguageManager;
 

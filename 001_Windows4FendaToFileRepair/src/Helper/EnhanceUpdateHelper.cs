@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using TS.Downloader;
 using Windows4FendaToFileRepair.Models;
 namespace Windows4FendaToFileRepair.Helper
 {

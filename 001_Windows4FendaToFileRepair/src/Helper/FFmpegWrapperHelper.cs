@@ -1,5 +1,3 @@
-using Windows4FendaToFileRepair.Logs;
-using Windows4FendaToFileRepair.Repair;
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -7,7 +5,6 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using TS.Common;
 using ILog = CYSAREX.Language.ILog;
 using LanguageManager = CYSAREX.Language.LanguageManager;
 

@@ -1,8 +1,5 @@
-using Windows4FendaToFileRepair.Services;
 using System;
 using System.Collections.Generic;
-using TS.Base;
-using TS.Downloader;
 
 namespace Windows4FendaToFileRepair.Helper
 {

@@ -1,6 +1,4 @@
-using Classes;
 using System;
-using TS.Base;
 
 namespace Windows4FendaToFileRepair.Helper
 {

@@ -1,9 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Threading;
-using TSMonitorCLR;
 using Windows4FendaToFileRepair.Helper;
-using Windows4FendaToFileRepair.I18n;
 
 namespace Windows4FendaToFileRepair.Helper
 {

@@ -1,4 +1,3 @@
-using TS.Downloader;
 using TS.MvvmLight;
 
 namespace Windows4FendaToFileRepair.Models

@@ -1,9 +1,7 @@
 using System;
 using System.Windows;
 using Windows4FendaToFileRepair.Controls;
-using Windows4FendaToFileRepair.Generic;
 using Windows4FendaToFileRepair.Helper;
-using Windows4FendaToFileRepair.I18n;
 
 namespace Windows4FendaToFileRepair.Helper
 {

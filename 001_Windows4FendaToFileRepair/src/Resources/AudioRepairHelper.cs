@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Windows4FendaToFileRepair.Utils;
 
 namespace Windows4FendaToFileRepair.Helper
 {

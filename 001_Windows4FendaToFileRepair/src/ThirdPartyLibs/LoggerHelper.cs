@@ -3,7 +3,6 @@ using System.Configuration.Internal;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using System.Security.Policy;
-using Windows4FendaToFileRepair.Status;
 
 namespace Windows4FendaToFileRepair.Helper
 {

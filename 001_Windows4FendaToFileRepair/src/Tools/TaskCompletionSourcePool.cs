@@ -1,7 +1,6 @@
 using System.Collections.Concurrent;
 using System.Threading.Tasks;
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.Services;
 
 namespace Windows4FendaToFileRepair.Helper;
 

@@ -1,5 +1,3 @@
-using Windows4FendaToFileRepair.Log;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;

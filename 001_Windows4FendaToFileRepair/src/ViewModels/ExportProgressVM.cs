@@ -10,8 +10,6 @@ using Windows4FendaToFileRepair.Models;
 using TS.MvvmLight.Command;
 using Windows4FendaToFileRepair.Controls;
 using Windows4FendaToFileRepair.Properties;
-using Windows4FendaToFileRepair.Epup;
-using Windows4FendaToFileRepair.Epub;
 
 namespace Windows4FendaToFileRepair.ViewModels
 {

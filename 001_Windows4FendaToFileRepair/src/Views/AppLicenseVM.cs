@@ -4,12 +4,10 @@ using System.Diagnostics;
 using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
-using TS.Common.Helper;
 using TS.MvvmLight;
 using TS.MvvmLight.Command;
 using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.Services;
 
 namespace Windows4FendaToFileRepair.ViewModels
 {

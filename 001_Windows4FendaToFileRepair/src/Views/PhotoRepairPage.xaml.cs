@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using CYSAREX.Language;
-using TS.Log;
-using Windows4FendaToFileRepair.Utils;
 using Windows4FendaToFileRepair.ViewModels;
 
 namespace Windows4FendaToFileRepair.Views

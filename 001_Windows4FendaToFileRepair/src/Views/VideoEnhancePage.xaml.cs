@@ -1,9 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using TS.Log;
 using Windows4FendaToFileRepair.ViewModels;
-using Windows4FendaToFileRepair.Utils;
-using Windows4FendaToFileRepair.Common;
 
 namespace Windows4FendaToFileRepair.Views
 {

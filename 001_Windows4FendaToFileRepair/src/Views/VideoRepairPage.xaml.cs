@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using TS.Log;
-using Windows4FendaToFileRepair.Utils;
 using Windows4FendaToFileRepair.ViewModels;
 
 namespace Windows4FendaToFileRepair.Views

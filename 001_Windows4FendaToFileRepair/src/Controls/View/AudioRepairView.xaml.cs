@@ -1,8 +1,5 @@
-using Windows4FendaToFileRepair.Utils;
 using System.Windows.Controls;
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.Controls.Common;
-using Windows4FendaToFileRepair.Windows;
 
 namespace Windows4FendaToFileRepair.Controls.View
 {

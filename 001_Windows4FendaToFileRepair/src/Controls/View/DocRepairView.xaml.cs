@@ -1,11 +1,7 @@
-using Microsoft.WindowsAPICodePack.Dialogs;
-using Windows4FendaToFileRepair.Utils;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using TSMonitorCLR.Monitor;
 using System.Windows.Interop;
-using Windows4FendaToFileRepair.Translation;
 
 namespace Windows4FendaToFileRepair.Controls.View
 {

@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using System.Windows.Input;
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.Utils;
 
 namespace Windows4FendaToFileRepair.Controls.View
 {

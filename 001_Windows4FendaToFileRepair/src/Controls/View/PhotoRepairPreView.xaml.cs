@@ -1,10 +1,7 @@
-using Windows4FendaToFileRepair.Interface;
 using Windows4FendaToFileRepair.Models;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using Windows4FendaToFileRepair.Utils;
-using Windows4FendaToFileRepair.Translation;
 
 namespace Windows4FendaToFileRepair.Controls.View
 {

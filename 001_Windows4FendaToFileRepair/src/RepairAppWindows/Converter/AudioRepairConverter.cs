@@ -11,7 +11,6 @@ using Windows4FendaToFileRepair.Models;
 using System.Windows.Controls;
 using Windows4FendaToFileRepair.Controls;
 using System.Windows;
-using Windows4FendaToFileRepair.Common;
 
 namespace Windows4FendaToFileRepair.Converters
 {

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
-using Windows4FendaToFileRepair.Common;
 using Windows4FendaToFileRepair.Models;
 
 namespace Windows4FendaToFileRepair.Converters

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Input;
-using Windows4FendaToFileRepair.ServiceAgent;
 
 namespace Windows4FendaToFileRepair.AttachProperty
 {

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Media;
-using Windows4FendaToFileRepair.ResourceManager;
 
 namespace Windows4FendaToFileRepair.AttachProperty
 {

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
-using Windows4FendaToFileRepair.ServiceAgent;
 
 namespace Windows4FendaToFileRepair.AttachProperty
 {

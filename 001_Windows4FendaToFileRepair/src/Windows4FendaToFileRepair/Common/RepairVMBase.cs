@@ -10,22 +10,12 @@ using System.Text;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
-using GalaSoft.MvvmLight.CommandWpf;
-using Microsoft.WindowsAPICodePack.Dialogs;
-using TSMonitorLog;
 using Windows4FendaToFileRepair.Helper;
-using Windows4FendaToFileRepair.Language;
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.Services;
-using Windows4FendaToFileRepair.Services.Models;
 using Windows4FendaToFileRepair.ViewModels;
 using NLog;
 using NLog.Fluent;
 using CYSAREX.Language;
-using AccountSubscribeV3;
-using TSMonitorCLR;
-using Windows4FendaToFileRepair.Common;
-using Windows4FendaToFileRepair.View;
 
 namespace Windows4FendaToFileRepair.ViewModels
 {

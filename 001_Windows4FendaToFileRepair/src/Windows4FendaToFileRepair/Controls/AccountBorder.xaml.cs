@@ -1,4 +1,3 @@
-using AccountCenterV3.Models;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices.WindowsRuntime;
 using System.Text;
 using System.Threading.Tasks;
 using System.Timers;
@@ -18,8 +17,6 @@ using System.Windows.Threading;
 using CYSAREX.Media;
 using Windows4FendaToFileRepair.Controls.Custom;
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.Models.RepairAndPreview;
-using Windows4FendaToFileRepair.Utils.RepairAndPreview;
 using Timer = System.Timers.Timer;
 using Path = System.Windows.Shapes.Path;
 

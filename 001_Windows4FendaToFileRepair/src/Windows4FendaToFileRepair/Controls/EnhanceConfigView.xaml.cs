@@ -1,4 +1,3 @@
-using Microsoft.WindowsAPICodePack.Dialogs;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -7,8 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.Module;
-using Windows4FendaToFileRepair.Module.GA;
 using Windows4FendaToFileRepair.Properties;
 
 namespace Windows4FendaToFileRepair.Controls

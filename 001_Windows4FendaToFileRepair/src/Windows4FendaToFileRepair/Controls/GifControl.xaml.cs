@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.ViewModels.Common;
 using XamlAnimatedGif;
 
 namespace Windows4FendaToFileRepair.Controls

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Windows4FendaToFileRepair.Models.Common;
 
 namespace Windows4FendaToFileRepair.Controls
 {

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.Models.Common;
 
 namespace Windows4FendaToFileRepair.Controls
 {

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using Windows4FendaToFileRepair.Helper;
-using Windows4FendaToFileRepair.Message;
 
 namespace Windows4FendaToFileRepair.Controls
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Data;
-using WMM_7.Lang;
 
 namespace Windows4FendaToFileRepair.Converters
 {

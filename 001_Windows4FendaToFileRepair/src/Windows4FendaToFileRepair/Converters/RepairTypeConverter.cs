@@ -1,9 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Data;
-using Windows4FendaToFileRepair.Language;
 using Windows4FendaToFileRepair.Models;
-using WMM_7.Lang;
 
 namespace Windows4FendaToFileRepair.Converters
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Data;
-using Windows4FendaToFileRepair.Assets;
 
 namespace Windows4FendaToFileRepair.Converters
 {

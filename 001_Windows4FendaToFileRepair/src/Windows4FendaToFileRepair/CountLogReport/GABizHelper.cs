@@ -9,13 +9,10 @@ using System.IO;
 using System.Threading.Tasks;
 using System.Configuration;
 using System.Xml;
-using DigiDeviceModel;
 using Microsoft.Win32;
-using CommonRegister;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using GalaSoft.MvvmLight.Messaging;
-using Windows4FendaToFileRepair.Uc;
 
 namespace Windows4FendaToFileRepair.Helper
 {

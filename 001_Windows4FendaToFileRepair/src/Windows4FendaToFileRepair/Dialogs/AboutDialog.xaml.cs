@@ -1,6 +1,4 @@
 using System.Windows;
-using Windows4FendaToFileRepair.Helpers;
-using Windows4FendaToFileRepair.VModels;
 using Windows4FendaToFileRepair.Views;
 using TS.MvvmLight.Common.Messenger;
 

@@ -5,11 +5,8 @@ using System.IO;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using Windows4FendaToFileRepair.Helpers;
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.Utils;
 using CYSAREX.Language;
-using TS.MvvmLight.Common.Commands;
 using TS.MvvmLight.Common.Messenger;
 
 namespace Windows4FendaToFileRepair.Dialogs

@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using TS.Common.Localization;
 using Windows4FendaToFileRepair.Views;
 
 namespace Windows4FendaToFileRepair.Dialogs

@@ -1,13 +1,9 @@
 using System.Collections.Generic;
 using System.Windows;
-using TS.Common.Helper;
 using TS.MvvmLight.Common.Controls;
-using Windows4FendaToFileRepair.Components;
 using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
 using Windows4FendaToFileRepair.Properties;
-using Windows4FendaToFileRepair.Services;
-using Windows4FendaToFileRepair.Utils;
 using Windows4FendaToFileRepair.Views;
 
 namespace Windows4FendaToFileRepair.Dialogs

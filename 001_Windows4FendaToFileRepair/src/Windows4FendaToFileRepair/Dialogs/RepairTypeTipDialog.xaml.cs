@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Media;
-using Windows4FendaToFileRepair.Helpers;
 using CYSAREX.Language;
 using TS.MvvmLight.Common.Messenger;
 

@@ -1,4 +1,3 @@
-using AiCloudApis;
 using System.Diagnostics;
 using System;
 using System.Net.Http;
@@ -6,7 +5,6 @@ using System.Net.Http.Headers;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.IO;
-using TS.Base;
 using System.Net;
 using Windows4FendaToFileRepair.Models;
 using Newtonsoft.Json;

@@ -1,8 +1,5 @@
 using System.Configuration;
 using CYSAREX.Language;
-using TS.Log;
-using TS.Path;
-using Windows4FendaToFileRepair.UpdateFunction;
 
 namespace Windows4FendaToFileRepair.Helper
 {

@@ -1,13 +1,6 @@
 using NLog;
 using System.Collections.Generic;
 using System.ComponentModel;
-using TS.Downloader;
-using Windows4FendaToFileRepair.Utils.Common;
-using TSMonitorCLR;
-using TS.Common;
-using Windows4FendaToFileRepair.Services;
-using Windows4FendaToFileRepair.Services.Persist;
-using Aliyun;
 
 namespace Windows4FendaToFileRepair.Helper
 {

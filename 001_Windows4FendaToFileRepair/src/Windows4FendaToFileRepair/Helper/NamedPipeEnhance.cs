@@ -1,5 +1,4 @@
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.Respositorys;
 using Windows4FendaToFileRepair.ViewModels;
 using Newtonsoft.Json;
 using NLog;

@@ -2,9 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.Service;
-using Windows4FendaToFileRepair.Ts;
-using TS.Downloader;
 
 namespace Windows4FendaToFileRepair.Helper
 {

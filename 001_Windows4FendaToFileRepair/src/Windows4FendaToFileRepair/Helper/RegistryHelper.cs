@@ -1,5 +1,4 @@
 using Microsoft.Win32;
-using Windows4FendaToFileRepair.Ts;
 
 namespace Windows4FendaToFileRepair.Helper
 {

@@ -1,7 +1,5 @@
 using System.Windows;
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.NamedPipes;
-using Windows4FendaToFileRepair.Ts;
 
 namespace Windows4FendaToFileRepair.Helper
 {

@@ -1,5 +1,3 @@
-using TS.Json;
-using TS.Json.Newtonsoft;
 
 namespace Windows4FendaToFileRepair.Helper
 {

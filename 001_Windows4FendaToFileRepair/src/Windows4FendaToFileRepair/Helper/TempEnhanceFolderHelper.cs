@@ -5,13 +5,10 @@ using System.Threading;
 using System.IO;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
-using Windows4FendaToFileRepair.Enums;
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.Status;
 using Windows4FendaToFileRepair.ViewModels;
 using Windows4FendaToFileRepair.Views;
 using Windows4FendaToFileRepair.Controls;
-using Windows4FendaToFileRepair.Views.DisplayWindow;
 
 namespace Windows4FendaToFileRepair.Helper
 {

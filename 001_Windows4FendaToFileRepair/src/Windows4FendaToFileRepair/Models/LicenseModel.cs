@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using TS.Common.Helper;
 using TS.MvvmLight;
 
 namespace Windows4FendaToFileRepair.Models

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Resources;
-using Windows4FendaToFileRepair.Services;
 
 namespace Windows4FendaToFileRepair.Models
 {

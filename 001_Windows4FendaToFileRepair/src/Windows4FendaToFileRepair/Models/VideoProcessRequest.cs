@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using TSLanguageCLR;
 
 namespace Windows4FendaToFileRepair.Models
 {

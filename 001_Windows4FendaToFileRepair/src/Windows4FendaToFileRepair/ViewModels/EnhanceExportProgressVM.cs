@@ -1,6 +1,4 @@
 using Aliyun.OSS;
-using Common.Helper;
-using Common.Models;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

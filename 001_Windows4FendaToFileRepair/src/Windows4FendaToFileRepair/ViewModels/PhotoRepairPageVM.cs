@@ -1,20 +1,11 @@
-using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Win32;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using Windows4FendaToFileRepair.Controls;
-using Windows4FendaToFileRepair.Configs;
-using Windows4FendaToFileRepair.Language;
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.Models.EnumType;
-using Windows4FendaToFileRepair.Repairs;
-using Windows4FendaToFileRepair.Uitls;
 using Windows4FendaToFileRepair.Views;
-using TSMonitorCLR;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using System.Windows.Threading;
 using System.Windows.Controls;
 

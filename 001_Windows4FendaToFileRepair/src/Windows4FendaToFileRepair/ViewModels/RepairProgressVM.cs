@@ -6,24 +6,15 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Threading;
 using TS.MvvmLight.Command;
-using Windows4FendaToFileRepair.Logger;
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.Services;
 using Windows4FendaToFileRepair.Helper;
-using Windows4FendaToFileRepair.Enums;
 using CYSAREX.Language;
 using System.IO;
 using System.Net.Http;
 using System.Diagnostics;
 using static System.Net.Mime.MediaTypeNames;
-using Microsoft.WindowsAPICodePack.Taskbar;
 using System.Security.Policy;
-using Windows4FendaToFileRepair.Models.RepairErrorMessages.Photo;
-using Windows4FendaToFileRepair.Models.RepairErrorMessages.Video;
-using Windows4FendaToFileRepair.Models.RepairErrorMessages.Audio;
 using System.Windows.Media.Animation;
-using Windows4FendaToFileRepair.Models.RepairErrorMessages.Mail;
-using TS.Common.Log;
 
 namespace Windows4FendaToFileRepair.ViewModels
 {

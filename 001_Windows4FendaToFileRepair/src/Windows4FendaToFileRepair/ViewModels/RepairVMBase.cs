@@ -1,29 +1,19 @@
 using System.Windows;
-using TS.Downloader;
-using TS.Resource;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using System;
 using System.Threading.Tasks;
 using Windows4FendaToFileRepair.Models;
 using GalaSoft.MvvmLight.Messaging;
 using System.Collections.Generic;
 using System.Diagnostics;
-using Windows4FendaToFileRepair.DataBaseHelper;
-using MediaPlayerCLR;
-using LibcurlNET;
 using System.Threading;
 using System.Linq;
-using Windows4FendaToFileRepair.Service;
 using Windows4FendaToFileRepair.Helper;
 using CYSAREX.Language;
 using Windows4FendaToFileRepair.Properties;
 using System.Media;
-using NetExtend.Notify;
 using static TS.Base.TSMessageBox;
 using System.Windows.Controls;
-using TS.Utils;
 using Newtonsoft.Json;
-using MvvmValidation;
 using CYSAREX.Language.Extention;
 using System.Security.Cryptography;
 using System.Runtime.Serialization.Json;
@@ -31,7 +21,6 @@ using StatusCodes = Windows4FendaToFileRepair.Models.StatusCodes;
 using System.Data.Common;
 using System.Windows.Threading;
 using System.Windows.Interop;
-using TSMonitorCLR;
 
 
 

@@ -1,16 +1,8 @@
-using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.Command;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Windows4FendaToFileRepair.Controls;
-using Windows4FendaToFileRepair.Configs;
-using Windows4FendaToFileRepair.Language;
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.Models.EnumType;
-using Windows4FendaToFileRepair.Repairs;
-using Windows4FendaToFileRepair.Uitls;
 using Windows4FendaToFileRepair.Views;
-using TSMonitorCLR;
 using System.Windows;
 using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Win32;

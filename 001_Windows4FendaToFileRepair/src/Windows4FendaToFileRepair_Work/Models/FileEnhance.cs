@@ -2,18 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
-using Windows4FendaToFileRepair.Helps;
 using Windows4FendaToFileRepair.ViewModels;
-using Media;
-using Microsoft.WindowsAPICodePack.Shell;
 using Newtonsoft.Json;
 using NLog;
 using Windows4FendaToFileRepair.Views;
-using VideoEnhancer.Models;
-using VideoEnhancer.readOnlyClass;
-using VideoEnhancer.Services;
-using VideoEnhancer.Types;
-using Windows4FendaToFileRepair.Services;
 
 namespace Windows4FendaToFileRepair.Models
 {

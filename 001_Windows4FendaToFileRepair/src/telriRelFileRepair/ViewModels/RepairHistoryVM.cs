@@ -10,14 +10,11 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Windows;
 using Windows4FendaToFileRepair.Views;
-using Windows4FendaToFileRepair.Manager;
 using Windows4FendaToFileRepair.Models;
 using System.IO;
 using System.Collections.Specialized;
 using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Properties;
-using Windows4FendaToFileRepair.UserLog;
-using Windows4FendaToFileRepair.Views.ToastMessage;
 using System.Windows.Data;
 using TS.MvvmLight.Command;
 

@@ -1,10 +1,6 @@
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.Enum;
 using System.Threading.Tasks;
-using Windows4FendaToFileRepair.Views.Customs;
-using Windows4FendaToFileRepair.Windows;
 using Windows4FendaToFileRepair.Properties;
-using Windows4FendaToFileRepair.Services;
 
 namespace Windows4FendaToFileRepair.Helper
 {

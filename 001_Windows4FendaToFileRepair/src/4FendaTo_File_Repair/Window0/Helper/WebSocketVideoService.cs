@@ -1,17 +1,10 @@
 using System;
 using System.Windows;
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.Enum;
 using System.Threading.Tasks;
-using Windows4FendaToFileRepair.Services;
-using Windows4FendaToFileRepair.Views.Customs;
 using System.Management;
-using Windows4FendaToFileRepair.Windows;
 using Windows4FendaToFileRepair.Properties;
-using Windows4FendaToFileRepair.Utils;
-using Windows4FendaToFileRepair.ViewModel;
 using NLog;
-using TS.Common;
 
 namespace Windows4FendaToFileRepair.Helper
 {

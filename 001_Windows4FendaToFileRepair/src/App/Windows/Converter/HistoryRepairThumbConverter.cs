@@ -5,7 +5,6 @@ using System.Windows.Data;
 using Windows4FendaToFileRepair.Models;
 using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Controls;
-using Windows4FendaToFileRepair.Common;
 
 namespace Windows4FendaToFileRepair.Converters
 {

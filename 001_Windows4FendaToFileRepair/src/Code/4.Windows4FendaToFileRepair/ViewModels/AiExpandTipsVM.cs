@@ -1,8 +1,6 @@
 using System.Windows;
-using TS.Common.log;
 using TS.MvvmLight;
 using TS.MvvmLight.Command;
-using Windows4FendaToFileRepair.Sentry;
 
 namespace Windows4FendaToFileRepair.ViewModels
 {

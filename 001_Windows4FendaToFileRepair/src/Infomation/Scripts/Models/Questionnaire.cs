@@ -2,14 +2,9 @@ namespace Windows4FendaToFileRepair.Models
 {
 	using System.Collections.Generic;
 	using System.Windows;
-	using CommonRegister.Models;
-	using Common;
 	using CYSAREX.Language;
 	using CYSAREX.Language.I18N.Common;
 	using CYSAREX.Language.I18N.CommonLog;
-	using TS.Log;
-	using TS.Method.Extension;
-	using Windows4FendaToFileRepair.Utilities;
 
 	/// <summary>
 	/// 问卷调查

@@ -1,10 +1,6 @@
 namespace Windows4FendaToFileRepair.Models
 {
-	using AScan;
 	using System.Windows.Threading;
-	using TS.Json;
-	using TS.Method;
-	using TS.Method.Extension;
 
 	/// <summary>
 	/// 正常模式修复设置

@@ -1,6 +1,5 @@
 namespace Windows4FendaToFileRepair.Models
 {
-	using TS.Method;
 
 	/// <summary>
 	/// 绑定选择的基础

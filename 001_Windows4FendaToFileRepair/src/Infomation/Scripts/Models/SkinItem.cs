@@ -1,13 +1,9 @@
 namespace Windows4FendaToFileRepair.Models
 {
 	using System.Windows;
-	using Common;
 	using CYSAREX.Language.I18N.Common;
 	using CYSAREX.Language.I18N.CommonLog;
-	using TS.Log;
-	using TS.Method.Extension;
 	using CYSAREX.Language;
-	using Windows4FendaToFileRepair.Utilities;
 
 	/// <summary>
 	/// 皮肤项目

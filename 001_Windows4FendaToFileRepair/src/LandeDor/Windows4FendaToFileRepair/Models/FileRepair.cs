@@ -6,14 +6,8 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows;
 using Windows4FendaToFileRepair.Helper;
-using Windows4FendaToFileRepair.Interface;
-using AccountCenterV3.Services;
-using CommonRegister;
 using Newtonsoft.Json;
 using CYSAREX.Language;
-using TS.Monitor;
-using Windows4FendaToFileRepair.Repair;
-using Windows4FendaToFileRepair.Resources;
 using Windows4FendaToFileRepair.ViewModels;
 
 namespace Windows4FendaToFileRepair.Models

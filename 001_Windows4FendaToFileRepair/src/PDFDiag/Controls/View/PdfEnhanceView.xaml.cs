@@ -1,7 +1,3 @@
-using RYLogViewer.Controls.ViewModel;
-using TS.Utility;
-using Windows4FendaToFileRepair.Controls.EventHander;
-using Windows4FendaToFileRepair.Controls.ViewModel;
 using static System.Net.Mime.MediaTypeNames;
 
 namespace Windows4FendaToFileRepair.Controls.View

@@ -1,13 +1,7 @@
-using RYLogViewer.Controls.Enums;
-using RYLogViewer.Controls.ViewModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Windows4FendaToFileRepair.Controls.Custom;
-using Windows4FendaToFileRepair.Controls.ViewModel;
-using Windows4FendaToFileRepair.Language;
-using Windows4FendaToFileRepair.Pages;
-using Windows4FendaToFileRepair.Utils;
 
 namespace Windows4FendaToFileRepair.Controls.View
 {

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using TS.Extensions;
 using CYSAREX.Media;
 using MediaElement = CYSAREX.Media.MediaElement;
 

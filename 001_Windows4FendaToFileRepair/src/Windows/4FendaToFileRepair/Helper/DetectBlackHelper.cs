@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using Windows4FendaToFileRepair.Common;
-using Windows4FendaToFileRepair.Language;
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.Repair;
 namespace Windows4FendaToFileRepair.Helper
 {
 	public static class DetectBlackHelper

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using Windows4FendaToFileRepair.Common;
 namespace Windows4FendaToFileRepair.Helper
 {
 	public static class DocumentDic

@@ -1,16 +1,9 @@
 using Newtonsoft.Json;
 using System.Windows;
 using System.Windows.Controls;
-using TP.ShellHelper;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using static TP.Language.LanguageHelper;
-using TP.CommonControl.Services;
-using TP.Downloader;
 using System.Security.Cryptography;
-using TP.Common.WpfResource;
 using NLog;
-using CommonRegister.Depdency;
-using Windows4FendaToFileRepair.Service;
 
 namespace Windows4FendaToFileRepair.Models
 {

@@ -4,9 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows;
-using Windows4FendaToFileRepair.Language;
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.Pages;
 using static Windows4FendaToFileRepair.Helper.Const;
 
 namespace Windows4FendaToFileRepair.Helper

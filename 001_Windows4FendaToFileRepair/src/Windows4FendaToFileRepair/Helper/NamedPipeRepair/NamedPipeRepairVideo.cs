@@ -5,11 +5,8 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
-using CommonRegister.Utils;
 using Newtonsoft.Json;
-using Windows4FendaToFileRepair.Languages;
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.Pages;
 using static Windows4FendaToFileRepair.Helper.Const;
 using static Windows4FendaToFileRepair.Helper.RepairManage;
 namespace Windows4FendaToFileRepair.Helper

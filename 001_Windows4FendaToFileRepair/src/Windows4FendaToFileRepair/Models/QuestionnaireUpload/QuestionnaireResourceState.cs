@@ -10,6 +10,10 @@ namespace Windows4FendaToFileRepair.Models.QuestionnaireUpload
         /// </summary>
         Pending,
 
+        Preparing,
+
+        WaitingForUpload,
+
         /// <summary>
         /// 正在上传
         /// </summary>

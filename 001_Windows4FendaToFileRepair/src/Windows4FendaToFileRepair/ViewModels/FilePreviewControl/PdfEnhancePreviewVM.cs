@@ -1,10 +1,6 @@
 using System.Windows;
 using System.Windows.Threading;
 using Windows4FendaToFileRepair.Properties;
-using Windows4FendaToFileRepair.Utils;
-using Windows4FendaToFileRepair.Views.PreviewControl;
-using Windows4FendaToFileRepair.Views.PreviewControl.PdfPreviewControl;
-using Windows4FendaToFileRepair.Windows;
 
 namespace Windows4FendaToFileRepair.ViewModels
 {

@@ -1,19 +1,10 @@
 using System;
 using System.Windows;
-using TS.Common.Helper;
 using TS.MvvmLight.Common.Controls;
-using TS.MvvmLight.Common.Helper;
-using TS.MvvmLight.Common.Models;
-using TS.MvvmLight.Common.ViewModel.Subscription;
 using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
 using Windows4FendaToFileRepair.Properties;
 using Windows4FendaToFileRepair.Views;
-using Windows4FendaToFileRepair.Views.Pages;
-using Windows4FendaToFileRepair.Views.Pages.Credit;
-using Windows4FendaToFileRepair.Services;
-using Windows4FendaToFileRepair.Models.Cluster;
-using TS.Common.Localization;
 
 namespace Windows4FendaToFileRepair.Dialogs
 {

@@ -5,12 +5,9 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Resources;
 using CYSAREX.Language.LanguageResource;
-using TSCommon;
 using Windows4FendaToFileRepair.Dialogs;
 using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.Utility;
-using Windows4FendaToFileRepair.Utils;
 using Windows4FendaToFileRepair.ViewModels;
 
 

@@ -5,12 +5,10 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Resources;
-using TS.Common.Helper;
 using CYSAREX.Language.LanguageResource;
 using Windows4FendaToFileRepair.Dialogs;
 using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.Utility;
 using Windows4FendaToFileRepair.ViewModels;
 
 namespace Windows4FendaToFileRepair.Dialogs;

@@ -3,14 +3,9 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using Microsoft.WindowsAPICodePack.Dialogs;
-using TSCommon;
-using TSEmbeddedPurchase;
 using Windows4FendaToFileRepair.Dialogs;
 using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.Utility;
-using Windows4FendaToFileRepair.Utils;
 
 namespace Windows4FendaToFileRepair.Dialogs;
 

@@ -6,14 +6,9 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using TS.Common.Helper;
 using CYSAREX.Language.LanguageResource;
-using TSCommon;
-using TSEmbeddedPurchase;
 using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.Utility;
-using Windows4FendaToFileRepair.Utils;
 using Windows4FendaToFileRepair.ViewModels;
 
 namespace Windows4FendaToFileRepair.Dialogs;

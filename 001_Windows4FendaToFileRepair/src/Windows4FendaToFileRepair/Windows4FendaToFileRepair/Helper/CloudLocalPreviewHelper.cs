@@ -6,8 +6,6 @@ using System.Security.Cryptography;
 using System.Threading;
 using System.Threading.Tasks;
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.Modules.OnlineRecover;
-using Windows4FendaToFileRepair.VideoRepair.License;
 
 namespace Windows4FendaToFileRepair.Helper
 {

@@ -2,20 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using Windows4FendaToFileRepair.Entity;
 using TS.MvvmLight;
 using TS.MvvmLight.Command;
-using Windows4FendaToFileRepair.Data;
-using Windows4FendaToFileRepair.Service;
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.Net;
-using Windows4FendaToFileRepair.View;
-using Windows4FendaToFileRepair.ViewModel;
 using Window = System.Windows.Window;
-using TS.Common.Helper;
-using TS.Common;
-using Windows4FendaToFileRepair.model;
-using CommonRegister;
 
 namespace Windows4FendaToFileRepair.ViewModels;
 

@@ -5,22 +5,13 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Net.Http;
-using TS.Log;
-using TS.Utils;
-using TS.Http;
 using TS.MvvmLight;
 using TS.MvvmLight.Command;
-using TS.MvvmLight.Messaging;
 using System.IO;
 using Windows4FendaToFileRepair.Models;
 using System.Windows.Threading;
 using System.Threading;
-using Windows4FendaToFileRepair.Messages;
 using Windows4FendaToFileRepair.Helper;
-using Windows4FendaToFileRepair.UserControls;
-using Windows4FendaToFileRepair.DriveService;
-using Windows4FendaToFileRepair.MessageBoxCommon;
-using Windows4FendaToFileRepair.Models.Lib4FendaTo;
 using Windows4FendaToFileRepair.Converters;
 
 namespace Windows4FendaToFileRepair.ViewModels

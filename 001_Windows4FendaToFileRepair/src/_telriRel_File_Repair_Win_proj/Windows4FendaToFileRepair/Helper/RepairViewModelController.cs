@@ -8,7 +8,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Windows4FendaToFileRepair.Models;
 using Windows4FendaToFileRepair.ViewModels;
-using Windows4FendaToFileRepair.Utils;
 using Windows4FendaToFileRepair.Views;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -1,4 +1,3 @@
-using Advertisement;
 using System.Windows;
 using System.Windows.Controls;
 

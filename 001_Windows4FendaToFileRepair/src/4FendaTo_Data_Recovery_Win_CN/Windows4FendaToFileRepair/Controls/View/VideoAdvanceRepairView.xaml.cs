@@ -1,9 +1,7 @@
 using System.IO;
 using System.Windows;
 using System.Windows.Controls;
-using TS.Common;
 using CYSAREX.Language;
-using Windows4FendaToFileRepair.Common;
 using Windows4FendaToFileRepair.Controls.Custom;
 using Windows4FendaToFileRepair.Models;
 using FileInfo = TS.Common.Context.FileInfo;

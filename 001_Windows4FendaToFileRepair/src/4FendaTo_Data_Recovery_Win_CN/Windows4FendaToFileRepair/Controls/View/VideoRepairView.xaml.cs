@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using CYSAREX.Language;
-using Windows4FendaToFileRepair.Common;
 using Windows4FendaToFileRepair.Controls.Custom;
 using Windows4FendaToFileRepair.Models;
 

@@ -1,16 +1,7 @@
-using RYLogViewer.Controls.Config;
-using RYLogViewer.Controls.Enums;
-using RYLogViewer.Controls.ViewModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using TS.Downloader;
 using Windows4FendaToFileRepair.Controls.Custom;
-using Windows4FendaToFileRepair.Controls.EventHander;
-using Windows4FendaToFileRepair.Controls.ViewModel;
-using Windows4FendaToFileRepair.Language;
-using Windows4FendaToFileRepair.Pages;
-using Windows4FendaToFileRepair.Utils;
 using Windows4FendaToFileRepair.Views;
 
 

@@ -1,8 +1,5 @@
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
-using BugSplatDotNet;
-using Microsoft.WindowsAPICodePack.Shell;
-using TSMonitorCLR;
 
 namespace Windows4FendaToFileRepair.Helper;
 

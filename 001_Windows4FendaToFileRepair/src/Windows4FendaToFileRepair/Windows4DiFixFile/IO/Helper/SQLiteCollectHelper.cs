@@ -1,9 +1,6 @@
 using System;
-using System.Data.SQLite;
 using System.Runtime.CompilerServices;
 using NLog;
-using TS.Common;
-using TSMonitorCLR;
 using Logger = TSMonitorCLR.Logger;
 
 namespace Windows4FendaToFileRepair.Helper;

@@ -6,19 +6,13 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
 using System.Windows.Threading;
-using Windows4FendaToFileRepair.Common;
 using Windows4FendaToFileRepair.Models;
 using Windows4FendaToFileRepair.ViewModels;
-using TS.Monitor;
-using TS.Common.Context;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using CYSAREX.Language;
-using Windows4FendaToFileRepair.Interface;
 using System.Runtime.InteropServices;
 using System.Windows.Media.Animation;
 using System.CodeDom;
 using System.IO;
-using TS.Base;
 
 namespace Windows4FendaToFileRepair.Controls.View
 {

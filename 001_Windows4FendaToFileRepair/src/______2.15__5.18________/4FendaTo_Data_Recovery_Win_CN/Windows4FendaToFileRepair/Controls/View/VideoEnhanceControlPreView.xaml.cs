@@ -4,16 +4,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Threading;
-using Windows4FendaToFileRepair.Common;
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.Tool;
 using Windows4FendaToFileRepair.ViewModels;
-using TS.Monitor;
-using TS.Common.Context;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using CYSAREX.Language;
-using Windows4FendaToFileRepair.Interface;
-using Windows4FendaToFileRepair.Interface.VideoRepair;
 
 
 namespace Windows4FendaToFileRepair.Controls.View

@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using TS.Common.Context;
 using CYSAREX.Language;
-using Windows4FendaToFileRepair.Common;
 using Windows4FendaToFileRepair.Controls.Custom;
 using Windows4FendaToFileRepair.Models;
 using Windows4FendaToFileRepair.ViewModels;

@@ -4,10 +4,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Security.Principal;
 using System.Windows;
 using System.Windows.Controls;
-using Windows4FendaToFileRepair.Controller;
-using Windows4FendaToFileRepair.Manager;
-using Windows4FendaToFileRepair.Model;
-using Windows4FendaToFileRepair.UserControls;
 
 namespace Windows4FendaToFileRepair.Helper
 {

@@ -1,8 +1,5 @@
 using System.Windows;
 using System.Windows.Media.Imaging;
-using Windows4FendaToFileRepair.Controller;
-using Windows4FendaToFileRepair.Model;
-using Windows4FendaToFileRepair.UserControls;
 
 namespace Windows4FendaToFileRepair.Helper
 {

@@ -1,0 +1,12 @@
+using System.Windows;
+
+namespace Windows4FendaToFileRepair
+{
+    public partial class MainWindow : Window
+    {
+        public MainWindow()
+        {
+            InitializeComponent();
+        }
+    }
+}
