@@ -1,3 +1,4 @@
+using System;
 using System.Configuration;
 using CYSAREX.Language;
 
@@ -31,7 +32,10 @@ namespace Windows4FendaToFileRepair.Helper
 		{
 			get
 			{
-				return null;
+				lock (lockObj)
+				{
+					return mInstance ??= new AppConfigHelper();
+				}
 			}
 		}
 
@@ -296,7 +300,7 @@ namespace Windows4FendaToFileRepair.Helper
 		{
 			get
 			{
-				return null;
+				return AppDomain.CurrentDomain.BaseDirectory;
 			}
 		}
 
