@@ -27,5 +27,6 @@ public enum RepairHealthIssueType
 	RepairCompleted,
 	SaveToViewFullContent,
 	FileSeverelyDamaged,
-	ContactSupportRecommended
+	ContactSupportRecommended,
+	None
 }

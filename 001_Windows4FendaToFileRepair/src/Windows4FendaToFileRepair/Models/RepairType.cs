@@ -19,5 +19,7 @@ public enum RepairType : byte
 	PdfEnhance,
 	AiGeneration,
 	AiRepair,
-	HistoryRepair
+	HistoryRepair,
+	File,
+	Excel
 }

@@ -4,7 +4,7 @@ using System.Linq;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using System.Windows;
+using System.Drawing;
 using Windows4FendaToFileRepair.Helper;
 using Newtonsoft.Json;
 using CYSAREX.Language;
@@ -44,7 +44,7 @@ namespace Windows4FendaToFileRepair.Models
             set
             {
                 _repairProgress = value;
-                _repairProgress.ProgressChanged += OnProgressChanged;
+                _repairProgress.ProgressTimeChanged += OnProgressChanged;
             }
         }
 
@@ -69,7 +69,7 @@ namespace Windows4FendaToFileRepair.Models
 
         public FileExtension FileExtension
         {
-            get { return FileManager.GetFileType(FilePath); }
+            get { return ConstantParameters.GetFileExtensionEnum(Extension); }
         }
 
 
@@ -89,7 +89,7 @@ namespace Windows4FendaToFileRepair.Models
         {
             get
             {
-                return this.FileDecode == FileDecode.Normal && this.FileExtension == FileExtension.Jpeg;
+                return this.FileDecode == FileDecode.Success && this.FileExtension == FileExtension.Jpeg;
             }
         }
 
@@ -443,7 +443,7 @@ namespace Windows4FendaToFileRepair.Models
             {
                 var fileRepair = this;
                 var isAllow = fileRepair != null && fileRepair.ExportConvertFormats != null &&
-                              fileRepair.ExportConvertFormats.Any(x => x.Visibility == Visibility.Visible);
+                              fileRepair.ExportConvertFormats.Any(x => x.IsEnabled);
                 return isAllow;
             }
         }
@@ -455,11 +455,11 @@ namespace Windows4FendaToFileRepair.Models
         {
             get =>
                 this.IsAllowExportConvert
-                    ? SelectedExportConvertOption.RepairExportConvertFormat
+                    ? SelectedExportConvertOption.Format
                     : RepairExportConvertFormat.AVI;
             set
             {
-                this.SelectedExportConvertOption = ExportConvertFormats.FirstOrDefault(x => x.RepairExportConvertFormat == value);
+                this.SelectedExportConvertOption = ExportConvertFormats.FirstOrDefault(x => x.Format == value);
                 OnPropertyChanged(nameof(SelectedExportConvertOption));
             }
         }

@@ -155,6 +155,20 @@ namespace Windows4FendaToFileRepair.Models
             }
         }
 
+        public string Resolution { get; set; }
+
+        public string Camera { get; set; }
+
+        public string ModelInfo { get; set; }
+
+        public string Manufacture { get; set; }
+
+        public string FileEncoding { get; set; }
+
+        public string FileBits { get; set; }
+
+        public string FileFrame { get; set; }
+
         public string GaIssues
         {
             get => IsHealthy || _issues == null ? "" : string.Join(",", _issues

@@ -1,0 +1,6 @@
+namespace Windows4FendaToFileRepair.ViewModels
+{
+    public class MainWindowVM : TS.MvvmLight.ViewModelBase
+    {
+    }
+}

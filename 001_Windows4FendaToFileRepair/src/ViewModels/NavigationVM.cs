@@ -1,0 +1,6 @@
+namespace Windows4FendaToFileRepair.ViewModels
+{
+    public class NavigationVM : TS.MvvmLight.ViewModelBase
+    {
+    }
+}
