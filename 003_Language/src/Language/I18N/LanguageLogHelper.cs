@@ -1,0 +1,10 @@
+namespace CYSAREX.Language.I18N.CommonLog
+{
+    public static class LanguageLogHelper
+    {
+        public static string ReadText(string key)
+        {
+            return LanguageManager.GetInstance().GetLog().ReadText(key);
+        }
+    }
+}
