@@ -1,4 +1,5 @@
 using System.Windows;
+using CYSAREX.Language;
 
 namespace Windows4FendaToFileRepair
 {
@@ -6,6 +7,8 @@ namespace Windows4FendaToFileRepair
     {
         protected override void OnStartup(StartupEventArgs e)
         {
+            // Strings from Languages/*.xaml beside the program.
+            LanguageService.Instance.Init("Windows4FendaToFileRepair");
             base.OnStartup(e);
             MainWindow = new MainWindow();
             MainWindow.Show();
