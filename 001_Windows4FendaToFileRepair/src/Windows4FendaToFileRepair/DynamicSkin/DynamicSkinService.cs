@@ -17,11 +17,11 @@ namespace Windows4FendaToFileRepair.DynamicSkin
             set;
         }
 
-        internal static RXLCXCN2tNiFNgGOTM.TXgruCHBIa5SsDUAbd SkinSource;
+        internal static Skin.SkinInfo SkinSource;
 
         static DynamicSkinService()
         {
-            SkinSource = new RXLCXCN2tNiFNgGOTM.TXgruCHBIa5SsDUAbd();
+            SkinSource = new Skin.SkinInfo();
             Application application = Application.Current;
             if (application == null)
             {
@@ -39,7 +39,7 @@ namespace Windows4FendaToFileRepair.DynamicSkin
 
         private static ConcurrentDictionary<string, object> skinResources;
 
-        internal static ConcurrentDictionary<string, object> SkinResources
+        internal static ConcurrentDictionary<string, object> ResourceDictionary
         {
             get
             {

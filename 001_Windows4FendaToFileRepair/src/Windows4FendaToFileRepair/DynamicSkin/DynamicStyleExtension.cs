@@ -34,7 +34,7 @@ namespace Windows4FendaToFileRepair.DynamicSkin
         internal MultiBinding CreateBinding()
         {
             MultiBinding multiBinding = new MultiBinding();
-            multiBinding.Bindings.Add(new Binding("SkinName")
+            multiBinding.Bindings.Add(new Binding("CurrentSkinName")
             {
                 Source = DynamicSkinService.SkinSource,
                 Mode = BindingMode.OneWay

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
+using Windows4FendaToFileRepair.DynamicSkin;
 using Windows4FendaToFileRepair.Models;
-using Logger = TSMonitorCLR.Logger;
 using System.Windows;
 using System.Runtime.CompilerServices;
 
@@ -19,27 +20,38 @@ public static class SkinHelper
     public static SkinItem SelectItem
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        get { return null; }
+        get { return _skinItems.FirstOrDefault(p => p.IsSelected); }
     }
 
     public static List<SkinItem> SkinItems
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        get { return null; }
+        get { return _skinItems; }
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void Init()
     {
+        if (_skinItems.Count == 0)
+        {
+            _skinItems.Add(new SkinItem("Blue"));
+            _skinItems.Add(new SkinItem("Orange"));
+        }
+        ChangeSkin(SelectItem ?? _skinItems[0]);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void ChangeSkin(SkinItem item)
     {
+        _skinItems.ForEach(p => p.IsSelected = p == item);
+        Change(item.SkinName);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static void Change(string filename)
     {
+        // The DynamicStyle bindings follow the skin name.
+        DynamicSkinService.CurrentSkinName = filename;
+        DynamicSkinService.SkinSource.CurrentSkinName = filename;
     }
 }

@@ -3,7 +3,6 @@ namespace Windows4FendaToFileRepair.Models
 	using System.Collections.Generic;
 	using System.Windows;
 	using CYSAREX.Language;
-	using CYSAREX.Language.I18N.Common;
 	using CYSAREX.Language.I18N.CommonLog;
 
 	/// <summary>

@@ -1,9 +1,6 @@
 namespace Windows4FendaToFileRepair.Models
 {
 	using System.Windows;
-	using CYSAREX.Language;
-	using CYSAREX.Language.I18N.Common;
-	using CYSAREX.Language.I18N.CommonLog;
 
 	/// <summary>
 	/// 问卷调查项目

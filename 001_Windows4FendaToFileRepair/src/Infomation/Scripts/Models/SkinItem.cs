@@ -1,7 +1,6 @@
 namespace Windows4FendaToFileRepair.Models
 {
 	using System.Windows;
-	using CYSAREX.Language.I18N.Common;
 	using CYSAREX.Language.I18N.CommonLog;
 	using CYSAREX.Language;
 
