@@ -5,8 +5,6 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using ILog = CYSAREX.Language.ILog;
-using LanguageManager = CYSAREX.Language.LanguageManager;
 
 namespace Windows4FendaToFileRepair.Helper
 {

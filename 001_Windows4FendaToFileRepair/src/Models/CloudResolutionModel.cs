@@ -1,4 +1,3 @@
-using CYSAREX.Language;
 
 namespace Windows4FendaToFileRepair.Models
 {

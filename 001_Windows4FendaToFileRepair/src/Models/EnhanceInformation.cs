@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using CYSAREX.Language;
 using TS.MvvmLight;
 
 namespace Windows4FendaToFileRepair.Models

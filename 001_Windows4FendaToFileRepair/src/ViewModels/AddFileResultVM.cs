@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using System.Windows;
-using CYSAREX.Language;
 using Windows4FendaToFileRepair.Models;
 
 namespace Windows4FendaToFileRepair.ViewModels

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using CYSAREX.Language;
 using Windows4FendaToFileRepair.ViewModels;
 
 namespace Windows4FendaToFileRepair.Views

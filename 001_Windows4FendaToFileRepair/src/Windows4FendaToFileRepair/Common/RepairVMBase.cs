@@ -15,7 +15,6 @@ using Windows4FendaToFileRepair.Models;
 using Windows4FendaToFileRepair.ViewModels;
 using NLog;
 using NLog.Fluent;
-using CYSAREX.Language;
 
 namespace Windows4FendaToFileRepair.ViewModels
 {

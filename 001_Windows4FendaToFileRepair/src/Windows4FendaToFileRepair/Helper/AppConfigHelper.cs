@@ -1,6 +1,5 @@
 using System;
 using System.Configuration;
-using CYSAREX.Language;
 
 namespace Windows4FendaToFileRepair.Helper
 {

@@ -8,7 +8,6 @@ using System.Threading;
 using TS.MvvmLight.Command;
 using Windows4FendaToFileRepair.Models;
 using Windows4FendaToFileRepair.Helper;
-using CYSAREX.Language;
 using System.IO;
 using System.Net.Http;
 using System.Diagnostics;

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using Windows4FendaToFileRepair.Helper;
 using Newtonsoft.Json;
-using CYSAREX.Language;
 using Windows4FendaToFileRepair.ViewModels;
 
 namespace Windows4FendaToFileRepair.Models

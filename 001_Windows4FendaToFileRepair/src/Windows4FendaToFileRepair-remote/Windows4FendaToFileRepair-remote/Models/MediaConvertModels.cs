@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using System.Windows;
 using System.Windows.Controls;
-using static TP.Language.LanguageHelper;
 using System.Security.Cryptography;
 using NLog;
 

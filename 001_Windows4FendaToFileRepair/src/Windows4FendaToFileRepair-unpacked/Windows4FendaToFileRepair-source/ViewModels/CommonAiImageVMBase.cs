@@ -9,7 +9,6 @@ using System.Threading;
 using System.Windows.Media.Animation;
 using System.Data;
 using Windows4FendaToFileRepair.Properties;
-using CYSAREX.Language;
 using Windows4FendaToFileRepair.Models;
 using System.Runtime.InteropServices;
 using System.Runtime.ExceptionServices;

@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Resources;
-using CYSAREX.Language.LanguageResource;
 using Windows4FendaToFileRepair.Dialogs;
 using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;

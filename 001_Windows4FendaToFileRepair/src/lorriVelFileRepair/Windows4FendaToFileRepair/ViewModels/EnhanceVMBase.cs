@@ -11,14 +11,12 @@ using System.Windows;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using CYSAREX.Language;
 using TS.MvvmLight.Command;
 using Windows4FendaToFileRepair.Controls;
 using Windows4FendaToFileRepair.Dialogs;
 using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
 using Windows4FendaToFileRepair.Properties;
-using Language = Windows4FendaToFileRepair.Properties.Language;
 using CoreFuncName = Windows4FendaToFileRepair.Helper.GAPageCoreFuncName;
 using RepairType = Windows4FendaToFileRepair.Models.RepairType;
 

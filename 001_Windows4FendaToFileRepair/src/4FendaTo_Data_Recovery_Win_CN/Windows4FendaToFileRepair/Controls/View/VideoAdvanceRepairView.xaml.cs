@@ -1,7 +1,6 @@
 using System.IO;
 using System.Windows;
 using System.Windows.Controls;
-using CYSAREX.Language;
 using Windows4FendaToFileRepair.Controls.Custom;
 using Windows4FendaToFileRepair.Models;
 using FileInfo = TS.Common.Context.FileInfo;

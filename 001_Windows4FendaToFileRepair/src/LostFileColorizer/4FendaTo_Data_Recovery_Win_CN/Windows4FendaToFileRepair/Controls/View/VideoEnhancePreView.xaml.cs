@@ -8,7 +8,6 @@ using System.Windows.Shapes;
 using System.Windows.Threading;
 using Windows4FendaToFileRepair.Models;
 using Windows4FendaToFileRepair.ViewModels;
-using CYSAREX.Language;
 using System.Runtime.InteropServices;
 using System.Windows.Media.Animation;
 using System.CodeDom;

@@ -6,7 +6,6 @@ using System.Windows.Interop;
 using System.Windows.Threading;
 using Windows4FendaToFileRepair.Models;
 using Windows4FendaToFileRepair.ViewModels;
-using CYSAREX.Language;
 
 
 namespace Windows4FendaToFileRepair.Controls.View

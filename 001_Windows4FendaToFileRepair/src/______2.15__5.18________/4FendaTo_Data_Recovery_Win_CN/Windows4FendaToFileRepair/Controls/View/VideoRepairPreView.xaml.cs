@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using CYSAREX.Language;
 using Windows4FendaToFileRepair.Controls.Custom;
 using Windows4FendaToFileRepair.Models;
 using Windows4FendaToFileRepair.ViewModels;
