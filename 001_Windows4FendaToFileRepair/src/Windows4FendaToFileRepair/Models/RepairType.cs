@@ -21,5 +21,12 @@ public enum RepairType : byte
 	AiRepair,
 	HistoryRepair,
 	File,
-	Excel
+	Excel,
+	GoogleDrive,
+	GoProVideo,
+	DroneVideo,
+	Video = VideoRepair,
+	Image = PhotoRepair,
+	Doc = DocRepair,
+	Audio = AudioRepair
 }

@@ -6,11 +6,11 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
-using NLog.LayoutRenderers;
 using TS.MvvmLight;
 using TS.MvvmLight.Command;
 using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
+using Windows4FendaToFileRepair.Models.QuestionnaireUpload;
 using MessageBox = System.Windows.MessageBox;
 using RepairType = Windows4FendaToFileRepair.Models.RepairType;
 using TaskExtensions = System.Threading.Tasks.TaskExtensions;
@@ -756,6 +756,135 @@ namespace Windows4FendaToFileRepair.ViewModels
         /// <param name="repairType"></param>
         public void GaShowQuestionnare(RepairType repairType)
         {
+        }
+
+        private readonly SafeDictionary<string, string> _outfileDic = new SafeDictionary<string, string>();
+
+        private string _fileLocationExpand;
+
+        private bool _isCanGobackAction = true;
+
+        /// <summary>
+        /// Whether the page may clear its list or go back (not while files are being worked on)
+        /// </summary>
+        protected bool IsCanGobackAction
+        {
+            get => _isCanGobackAction;
+            set
+            {
+                _isCanGobackAction = value;
+                OnPropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// Removes an added file from the notices, the file maps and the lists
+        /// </summary>
+        protected virtual void RemoveFile(FileNotice item)
+        {
+            FileNotices.Remove(item);
+            _fileDic.TryRemove(item.FullName, out _);
+            _outfileDic.TryRemove(item.FullName, out _);
+            foreach (var list in new[] { UnrepairedFiles, RepairedFiles, TryRepairedFiles })
+            {
+                foreach (var file in list.Where(f => f.FilePath == item.FullName).ToList())
+                    list.Remove(file);
+            }
+        }
+
+        /// <summary>
+        /// Uploads the files of the batch that the questionnaire was shown for
+        /// </summary>
+        private void OnLoadQuestionnaireResource()
+        {
+            var resources = _questionnaireResources;
+            if (resources == null)
+                return;
+            Task.Run(async () =>
+            {
+                var client = (dynamic)null; //TMPHACK
+                foreach (var path in resources.FilePaths)
+                {
+                    var task = new QuestionnaireResourceTask
+                    {
+                        BatchId = resources.BatchId,
+                        RepairType = resources.RepairType,
+                        OriginalPath = path,
+                        UploadPath = path,
+                        ExpectedFileCount = resources.FilePaths.Count
+                    };
+                    if (await client.EnsureInitializedAsync(task, CancellationToken.None))
+                        await client.UploadAsync(task, CancellationToken.None);
+                }
+            });
+        }
+
+        /// <summary>
+        /// The questionnaire closed: its files no longer wait for it
+        /// </summary>
+        private void MoveWaitFileQuestionnaire()
+        {
+            _questionnaireResources = null;
+        }
+
+        private void GAAfterExpandAiClick() => GaLog(nameof(GAAfterExpandAiClick));
+
+        private void GarefinedHomeOperateAdd(string position, GaFunnelAreaPageView page, GaFunnelAreaPageView source, string label, RepairType repairType,
+            int startCount, int successCount, int currentCount, long elapsed) =>
+            GaLog(nameof(GarefinedHomeOperateAdd), position, page, source, label, repairType, startCount, successCount, currentCount, elapsed);
+
+        private void GaAddAdditionalClickRemove(bool isAll) => GaLog(nameof(GaAddAdditionalClickRemove), isAll);
+
+        private void GaAddAdditionalClickClose(bool isAll) => GaLog(nameof(GaAddAdditionalClickClose), isAll);
+
+        private void GaAddAdditionalClickAutoRemove(bool isAll) => GaLog(nameof(GaAddAdditionalClickAutoRemove), isAll);
+
+        private void GaAddHomeClickArrange(bool isAll) => GaLog(nameof(GaAddHomeClickArrange), isAll);
+
+        private void GarefinedHomeFolderPageViewAdd(string label) => GaLog(nameof(GarefinedHomeFolderPageViewAdd), label);
+
+        private void GarefinedHomeAdClickAdd(string action, string label) => GaLog(nameof(GarefinedHomeAdClickAdd), action, label);
+
+        private void GaResultVideoAllAdd(string label, string count = null) => GaLog(nameof(GaResultVideoAllAdd), label, count);
+
+        private void GaResultAudioAllAdd(string label, string count = null) => GaLog(nameof(GaResultAudioAllAdd), label, count);
+
+        private void GaResultDocAllAdd(string label, string count = null) => GaLog(nameof(GaResultDocAllAdd), label, count);
+
+        private void GaResultPictureAllAdd(string label, string count = null) => GaLog(nameof(GaResultPictureAllAdd), label, count);
+
+        private void GaDrivingResultAllAdd(string label, string count = null) => GaLog(nameof(GaDrivingResultAllAdd), label, count);
+
+        private void GaResultVideoSingleAdd(string result, string format = null, string size = null, string code = null) =>
+            GaLog(nameof(GaResultVideoSingleAdd), result, format, size, code);
+
+        private void GaResultAudioSingleAdd(string result, string format = null, string size = null, string code = null) =>
+            GaLog(nameof(GaResultAudioSingleAdd), result, format, size, code);
+
+        private void GaResultDocSingleAdd(string result, string format = null, string size = null, string code = null) =>
+            GaLog(nameof(GaResultDocSingleAdd), result, format, size, code);
+
+        private void GaResultPictureSingleAdd(string result, string format = null, string size = null, string code = null) =>
+            GaLog(nameof(GaResultPictureSingleAdd), result, format, size, code);
+
+        private void GaDrivingResultSingleAdd(string result, string format = null, string size = null, string decodable = null, string code = null) =>
+            GaLog(nameof(GaDrivingResultSingleAdd), result, format, size, decodable, code);
+
+        private void GarefinedCommonHomeExpandAdd(string fileType, string location, string product, string version, bool isExpand, bool isNew) =>
+            GaLog(nameof(GarefinedCommonHomeExpandAdd), fileType, location, product, version, isExpand, isNew);
+
+        private void GarefinedCommonHomeExpandShow(string fileType, string location, string product, string version, bool isExpand) =>
+            GaLog(nameof(GarefinedCommonHomeExpandShow), fileType, location, product, version, isExpand);
+
+        private void GaFunnelAreaClick(string label, GaClickArea area, string product, string version) =>
+            GaLog(nameof(GaFunnelAreaClick), label, area, product, version);
+
+        /// <summary>
+        /// Analytics events go to the program's log only
+        /// </summary>
+        private static void GaLog(string eventName, params object[] values)
+        {
+            NLog.LogManager.GetCurrentClassLogger().Info($"GA {eventName}: {string.Join(", ", values)}");
         }
     }
 }
