@@ -46,7 +46,7 @@ public static class ExtensionParameters
 
     public static readonly string Tiff = "Tiff";
 
-    public static readonly string Tif = "Jpg";
+    public static readonly string Tif = "Tif";
 
     public static readonly string Gif = "Gif";
 
@@ -213,6 +213,40 @@ public static class ExtensionParameters
     public static readonly string Hwp = "Hwp";
 
     public static readonly string Hwpx = "Hwpx";
+
+    public static readonly string ANY = "Any";
+
+    public static readonly string AppleQT = "Qt";
+
+    public static readonly string Asf = "Asf";
+
+    public static readonly string Flash = "Flash";
+
+    public static readonly string HTML5 = "Html5";
+
+    public static readonly string Insp = "Insp";
+
+    public static readonly string MOD = "Mod";
+
+    public static readonly string Mjpeg = "Mjpeg";
+
+    public static readonly string Mjpg = "Mjpg";
+
+    public static readonly string Ogv = "Ogv";
+
+    public static readonly string Ragged = "Ragged";
+
+    public static readonly string Rar = "Rar";
+
+    public static readonly string Rv = "Rv";
+
+    public static readonly string TOD = "Tod";
+
+    public static readonly string Vob = "Vob";
+
+    public static readonly string Win7z = "7z";
+
+    public static readonly string YouTube = "YouTube";
 }
 public class AsposeHelper
 {
@@ -245,7 +279,8 @@ public class AsposeHelper
 
     private void CheckType()
     {
-        string extension = new FileInfo(FilePath).Extension.ToLower();
+        // ".DOCX" -> "Docx", as ExtensionParameters spell them
+        string extension = System.Globalization.CultureInfo.InvariantCulture.TextInfo.ToTitleCase(new FileInfo(FilePath).Extension.TrimStart('.').ToLower());
 
         if (extension == ExtensionParameters.Doc || extension == ExtensionParameters.Docx)
         {
@@ -293,7 +328,7 @@ public class AsposeHelper
     {
         try
         {
-            var path = SaveImage(FilePath);
+            var path = SaveImage(Path.GetFileName(FilePath));
             if (File.Exists(path) && new FileInfo(path).Length == 0)
             {
                 File.Delete(path);
@@ -549,7 +584,7 @@ public class AsposeHelper
                 int height = (int)presentation.SlideSize.Size.Height;
 
                 // 获取第一张幻灯片的缩略图  
-                using (System.Drawing.Image img = presentation.Slides[0].GetThumbnail(new System.Drawing.Size(width, height)))
+                using (var img = presentation.Slides[0].GetThumbnail(new System.Drawing.Size(width, height)))
                 {
                     // 保存为PNG格式  
                     using (FileStream outputStream = new FileStream(filePath, FileMode.Create))
