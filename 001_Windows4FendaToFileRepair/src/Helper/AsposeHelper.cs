@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.IO;
 
 namespace Windows4FendaToFileRepair.Helper
@@ -21,21 +22,36 @@ namespace Windows4FendaToFileRepair.Helper
         }
 
 
+        // "TsDocument <file>" exits with 0 when the document opens and has pages;
+        // "TsDocument <file> <outDir>" writes its first page to <outDir>\<file name>.png.
         public bool CanFileBeOpened(string filePath, string secondParameter = null)
         {
-
-            return true;
-
-
+            if (secondParameter == null)
+            {
+                return RunTsDocument(filePath) == 0;
+            }
+            RunTsDocument(filePath, secondParameter);
+            return File.Exists(Path.Combine(secondParameter, Path.GetFileName(filePath) + ".png"));
         }
 
+        // TsDocument exits with the number of pages (sheets, slides), 0 when it can't tell within 10 seconds.
         public int GetFileCount(string filePath)
         {
-
-            return 0;
-
+            return RunTsDocument("--option=--pagecount", "--passwordEntry=10", "--filePath=" + filePath);
         }
 
-
+        private static int RunTsDocument(params string[] arguments)
+        {
+            var startInfo = new ProcessStartInfo(Path.Combine(DownloadRootDir, "TsDocument"), arguments)
+            {
+                UseShellExecute = false,
+                CreateNoWindow = true
+            };
+            using (var process = Process.Start(startInfo))
+            {
+                process.WaitForExit();
+                return process.ExitCode;
+            }
+        }
     }
 }

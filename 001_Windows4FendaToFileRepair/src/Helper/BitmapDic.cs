@@ -19,32 +19,32 @@ namespace Windows4FendaToFileRepair.Helper
 
         public static Dictionary<string, byte> GetSysImageDic()
         {
-            return null;
+            return sysImageDic;
         }
 
         public static Dictionary<string, byte> GetFreeImageDic()
         {
-            return null;
+            return freeImageDic;
         }
 
         public static Dictionary<string, byte> GetImageRepairDic()
         {
-            return null;
+            return imageRepairDic;
         }
 
         public static Dictionary<string, byte> GetEnhanceImageDic()
         {
-            return null;
+            return enhanceImageDic;
         }
 
         public static Dictionary<string, byte> GetTranImageDic()
         {
-            return null;
+            return tranImageDic;
         }
 
         public static Dictionary<string, byte> GetAiImageDic()
         {
-            return null;
+            return aiImageDic;
         }
 
         static BitmapDic()

@@ -140,7 +140,7 @@ namespace Windows4FendaToFileRepair.Helper
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static Dictionary<string, byte> GetDocRepairDic()
 		{
-			return null;
+			return _docRepairDic;
 		}
 	}
 }

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Windows4FendaToFileRepair.Helper;
 
@@ -184,6 +186,7 @@ public static class ConstantParameters
     /// </summary>
     public static FileExtension GetFileExtensionEnum(string extension)
     {
-        return FileExtension.Empty;
+        // ".JPG" -> Jpg; an extension not in the map gives None
+        return ExtensionEnumDictionary.FirstOrDefault(x => string.Equals(x.Key, extension.TrimStart('.'), StringComparison.OrdinalIgnoreCase)).Value;
     }
 }
