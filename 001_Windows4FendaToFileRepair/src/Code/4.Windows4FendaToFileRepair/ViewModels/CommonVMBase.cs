@@ -802,7 +802,7 @@ namespace Windows4FendaToFileRepair.ViewModels
                 return;
             Task.Run(async () =>
             {
-                var client = (dynamic)null; //TMPHACK
+                var client = new QuestionnaireSurveyClient();
                 foreach (var path in resources.FilePaths)
                 {
                     var task = new QuestionnaireResourceTask
