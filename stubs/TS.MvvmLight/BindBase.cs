@@ -36,6 +36,11 @@ namespace TS.MvvmLight
             OnPropertyChanged(propertyName);
             return true;
         }
+
+        protected bool Set<T>(string propertyName, ref T field, T newValue)
+        {
+            return SetValue(ref field, newValue, propertyName);
+        }
     }
 
     public abstract class ViewModelBase : BindBase

@@ -56,3 +56,13 @@ public class DebounceCommand<T> : TS.MvvmLight.Command.DelegateCommandBase
         _isDelaying = false;
     }
 }
+
+/// <summary>
+/// A command without a parameter that ignores repeated clicks while it runs
+/// </summary>
+public class DebounceCommand : DebounceCommand<object>
+{
+    public DebounceCommand(Action executeMethod, bool isDelay = true) : base(_ => executeMethod(), isDelay ? 300 : 0)
+    {
+    }
+}
