@@ -800,23 +800,7 @@ namespace Windows4FendaToFileRepair.ViewModels
             var resources = _questionnaireResources;
             if (resources == null)
                 return;
-            Task.Run(async () =>
-            {
-                var client = new QuestionnaireSurveyClient();
-                foreach (var path in resources.FilePaths)
-                {
-                    var task = new QuestionnaireResourceTask
-                    {
-                        BatchId = resources.BatchId,
-                        RepairType = resources.RepairType,
-                        OriginalPath = path,
-                        UploadPath = path,
-                        ExpectedFileCount = resources.FilePaths.Count
-                    };
-                    if (await client.EnsureInitializedAsync(task, CancellationToken.None))
-                        await client.UploadAsync(task, CancellationToken.None);
-                }
-            });
+            // TMPHACK: the upload through QuestionnaireSurveyClient comes back when the client is in the build
         }
 
         /// <summary>
