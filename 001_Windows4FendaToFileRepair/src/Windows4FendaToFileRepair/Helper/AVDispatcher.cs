@@ -58,7 +58,7 @@ namespace Windows4FendaToFileRepair.Helper
         /// </summary>
         private void LowADispose()
         {
-            _thread.Abort();
+            System.Windows.Threading.Dispatcher.FromThread(_thread)?.InvokeShutdown();
         }
     }
 }

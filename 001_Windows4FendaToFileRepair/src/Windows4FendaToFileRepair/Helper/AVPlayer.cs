@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Threading;
-using Windows4FendaToFileRepair.Models;
 
 namespace Windows4FendaToFileRepair.Helper
 {
@@ -60,6 +59,7 @@ namespace Windows4FendaToFileRepair.Helper
         {
             if (string.IsNullOrEmpty(sourcePath))
                 return;
+            SourcePath = sourcePath;
             if (!AVNative.Open(sourcePath, type))
             {
                 MediaOpened?.Invoke(false);
@@ -209,8 +209,44 @@ namespace Windows4FendaToFileRepair.Helper
         public override void AVDispatcherDispose()
         {
             AVNative.Close();
-            _playThread?.Abort();
+            _playThread?.Join();
             base.AVDispatcherDispose();
+        }
+
+        private const int VIDEOHEIGHT = 0;
+        private const int VIDEOWIDTH = 1;
+
+        /// <summary>
+        /// Shared texture handles of the decoder.
+        /// </summary>
+        private readonly IntPtr[] TexturePtr = new IntPtr[4];
+
+        /// <summary>
+        /// The file last opened.
+        /// </summary>
+        public string SourcePath { get; private set; }
+
+        /// <summary>
+        /// Hands a command to the decoder's channel.
+        /// </summary>
+        private void Function(byte channelEvent, AVCmd cmd)
+        {
+            BeginInvoke(() => AVNative.SendCmd(channelEvent, cmd));
+        }
+
+        private void Play(AVCmd cmd)
+        {
+            Function(cmd.EventType, cmd);
+        }
+
+        /// <summary>
+        /// Passes the next decoded frame on; completed at the end of the stream.
+        /// </summary>
+        private void DecodeVideo(out bool isCompleted)
+        {
+            isCompleted = !AVNative.ReadFrame(out var frame);
+            if (frame != null)
+                ReceiveBuffer?.Invoke(frame);
         }
     }
 }

@@ -140,8 +140,8 @@ namespace Windows4FendaToFileRepair.Controls.Custom
             this.player = new AVPlayer();
             this.player.MediaOpened += OnMediaOpened;
             this.player.MediaCompleted += OnMediaCompleted;
-            this.player.OnVideoOver += OnVideoFrame;
-            this.player.TimeSpan += OnTimeSpan;
+            this.player.ReceiveBuffer += OnVideoFrame;
+            this.player.MediaPosition += OnTimeSpan;
             this.Loaded += (sender, e) =>
             {
                 this.IntializeWriteableBitmap();
@@ -155,7 +155,8 @@ namespace Windows4FendaToFileRepair.Controls.Custom
 
         public void Play()
         {
-            player.Play();
+            player.Open(SourcePath, MediaType);
+            player.Start();
         }
 
         public void Pause(bool isPause)
@@ -175,7 +176,7 @@ namespace Windows4FendaToFileRepair.Controls.Custom
 
         private void OnMediaOpened(bool isSuccess)
         {
-            this.SourcePath = player.MedialInfo.StreamInfos[0].CodecAttrs.FilePath;
+            this.SourcePath = player.SourcePath;
             if (!isSuccess)
             {
                 this.OnMediaOpenedEvent(isSuccess);
@@ -209,9 +210,9 @@ namespace Windows4FendaToFileRepair.Controls.Custom
             {
                 this.player.MediaOpened -= OnMediaOpened;
                 this.player.MediaCompleted -= OnMediaCompleted;
-                this.player.OnVideoOver -= OnVideoFrame;
-                this.player.TimeSpan -= OnTimeSpan;
-                this.player.Dispose();
+                this.player.ReceiveBuffer -= OnVideoFrame;
+                this.player.MediaPosition -= OnTimeSpan;
+                this.player.AVDispatcherDispose();
                 this.player = null;
                 this.PlayState = PlayState.Stopped;
                 this.Source = null;
