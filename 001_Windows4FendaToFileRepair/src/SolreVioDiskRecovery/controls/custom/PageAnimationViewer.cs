@@ -4,8 +4,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
+using TS.Extensions;
 using CYSAREX.Media;
-using MediaElement = CYSAREX.Media.MediaElement;
 
 namespace Windows4FendaToFileRepair.Controls.Custom
 {
@@ -13,8 +13,8 @@ namespace Windows4FendaToFileRepair.Controls.Custom
 
         #region private properties
 
-        private MediaElement mouseOverElement;
-        private MediaElement mouseLeaveElement;
+        private CYSAREX.Media.MediaElement mouseOverElement;
+        private CYSAREX.Media.MediaElement mouseLeaveElement;
         private Image mouseLeaveImage;
         private bool isLoaded;
 
@@ -53,13 +53,14 @@ namespace Windows4FendaToFileRepair.Controls.Custom
 
         public override void OnApplyTemplate() {
             base.OnApplyTemplate();
-            mouseOverElement = (MediaElement)Template.FindName("mouseOverElement", this);
-            mouseLeaveElement = (MediaElement)Template.FindName("mouseLeaveElement", this);
+            mouseOverElement = (CYSAREX.Media.MediaElement)Template.FindName("mouseOverElement", this);
+            mouseLeaveElement = (CYSAREX.Media.MediaElement)Template.FindName("mouseLeaveElement", this);
             mouseLeaveImage = (Image)Template.FindName("mouseLeaveImage", this);
             mouseOverElement.MediaOpened += MouseOverElement_MediaOpened;
             mouseLeaveElement.MediaOpened += MouseLeaveElement_MediaOpened;
-            mouseOverElement.MediaEnded += MouseOverElement_MediaEnded;
-            mouseLeaveElement.MediaEnded += MouseLeaveElement_MediaEnded;
+            mouseOverElement.MediaCompleted += MouseOverElement_MediaEnded;
+            mouseLeaveElement.MediaCompleted += MouseLeaveElement_MediaEnded;
+            MouseVideoPathChanged(this, default);
             var task = ChangeState();
             Task.WhenAll(task).ContinueWith((t) => {
                 (Color.FromRgb(0xf0, 0x33, 0x33)).CreateColorAnimation(0.5, "InnerBackground", LinearGradientBrush.GradientStopsProperty, this, 2).Begin(this, true);
@@ -132,6 +133,33 @@ namespace Windows4FendaToFileRepair.Controls.Custom
             {
                 CreateVideoAnimation(0.5, 0, mouseOverElement, ref mouseLeaveImage).Begin();
             }
+        }
+
+        private static void MouseVideoPathChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            if (d is PageAnimationViewer uc && uc.mouseOverElement != null)
+            {
+                uc.mouseOverElement.Source = string.IsNullOrEmpty(uc.MouseOverVideoPath) ? null : new Uri(uc.MouseOverVideoPath, UriKind.RelativeOrAbsolute);
+                uc.mouseLeaveElement.Source = string.IsNullOrEmpty(uc.MouseLeaveVideoPath) ? null : new Uri(uc.MouseLeaveVideoPath, UriKind.RelativeOrAbsolute);
+            }
+        }
+
+        /// <summary>
+        /// Fades the video to the opacity given and the other video to the opposite;
+        /// the still image gives way while a video with a source shows.
+        /// </summary>
+        private Storyboard CreateVideoAnimation(double seconds, double opacity, CYSAREX.Media.MediaElement element, ref Image image)
+        {
+            var storyboard = new Storyboard();
+            var other = element == mouseOverElement ? mouseLeaveElement : mouseOverElement;
+            foreach (var (target, to) in new (UIElement, double)[] { (element, opacity), (other, 1 - opacity), (image, element.AVMediaElement.Source == null ? 1 : 1 - opacity) })
+            {
+                var animation = new DoubleAnimation(to, TimeSpan.FromSeconds(seconds));
+                Storyboard.SetTarget(animation, target);
+                Storyboard.SetTargetProperty(animation, new PropertyPath(OpacityProperty));
+                storyboard.Children.Add(animation);
+            }
+            return storyboard;
         }
 
         private void MouseOverElementPlay()
