@@ -1,12 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using ILog = CYSAREX.Language.ILog;
-using LanguageManager = CYSAREX.Language.LanguageManager;
 
 namespace Windows4FendaToFileRepair.Helper
 {
