@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using Windows4FendaToFileRepair.ViewModels;
+using Windows4FendaToFileRepair.Controls;
 
 namespace Windows4FendaToFileRepair.Views
 {
@@ -12,6 +12,11 @@ namespace Windows4FendaToFileRepair.Views
         public PhotoNavigationPage()
         {
             InitializeComponent();
+        }
+
+        private void Navigation_OnClickStarted(object sender, RoutedEventArgs e)
+        {
+            MainWindow.GetInstance().Navigate(((AiNavigationControl)sender).RepairType);
         }
     }
 }

@@ -27,6 +27,7 @@ public enum RepairType : byte
 	DroneVideo,
 	Video = VideoRepair,
 	Image = PhotoRepair,
+	Photo = PhotoRepair,
 	Doc = DocRepair,
 	Audio = AudioRepair
 }

@@ -5,66 +5,21 @@ using Windows4FendaToFileRepair.Controls;
 
 namespace Windows4FendaToFileRepair.Views
 {
-    public class EnhanceNavigationPage : Page, System.Windows.Markup.IComponentConnector
+    public partial class EnhanceNavigationPage : Page
     {
-        /// <summary>
-        /// hquality
-        /// </summary>
-        internal AiNavigationControl VideoEnhanceBd;
-
-        /// <summary>
-        /// hquality
-        /// </summary>
-        internal AiNavigationControl PhotoEnhanceBd;
-
-        internal AiOtherNavigationControl PhotoAi;
-
-        /// <summary>
-        /// AI generation
-        /// </summary>
-        internal AiOtherNavigationControl AiGeneration;
-
-        /// <summary>
-        /// color
-        /// </summary>
-        internal AiOtherNavigationControl VideoColorizer;
-
-        /// <summary>
-        /// color
-        /// </summary>
-        internal AiOtherNavigationControl PhotoColorizer;
-
-        private bool _contentLoaded;
-
         public EnhanceNavigationPage()
         {
             InitializeComponent();
         }
 
-        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        public void InitializeComponent()
+        private void Navigation_OnClickStarted(object sender, RoutedEventArgs e)
         {
-            if (_contentLoaded)
-            {
-                return;
-            }
-            _contentLoaded = true;
-            Application.LoadComponent(this, new Uri("/Windows4FendaToFileRepair;component/views/enhancenavigationpage.xaml", UriKind.Relative));
+            MainWindow.GetInstance().Navigate(((AiNavigationControl)sender).RepairType);
         }
 
-        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        internal System.Delegate _CreateDelegate(System.Type delegateType, string handler)
+        private void Navigation_OnClickAddFile(object sender, RoutedEventArgs e)
         {
-            return System.Delegate.CreateDelegate(delegateType, this, handler);
-        }
-
-        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-        {
+            MainWindow.GetInstance().Navigate(((AiOtherNavigationControl)sender).RepairType);
         }
     }
 }

@@ -6,59 +6,21 @@ using Windows4FendaToFileRepair.Helper;
 
 namespace Windows4FendaToFileRepair.Views
 {
-    public class FileEnhanceNavigationPage : Page, System.Windows.Markup.IComponentConnector
+    public partial class FileEnhanceNavigationPage : Page
     {
-        /// <summary>
-        /// hquality
-        /// </summary>
-        internal NavigationControl VideoEnhanceBd;
-
-        /// <summary>
-        /// hquality
-        /// </summary>
-        internal NavigationControl PhotoEnhanceBd;
-
-        /// <summary>
-        /// black and white fix
-        /// </summary>
-        internal FileRepairNavigationControl VideoColorizer;
-
-        /// <summary>
-        /// black and white fix
-        /// </summary>
-        internal FileRepairNavigationControl PhotoColorizer;
-
-        private bool _contentLoaded;
-
         public FileEnhanceNavigationPage()
         {
             InitializeComponent();
         }
 
-        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        public void InitializeComponent()
+        private void Navigation_OnClickStarted(object sender, RoutedEventArgs e)
         {
-            if (_contentLoaded)
-            {
-                return;
-            }
-            _contentLoaded = true;
-            Application.LoadComponent(this, new Uri("/Windows4FendaToFileRepair;component/views/fileenhancenavigationpage.xaml", UriKind.Relative));
+            MainWindow.GetInstance().Navigate(((AiNavigationControl)sender).RepairType);
         }
 
-        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        internal System.Delegate _CreateDelegate(System.Type delegateType, string handler)
+        private void Navigation_OnClickAddFile(object sender, RoutedEventArgs e)
         {
-            return System.Delegate.CreateDelegate(delegateType, this, handler);
-        }
-
-        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-        {
+            MainWindow.GetInstance().Navigate(((AiOtherNavigationControl)sender).RepairType);
         }
     }
 }

@@ -1,8 +1,10 @@
+using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
+using System.Windows.Media.Imaging;
 using Windows4FendaToFileRepair.Controls.Custom;
 using Windows4FendaToFileRepair.Models;
 
@@ -93,19 +95,19 @@ namespace Windows4FendaToFileRepair.Controls
             switch (type)
             {
                 case RepairType.Video:  
-                    obj.NavigationImage.ImageSource = VideoRepair;
+                    obj.NavigationImage.ImageSource = new BitmapImage(new Uri(VideoRepair));
                     break;
 
                 case RepairType.Photo: 
-                    obj.NavigationImage.ImageSource = PhotoRepair;
+                    obj.NavigationImage.ImageSource = new BitmapImage(new Uri(PhotoRepair));
                     break;
 
                 case RepairType.Doc:  
-                    obj.NavigationImage.ImageSource = DocRepair;
+                    obj.NavigationImage.ImageSource = new BitmapImage(new Uri(DocRepair));
                     break;
 
                 case RepairType.Audio:  
-                    obj.NavigationImage.ImageSource = AudioRepair;
+                    obj.NavigationImage.ImageSource = new BitmapImage(new Uri(AudioRepair));
                     break;
             }
 

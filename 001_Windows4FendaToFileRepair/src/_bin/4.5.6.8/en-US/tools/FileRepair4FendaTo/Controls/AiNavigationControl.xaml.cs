@@ -136,7 +136,7 @@ public partial class AiNavigationControl : Grid
         if (control.IsAuto)
             return;
 
-        control.NavigationVideoImage.Source = null;
+        control.NavigationVideoImage.VideoPath = null;
         var path = (e.NewValue ?? string.Empty).ToString();
         if (path.Length == 0 || !Uri.TryCreate(path, UriKind.RelativeOrAbsolute, out var uri))
             return;
@@ -151,7 +151,7 @@ public partial class AiNavigationControl : Grid
         if (control.Visibility == Visibility.Collapsed ||
             control.IsAuto && control.NavigationImage.Source != null)
         {
-            control.NavigationVideoImage.Source = null;
+            control.NavigationVideoImage.VideoPath = null;
             return;
         }
 
