@@ -1,5 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
 
 namespace Windows4FendaToFileRepair.Helper
 {
@@ -7,88 +11,71 @@ namespace Windows4FendaToFileRepair.Helper
     /// Http请求帮助器,不支持https请求。
     /// 就绪弹窗前的检查必须使用这个工具。
     /// </summary>
-    public class HttpRequestHelper : IHttpRequestBase
+    public class HttpRequestHelper : IDisposable
     {
-        [System.Security.SuppressUnmanagedCodeSecurity]
-        [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-        [System.Security.SecurityCritical]
-        public HttpResponseInfo Get(string url, Dictionary<string, string> requestHeaders, uint connectTimeout = 60 * 1000, uint requestTimeout = 60 * 1000)
-        {
-            try
-            {
-                using (Downloader downHelper = new Downloader())
-                {
-                    string downloadData;
-                    downHelper.Get(url, new Dictionary<string, string>
-                        {
-                            {"Accept","application/json,*/*"}
-                        },
-                        Convert.ToInt32(connectTimeout),
-                        Convert.ToInt32(requestTimeout),
-                        out downloadData);
+        private readonly HttpClient _client = new HttpClient { Timeout = TimeSpan.FromSeconds(60) };
+        private readonly string[] _hosts;
 
+        // A relative url is sent to the hosts in this order until one answers.
+        public HttpRequestHelper(string host, string backupHost, string httpHost)
+        {
+            _hosts = new[] { host, backupHost, httpHost };
+        }
+
+        public Task<HttpResponseInfo> WebRequestGet(string url, Dictionary<string, string> parameters = null, Dictionary<string, string> requestHeaders = null)
+        {
+            if (parameters != null && parameters.Count > 0)
+            {
+                url += (url.Contains('?') ? "&" : "?") + string.Join("&", parameters.Select(p => p.Key + "=" + Uri.EscapeDataString(p.Value)));
+            }
+            return SendAsync(HttpMethod.Get, url, requestHeaders, null);
+        }
+
+        public Task<HttpResponseInfo> JsonPost(string url, Dictionary<string, string> requestHeaders, string json)
+        {
+            return SendAsync(HttpMethod.Post, url, requestHeaders, json);
+        }
+
+        private async Task<HttpResponseInfo> SendAsync(HttpMethod method, string url, Dictionary<string, string> requestHeaders, string json)
+        {
+            var hosts = Uri.IsWellFormedUriString(url, UriKind.Absolute) ? new[] { string.Empty } : _hosts;
+            for (var i = 0; ; i++)
+            {
+                try
+                {
+                    using var request = new HttpRequestMessage(method, hosts[i].TrimEnd('/') + url);
+                    if (json != null)
+                    {
+                        request.Content = new StringContent(json, Encoding.UTF8, "application/json");
+                    }
+                    foreach (var header in requestHeaders ?? new Dictionary<string, string>())
+                    {
+                        request.Headers.TryAddWithoutValidation(header.Key, header.Value);
+                    }
+                    using var response = await _client.SendAsync(request).ConfigureAwait(false);
                     return new HttpResponseInfo()
                     {
-                        isSuccess = true,
-                        Message = downloadData,
-                        ResponseHeaders = new Dictionary<string, string>(),
-                        HttpStatus = 200,
+                        Message = await response.Content.ReadAsStringAsync().ConfigureAwait(false),
+                        HttpStatusCode = (int)response.StatusCode,
                     };
                 }
-            }
-            catch (Exception ex)
-            {
-                return new HttpResponseInfo()
+                catch (Exception ex) when (i == hosts.Length - 1)
                 {
-                    isSuccess = false,
-                    Message = ex.Message,
-                    HttpStatus = 500,
-                };
+                    return new HttpResponseInfo()
+                    {
+                        Message = ex.Message,
+                        HttpStatusCode = 500,
+                    };
+                }
+                catch (Exception)
+                {
+                }
             }
         }
 
-
-        [System.Security.SuppressUnmanagedCodeSecurity]
-        [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-        [System.Security.SecurityCritical]
-        public HttpResponseInfo Post(
-            string url,
-            string postData,
-            Dictionary<string, string> requestHeaders,
-            uint connectTimeout = 60 * 1000,
-            uint requestTimeout = 60 * 1000)
+        public void Dispose()
         {
-            try
-            {
-                using (Downloader downHelper = new Downloader())
-                {
-                    string downloadData;
-                    downHelper.Post(url, new Dictionary<string, string>
-                        {
-                            {"Accept","application/json,*/*"}
-                        },
-                    postData, Convert.ToInt32(connectTimeout),
-                    Convert.ToInt32(requestTimeout),
-                    out downloadData);
-
-                    return new HttpResponseInfo()
-                    {
-                        isSuccess = true,
-                        Message = downloadData,
-                        ResponseHeaders = new Dictionary<string, string>(),
-                        HttpStatus = 200,
-                    };
-                }
-            }
-            catch (Exception ex)
-            {
-                return new HttpResponseInfo()
-                {
-                    isSuccess = false,
-                    Message = ex.Message,
-                    HttpStatus = 500,
-                };
-            }
+            _client.Dispose();
         }
     }
 }

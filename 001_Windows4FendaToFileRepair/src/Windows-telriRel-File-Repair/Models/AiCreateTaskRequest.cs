@@ -24,5 +24,11 @@ namespace Windows4FendaToFileRepair.Models
 
         [JsonProperty("ar")]
         public int Ar { get; set; }
+
+        public string algCode { get; set; }
+
+        public string ossPath { get; set; }
+
+        public string ossRegion { get; set; }
     }
 }

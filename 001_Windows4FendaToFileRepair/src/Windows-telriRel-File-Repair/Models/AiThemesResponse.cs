@@ -6,7 +6,7 @@ namespace Windows4FendaToFileRepair.Models
     public class AiThemesResponse : AiResponse
     {
         [JsonProperty("data")]
-        public AiThemesListData Data { get; set; }
+        public List<AiTheme> data { get; set; }
     }
 
     public class AiThemesListData

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Newtonsoft.Json;
 
 namespace Windows4FendaToFileRepair.Models
@@ -6,6 +7,18 @@ namespace Windows4FendaToFileRepair.Models
     {
         [JsonProperty("data")]
         public CompletedData Data { get; set; }
+
+        public int status { get; set; }
+
+        public string downloadUrl { get; set; }
+
+        public decimal price { get; set; }
+
+        public List<CompletedResponsePlan> plans { get; set; }
+    }
+
+    public class CompletedResponsePlan
+    {
     }
 
     public class CompletedData

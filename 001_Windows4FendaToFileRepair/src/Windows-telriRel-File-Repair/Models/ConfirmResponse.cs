@@ -5,7 +5,7 @@ namespace Windows4FendaToFileRepair.Models
     public class ConfirmResponse : AiResponse
     {
         [JsonProperty("data")]
-        public ConfirmData Data { get; set; }
+        public ConfirmData data { get; set; }
     }
 
     public class ConfirmData

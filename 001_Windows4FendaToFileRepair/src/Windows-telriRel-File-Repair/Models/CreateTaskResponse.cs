@@ -5,13 +5,15 @@ namespace Windows4FendaToFileRepair.Models
     public class CreateTaskResponse : AiResponse
     {
         [JsonProperty("data")]
-        public TaskData Data { get; set; }
+        public CreateTaskResponseData data { get; set; }
     }
 
-    public class TaskData
+    public class CreateTaskResponseData
     {
         [JsonProperty("task_id")]
-        public string TaskId { get; set; }
+        public string taskId { get; set; }
+
+        public string fileUniqueId { get; set; }
 
         [JsonProperty("upload_url")]
         public string UploadUrl { get; set; }

@@ -294,6 +294,7 @@ namespace Windows4FendaToFileRepair.Helper
 
 		private AppConfigHelper()
 		{
+			_config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
 		}
 
 		public string RootDir
@@ -328,11 +329,15 @@ namespace Windows4FendaToFileRepair.Helper
 
 		public T GetAppSettingValue<T>(string key, T defaultValue)
 		{
-			return default(T);
+			string value = _config.AppSettings.Settings[key]?.Value;
+			return value == null ? defaultValue : (T)Convert.ChangeType(value, typeof(T));
 		}
 
 		public void SetAppSettingValue(string key, string value)
 		{
+			_config.AppSettings.Settings.Remove(key);
+			_config.AppSettings.Settings.Add(key, value);
+			_config.Save(ConfigurationSaveMode.Modified);
 		}
 
 		public void InitConfig()

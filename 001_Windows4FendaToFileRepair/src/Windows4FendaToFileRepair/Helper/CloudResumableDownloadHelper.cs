@@ -8,8 +8,27 @@ using System.Threading.Tasks;
 
 namespace Windows4FendaToFileRepair.Helper
 {
-    public static class CloudResumableDownloadHelper
+    public static class CloudResumableDownloader
     {
+        /// <summary>
+        /// Downloads url to downloadPath; a failure comes back as a result without Success.
+        /// </summary>
+        public static async Task<CloudResumableDownloadResult> RunAsync(string url, string downloadPath, IProgress<double> beginStart)
+        {
+            try
+            {
+                CloudResumableDownloadResult result = await DownloadAsync(url, downloadPath, beginStart == null ? null : beginStart.Report, CancellationToken.None);
+                result.LocalFilePath = downloadPath;
+                return result;
+            }
+            catch (Exception ex)
+            {
+                LogService.Debug("PendingRepairDownload", "download failed, error=" + ex.Message + ", url=" + url);
+                DeleteFileQuietly(downloadPath, "download failed");
+                return new CloudResumableDownloadResult(0L, 0L);
+            }
+        }
+
         public static Task<CloudResumableDownloadResult> DownloadAsync(string url, string destinationPath, Action<double> progressChanged, CancellationToken cancellationToken)
         {
             return DownloadAsync(url, destinationPath, progressChanged, cancellationToken, allowResume: false);

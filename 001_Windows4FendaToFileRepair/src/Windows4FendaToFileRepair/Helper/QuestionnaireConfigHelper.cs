@@ -1,13 +1,17 @@
 using System;
 using System.ComponentModel;
+using System.IO;
 using System.Linq;
+using System.Net;
+using Newtonsoft.Json;
 using Windows4FendaToFileRepair.Models;
+using Windows4FendaToFileRepair.Properties;
 
 namespace Windows4FendaToFileRepair.Helper
 {
     public class QuestionnaireConfigHelper
     {
-        private MultiDownloadClient _downloadClient;
+        private WebClient _downloadClient;
         private static readonly QuestionnaireConfigHelper _instance = new QuestionnaireConfigHelper();
         private QuestionnaireConfig _QConfig;
 
@@ -30,8 +34,13 @@ namespace Windows4FendaToFileRepair.Helper
             }
         }
 
+        // Fetches the questionnaire settings from the cloud service into the cache file.
         public void DownloadService()
         {
+            Directory.CreateDirectory(Path.GetDirectoryName(CacheFilePath));
+            _downloadClient = new WebClient();
+            _downloadClient.DownloadFileCompleted += QuestoiannaireDreamore_Completed;
+            _downloadClient.DownloadFileAsync(new Uri(QuestionnaireUploadConfig.ServiceBaseAddress.TrimEnd('/') + QuestionnaireUploadConfig.ConfigEndpoint), CacheFilePath);
         }
         public bool CheckLanguage()
         {
@@ -52,9 +61,9 @@ namespace Windows4FendaToFileRepair.Helper
 
 
                 var filter = QConfig.International.Where(x =>
-                  string.Equals(x.Lang, Settings.Instance.CurrentLanguage, StringComparison.CurrentCultureIgnoreCase)
+                  string.Equals(x.Lang, Settings.Default.CurrentLanguage, StringComparison.CurrentCultureIgnoreCase)
                   ||
-                string.Equals((x.Lang + "-" + x.Country), Settings.Instance.CurrentLanguage, StringComparison.CurrentCultureIgnoreCase)
+                string.Equals((x.Lang + "-" + x.Country), Settings.Default.CurrentLanguage, StringComparison.CurrentCultureIgnoreCase)
                 ).ToList();
                 ret = filter.Any();
             }
@@ -79,7 +88,7 @@ namespace Windows4FendaToFileRepair.Helper
 
             if (null != QConfig.International && QConfig.International.Any())
             {
-                var filter = QConfig.International.Where(x => string.Equals(x.Lang, Settings.Instance.CurrentLanguage, StringComparison.CurrentCultureIgnoreCase)).ToList();
+                var filter = QConfig.International.Where(x => string.Equals(x.Lang, Settings.Default.CurrentLanguage, StringComparison.CurrentCultureIgnoreCase)).ToList();
                 ret = filter.Any();
             }
 
@@ -89,6 +98,10 @@ namespace Windows4FendaToFileRepair.Helper
 
         private void QuestoiannaireDreamore_Completed(object sender, AsyncCompletedEventArgs e)
         {
+            if (e.Error == null && !e.Cancelled)
+            {
+                QConfig = JsonConvert.DeserializeObject<QuestionnaireConfig>(File.ReadAllText(CacheFilePath));
+            }
         }
 
         public bool CanShow(RepairType repairType, bool isHaveDemo)

@@ -59,20 +59,20 @@ namespace Windows4FendaToFileRepair.Helper
 
             if (hasInitializationSuccess && cachedInitializationData != null)
             {
-                resourceTask.SurveyIdentifier = cachedInitializationData.Id ?? resourceTask.SurveyIdentifier;
-                resourceTask.BatchIdentifier = cachedInitializationData.BatchIdentifier ?? resourceTask.BatchIdentifier;
-                resourceTask.SelectedLanguage = cachedInitializationData.Language ?? resourceTask.SelectedLanguage;
+                resourceTask.ResourceId = cachedInitializationData.SurveyIdentifier ?? resourceTask.ResourceId;
+                resourceTask.BatchId = cachedInitializationData.BatchIdentifier ?? resourceTask.BatchId;
+                resourceTask.Language = cachedInitializationData.Language ?? resourceTask.Language;
                 resourceTask.EndedTimeMs = (long)(DateTimeOffset.UtcNow - new DateTimeOffset(1970, 1, 1, 0, 0, 0, TimeSpan.Zero)).TotalMilliseconds;
                 return true;
             }
 
-            var language = resourceTask.SelectedLanguage;
+            var language = resourceTask.Language;
             var normalizedVersion = QuestionnaireUploadConfig.CurrentApplicationVersion;
 
-            resourceTask.UserVersionNumber = normalizedVersion;
+            resourceTask.ApplicationVersion = normalizedVersion;
 
             var initializationData = await RequestInitializationAsync(
-                resourceTask.BatchIdentifier,
+                resourceTask.BatchId,
                 resourceTask.RepairType,
                 language,
                 normalizedVersion,
@@ -81,12 +81,12 @@ namespace Windows4FendaToFileRepair.Helper
             if (initializationData?.Success == true)
             {
                 cachedInitializationData = initializationData;
-                resourceTask.SurveyIdentifier = initializationData.Id ?? resourceTask.SurveyIdentifier;
-                resourceTask.BatchIdentifier = initializationData.BatchIdentifier ?? resourceTask.BatchIdentifier;
-                resourceTask.SelectedLanguage = initializationData.Language ?? resourceTask.SelectedLanguage;
+                resourceTask.ResourceId = initializationData.SurveyIdentifier ?? resourceTask.ResourceId;
+                resourceTask.BatchId = initializationData.BatchIdentifier ?? resourceTask.BatchId;
+                resourceTask.Language = initializationData.Language ?? resourceTask.Language;
                 resourceTask.EndedTimeMs = (long)(DateTimeOffset.UtcNow - new DateTimeOffset(1970, 1, 1, 0, 0, 0, TimeSpan.Zero)).TotalMilliseconds;
 
-                if (string.IsNullOrEmpty(resourceTask.SurveyIdentifier))
+                if (string.IsNullOrEmpty(resourceTask.ResourceId))
                 {
                     LogManager.GetCurrentClassLogger().Warn("问卷初始化成功但返回的调查ID为空");
                     return false;
@@ -161,7 +161,7 @@ namespace Windows4FendaToFileRepair.Helper
                 return false;
             }
 
-            var identifierSource = resourceTask.SurveyIdentifier ?? cachedInitializationData?.Id;
+            var identifierSource = resourceTask.ResourceId ?? cachedInitializationData?.SurveyIdentifier;
             if (string.IsNullOrWhiteSpace(identifierSource))
             {
                 LogManager.GetCurrentClassLogger().Warn("问卷尚未初始化，缺少调查ID");
@@ -173,11 +173,11 @@ namespace Windows4FendaToFileRepair.Helper
                 using (var form = new MultipartFormDataContent())
                 {
                     form.Add(new StringContent(identifierSource), QuestionnaireUploadConfig.FormDataFieldNames.SurveyIdentifier);
-                    form.Add(new StringContent(resourceTask.SelectedLanguage ?? "en_us"), QuestionnaireUploadConfig.FormDataFieldNames.SelectedLanguage);
+                    form.Add(new StringContent(resourceTask.Language ?? "en_us"), QuestionnaireUploadConfig.FormDataFieldNames.SelectedLanguage);
 
-                    var userVersion = string.IsNullOrEmpty(resourceTask.UserVersionNumber)
+                    var userVersion = string.IsNullOrEmpty(resourceTask.ApplicationVersion)
                         ? QuestionnaireUploadConfig.CurrentApplicationVersion
-                        : resourceTask.UserVersionNumber;
+                        : resourceTask.ApplicationVersion;
                     form.Add(new StringContent(userVersion), QuestionnaireUploadConfig.FormDataFieldNames.UserVersionNumber);
 
                     form.Add(new StringContent(
@@ -188,15 +188,15 @@ namespace Windows4FendaToFileRepair.Helper
 
                     form.Add(new StringContent(((int)cachedRepairType).ToString()), QuestionnaireUploadConfig.FormDataFieldNames.RepairType);
 
-                    form.Add(new StringContent(resourceTask.BatchIdentifier ?? string.Empty), QuestionnaireUploadConfig.FormDataFieldNames.BatchIdentifier);
+                    form.Add(new StringContent(resourceTask.BatchId ?? string.Empty), QuestionnaireUploadConfig.FormDataFieldNames.BatchIdentifier);
 
                     resourceTask.EndedTimeMs = (long)(DateTimeOffset.UtcNow - new DateTimeOffset(1970, 1, 1, 0, 0, 0, TimeSpan.Zero)).TotalMilliseconds;
 
-                    using (var fileStream = new FileStream(resourceTask.DebugPackagePath, FileMode.Open, FileAccess.Read, FileShare.Read))
+                    using (var fileStream = new FileStream(resourceTask.UploadPath, FileMode.Open, FileAccess.Read, FileShare.Read))
                     {
                         var fileContent = new StreamContent(fileStream);
                         fileContent.Headers.ContentType = new MediaTypeHeaderValue("application/zip");
-                        form.Add(fileContent, QuestionnaireUploadConfig.FormDataFieldNames.DebugPackage, Path.GetFileName(resourceTask.DebugPackagePath));
+                        form.Add(fileContent, QuestionnaireUploadConfig.FormDataFieldNames.DebugPackage, Path.GetFileName(resourceTask.UploadPath));
 
                         var responseMessage = await uploadHttpClient.PostAsync(QuestionnaireUploadConfig.UploadEndpointAbsoluteUrl, form, cancellationToken)
                             .ConfigureAwait(false);
@@ -239,13 +239,13 @@ namespace Windows4FendaToFileRepair.Helper
         {
             switch (repairType)
             {
-                case RepairType.Document:
+                case RepairType.DocRepair:
                     return "document";
-                case RepairType.Photo:
+                case RepairType.PhotoRepair:
                     return "photo";
-                case RepairType.Video:
+                case RepairType.VideoRepair:
                     return "video";
-                case RepairType.Audio:
+                case RepairType.AudioRepair:
                     return "audio";
                 default:
                     return "video";

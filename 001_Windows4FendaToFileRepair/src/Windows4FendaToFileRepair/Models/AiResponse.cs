@@ -8,9 +8,17 @@ namespace Windows4FendaToFileRepair.Models
     public class AiResponse
     {
         [JsonProperty("code")]
-        public int Code { set; get; }
+        public string code { set; get; }
 
         [JsonProperty("message")]
-        public string Message { set; get; }
+        public string message { set; get; }
+
+        public string message_cn { set; get; }
+
+        [JsonIgnore]
+        public int httpCode { set; get; }
+
+        [JsonIgnore]
+        public string errorMessage { set; get; }
     }
 }

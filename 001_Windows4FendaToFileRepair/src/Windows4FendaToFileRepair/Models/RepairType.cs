@@ -19,5 +19,11 @@ public enum RepairType : byte
 	PdfEnhance,
 	AiGeneration,
 	AiRepair,
-	HistoryRepair
+	HistoryRepair,
+	DemoPhotoRepair,
+	DemoVideoRepair,
+	DemoAudioRepair,
+	EpubRepair,
+	WordRepair,
+	ExcelRepair
 }

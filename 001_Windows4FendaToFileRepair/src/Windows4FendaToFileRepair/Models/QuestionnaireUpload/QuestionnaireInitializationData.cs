@@ -32,4 +32,13 @@ public class QuestionnaireInitializationData
 
 	[JsonProperty("expires_at")]
 	public DateTimeOffset? UploadAuthorizationExpirationTime { get; set; }
+
+	[JsonProperty("batch_id")]
+	public string BatchIdentifier { get; set; }
+
+	[JsonProperty("language")]
+	public string Language { get; set; }
+
+	[JsonProperty("success")]
+	public bool Success { get; set; }
 }

@@ -64,5 +64,15 @@ namespace Windows4FendaToFileRepair.Models.QuestionnaireUpload
         /// 本轮问卷收集的问题答案（可选）
         /// </summary>
         public string QuestionnaireAnswers { get; internal set; }
+
+        /// <summary>
+        /// Time of the last initialise or upload, in Unix milliseconds
+        /// </summary>
+        public long EndedTimeMs { get; internal set; }
+
+        /// <summary>
+        /// A task can be sent while its file to upload is there
+        /// </summary>
+        public bool IsValid => !string.IsNullOrEmpty(UploadPath) && System.IO.File.Exists(UploadPath);
     }
 }

@@ -1,0 +1,7 @@
+namespace Windows4FendaToFileRepair.Models
+{
+    public class PdfEnhanceTaskCancelRequest
+    {
+        public string taskId { get; set; }
+    }
+}
