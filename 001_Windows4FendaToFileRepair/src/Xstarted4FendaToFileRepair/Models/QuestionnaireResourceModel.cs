@@ -1,9 +1,7 @@
-using Windows4FendaToFileRepair.Helper;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using System.Windows;
 
 namespace Windows4FendaToFileRepair.Models
 {
