@@ -39,6 +39,21 @@ namespace TS.MvvmLight.Command
             _canExecuteMethod = canExecuteMethod;
         }
 
+        private bool _isEnabled = true;
+
+        /// <summary>
+        /// Whether the command is on; an off command can't execute
+        /// </summary>
+        public bool IsEnabled
+        {
+            get => _isEnabled;
+            set
+            {
+                _isEnabled = value;
+                RaiseCanExecuteChanged();
+            }
+        }
+
         public void Execute()
         {
             _executeMethod?.Invoke();
@@ -46,7 +61,7 @@ namespace TS.MvvmLight.Command
 
         public bool CanExecute()
         {
-            return _canExecuteMethod == null || _canExecuteMethod();
+            return IsEnabled && (_canExecuteMethod == null || _canExecuteMethod());
         }
 
         protected override bool CanExecute(object parameter)

@@ -31,6 +31,7 @@ public enum RepairType : byte
 	EpubRepair,
 	WordRepair,
 	ExcelRepair,
+	AiVideo,
 	Video = VideoRepair,
 	Image = PhotoRepair,
 	Photo = PhotoRepair,

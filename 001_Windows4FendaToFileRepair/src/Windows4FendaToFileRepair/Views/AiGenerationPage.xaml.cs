@@ -1,35 +1,12 @@
-using System;
-using System.Windows;
 using System.Windows.Controls;
 
 namespace Windows4FendaToFileRepair.Views
 {
-    public class AiGenerationPage : Page, System.Windows.Markup.IComponentConnector
+    public partial class AiGenerationPage : Page
     {
-        private bool _contentLoaded;
-
         public AiGenerationPage()
         {
             InitializeComponent();
-        }
-
-        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        public void InitializeComponent()
-        {
-            if (_contentLoaded)
-            {
-                return;
-            }
-            _contentLoaded = true;
-            Application.LoadComponent(this, new Uri("/Windows4FendaToFileRepair;component/mc/aigenerationpage/aigenerationpage.xaml", UriKind.Relative));
-        }
-
-        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-        {
         }
     }
 }

@@ -1,5 +1,3 @@
-using static System.Net.Mime.MediaTypeNames;
-
 namespace Windows4FendaToFileRepair.Controls.View
 {
     /// <summary>

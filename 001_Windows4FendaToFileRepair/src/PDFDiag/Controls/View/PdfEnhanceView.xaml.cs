@@ -1,4 +1,4 @@
-using static System.Net.Mime.MediaTypeNames;
+using Windows4FendaToFileRepair.ViewModels;
 
 namespace Windows4FendaToFileRepair.Controls.View
 {
@@ -10,6 +10,7 @@ namespace Windows4FendaToFileRepair.Controls.View
         public PdfEnhanceView()
         {
             InitializeComponent();
+            Loaded += (s, e) => ((PdfEnhanceVMBase)DataContext).ExecutePageLoaded.Execute();
         }
     }
 }

@@ -1,22 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Windows;
 using TS.MvvmLight.Command;
 using Windows4FendaToFileRepair.Helper;
 using System.Threading;
-using System.Windows.Media.Animation;
-using System.Data;
-using Windows4FendaToFileRepair.Properties;
 using Windows4FendaToFileRepair.Models;
-using System.Runtime.InteropServices;
 using System.Runtime.ExceptionServices;
-using System.Windows.Controls;
 using System.Net.Http;
+using System.Threading.Tasks;
 using static Windows4FendaToFileRepair.Models.AICommon;
-using Windows4FendaToFileRepair.Views;
-using System.Threading.Tasks.Dataflow;
 
 namespace Windows4FendaToFileRepair.ViewModels
 {
@@ -37,35 +32,35 @@ namespace Windows4FendaToFileRepair.ViewModels
             set { this._cancellationTokenSource = value; }
         }
 
-        public DelegateCommand LeftButtonCommand { get; } = new DelegateCommand();
-        public DelegateCommand RightButtonCommand { get; } = new DelegateCommand();
-        public DelegateCommand ExecuteTipCommand { get; } = new DelegateCommand();
-        public DelegateCommand<FileEnhance> ExecuteRemoveFiles { get; } = new DelegateCommand<FileEnhance>();
+        public DelegateCommand LeftButtonCommand { get; }
+        public DelegateCommand RightButtonCommand { get; }
+        public DelegateCommand ExecuteTipCommand { get; }
+        public DelegateCommand<FileEnhance> ExecuteRemoveFiles { get; }
         public FileEnhance SelectFileEnhance
         {
             get { return this._selectFileEnhance; }
-            set { this._selectFileEnhance = value; }
+            set { this._selectFileEnhance = value; OnPropertyChanged(); }
         }
 
         bool _aiExpanding;
         public bool AiExpanding
         {
             get { return this._aiExpanding; }
-            set { this._aiExpanding = value; }
+            set { this._aiExpanding = value; OnPropertyChanged(); }
         }
 
         string _key;
         public string Key
         {
             get { return this._key; }
-            set { this._key = value; }
+            set { this._key = value; OnPropertyChanged(); }
         }
 
         int _totalAiCount;
         public int TotalAiCount
         {
             get { return this._totalAiCount; }
-            set { this._totalAiCount = value; }
+            set { this._totalAiCount = value; OnPropertyChanged(); }
         }
 
 
@@ -73,7 +68,7 @@ namespace Windows4FendaToFileRepair.ViewModels
         public int UserAiCount
         {
             get { return this._userAiCount; }
-            set { this._userAiCount = value; }
+            set { this._userAiCount = value; OnPropertyChanged(); }
         }
 
         bool _isUserAiExpand;
@@ -87,7 +82,7 @@ namespace Windows4FendaToFileRepair.ViewModels
         public bool IsShowTip
         {
             get { return this._isShowTip; }
-            set { this._isShowTip = value; }
+            set { this._isShowTip = value; OnPropertyChanged(); }
         }
 
         bool _isAiPage;
@@ -101,7 +96,7 @@ namespace Windows4FendaToFileRepair.ViewModels
         public bool IsShowMainTip
         {
             get { return this._isShowMainTip; }
-            set { this._isShowMainTip = value; }
+            set { this._isShowMainTip = value; OnPropertyChanged(); }
         }
 
 
@@ -118,10 +113,9 @@ namespace Windows4FendaToFileRepair.ViewModels
             var fileInfo = new FileInfo(file);
             model.ProgressInfo = progress;
             model.FilePath = file;
-            model.FileName = fileInfo.Name;
-            model.OrignFileSize = fileInfo.Length;
-            model.Id = Guid.NewGuid().ToString();
-            model.OriginPixel = ImgHelper.GetImageWidthAndHeight(model.FilePath);
+            model.FileSize = fileInfo.Length;
+            model.Id = Guid.NewGuid();
+            model.ResolutionSize = ImgHelper.GetImageWidthAndHeight(model.FilePath);
             model.Format = BufferHelp.GetFileMagicBuff(model.FilePath);
 
             return model;
@@ -149,7 +143,7 @@ namespace Windows4FendaToFileRepair.ViewModels
         {
             IsLogin = Core.LoginHelp.Instance.IsLogin;
 
-            UserSourceStrategyModel userStrategyType = Core.LoginHelp.Instance.AIResourceDic.Count > 0
+            var userStrategyType = Core.LoginHelp.Instance.AIResourceDic.Count > 0
                 ? Core.LoginHelp.Instance.AIResourceDic.FirstOrDefault(x => x.Key == (int)Core.AIProductSize.Large)
                 : new KeyValuePair<int, UserSourceStrategyModel>(-1, new UserSourceStrategyModel { });
 
@@ -215,7 +209,8 @@ namespace Windows4FendaToFileRepair.ViewModels
                 }
 
 
-                var files = new String[] { };
+                var dialog = new Microsoft.Win32.OpenFileDialog { Filter = supportFormat, Multiselect = true };
+                var files = dialog.ShowDialog() == true ? dialog.FileNames : new String[] { };
                 if (!files.Any())
                 {
                     return null;
@@ -240,7 +235,7 @@ namespace Windows4FendaToFileRepair.ViewModels
 
                         var fileEnhance = new Windows4FendaToFileRepair.Models.FileEnhance();
                         fileEnhance = InitFileEnhance(fileEnhance, new Windows4FendaToFileRepair.Models.ProgressInfo() { }, files[i]);
-                        if (fileEnhance.OrignFileSize == 0)
+                        if (fileEnhance.FileSize == 0)
                         {
                             fileEnhance.ErrorType = FileErrorType.ZeroSystem;
                         }
@@ -260,7 +255,7 @@ namespace Windows4FendaToFileRepair.ViewModels
                     if (hasFiles && inLimit)
                     {
                         var validFiles = this.FileEnhance.Where(x => x.ErrorType != FileErrorType.MaxSystem && x.ErrorType != FileErrorType.ZeroSystem);
-                        Message = "{0} " + TSMonitorConfigState.TryLoadStringOrReturnDefaultValue("FilesSelected", "files selected.");              
+                        Message = string.Format("{0} " + TSMonitorConfigState.TryLoadStringOrReturnDefaultValue("FilesSelected", "files selected."), validFiles.Count());              
                         if (validFiles.Count() == 0)
                         {
                             Message = 0xC8DDE8.ToLang();
@@ -301,7 +296,7 @@ namespace Windows4FendaToFileRepair.ViewModels
                     return null;
                 }
 
-                var files = fileList.Where(x => File.Exists(x) && dic.Keys.Contains(Path.GetExtension(x).ToLower().Trim())).ToArray();
+                var files = fileList.Where(x => File.Exists(x) && dic.Keys.Contains(Path.GetExtension(x).TrimStart('.').ToLower().Trim())).ToArray();
                 if (!files.Any())
                 {
                     return null;
@@ -324,7 +319,7 @@ namespace Windows4FendaToFileRepair.ViewModels
                     var fileEnhance = new Windows4FendaToFileRepair.Models.FileEnhance();
                     fileEnhance = InitFileEnhance(fileEnhance, new Windows4FendaToFileRepair.Models.ProgressInfo() { }, files[i]);
 
-                    if (fileEnhance.OrignFileSize == 0)
+                    if (fileEnhance.FileSize == 0)
                     {
                         fileEnhance.ErrorType = FileErrorType.ZeroSystem;
                     }
@@ -342,7 +337,7 @@ namespace Windows4FendaToFileRepair.ViewModels
                 if (hasFiles && inLimit)
                 {
                     var validFiles = this.FileEnhance.Where(x => x.ErrorType != FileErrorType.MaxSystem && x.ErrorType != FileErrorType.ZeroSystem);
-                    Message = "{0} " + TSMonitorConfigState.TryLoadStringOrReturnDefaultValue("FilesSelected", "files selected.");
+                    Message = string.Format("{0} " + TSMonitorConfigState.TryLoadStringOrReturnDefaultValue("FilesSelected", "files selected."), validFiles.Count());
                     if (validFiles.Count() == 0)
                     {
                         Message = 0xC8DDE8.ToLang();
@@ -400,7 +395,7 @@ namespace Windows4FendaToFileRepair.ViewModels
             IsShowMessage = true;
 
             var validFiles = this.FileEnhance.Where(x => x.ErrorType != FileErrorType.MaxSystem && x.ErrorType != FileErrorType.ZeroSystem);
-            Message = "{0} " + TSMonitorConfigState.TryLoadStringOrReturnDefaultValue("FilesSelected", "files selected.");
+            Message = string.Format("{0} " + TSMonitorConfigState.TryLoadStringOrReturnDefaultValue("FilesSelected", "files selected."), validFiles.Count());
             if (validFiles.Count() == 0)
             {
                 Message = 0xC8DDE8.ToLang();
@@ -409,7 +404,11 @@ namespace Windows4FendaToFileRepair.ViewModels
 
         public CommonAiImageVMBase()
         {
-
+            LeftButtonCommand = new DelegateCommand(OnLeftButton);
+            RightButtonCommand = new DelegateCommand(OnRightButton);
+            ExecuteTipCommand = new DelegateCommand(OnTip);
+            ExecuteRemoveFiles = new DelegateCommand<FileEnhance>(OnRemoveFiles);
+            UpdateUserInfo();
         }
 
         private bool CanStart(string text)
@@ -433,14 +432,139 @@ namespace Windows4FendaToFileRepair.ViewModels
             return true;
         }
 
-        void TryOpenAdvertisement()
+        #region Members the page reads, the handlers and the cloud task
+
+        private string _message;
+        private string _messageBrush;
+        private bool _isShowMessage;
+        private bool _isLogin;
+        private bool _isSvipUser;
+        private bool _isVipUser;
+        private bool _isOrdinaryUser;
+
+        /// <summary>
+        /// The page's images
+        /// </summary>
+        public ObservableCollection<FileEnhance> FileEnhance => UnrepairedFiles;
+
+        public string Message { get => _message; set => Set(nameof(Message), ref _message, value); }
+
+        public string MessageBrush { get => _messageBrush; set => Set(nameof(MessageBrush), ref _messageBrush, value); }
+
+        public string MessageError16Brush => "#FFF04438";
+
+        public bool IsShowMessage { get => _isShowMessage; set => Set(nameof(IsShowMessage), ref _isShowMessage, value); }
+
+        public bool IsLogin { get => _isLogin; set => Set(nameof(IsLogin), ref _isLogin, value); }
+
+        public bool IsSvipUser { get => _isSvipUser; set => Set(nameof(IsSvipUser), ref _isSvipUser, value); }
+
+        public bool IsVipUser { get => _isVipUser; set => Set(nameof(IsVipUser), ref _isVipUser, value); }
+
+        public bool IsOrdinaryUser { get => _isOrdinaryUser; set => Set(nameof(IsOrdinaryUser), ref _isOrdinaryUser, value); }
+
+        /// <summary>
+        /// Where the results are saved
+        /// </summary>
+        public string OutputFolder { get; set; } = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyPictures), "AI");
+
+        /// <summary>
+        /// Wait between two status reads of a cloud task (null: the client's own)
+        /// </summary>
+        internal TimeSpan? PollingInterval { get; set; }
+
+        /// <summary>
+        /// Whether an added image is gone from the disk; files are the gone ones
+        /// </summary>
+        protected bool IsExistFiles(out string[] files)
         {
-            if (AppSetting.AdvertisementConfig.DisplayType == 2 && Core.LoginHelp.Instance.IsLogin
-                && new BaseRepository().FindEntityList<AsBubble4Top>(a => !a.UserList.Contains(Core.LoginHelp.Instance.UserName))?.Any() == false)
+            files = FileEnhance.Where(x => !File.Exists(x.FilePath)).Select(x => x.FilePath).ToArray();
+            return files.Any();
+        }
+
+        protected virtual void OnLeftButton()
+        {
+            if (AddFiles(SupportFormat) != null)
             {
-                Messenger.Default.Send(default(AdvertisementInfoModel), Core.Event.OpenAdMainPageType);
+                IsExistFiles(out string[] lost);
+                ImportAllCompleted(lost.Length);
+                SelectFileEnhance = FileEnhance.FirstOrDefault();
             }
         }
+
+        protected virtual async void OnRightButton()
+        {
+            if (CanStart(Key))
+            {
+                await ExpandAsync(SelectFileEnhance ?? FileEnhance.First());
+            }
+        }
+
+        private void OnTip()
+        {
+            IsShowTip = true;
+        }
+
+        /// <summary>
+        /// AI expand of one image with the prompt; the result stands beside the original
+        /// </summary>
+        internal async Task ExpandAsync(FileEnhance file)
+        {
+            file.Cost = CostType.AiCount;
+            var request = new AiCreateTaskRequest { FileName = file.FileName, FileSize = file.FileSize, UserPrompt = Key };
+            var result = await RunAiTaskAsync(request, file.FilePath);
+            if (result != null)
+            {
+                file.ExportPath = result;
+                file.UseCount = 1;
+                SelectFileEnhance = file;
+            }
+            UpdateUserInfo();
+        }
+
+        /// <summary>
+        /// One cloud AI task: create, upload the image (if any), confirm, wait for the result and download it; null on an error
+        /// </summary>
+        protected async Task<string> RunAiTaskAsync(AiCreateTaskRequest request, string file)
+        {
+            var ai = AiCollectFileHelper.Instance;
+            AiExpanding = true;
+            CancellationTokenSource = new CancellationTokenSource();
+            var token = CancellationTokenSource.Token;
+            try
+            {
+                var task = await ai.AiCreateTaskAsync(request, token);
+                if (file != null && !await ai.UploadFileToOssAsync(task.data.UploadUrl, file, token))
+                {
+                    throw new HttpRequestException("upload failed: " + file);
+                }
+                await ai.AiConfirmAsync(task.data.taskId, token, task.data.OriginalFileKey, PollingInterval);
+                var completed = await ai.AiCompletedAsync(long.Parse(task.data.taskId), token, PollingInterval);
+                Directory.CreateDirectory(OutputFolder);
+                var name = Path.GetFileNameWithoutExtension(file ?? "AI") + "_" + task.data.taskId + Path.GetExtension(new Uri(completed.downloadUrl).AbsolutePath);
+                var result = Path.Combine(OutputFolder, name);
+                if (!await ai.DownloadFileAsync(completed.downloadUrl, result, Path.Combine(Path.GetTempPath(), name + ".dat"), token))
+                {
+                    throw new HttpRequestException("download failed: " + completed.downloadUrl);
+                }
+                IsShowMessage = false;
+                return result;
+            }
+            catch (Exception ex)
+            {
+                NLog.LogManager.GetCurrentClassLogger().Error(ex, "AI task failed");
+                Message = ex.Message;
+                MessageBrush = MessageError16Brush;
+                IsShowMessage = true;
+                return null;
+            }
+            finally
+            {
+                AiExpanding = false;
+            }
+        }
+
+        #endregion
     }
 
     public class PdfEnhancePageVM : PdfEnhanceVMBase

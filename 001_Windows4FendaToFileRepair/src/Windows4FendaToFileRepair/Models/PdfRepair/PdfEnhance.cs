@@ -2,6 +2,8 @@ namespace Windows4FendaToFileRepair.Models
 {
     public class PdfEnhance : FileRepair
     {
+        private RepairStatus _reStatusType;
+        private long _compressionSize;
 
         /// <summary>
         /// 初始压缩品质
@@ -29,8 +31,8 @@ namespace Windows4FendaToFileRepair.Models
         /// </summary>
         public RepairStatus ReStatusType
         {
-            get;
-            set;
+            get => _reStatusType;
+            set => Set(nameof(ReStatusType), ref _reStatusType, value);
         }
 
         /// <summary>
@@ -65,8 +67,21 @@ namespace Windows4FendaToFileRepair.Models
             get; set;
         }
 
+        /// <summary>
+        /// The compression settings of the type; Custom takes CompressionValue as its quality
+        /// </summary>
         public void InitConfig()
         {
+            JpegQuality = PdfEnhanceType switch
+            {
+                PdfEnhanceType.HighLow => 80,
+                PdfEnhanceType.HighMild => 60,
+                PdfEnhanceType.HighExtreme => 40,
+                _ => CompressionValue
+            };
+            PngQualityMin = JpegQuality / 2;
+            PngQualityMax = JpegQuality;
+            PngMaxColors = 256;
         }
 
         /// <summary>
@@ -74,7 +89,8 @@ namespace Windows4FendaToFileRepair.Models
         /// </summary>
         public long CompressionSize
         {
-            get;set;
+            get => _compressionSize;
+            set => Set(nameof(CompressionSize), ref _compressionSize, value);
         }
 
         /// <summary>

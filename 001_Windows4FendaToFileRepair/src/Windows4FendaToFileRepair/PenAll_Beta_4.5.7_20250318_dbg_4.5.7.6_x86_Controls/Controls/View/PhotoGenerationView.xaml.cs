@@ -1,8 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Windows4FendaToFileRepair.Controls.Custom;
-using Windows4FendaToFileRepair.Views;
+using Windows4FendaToFileRepair.Models;
+using Windows4FendaToFileRepair.ViewModels;
 
 
 namespace Windows4FendaToFileRepair.Controls.View
@@ -25,10 +25,16 @@ namespace Windows4FendaToFileRepair.Controls.View
         #endregion
         private void TipImage_MouseEnter(object sender, MouseEventArgs e)
         {
+            ((AiGenerationPageVM)DataContext).ExecuteTipCommand.Execute();
         }
 
         private void ListBoxItem_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
+            var theme = (AiTheme)((FrameworkElement)sender).DataContext;
+            foreach (var item in ((AiGenerationPageVM)DataContext).Themes)
+            {
+                item.IsSelected = item == theme;
+            }
         }
     }
 }
