@@ -8,13 +8,24 @@ namespace Windows4FendaToFileRepair.Helper
         [MethodImpl(MethodImplOptions.NoInlining)]
         private RepairHealthReport GetRepairHealthReport(string filePath)
         {
-            return null;
+            string argument = NamedPipeWriteSingleFile(filePath);
+            GetRepairHealthReportResult result = null;
+            NamedPipeRead(ref result, supplier: () => argument);
+            if (result?.healthReport == null || result.err_code != 0)
+            {
+                return null;
+            }
+            var issues = RepairHealthIssueMapper.Map(result.healthReport.FileType, result.healthReport.Issues);
+            return new RepairHealthReport { DamagePercent = result.healthReport.DamagePercent ?? -1, Issues = issues, IsHealthy = issues.Count == 0 };
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private DetectFileTypeResult GetDetectFileTypeResult(string filePath)
         {
-            return null;
+            string argument = NamedPipeWriteSingleFile(filePath);
+            DetectFileTypeResult result = null;
+            NamedPipeRead(ref result, supplier: () => argument);
+            return result;
         }
 
         /// <summary>
@@ -32,7 +43,7 @@ namespace Windows4FendaToFileRepair.Helper
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static RepairHealthReport QueryRepairHealthReport(RepairType repairType, string filePath)
         {
-            return null;
+            return SupportsRepairHealthReport(repairType) ? GetRepairEngine(repairType).GetRepairHealthReport(filePath) : null;
         }
 
         /// <summary>
@@ -41,18 +52,29 @@ namespace Windows4FendaToFileRepair.Helper
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static DetectFileTypeResult DetectFileType(RepairType repairType, string filePath)
         {
-            return null;
+            return GetRepairEngine(repairType).GetDetectFileTypeResult(filePath);
+        }
+
+        private static NamedPipeRepair GetRepairEngine(RepairType repairType)
+        {
+            return repairType switch
+            {
+                RepairType.PhotoRepair => NamedPipeRepairImage.Instance,
+                RepairType.DocRepair => NamedPipeRepairDoc.Instance,
+                _ => NamedPipeRepairVideo.Instance
+            };
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override bool CheckExistProcess()
         {
-            return true;
+            return EngineProcess is { HasExited: false };
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void NamePipeDispose()
         {
+            base.NamePipeDispose();
         }
     }
 }

@@ -1,7 +1,5 @@
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.ViewModels;
 using System;
-using System.IO.Pipes;
 
 namespace Windows4FendaToFileRepair.Helper
 {
@@ -32,7 +30,10 @@ namespace Windows4FendaToFileRepair.Helper
         {
             get
             {
-                return _instance;
+                lock (_lock)
+                {
+                    return _instance ??= new NamedPipeRepairAvInfo();
+                }
             }
         }
         // 私有构造函数
@@ -47,7 +48,10 @@ namespace Windows4FendaToFileRepair.Helper
         /// </summary>
         public int GetAVCover(string fileFullPath, string saveJpg, byte type = 0)
         {
-            return 0;
+            string argument = NamedPipeWriteMultipleFile(fileFullPath, saveJpg, type.ToString());
+            int result = -1;
+            NamedPipeRead(ref result, defaultValue: -1, supplier: () => argument);
+            return result;
         }
 
         

@@ -1,4 +1,5 @@
-using Windows4FendaToFileRepair.Models;
+using System.Diagnostics;
+using System.IO;
 using System.Runtime.CompilerServices;
 
 namespace Windows4FendaToFileRepair.Helper
@@ -8,12 +9,13 @@ namespace Windows4FendaToFileRepair.Helper
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override bool CheckExistProcess()
         {
-            return true;
+            return Process.GetProcessesByName(Path.GetFileNameWithoutExtension(ProcessName)).Length > 0;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void NamePipeDispose()
         {
+            base.NamePipeDispose();
         }
     }
 }

@@ -1,9 +1,4 @@
 using Windows4FendaToFileRepair.Models;
-using Windows4FendaToFileRepair.ViewModels;
-using Newtonsoft.Json;
-using NLog;
-using System;
-using System.IO.Pipes;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -37,7 +32,10 @@ namespace Windows4FendaToFileRepair.Helper
         {
             get
             {
-                return _instance;
+                lock (_syncRoot)
+                {
+                    return _instance ??= new NamedPipeEnhance();
+                }
             }
         }
 
@@ -51,7 +49,7 @@ namespace Windows4FendaToFileRepair.Helper
                         this.Send(json);
                         string msg = string.Empty;
                         msg = this.Read();
-                        NLogHelper.Info($"出来的：{json}\r\n{msg}", LogFlags.C);
+                        LogHelper.LogInstance.WriteLog($"出来的：{json}\r\n{msg}");
 
                         return new WebSocketResult()
                         {
@@ -71,7 +69,7 @@ namespace Windows4FendaToFileRepair.Helper
             {
                 return;
             }
-            shareMemoryHelper = new ShareMemoryHelper($"memory{a}", false);
+            shareMemoryHelper = new ShareMemoryHelper($"memory{a}");
             a += 1;
 
             ShareMemoryEnhance(a);
@@ -84,6 +82,8 @@ namespace Windows4FendaToFileRepair.Helper
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
         public override void NamePipeDispose()
         {
+            shareMemoryHelper?.ShareMemoryDispose();
+            base.NamePipeDispose();
         }
 
 

@@ -1,10 +1,3 @@
-using Newtonsoft.Json;
-using System.Windows;
-using System.Windows.Controls;
-using static TP.Language.LanguageHelper;
-using System.Security.Cryptography;
-using NLog;
-
 namespace Windows4FendaToFileRepair.Models
 {
     /// <summary>

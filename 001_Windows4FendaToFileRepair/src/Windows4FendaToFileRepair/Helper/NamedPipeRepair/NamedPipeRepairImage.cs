@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Windows;
 using Windows4FendaToFileRepair.Models;
-using static Windows4FendaToFileRepair.Helper.Const;
 
 namespace Windows4FendaToFileRepair.Helper
 {

@@ -1,9 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Security.Cryptography.X509Certificates;
-using System.Security.Principal;
-using System.Windows;
-using System.Windows.Controls;
 
 namespace Windows4FendaToFileRepair.Helper
 {
@@ -69,36 +65,57 @@ namespace Windows4FendaToFileRepair.Helper
         }
         public int AdvancedRepairPsb(string sampleFile, string corruptedFile, string outPutDirectory)
         {
-            return 0;
+            string argument = NamedPipeWriteMultipleFile(sampleFile, corruptedFile, outPutDirectory);
+            int result = 0;
+            NamedPipeRead(ref result, supplier: () => argument);
+            return result;
         }
 
         public int AdvancedRepairPsd(string sampleFile, string corruptedFile, string outPutDirectory)
         {
-            return 0;
+            string argument = NamedPipeWriteMultipleFile(sampleFile, corruptedFile, outPutDirectory);
+            int result = 0;
+            NamedPipeRead(ref result, supplier: () => argument);
+            return result;
         }
 
         public List<string> RepairGeneralDoc(string source, string extension, string batchId, Guid id, out int errorCode)
         {
             errorCode = 0;
             List<string> result = new List<string>() { };
-            return null;
+            DateTime startCallCrack = DateTime.Now;
+            string targetPath = AgentHelper.GeneralDirectory(source, id, AgentHelper.ExtensionMapFormat(extension), batchId);
+            string argument = NamedPipeWriteMultipleFile(source, AgentHelper.CreateResultPath(), targetPath, extension.ToLower());
+            NamedPipeRead(ref result, defaultValue: new List<string>(), supplier: () => argument);
+            errorCode = result.Count > 0 ? 0 : -1;
+            RecordCollect(batchId, source, extension, result);
+            RecordCollect(errorCode, batchId, extension, startCallCrack);
+            return result;
         }
 
         public int RepairAdvancedDoc(string sampleFile, string corruptedFile, string saveFile)
         {
-            return 0;
+            string argument = NamedPipeWriteMultipleFile(sampleFile, corruptedFile, saveFile);
+            int result = 0;
+            NamedPipeRead(ref result, supplier: () => argument);
+            return result;
         }
 
         public int RepairAdvancedZip(string sampleFile, string corruptedFile, string saveFile)
         {
-            return 0;
+            string argument = NamedPipeWriteMultipleFile(sampleFile, corruptedFile, saveFile);
+            int result = 0;
+            NamedPipeRead(ref result, supplier: () => argument);
+            return result;
         }
 
         private void RecordCollect(string batchId, string source, string extension, List<string> files)
         {
+            LogHelper.LogInstance.WriteLog($"{nameof(RepairGeneralDoc)} {batchId} {source} ({extension}): {files.Count} files");
         }
         private void RecordCollect(int errorCode, string batchId, string extension, DateTime startCallCrack)
         {
+            LogHelper.LogInstance.WriteLog($"{nameof(RepairGeneralDoc)} {batchId} ({extension}): error {errorCode} in {(DateTime.Now - startCallCrack).TotalSeconds:0.0}s");
         }
     }
 }

@@ -1,4 +1,5 @@
-using System.Windows;
+using System.IO;
+using System.Windows.Media;
 using System.Windows.Media.Imaging;
 
 namespace Windows4FendaToFileRepair.Helper
@@ -62,18 +63,43 @@ namespace Windows4FendaToFileRepair.Helper
 
         public BitmapSource DecodeImage(string filePath, int maxPixelSize, out bool hasAlpha)
         {
-            hasAlpha = false;
-            return null;
+            byte[] pixels = DecodePixels(filePath, maxPixelSize, out FreeImageDecodeResult result);
+            hasAlpha = result?.Need_alpha ?? false;
+            return pixels == null ? null : BitmapSource.Create(result.Width, result.Height, 96, 96, PixelFormats.Bgra32, null, pixels, result.Width * 4);
         }
 
         public BitmapSource FreeImageDecodeImage(string filePath, int maxPixelSize)
         {
 
-            BitmapSource bitmapSource = null;
+            BitmapSource bitmapSource = DecodeImage(filePath, maxPixelSize, out _);
             return bitmapSource;
         }
+
+        /// <summary>
+        /// The engine decodes the image, at most maxPixelSize on its longer side, into the shared memory as BGRA.
+        /// </summary>
+        public byte[] DecodePixels(string filePath, int maxPixelSize, out FreeImageDecodeResult result)
+        {
+            string argument = NamedPipeWriteMultipleFile(filePath, maxPixelSize.ToString());
+            result = null;
+            NamedPipeRead(ref result, supplier: () => argument);
+            if (result == null || result.Width <= 0 || result.Height <= 0)
+            {
+                return null;
+            }
+            var pixels = new byte[result.Width * result.Height * 4];
+            smh?.ShareMemoryDispose();
+            smh = new ShareMemoryHelper(ReadPipeName, pixels.Length);
+            smh.Seek(0, SeekOrigin.Begin);
+            smh.Read(pixels, 0, pixels.Length);
+            return pixels;
+        }
+
         public override void NamePipeDispose()
         {
+            smh?.ShareMemoryDispose();
+            smh = null;
+            base.NamePipeDispose();
         }
     }
 }
