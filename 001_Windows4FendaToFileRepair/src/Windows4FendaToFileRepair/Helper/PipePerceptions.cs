@@ -1,8 +1,4 @@
-using System.IO.Pipes;
-using System.IO.Compression;
-using System.Management;
-using Newtonsoft.Json;
-using Windows4FendaToFileRepair.Helper;
+using System.Collections.Generic;
 
 namespace Windows4FendaToFileRepair.Helper
 {
@@ -19,6 +15,17 @@ namespace Windows4FendaToFileRepair.Helper
         public int err_code { get; set; }
         public int function { get; set; }
         public PipeVideoInfo vedio_info { get; set; }
+        public long file_size { get; set; }
+        public long duration { get; set; }
+        public int width { get; set; }
+        public int height { get; set; }
+        public long bitrate { get; set; }
+        public long avg_frame_rate_num { get; set; }
+        public long avg_frame_rate_den { get; set; }
+        /// <summary>
+        /// Each video file of a folder, by path
+        /// </summary>
+        public Dictionary<string, PipeVideoMetaResult> videoDetails { get; set; } = new Dictionary<string, PipeVideoMetaResult>();
     }
 
     public class PipeVideoInfo

@@ -226,7 +226,7 @@ namespace Windows4FendaToFileRepair.Helper
             }
         }
 
-        private int CopySampleMeta(string sampleFile, string corruptedFile)
+        internal static int CopySampleMeta(string sampleFile, string corruptedFile)
         {
             int result = 0;
             try

@@ -272,21 +272,21 @@ namespace Windows4FendaToFileRepair.Helper
             string targetDic = AgentHelper.CreatDictory(FileRepairType.General, file);
             if (Directory.Exists(targetDic))
             {
-                file.ProgressValue = 100;
+                file.Progress = 100;
                 var repaireValidateResult = new NamedPipeRepairVideo().GetVideoMetaInfo(targetDic);
                 if (repaireValidateResult != null && repaireValidateResult.videoDetails.Count > 0)
                 {
-                    file.MediaInfo = GetVideoTimeResult(repaireValidateResult);
+                    file.Duration = GetVideoTimeResult(repaireValidateResult);
                     var maxItem = TotalDurationResult(repaireValidateResult.videoDetails.Values);
 
                     if (maxItem == null)
                     {
-                        file.VideoState = VideoState.FixFail;
+                        file.RepairStatus = RepairStatus.Failed;
                         errorCode = -1;
                     }
                     else
                     {
-                        file.VideoState = VideoState.FixSucceed;
+                        file.RepairStatus = RepairStatus.Success;
                         errorCode = 0;
                     }
 
@@ -304,7 +304,7 @@ namespace Windows4FendaToFileRepair.Helper
             }
 
             var argument = NamedPipeWriteMultipleFile(
-                file.Source,
+                file.FilePath,
                 AgentHelper.CreateResultPath(),
                 targetDic,
                 file.Extension.ToLower(),
@@ -325,7 +325,7 @@ namespace Windows4FendaToFileRepair.Helper
             LogHelper.LogInstance.WriteLog($"RepairGeneralVideo to_newFIle:{result?.Count}");
             var outFileRepaire = file.RepairType == RepairType.CaseSensitive
                 ? result.FirstOrDefault(a => a.EndsWith($"{_getGeneralVideoOutSuffix}.mp4", StringComparison.OrdinalIgnoreCase))
-                : result.FirstOrDefault(a => a.EndsWith($"{_getGeneralVideoOutSuffix}{Path.GetExtension(file.Source)}", StringComparison.OrdinalIgnoreCase));
+                : result.FirstOrDefault(a => a.EndsWith($"{_getGeneralVideoOutSuffix}{Path.GetExtension(file.FilePath)}", StringComparison.OrdinalIgnoreCase));
             if (!string.IsNullOrWhiteSpace(outFileRepaire))
             {
                 try
@@ -339,15 +339,15 @@ namespace Windows4FendaToFileRepair.Helper
                             if (repaireValidateResult != null && repaireValidateResult.videoDetails.Count > 0)
                             {
                                 //监控修复源文件调用了一次*****
-                                file.MediaInfo = GetVideoTimeResult(repaireValidateResult);
+                                file.Duration = GetVideoTimeResult(repaireValidateResult);
                                 var maxItem = repaireValidateResult.videoDetails.Values.FirstOrDefault();
 
                                 errorCode = DurationFilter(maxItem?.duration);
-                                file.VideoState = errorCode switch
+                                file.RepairStatus = errorCode switch
                                 {
-                                    -1 => VideoState.CorruptedDC,
-                                    -2 => VideoState.FileDamage,
-                                    _ => VideoState.FixSucceed,
+                                    -1 => RepairStatus.Failed,
+                                    -2 => RepairStatus.Failed,
+                                    _ => RepairStatus.Success,
                                 };
 
                                 new Task(() =>
@@ -383,7 +383,7 @@ namespace Windows4FendaToFileRepair.Helper
 
                     
                     //向C++ 发送修复进度 在匹配宽高进 100
-                    NamedPipeRead(ref errorCode, supplier: () => targetDic);
+                    NamedPipeRead(ref errorCode, defaultValue: errorCode, supplier: () => targetDic);
                     LogHelper.LogInstance.WriteLog($"Task errorCode{errorCode}");
                 }
                 catch (Exception e)
@@ -409,11 +409,11 @@ namespace Windows4FendaToFileRepair.Helper
 
         public int RepairAdvancedVideo(string sampleFile, FileRepair file, string saveFile)
         {
-            LogHelper.LogInstance.WriteLog($"Task RepairAdvancedVideo: {sampleFile},{file.Source}");
+            LogHelper.LogInstance.WriteLog($"Task RepairAdvancedVideo: {sampleFile},{file.FilePath}");
             //要用文件的唯一标志
             RepairManage.repairingSet.Add(file.BatchId);
             int result = 0;
-            if (!Path.GetExtension(file.Source).Equals(".ARW", StringComparison.OrdinalIgnoreCase))
+            if (!Path.GetExtension(file.FilePath).Equals(".ARW", StringComparison.OrdinalIgnoreCase))
             {
                 Dictionary<string, string> inProcessHashSets = null;
 
@@ -424,7 +424,7 @@ namespace Windows4FendaToFileRepair.Helper
                 }
                 //左边是有效数据
                 //右边是数据损坏
-                AgentHelper.CopySampleMeta(sampleFile, file.Source);
+                NamedPipeRepairImage.CopySampleMeta(sampleFile, file.FilePath);
 
                 LogHelper.LogInstance.WriteLog("Task 修改了该文件");
 
@@ -453,7 +453,7 @@ namespace Windows4FendaToFileRepair.Helper
 
 
                 string markMsg = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-                File.WriteAllText(markMsg, AgentHelper.CreateSampleMarkTxt(sampleFile, file.Source));
+                File.WriteAllText(markMsg, AgentHelper.CreateSampleMarkTxt(sampleFile, file.FilePath));
 
                 string arguments = NamedPipeWriteMultipleFile(inputMsg, outMsg, markMsg);
                 LogHelper.LogInstance.WriteLog($"{nameof(RepairAdvancedVideo)} Task start " + arguments);
@@ -467,10 +467,10 @@ namespace Windows4FendaToFileRepair.Helper
                 }
                 
                 
-                GetMediaInfos info = AgentHelper.GetMediaTypeInformation(file.Source);
+                GetMediaInfos info = AgentHelper.GetMediaTypeInformation(file.FilePath);
 
                 GAPageCoreFuncName gaEventName = GetAdvanceGAName(file.RepairType);
-                TimeSpan durationSeconds = DateTime.Now - DateTime.Parse(file.RepairStartTime);
+                TimeSpan durationSeconds = DateTime.Now - file.GetStarTime();
                 GAHelper.Instance.GASend(gaEventName,
                 (
                     GAEventProperty.file_type_id,
