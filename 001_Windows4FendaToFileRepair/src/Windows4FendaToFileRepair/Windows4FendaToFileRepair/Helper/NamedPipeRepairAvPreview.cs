@@ -73,7 +73,7 @@ namespace Windows4FendaToFileRepair.Helper
             return true;
         }
 
-        public void SendCmd(AVCmd cmd)
+        public void SendCmd(Models.AVCmd cmd)
         {
             NamedPipeWriteSingleFile(JsonConvert.SerializeObject(new AVControl { Cmd = (sbyte)cmd }));
         }
