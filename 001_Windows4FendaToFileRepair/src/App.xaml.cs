@@ -1,5 +1,6 @@
 using System.Windows;
 using CYSAREX.Language;
+using Windows4FendaToFileRepair.Helper;
 
 namespace Windows4FendaToFileRepair
 {
@@ -7,6 +8,12 @@ namespace Windows4FendaToFileRepair
     {
         protected override void OnStartup(StartupEventArgs e)
         {
+            // Worker mode (`video|image <write> <read>`): serve the repair pipes, no window.
+            if (RepairWorker.Run(e.Args))
+            {
+                Shutdown();
+                return;
+            }
             // Strings from Languages/*.xaml beside the program.
             LanguageService.Instance.Init("Windows4FendaToFileRepair");
             base.OnStartup(e);

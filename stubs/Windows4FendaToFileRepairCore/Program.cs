@@ -1,0 +1,168 @@
+// Stand-in for the product's engine programs Windows4FendaToFileRepairCore.exe (cover, media information,
+// preview and enhance pipes), Windows4FendaToDoc.exe ("PipeDoc": document, zip, PSD/PSB repair) and
+// Windows4FendaToFreeImage.exe ("PipeFreeImage": image decoding). Each pipe pair carries one request line and
+// one reply line at a time; an empty request stops the program. Repairs go to the repair library stand-in
+// (TsRepair); images are decoded and resized with SkiaSharp.
+using System;
+using System.IO;
+using System.IO.Pipes;
+using System.Linq;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using SkiaSharp;
+using TsRepair;
+
+namespace Windows4FendaToFileRepairCore
+{
+    internal static class Program
+    {
+        private static int _scale = 1;
+
+        private static void Main(string[] args)
+        {
+            if (Console.IsInputRedirected)
+            {
+                // The starting program holds our standard input: end with it.
+                Task.Run(() =>
+                {
+                    Console.In.ReadToEnd();
+                    Environment.Exit(0);
+                });
+            }
+            var pipes = args.FirstOrDefault() switch
+            {
+                "PipeDoc" => new (string, string, Func<string, object>)[] { ("DocWritePipeMessage", "DocReadPipeMessage", Document) },
+                "PipeFreeImage" => new (string, string, Func<string, object>)[] { ("FreeImageWritePipeMessage", "FreeImageReadPipeMessage", Decode) },
+                _ => new (string, string, Func<string, object>)[]
+                {
+                    ("WritePipe", "ReadPipe", Media), ("AvPreviewWritePipe", "AvPreviewReadPipe", Media), ("NamedPipeEnhanceWrite", "NamedPipeEnhanceRead", Enhance)
+                }
+            };
+            Task.WaitAny(pipes.Select(pipe => Task.Run(() => Serve(pipe.Item1, pipe.Item2, pipe.Item3))).ToArray());
+        }
+
+        private static void Serve(string writePipeName, string readPipeName, Func<string, object> handle)
+        {
+            while (true)
+            {
+                string request;
+                using (var pipe = new NamedPipeServerStream(writePipeName, PipeDirection.In))
+                {
+                    pipe.WaitForConnection();
+                    request = new StreamReader(pipe).ReadLine();
+                }
+                if (string.IsNullOrEmpty(request))
+                {
+                    return;
+                }
+                using var replyPipe = new NamedPipeServerStream(readPipeName, PipeDirection.Out);
+                replyPipe.WaitForConnection();
+                object reply;
+                try
+                {
+                    reply = handle(request);
+                }
+                catch (Exception e)
+                {
+                    reply = new { err_code = -1, msg = e.Message };
+                }
+                using var writer = new StreamWriter(replyPipe);
+                writer.WriteLine(reply as string ?? JsonConvert.SerializeObject(reply));
+            }
+        }
+
+        /// <summary>
+        /// A request of the program's pipe clients: the operation and its arguments.
+        /// </summary>
+        private static (string Method, string[] Args) Parse(string request)
+        {
+            var message = JObject.Parse(request);
+            return ((string)message["Method"], message["Args"].ToObject<string[]>());
+        }
+
+        private static string Execute(object request)
+        {
+            return TsRepairService.Execute(JsonConvert.SerializeObject(request));
+        }
+
+        private static object Document(string request)
+        {
+            var (method, a) = Parse(request);
+            return method switch
+            {
+                "RepairGeneralDoc" => Execute(new { Method = 0, DamagedPath = a[0], LogPath = a[1], OutFilePath = a[2] }),
+                "RepairAdvancedDoc" or "RepairAdvancedZip" => Execute(new { Method = 1, SamplePath = a[0], DamagedPath = a[1], OutFilePath = a[2] }),
+                "AdvancedRepairPsd" or "AdvancedRepairPsb" => Execute(new { Method = 1, SamplePath = a[0], DamagedPath = a[1], OutFilePath = Path.Combine(a[2], Path.GetFileName(a[1])) }),
+                "GetRepairHealthReport" => Execute(new { Method = 505, FilePath = a[0] }),
+                "GetDetectFileTypeResult" => Execute(new { Method = 504, FilePath = a[0] }),
+                _ => throw new NotSupportedException(method)
+            };
+        }
+
+        /// <summary>
+        /// Covers (type 1: small) and media information; there is no decoder here, so a preview ends at once.
+        /// </summary>
+        private static object Media(string request)
+        {
+            var (method, a) = Parse(request);
+            return method switch
+            {
+                "GetAVCover" => Execute(new { Method = 101, VideoPath = a[0], PhotoPath = a[1], Scale = a[2] == "1" ? 320 : 1280 }),
+                "OpenMediaFile" or "GetMediaFileInfo" => Execute(new { Method = 107, VideoPath = a[0] }),
+                "SendCmd" or "SetProgress" or "SetVolume" => 0,
+                "ReadVideoFrame" => new { Code = 1 },
+                _ => throw new NotSupportedException(method)
+            };
+        }
+
+        /// <summary>
+        /// Decodes an image, at most the asked size on its longer side, into the shared memory file named after the
+        /// read pipe, as BGRA.
+        /// </summary>
+        private static object Decode(string request)
+        {
+            var (_, a) = Parse(request);
+            using var bitmap = SKBitmap.Decode(a[0]) ?? throw new FileNotFoundException(a[0]);
+            int max = int.Parse(a[1]);
+            float ratio = max > 0 ? Math.Min(1f, (float)max / Math.Max(bitmap.Width, bitmap.Height)) : 1f;
+            var info = new SKImageInfo(Math.Max(1, (int)(bitmap.Width * ratio)), Math.Max(1, (int)(bitmap.Height * ratio)), SKColorType.Bgra8888, SKAlphaType.Unpremul);
+            using var decoded = bitmap.Resize(info, SKSamplingOptions.Default);
+            File.WriteAllBytes(Path.Combine(Path.GetTempPath(), "FreeImageReadPipeMessage"), decoded.Bytes);
+            return new { Need_alpha = bitmap.AlphaType != SKAlphaType.Opaque, decoded.Width, decoded.Height };
+        }
+
+        /// <summary>
+        /// Enhance and colorize: a start message sets the scale; a file message writes its input resized to the
+        /// asked output size, or by the scale.
+        /// </summary>
+        private static object Enhance(string request)
+        {
+            var json = JObject.Parse(request);
+            _scale = Math.Max(1, (int?)Find(json, "Scale") ?? _scale);
+            string input = (string)Find(json, "Inpath", "inputPath"), output = (string)Find(json, "Outpath", "outputPath");
+            if (input != null && output != null)
+            {
+                using var bitmap = SKBitmap.Decode(input) ?? throw new FileNotFoundException(input);
+                int width = (int?)Find(json, "Width") ?? 0, height = (int?)Find(json, "Height") ?? 0;
+                var info = width > 0 && height > 0 ? new SKImageInfo(width, height) : new SKImageInfo(bitmap.Width * _scale, bitmap.Height * _scale);
+                using var enhanced = bitmap.Resize(info, SKSamplingOptions.Default);
+                var format = Path.GetExtension(output).ToLowerInvariant() switch
+                {
+                    ".png" => SKEncodedImageFormat.Png,
+                    ".webp" => SKEncodedImageFormat.Webp,
+                    _ => SKEncodedImageFormat.Jpeg
+                };
+                Directory.CreateDirectory(Path.GetDirectoryName(output));
+                using var data = enhanced.Encode(format, 95);
+                File.WriteAllBytes(output, data.ToArray());
+            }
+            return new { sid = (int?)Find(json, "Sid") ?? 0, type = (string)Find(json, "Type"), error = false, errorCode = 0, data = output };
+        }
+
+        private static JToken Find(JObject json, params string[] names)
+        {
+            return json.Descendants().OfType<JProperty>().FirstOrDefault(p => names.Contains(p.Name, StringComparer.OrdinalIgnoreCase))?.Value;
+        }
+    }
+}
