@@ -69,18 +69,26 @@ namespace Windows4FendaToFileRepair.Helper
             }
         }
 
+        /// <summary>
+        /// These keep result as it is on an error or a timeout.
+        /// </summary>
+        protected void NamedPipeRead<T>(ref T result, Func<object> supplier)
+        {
+            NamedPipeRead(ref result, result, Timeout.Infinite, null, supplier);
+        }
+
         protected void NamedPipeRead<T>(ref T result, Action<string> reason, Func<object> supplier = null)
         {
-            NamedPipeRead(ref result, default, Timeout.Infinite, reason, supplier);
+            NamedPipeRead(ref result, result, Timeout.Infinite, reason, supplier);
         }
 
         protected void NamedPipeRead<T>(ref T result, int timeout, Func<object> supplier = null)
         {
-            NamedPipeRead(ref result, default, timeout, null, supplier);
+            NamedPipeRead(ref result, result, timeout, null, supplier);
         }
 
         /// <summary>
-        /// Turns the engine's reply given by supplier into T; the default on an error or a timeout.
+        /// Turns the engine's reply given by supplier into T; defaultValue on an error or a timeout.
         /// </summary>
         protected void NamedPipeRead<T>(ref T result, T defaultValue = default, int timeout = Timeout.Infinite, Action<string> reason = null, Func<object> supplier = null)
         {

@@ -54,14 +54,15 @@ namespace Windows4FendaToFileRepair.Helper
                 using var replyPipe = new NamedPipeServerStream(readPipeName, PipeDirection.Out);
                 replyPipe.WaitForConnection();
                 using var writer = new StreamWriter(replyPipe);
-                writer.WriteLine(Handle(JsonConvert.DeserializeObject<PipeMessage>(request)));
+                writer.WriteLine(Handle(request));
             }
         }
 
-        private static string Handle(PipeMessage message)
+        private static string Handle(string request)
         {
             try
             {
+                var message = JsonConvert.DeserializeObject<PipeMessage>(request);
                 var a = message.Args;
                 object request = message.Method switch
                 {
@@ -88,7 +89,7 @@ namespace Windows4FendaToFileRepair.Helper
             }
             catch (Exception e)
             {
-                LogHelper.LogInstance.WriteLog($"{message.Method} failed: {e.Message}");
+                LogHelper.LogInstance.WriteLog($"{request} failed: {e.Message}");
                 return JsonConvert.SerializeObject(new { err_code = -1, msg = e.Message });
             }
         }

@@ -383,7 +383,7 @@ namespace Windows4FendaToFileRepair.Helper
 
                     
                     //向C++ 发送修复进度 在匹配宽高进 100
-                    NamedPipeRead(ref errorCode, defaultValue: errorCode, supplier: () => targetDic);
+                    NamedPipeRead(ref errorCode, supplier: () => targetDic);
                     LogHelper.LogInstance.WriteLog($"Task errorCode{errorCode}");
                 }
                 catch (Exception e)

@@ -80,6 +80,8 @@ namespace Windows4FendaToFileRepair.Helper
         /// </summary>
         public byte[] DecodePixels(string filePath, int maxPixelSize, out FreeImageDecodeResult result)
         {
+            // The engine rewrites the shared memory: let go of the last image first.
+            smh?.ShareMemoryDispose();
             string argument = NamedPipeWriteMultipleFile(filePath, maxPixelSize.ToString());
             result = null;
             NamedPipeRead(ref result, supplier: () => argument);
@@ -88,7 +90,6 @@ namespace Windows4FendaToFileRepair.Helper
                 return null;
             }
             var pixels = new byte[result.Width * result.Height * 4];
-            smh?.ShareMemoryDispose();
             smh = new ShareMemoryHelper(ReadPipeName, pixels.Length);
             smh.Seek(0, SeekOrigin.Begin);
             smh.Read(pixels, 0, pixels.Length);
