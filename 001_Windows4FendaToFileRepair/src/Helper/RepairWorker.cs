@@ -64,7 +64,7 @@ namespace Windows4FendaToFileRepair.Helper
             {
                 var message = JsonConvert.DeserializeObject<PipeMessage>(request);
                 var a = message.Args;
-                object request = message.Method switch
+                object model = message.Method switch
                 {
                     "RepairGeneralVideo" => new RepairGeneralVideo { DamagedPath = a[0], LogPath = a[1], OutFilePath = a[2], TempPath = a[6] },
                     "RepairGeneralImage" => new RepairGeneralImage { Method = (int)TsRepairMethod.REPAIR_GENERAL, DamagedPath = a[0], LogPath = a[1], OutFilePath = a[2] },
@@ -85,7 +85,7 @@ namespace Windows4FendaToFileRepair.Helper
                     "GetRepairHealthReport" => new GetRepairHealthReportMethod { Method = (int)TsRepairMethod.GET_REPAIR_HEALTH_REPORT, FilePath = a[0] },
                     _ => throw new NotSupportedException(message.Method)
                 };
-                return TsRepairService.Execute(JsonConvert.SerializeObject(request));
+                return TsRepairService.Execute(JsonConvert.SerializeObject(model));
             }
             catch (Exception e)
             {

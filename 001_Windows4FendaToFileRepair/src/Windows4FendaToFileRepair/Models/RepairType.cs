@@ -26,8 +26,15 @@ public enum RepairType : byte
 	GoProVideo,
 	DroneVideo,
 	CaseSensitive,
+	DemoPhotoRepair,
+	DemoVideoRepair,
+	DemoAudioRepair,
+	EpubRepair,
+	WordRepair,
+	ExcelRepair,
 	Video = VideoRepair,
 	Image = PhotoRepair,
+	Photo = PhotoRepair,
 	Doc = DocRepair,
 	Audio = AudioRepair
 }
