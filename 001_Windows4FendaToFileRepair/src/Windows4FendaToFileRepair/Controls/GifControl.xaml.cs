@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using System.Windows.Controls;
 using Windows4FendaToFileRepair.Models;
@@ -19,7 +20,7 @@ namespace Windows4FendaToFileRepair.Controls
 
         private static void OnSourcePropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-
+            ((GifControl)d).GetGif();
         }
         public GifControl()
         {
@@ -28,7 +29,8 @@ namespace Windows4FendaToFileRepair.Controls
         }
         private void GetGif()
         {
-
+            if (Source != null)
+                AnimationBehavior.SetSourceUri(GifImage, new Uri(Source.FilePath));
         }
 
 

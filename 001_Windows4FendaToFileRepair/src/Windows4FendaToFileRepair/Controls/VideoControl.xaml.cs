@@ -1,10 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using TS.MvvmLight;
-using TS.MvvmLight.Common.Controls;
 using Windows4FendaToFileRepair.Models;
-using CYSAREX.Media;
-using Newtonsoft.Json;
 
 namespace Windows4FendaToFileRepair.Controls
 {
