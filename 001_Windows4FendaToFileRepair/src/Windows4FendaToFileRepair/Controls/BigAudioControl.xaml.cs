@@ -15,7 +15,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 using System.Windows.Threading;
 using CYSAREX.Media;
-using Windows4FendaToFileRepair.Controls.Custom;
 using Windows4FendaToFileRepair.Models;
 using Timer = System.Timers.Timer;
 using Path = System.Windows.Shapes.Path;
@@ -131,7 +130,7 @@ namespace Windows4FendaToFileRepair.Controls
                 StrokeEndLineCap = PenLineCap.Round,
             };
             Media.MediaOpened += OnMediaOpened;
-            Media.Completed += OnMediaCompleted;
+            Media.MediaCompleted += OnMediaCompleted;
             Canvas.Children.Add(path);
             SliderBorder.SizeChanged += (s, e) => Canvas.Clip = new RectangleGeometry() { Rect = new Rect(new Size(SliderBorder.ActualWidth, 76)), RadiusX = 6, RadiusY = 6 };
             Slider_test.ValueChanged += Slider_ValueChanged;
@@ -375,9 +374,21 @@ namespace Windows4FendaToFileRepair.Controls
         }
 
 
+        /// <summary>
+        /// Draws the wave of the source's preview file when there is one.
+        /// </summary>
+        private async Task TestUpdateDataAsync()
+        {
+            var path = await Dispatcher.InvokeAsync(() => Source?.GetTempPath());
+            if (File.Exists(path) && TryLoadWaveData(path))
+            {
+                UpdateData(Data);
+            }
+        }
+
         private void OnMediaOpened(object sender, MediaOpenedEventArgs e)
         {
-            Source.Duration = (long)(Media.NaturalDuration.TotalMilliseconds / 1000);
+            Source.Duration = Media.NaturalDuration.ToString(@"hh\:mm\:ss");
             Total.Text = PreviewHelper.GetTimeText(e.Duration.TotalMilliseconds);
             Current.Text = PreviewHelper.GetTimeText(Media.Position.TotalMilliseconds);
         }
@@ -392,7 +403,7 @@ namespace Windows4FendaToFileRepair.Controls
                 {
                     try
                     {
-                        Source.ExtractImageAsync(PreviewHelper.PreviewExtractImageOnlyAsync).Wait();
+                        Source.ExtractImageAsync(PreviewHelper.PreviewExtractImageOnlyAndHaveCheckThumbAsync).Wait();
                         Source.RefreshToUI(true);
                     }
                     catch { }

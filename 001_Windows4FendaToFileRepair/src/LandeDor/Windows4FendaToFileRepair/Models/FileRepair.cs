@@ -551,5 +551,73 @@ namespace Windows4FendaToFileRepair.Models
             await FileRepairAgentSupportManager.Instance.SendData(this);
         }
 
+        /// <summary>
+        /// 预览文件: the preview made from this file (audio as a wave file)
+        /// </summary>
+        public string TempPath { get; set; }
+
+        public bool IsPreviewYet { get; set; }
+
+        /// <summary>
+        /// True while the file is being checked
+        /// </summary>
+        public bool Checking { get; set; }
+
+        public FixType FixType { get; set; }
+
+        public RepairPreviewState PreviewState { get; private set; }
+
+        /// <summary>
+        /// The preview file: a new wave file in the temp folder until one is set
+        /// </summary>
+        public string GetTempPath() => TempPath ??= Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".wav");
+
+        /// <summary>
+        /// Marks the preview as still to be made
+        /// </summary>
+        public FileRepair SetAsTemp()
+        {
+            IsPreviewYet = false;
+            return this;
+        }
+
+        public void StatusUpdate(RepairPreviewState state)
+        {
+            PreviewState = state;
+            OnPropertyChanged(nameof(PreviewState));
+        }
+
+        public void RefreshToUI(bool isPreviewYet)
+        {
+            IsPreviewYet = isPreviewYet;
+            OnPropertyChanged(string.Empty);
+        }
+
+        /// <summary>
+        /// Tells the views and the history that keep this file that it changed
+        /// </summary>
+        public void UpdateToDB() => OnPropertyChanged(string.Empty);
+
+        /// <summary>
+        /// An image is its own preview, once extract has checked it
+        /// </summary>
+        public async Task ExtractImageAsync(Func<string, Task> extract)
+        {
+            await extract(FilePath);
+            TempPath = FilePath;
+        }
+
+        /// <summary>
+        /// The audio preview that extract makes from this file
+        /// </summary>
+        public Task ExtractVideoAsync(Func<string, string, Task> extract) => extract(FilePath, GetTempPath());
+
+        /// <summary>
+        /// The part of the audio between the two times as a wave file
+        /// </summary>
+        public Task ExtractVideoAsync(string path, double startSeconds, double endSeconds, string outfilePath)
+        {
+            return PreviewHelper.ReadAudio2Thumb(path, outfilePath, TimeSpan.FromSeconds(startSeconds), TimeSpan.FromSeconds(endSeconds - startSeconds));
+        }
     }
 }

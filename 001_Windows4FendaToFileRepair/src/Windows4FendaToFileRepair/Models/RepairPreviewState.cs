@@ -1,0 +1,20 @@
+namespace Windows4FendaToFileRepair.Models
+{
+    /// <summary>
+    /// State of a file's preview.
+    /// </summary>
+    public enum RepairPreviewState
+    {
+        PreviewStarting,
+        PreviewFinish,
+        PreviewDeny
+    }
+
+    /// <summary>
+    /// What a file is opened for.
+    /// </summary>
+    public enum FixType
+    {
+        FileRepair
+    }
+}
