@@ -25,8 +25,15 @@ public enum RepairType : byte
 	GoogleDrive,
 	GoProVideo,
 	DroneVideo,
+	DemoPhotoRepair,
+	DemoVideoRepair,
+	DemoAudioRepair,
+	EpubRepair,
+	WordRepair,
+	ExcelRepair,
 	Video = VideoRepair,
 	Image = PhotoRepair,
+	Photo = PhotoRepair,
 	Doc = DocRepair,
 	Audio = AudioRepair
 }
