@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using NAudio.Wave;
 using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
+using Windows4FendaToFileRepair.Models.RepairAndPreview;
 using Xunit;
 
 namespace Program.Tests

@@ -16,6 +16,7 @@ using System.Windows.Shapes;
 using System.Windows.Threading;
 using CYSAREX.Media;
 using Windows4FendaToFileRepair.Models;
+using Windows4FendaToFileRepair.Models.RepairAndPreview;
 using Timer = System.Timers.Timer;
 using Path = System.Windows.Shapes.Path;
 

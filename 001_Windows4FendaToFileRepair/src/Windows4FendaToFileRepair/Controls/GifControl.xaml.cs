@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Windows4FendaToFileRepair.Models;
+using Windows4FendaToFileRepair.ViewModels.Common;
 using XamlAnimatedGif;
 
 namespace Windows4FendaToFileRepair.Controls

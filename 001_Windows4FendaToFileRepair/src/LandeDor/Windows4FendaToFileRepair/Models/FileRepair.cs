@@ -8,6 +8,7 @@ using System.Drawing;
 using Windows4FendaToFileRepair.Helper;
 using Newtonsoft.Json;
 using Windows4FendaToFileRepair.ViewModels;
+using Windows4FendaToFileRepair.Models.RepairAndPreview;
 
 namespace Windows4FendaToFileRepair.Models
 {

@@ -7,22 +7,10 @@ using System.Windows.Media;
 using CYSAREX.Language;
 using Windows4FendaToFileRepair.Helper;
 
-namespace Windows4FendaToFileRepair.Controls
+namespace Windows4FendaToFileRepair.Models.RepairAndPreview
 {
-    public static class ControlExtensions
+    public static class PreviewExtensions
     {
-        /// <summary>
-        /// Closes the dialog window that shows the element (never the main window).
-        /// </summary>
-        public static void ClosePopDialog(this FrameworkElement element)
-        {
-            var window = Window.GetWindow(element);
-            if (window != Application.Current?.MainWindow)
-            {
-                window?.Close();
-            }
-        }
-
         /// <summary>
         /// A brush of a colour written as "#6382e5".
         /// </summary>

@@ -1,4 +1,4 @@
-namespace Windows4FendaToFileRepair.Models
+namespace Windows4FendaToFileRepair.Models.RepairAndPreview
 {
     /// <summary>
     /// State of a file's preview.

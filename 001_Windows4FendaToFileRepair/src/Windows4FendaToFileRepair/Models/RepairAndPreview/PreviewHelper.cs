@@ -5,7 +5,7 @@ using NAudio.Wave;
 using NAudio.Wave.SampleProviders;
 using Windows4FendaToFileRepair.Helper;
 
-namespace Windows4FendaToFileRepair.Models
+namespace Windows4FendaToFileRepair.Models.RepairAndPreview
 {
     /// <summary>
     /// Preview files of the preview controls: an audio file is read into a wave file to play and draw.
