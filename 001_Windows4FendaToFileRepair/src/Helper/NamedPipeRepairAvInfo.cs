@@ -50,7 +50,7 @@ namespace Windows4FendaToFileRepair.Helper
         {
             string argument = NamedPipeWriteMultipleFile(fileFullPath, saveJpg, type.ToString());
             int result = -1;
-            NamedPipeRead(ref result, defaultValue: -1, supplier: () => argument);
+            NamedPipeRead(ref result, supplier: () => argument);
             return result;
         }
 
