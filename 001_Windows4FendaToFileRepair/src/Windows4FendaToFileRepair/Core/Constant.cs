@@ -12,12 +12,4 @@ namespace Windows4FendaToFileRepair.Core
 
         public const int NoImageError = 0xC8DDE8;
     }
-
-    /// <summary>
-    /// Tokens of the messages the AI pages send
-    /// </summary>
-    public static class Event
-    {
-        public const string UpdateUserInfoEvent = nameof(UpdateUserInfoEvent);
-    }
 }

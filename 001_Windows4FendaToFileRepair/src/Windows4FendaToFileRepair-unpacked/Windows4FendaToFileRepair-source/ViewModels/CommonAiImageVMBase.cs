@@ -178,11 +178,6 @@ namespace Windows4FendaToFileRepair.ViewModels
 
         }
 
-        protected void NoticeUpdateUserInfo()
-        {
-            Messenger.Default.Send<bool>(true, Core.Event.UpdateUserInfoEvent);
-        }
-
         [HandleProcessCorruptedStateExceptions]
         protected string[] AddFiles(string supportFormat)
         {
