@@ -182,7 +182,35 @@ namespace Windows4FendaToFileRepair.Helper
 		Trigger_AIResult,
 		Show_QuestionEntry,
 		Show_DecodableQnaire,
-		Click_DecodableQnaire
+		Click_DecodableQnaire,
+		ActivePurchaseEffective,
+		Ads_Examples_Statistics,
+		Ads_Specs_Statistics,
+		Ads_Video,
+		AdvanceRepairProgress,
+		AdvancedRepairProcess,
+		AiEnhanceGuideViewPlanCanceled,
+		AiEnhanceGuideViewPlanPop1,
+		AiEnhanceGuideViewPlanPop2,
+		AiEnhanceGuideViewPlanSelectedMonthly,
+		AiEnhanceGuideViewPlanSelectedQuarterly,
+		AiEnhanceGuideViewPlanSelectedYearly,
+		AiEnhanceGuideViewPlanToBuyClicked,
+		BuyCreditGuidePopupCancelClked,
+		BuyLicenseCheckboxNoSelected,
+		BuyLicenseCheckboxNoSelectedWith3DayTimeout,
+		BuyLicenseCheckboxNoSelectedWithNoTimeout,
+		BuyLicenseCheckboxSelected,
+		BuyLicenseCheckboxSelectedWith3DayTimeout,
+		BuyLicenseCheckboxSelectedWithNoTimeout,
+		BuyLicenseUserCanceled,
+		BuyLicenseUserCanceledInFree,
+		CloseVipAlert,
+		FailAlertClose,
+		Load,
+		RepairProcess,
+		RepairProgress,
+		Upgrade
 	}
 
 	public enum GAPageCategory : byte
@@ -241,7 +269,18 @@ namespace Windows4FendaToFileRepair.Helper
 		RepairFile,
 		SaveFile,
 		Subscribe,
-		AI_api
+		AI_api,
+		Advance_Recov,
+		BillingConfirm,
+		BuyClickBuy,
+		BuyShowBuy,
+		Home,
+		Main,
+		Toolbox,
+		ToolsFailAlert,
+		ToolsLowVipAlert,
+		ToolsUsingResults,
+		ToolsVipAlert
 	}
 
 	public enum GAPageCoreFuncName : byte
@@ -278,6 +317,16 @@ namespace Windows4FendaToFileRepair.Helper
 		AIEnhance,
 		Other,
 		AIRepair,
-		HistoryRepair
+		HistoryRepair,
+		AdvanceRepair,
+		AiAudioEnhance,
+		AiFileRepair,
+		AiImageEnhance,
+		AiPhotoColorize,
+		AiVideoEnhance,
+		EnhanceResult,
+		NormalRepair,
+		PremiumResult,
+		PurchaseLicense
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
@@ -113,13 +112,13 @@ namespace Windows4FendaToFileRepair.ViewModels
             if (goodsInfo != null)
             {
                 if (MessageBox.Show(ResString.MainWindowBuyDiscount, ResString.DialogMessagebox, MessageBoxButton.YesNo) == MessageBoxResult.Yes)
-                    Process.Start(GetDiscountBuyUrl(goodsInfo));
+                    Utils.LoadTxFormSafeUrl(GetDiscountBuyUrl(goodsInfo));
                 else
-                    Process.Start(LicenseModel.GetBuyUrl(goodsInfo.Auth.AuthNoUpdate(), goodsInfo.PayType));
+                    Utils.LoadTxFormSafeUrl(LicenseModel.GetBuyUrl(goodsInfo.Auth.AuthNoUpdate(), goodsInfo.PayType));
             }
             else
             {
-                Process.Start(LicenseModel.GetBuyUrl(LeftLicenseModel.ConvertToGoodsAuth()));
+                Utils.LoadTxFormSafeUrl(LicenseModel.GetBuyUrl(LeftLicenseModel.ConvertToGoodsAuth()));
             }
             OnBuyClicked();
         }
@@ -134,13 +133,13 @@ namespace Windows4FendaToFileRepair.ViewModels
             if (goodsInfo != null)
             {
                 if (MessageBox.Show(ResString.MainWindowBuyDiscount, ResString.DialogMessagebox, MessageBoxButton.YesNo) == MessageBoxResult.Yes)
-                    Process.Start(GetDiscountBuyUrl(goodsInfo));
+                    Utils.LoadTxFormSafeUrl(GetDiscountBuyUrl(goodsInfo));
                 else
-                    Process.Start(LicenseModel.GetBuyUrl(goodsInfo.Auth.AuthNoUpdate(), goodsInfo.PayType));
+                    Utils.LoadTxFormSafeUrl(LicenseModel.GetBuyUrl(goodsInfo.Auth.AuthNoUpdate(), goodsInfo.PayType));
             }
             else
             {
-                Process.Start(LicenseModel.GetBuyUrl(RightLicenseModel.ConvertToGoodsAuth()));
+                Utils.LoadTxFormSafeUrl(LicenseModel.GetBuyUrl(RightLicenseModel.ConvertToGoodsAuth()));
             }
             OnBuyClicked();
         }
@@ -155,13 +154,13 @@ namespace Windows4FendaToFileRepair.ViewModels
             if (goodsInfo != null)
             {
                 if (MessageBox.Show(ResString.MainWindowBuyDiscount, ResString.DialogMessagebox, MessageBoxButton.YesNo) == MessageBoxResult.Yes)
-                    Process.Start(GetDiscountBuyUrl(goodsInfo));
+                    Utils.LoadTxFormSafeUrl(GetDiscountBuyUrl(goodsInfo));
                 else
-                    Process.Start(LicenseModel.GetBuyUrl(goodsInfo.Auth.AuthNoUpdate(), goodsInfo.PayType));
+                    Utils.LoadTxFormSafeUrl(LicenseModel.GetBuyUrl(goodsInfo.Auth.AuthNoUpdate(), goodsInfo.PayType));
             }
             else
             {
-                Process.Start(LicenseModel.GetBuyUrl(MidLicenseModel.ConvertToGoodsAuth()));
+                Utils.LoadTxFormSafeUrl(LicenseModel.GetBuyUrl(MidLicenseModel.ConvertToGoodsAuth()));
             }
             OnBuyClicked();
         }

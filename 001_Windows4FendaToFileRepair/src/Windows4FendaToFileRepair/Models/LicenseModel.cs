@@ -1,8 +1,26 @@
+using System;
 using System.Collections.Generic;
 using TS.MvvmLight;
+using Windows4FendaToFileRepair.Helper;
 
 namespace Windows4FendaToFileRepair.Models
 {
+    public enum LicenseType
+    {
+        Free,
+        OneMonthLicense,
+        OneYearLicense,
+        LifeTimeLicense,
+        Office
+    }
+
+    public enum DiscountType
+    {
+        None,
+        MoneyIsLessThanCopyCount,
+        MoneyIsBiggerThanCopyCount
+    }
+
     /// <summary>
     /// 购买软件License Code对象
     /// </summary>
@@ -133,6 +151,32 @@ namespace Windows4FendaToFileRepair.Models
             {
                 selectedGoodsInfo = value;
             }
+        }
+
+        public Action<object> BuyAction { get; set; }
+
+        public Action<object> UpdateAction { get; set; }
+
+        public LicenseType LicenseType { get; set; }
+
+        /// <summary>
+        /// 购买份数
+        /// </summary>
+        public int GoodsCopyCount { get; set; }
+
+        public DiscountType DiscountType { get; set; }
+
+        public GoodsAuth ConvertToGoodsAuth()
+        {
+            return LicenseType == LicenseType.OneMonthLicense ? GoodsAuth.Month : LicenseType == LicenseType.OneYearLicense ? GoodsAuth.Year : GoodsAuth.Lifetime;
+        }
+
+        /// <summary>
+        /// The buy address from the settings; the store page there offers the goods.
+        /// </summary>
+        public static string GetBuyUrl(GoodsAuth auth, PayType payType = PayType.DEFAULT)
+        {
+            return AppConfigHelper.Instance.OpenRegisterAddress;
         }
     }
 }
