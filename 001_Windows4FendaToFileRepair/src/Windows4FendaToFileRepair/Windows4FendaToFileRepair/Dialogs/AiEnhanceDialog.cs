@@ -45,10 +45,10 @@ public partial class AiEnhanceDialog
         var iapProducts = AppConfigModelLAN.Ins.ProductInfos.Where(product => product.MainProduct.ProductType == ProductKeyType.AI && product.MainProduct.LinkType == ProductLinkType.IAP).ToList();
         if (AppConfigModelLAN.Ins.ProductInfos.Count() <= 2)
         {
-            var mainWindow = Application.Current.Windows.OfType<WindowMain>().FirstOrDefault();
+            var mainWindow = Application.Current.Windows.OfType<MainWindow>().FirstOrDefault();
             if (mainWindow != null)
             {
-                mainWindow.ShowUpgradeService(mainWindow.winTitleBuyButton.Visibility == Visibility.Visible ? UpgradeServiceType.BuyButton : UpgradeServiceType.SignInTextBlock, sender);
+                mainWindow.ShowUpgradeService(!UserHelper.IsProLicense ? UpgradeServiceType.BuyButton : UpgradeServiceType.SignInTextBlock, sender);
             }
         }
         else

@@ -24,6 +24,23 @@ public partial class AppLicenseDialog
         InitializeComponent();
 
         DataContext = _viewModel = new AppLicenseVM(goodsInfos, isOpenDialog);
+        _viewModel.RequestClose += result => FinishDialog();
+    }
+
+    private bool _isFinished;
+
+    private void FinishDialog()
+    {
+        if (_isFinished)
+        {
+            return;
+        }
+
+        _isFinished = true;
+        if (IsVisible)
+        {
+            Close();
+        }
     }
 
     private void SendCancelEvent(bool isOpenDialog)

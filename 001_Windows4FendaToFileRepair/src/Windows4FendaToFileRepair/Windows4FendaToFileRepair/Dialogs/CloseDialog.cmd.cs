@@ -36,7 +36,7 @@ public partial class CloseDialog
 
     private void BuyButton_Click(object? sender, RoutedEventArgs e)
     {
-        var mainWindow = Application.Current.Windows.OfType<WindowMain>().FirstOrDefault();
+        var mainWindow = Application.Current.Windows.OfType<MainWindow>().FirstOrDefault();
         if (mainWindow != null)
         {
             mainWindow.PurchaseViewModel.InitGoodsInfos(ProductLinkType.IAP, UpgradeServiceType.ExitDialog);

@@ -23,6 +23,7 @@ public partial class CloudEnhanceScoreDialog
     {
         InitializeComponent();
         DataContext = _viewModel = new CloudEnhanceScoreVM(goodsInfos, taskScore, isAiImageCredits, repairType);
+        _viewModel.RequestClose += result => Close();
     }
 
     public static bool? ShowDialog(List<GoodsInfo> goodsInfos, int taskScore, bool isAiImageCredits = false, Models.RepairType repairType = Models.RepairType.None)
@@ -280,15 +281,15 @@ public partial class CloudEnhanceScoreDialog
 
     private void BuyButton_Click(object sender, RoutedEventArgs e)
     {
-        if (WindowMain.Instance.IsProductItemEnabled(ProductItemType.EmbeddedPurchase))
+        if (MainWindow.Instance.IsProductItemEnabled(ProductItemType.EmbeddedPurchase))
         {
-            var mainWindow = Application.Current.Windows.OfType<WindowMain>().FirstOrDefault();
+            var mainWindow = Application.Current.Windows.OfType<MainWindow>().FirstOrDefault();
             var purchaseWindow = new PurchaseWindow(mainWindow, PurchaseUISelectType.WindowMain);
             purchaseWindow.ShowPurchase();
         }
         else
         {
-            WindowMain.Instance.OpenPurchasePage(currentPurchaseExtentSource: PurchaseExtentSource.CloudEnhance, sender: this);
+            MainWindow.Instance.OpenPurchasePage(currentPurchaseExtentSource: PurchaseExtentSource.CloudEnhance, sender: this);
         }
 
         Task.Run(async () =>

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows;
 using TS.MvvmLight;
 using TS.MvvmLight.Command;
+using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
 using Window = System.Windows.Window;
 
@@ -31,7 +32,7 @@ public class CloudEnhanceScoreVM : ViewModelBase
     public bool IsAiImageCredits { get; }
     public RepairType RepairType { get; }
 
-    public bool IsAiImageRepairType => RepairType == RepairType.ImageRepair && !IsAiImageCredits;
+    public bool IsAiImageRepairType => RepairType == RepairType.PhotoRepair && !IsAiImageCredits;
     public bool IsShowRegisterEntry => !IsAiImageRepairType;
     public CloudEnhanceScoreModel LeftLicenseModel { get; set; }
     public CloudEnhanceScoreModel MidLicenseModel { get; set; }
@@ -41,6 +42,8 @@ public class CloudEnhanceScoreVM : ViewModelBase
     public CloudEnhanceScoreModel SelectedLicenseModel { get; set; }
 
     public bool IsLogined { get; set; }
+
+    public bool IsSelectMonthly { get; set; }
 
     public CloudEnhanceScoreVM(List<GoodsInfo> goodsInfos, int taskScore, bool isAiImageCredits = false,
         RepairType repairType = RepairType.None)
@@ -107,7 +110,7 @@ public class CloudEnhanceScoreVM : ViewModelBase
                 var videoAuths = model.GoodsAuthses?.FindAll(p => p.FeatureId == 3 || p.FeatureId == 13);
                 goodAuths = videoAuths?.Count == 1 ? videoAuths[0] : videoAuths?.Find(p => p.FeatureId == 3);
             }
-            else if (RepairType == RepairType.ImageRepair || IsAiImageCredits)
+            else if (RepairType == RepairType.PhotoRepair || IsAiImageCredits)
             {
                 goodAuths = model.GoodsAuthses.Where(a => a.FeatureValue == "ai_image_credits").FirstOrDefault();
             }
@@ -168,7 +171,7 @@ public class CloudEnhanceScoreVM : ViewModelBase
                 var videoAuths = model.GoodsAuthses?.FindAll(p => p.FeatureId == 3 || p.FeatureId == 13);
                 goodAuths = videoAuths?.Count == 1 ? videoAuths[0] : videoAuths?.Find(p => p.FeatureId == 3);
             }
-            else if (RepairType == RepairType.ImageRepair || IsAiImageCredits)
+            else if (RepairType == RepairType.PhotoRepair || IsAiImageCredits)
             {
                 goodAuths = model.GoodsAuthses.Where(a => a.FeatureValue == "ai_image_credits").FirstOrDefault();
             }
@@ -246,6 +249,15 @@ public class CloudEnhanceScoreVM : ViewModelBase
             Buy(str);
         }
         RequestClose?.Invoke(false);
+    }
+
+    /// <summary>
+    /// Selects the monthly plan or the yearly one.
+    /// </summary>
+    public void UpdateSelection(bool userSelect)
+    {
+        SelectedLicenseModel = IsSelectMonthly ? RightLicenseModel : LeftLicenseModel;
+        RaisePropertyChanged(nameof(SelectedLicenseModel));
     }
 
     private void OnLeave(object? a)

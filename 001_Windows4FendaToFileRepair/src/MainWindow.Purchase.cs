@@ -1,0 +1,36 @@
+using System.Windows;
+using Windows4FendaToFileRepair.Helper;
+
+namespace Windows4FendaToFileRepair
+{
+    /// <summary>
+    /// The purchase entries of the main window; the store stand-in leads them to the buy address.
+    /// </summary>
+    public partial class MainWindow
+    {
+        public static MainWindow Instance => Application.Current?.MainWindow as MainWindow;
+
+        public PurchaseViewModel PurchaseViewModel { get; } = new PurchaseViewModel();
+
+        // No purchase window is embedded in this program.
+        public bool IsProductItemEnabled(ProductItemType type)
+        {
+            return false;
+        }
+
+        public void ShowUpgradeService(UpgradeServiceType type, object sender)
+        {
+            PurchaseViewModel.InitGoodsInfos(ProductLinkType.Web, type);
+        }
+
+        public void OpenPurchasePage(PurchaseExtentSource currentPurchaseExtentSource, object sender)
+        {
+            PurchaseViewModel.InitGoodsInfos(ProductLinkType.Web, UpgradeServiceType.BuyButton);
+        }
+
+        public void Start_GAIdentification()
+        {
+            GAManager.SendGAEvent(GAPageCategory.Home, GAPageCoreFuncName.Home, GAPageAction.Load);
+        }
+    }
+}
