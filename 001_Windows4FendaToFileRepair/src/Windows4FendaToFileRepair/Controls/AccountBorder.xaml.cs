@@ -1,3 +1,4 @@
+using AccountCenterV3.Models;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;

@@ -98,6 +98,7 @@ namespace Windows4FendaToFileRepair.Controls
 
         private void BuyManuallyButtonClick(object sender, RoutedEventArgs e)
         {
+            Dialogs.AppLicenseDialog.ShowDialog(new UpgradeEnhanceVM(UpgradeServiceType.BuyButton).GoodsInfos, true);
         }
 
         private void LockButton(object sender, RoutedEventArgs e)

@@ -34,6 +34,7 @@ namespace Windows4FendaToFileRepair.Controls
 
         private void BuyNowButtonClicked(object sender, RoutedEventArgs e)
         {
+            Dialogs.SubscribeDialog.ShowDialog(SubscribeType.Subscribe, AppConfigHelper.Instance.OpenRegisterAddress, RepairType.ToString());
         }
     }
 }

@@ -31,7 +31,7 @@ namespace Windows4FendaToFileRepair.Controls
 
         private static void OnIsRegisteredChange(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-
+            ((NavigationBuyBorder)d).UnlockBoderResetFunc();
         }
 
         private void NavigationBuyBtn_Click(object sender, RoutedEventArgs e)

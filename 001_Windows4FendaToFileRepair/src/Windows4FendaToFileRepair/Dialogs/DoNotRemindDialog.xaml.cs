@@ -20,7 +20,13 @@ namespace Windows4FendaToFileRepair.Dialogs
 
         public static bool? ShowDialog(string title, string text, string okText, string cancelText, Action<bool> setDoNotRemindAction = null)
         {
-            return null;
+            var dialog = new DoNotRemindDialog { Owner = MainWindow.Instance, doNotRemindAction = setDoNotRemindAction };
+            dialog.Title.Text = title;
+            dialog.Text.Text = text;
+            dialog.ok.Content = okText;
+            dialog.cancel.Content = cancelText;
+            dialog.ShowDialog();
+            return dialog.result;
         }
 
         private void cancel_Click(object sender, RoutedEventArgs e)

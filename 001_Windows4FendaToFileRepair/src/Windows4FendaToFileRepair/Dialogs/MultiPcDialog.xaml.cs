@@ -17,7 +17,7 @@ namespace Windows4FendaToFileRepair.Dialogs
         public MultiPcDialog(List<GoodsInfo> goodsInfos)
         {
             InitializeComponent();
-            this.Owner = DragPhotoRepairDialog.Instance as Window;
+            this.Owner = MainWindow.Instance;
             this.ShowInTaskbar = false;
             GoodsInfos = goodsInfos;
             SetPrice(this, null);
@@ -33,6 +33,7 @@ namespace Windows4FendaToFileRepair.Dialogs
 
         public static void ShowDialog(List<GoodsInfo> goodsInfos)
         {
+            new MultiPcDialog(goodsInfos).ShowDialog();
         }
 
         /// <summary>

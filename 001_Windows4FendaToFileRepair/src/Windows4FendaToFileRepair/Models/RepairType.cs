@@ -21,5 +21,7 @@ public enum RepairType : byte
 	AiRepair,
 	HistoryRepair,
 	File,
-	Excel
+	Excel,
+	ExtractKey,
+	EmptyFolderClear
 }

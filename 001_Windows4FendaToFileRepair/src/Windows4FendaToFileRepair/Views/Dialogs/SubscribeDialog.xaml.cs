@@ -1,5 +1,6 @@
 using System;
 using System.Windows;
+using CYSAREX.Language;
 using TS.MvvmLight.Common.Controls;
 using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
@@ -23,9 +24,9 @@ namespace Windows4FendaToFileRepair.Dialogs
 
         private string Score { get; set; }
 
-        public string CreditsKeyword { get { return AppLanguage.Instance.GetString(ResetConfiguration.DictionaryAppDefaultResourcesName, "Credits_Keyword", "credits"); } }
+        public string CreditsKeyword { get { return LanguageManager.Instance["Credits_Keyword"]; } }
 
-        public string CreditsInsufficientText { get { return AppLanguage.Instance.GetString(ResetConfiguration.DictionaryAppDefaultResourcesName, "Credits_Insufficient", "Due to current service demand, there are insufficient files repair credits now. Please subscribe and try later."); } }
+        public string CreditsInsufficientText { get { return LanguageManager.Instance["Credits_Insufficient"]; } }
 
         public bool IsLogined
         {
@@ -44,23 +45,42 @@ namespace Windows4FendaToFileRepair.Dialogs
 
         public static bool? ShowDialog(SubscribeType type, string address, string premiumClickSceneLabel, string userLabel = null, string score = null)
         {
-            return null;
+            var dialog = new SubscribeDialog
+            {
+                Owner = MainWindow.Instance,
+                Address = address,
+                Type = type,
+                PremiumClickSceneLabel = premiumClickSceneLabel,
+                UserLabel = userLabel,
+                Score = score,
+                IsLogined = UserHelper.IsLogin()
+            };
+            dialog.ShowChange(type);
+            return dialog.ShowDialog();
         }
 
         private void ShowChange(SubscribeType type)
         {
+            SubscribeGrid.Visibility = type == SubscribeType.Subscribe ? Visibility.Visible : Visibility.Collapsed;
+            SupplementGrid.Visibility = type == SubscribeType.Supplement ? Visibility.Visible : Visibility.Collapsed;
+            SubscribeAndSupplementGrid.Visibility = type == SubscribeType.SubscribeAndSupplement ? Visibility.Visible : Visibility.Collapsed;
         }
 
         private void CloseButton_Click(object sender, RoutedEventArgs e)
         {
+            DialogResult = false;
         }
 
         private void ActiveButton_Click(object sender, RoutedEventArgs e)
         {
+            GAManager.SendGAEvent(GAPageCategory.Subscribe, GAPageCoreFuncName.Buy, GAPageAction.Click_Activate, PremiumClickSceneLabel);
+            Utils.LoadTxFormSafeUrl(Address);
+            DialogResult = true;
         }
 
         private void SupplementActiveButton_Click(object sender, RoutedEventArgs e)
         {
+            ActiveButton_Click(sender, e);
         }
     }
 }
