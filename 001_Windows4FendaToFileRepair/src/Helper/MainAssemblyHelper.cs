@@ -36,8 +36,8 @@ namespace Windows4FendaToFileRepair.Helper
             Version3 = assembly.GetName().Version.ToString(3);
             ReleaseTime = File.GetLastWriteTime(Assembly.GetEntryAssembly().Location);
             Title = assembly.GetCustomAttribute<AssemblyTitleAttribute>().Title;
-            Trademark = assembly.GetCustomAttribute<AssemblyTrademarkAttribute>().Trademark;
-            Copyright = assembly.GetCustomAttribute<AssemblyCopyrightAttribute>().Copyright;
+            Trademark = assembly.GetCustomAttribute<AssemblyTrademarkAttribute>()?.Trademark ?? string.Empty;
+            Copyright = assembly.GetCustomAttribute<AssemblyCopyrightAttribute>()?.Copyright ?? string.Empty;
             IsVALNOTRO = string.Equals(Trademark, "VALNOTRO", StringComparison.OrdinalIgnoreCase);
             IsVALNOTRO360 = Trademark.Equals("VALNOTRO360", StringComparison.OrdinalIgnoreCase);
             IsMicroStore = string.Equals(Trademark, "MicroStore", StringComparison.OrdinalIgnoreCase);

@@ -18,7 +18,7 @@ namespace Windows4FendaToFileRepair.Dialogs
         {
             MessengerInstance.Send($"{DataReportHelpers.EVENT_WHATS_NEW_CLICK}||{homeAddress.Text}");
             DataStatisticsUtils.CollectDataEvent(DataReportHelpers.EVENT_WHATS_NEW_CLICK,this.GetType().ToString());
-            MessengerInstance.WindowManager.ShowWindow<MainVM>(new MainWindow());
+            MessengerInstance.WindowManager.ShowWindow<ViewModels.MainWindowVM>(new MainWindow());
         }
 
         private void RequestNavigateClick(object sender, RoutedEventArgs e)
