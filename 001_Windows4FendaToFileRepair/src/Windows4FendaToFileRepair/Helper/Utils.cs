@@ -5,14 +5,13 @@ namespace Windows4FendaToFileRepair.Helper
     public static class Utils
     {
         /// <summary>
-        /// Opens a web address in the default browser; an empty address opens nothing.
+        /// Opens a web address in the default browser
         /// </summary>
         public static void LoadTxFormSafeUrl(string url)
         {
-            if (!string.IsNullOrWhiteSpace(url))
-            {
-                Process.Start(new ProcessStartInfo(url) { UseShellExecute = true });
-            }
+            if (string.IsNullOrWhiteSpace(url))
+                return;
+            Process.Start(new ProcessStartInfo(url) { UseShellExecute = true });
         }
     }
 }

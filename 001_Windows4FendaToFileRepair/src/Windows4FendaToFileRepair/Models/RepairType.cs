@@ -22,6 +22,20 @@ public enum RepairType : byte
 	HistoryRepair,
 	File,
 	Excel,
+	GoogleDrive,
+	GoProVideo,
+	DroneVideo,
+	DemoPhotoRepair,
+	DemoVideoRepair,
+	DemoAudioRepair,
+	EpubRepair,
+	WordRepair,
+	ExcelRepair,
 	ExtractKey,
-	EmptyFolderClear
+	EmptyFolderClear,
+	Video = VideoRepair,
+	Image = PhotoRepair,
+	Photo = PhotoRepair,
+	Doc = DocRepair,
+	Audio = AudioRepair
 }
