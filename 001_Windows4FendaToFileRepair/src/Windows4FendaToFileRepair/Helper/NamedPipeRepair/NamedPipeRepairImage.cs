@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Windows;
 using Windows4FendaToFileRepair.Models;
-using static Windows4FendaToFileRepair.Helper.Const;
 
 namespace Windows4FendaToFileRepair.Helper
 {
@@ -228,7 +226,7 @@ namespace Windows4FendaToFileRepair.Helper
             }
         }
 
-        private int CopySampleMeta(string sampleFile, string corruptedFile)
+        internal static int CopySampleMeta(string sampleFile, string corruptedFile)
         {
             int result = 0;
             try
