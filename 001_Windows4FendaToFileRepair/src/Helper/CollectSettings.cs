@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Newtonsoft.Json;
 
 namespace Windows4FendaToFileRepair.Helper
 {
@@ -133,5 +134,17 @@ namespace Windows4FendaToFileRepair.Helper
 				collectEvents = value;
 			}
 		}
+
+		/// <summary>
+		/// The file settings by collect type name.
+		/// </summary>
+		[JsonIgnore]
+		public Dictionary<string, FileSettings> History => new Dictionary<string, FileSettings>
+		{
+			{ nameof(CollectType.Video), videoSettings },
+			{ nameof(CollectType.Photo), photoSettings },
+			{ nameof(CollectType.Document), documentSettings },
+			{ nameof(CollectType.Audio), audioSettings }
+		};
 	}
 }

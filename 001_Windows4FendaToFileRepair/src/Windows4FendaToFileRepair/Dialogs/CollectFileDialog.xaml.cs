@@ -5,6 +5,7 @@ using System.IO;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
+using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
 using CYSAREX.Language;
 using TS.MvvmLight.Common.Messenger;
@@ -32,20 +33,20 @@ namespace Windows4FendaToFileRepair.Dialogs
             };
             if (UpdaterCLR.Updater.AppUpdateVersion() == null) dialog.IsNeedTipToggleButton.Visibility = Visibility.Collapsed;
             dialog.ShowDialog();
-            WindowConfig.writeConfigBool(Constants.CollectType, dialog.IsNeedTipToggleButton.IsChecked != true);
+            AppConfigHelper.Instance.SetAppSettingValue(Constants.CollectType, (dialog.IsNeedTipToggleButton.IsChecked != true).ToString());
         }
 
         #region 点击事件
         private void OkButton_OnClick(object sender, RoutedEventArgs e)
         {
-            var os = OsUtils.GetPlatform();
+            var os = Environment.OSVersion.Platform;
             if (os == PlatformID.Win32NT || os == PlatformID.MacOSX)
             {
                 DataStatisticsUtils.CollectDataEvent(DataReportHelpers.EVENT_CLICK_COLLECT_BUTTON);
                 string collectDir;
                 if (os == PlatformID.Win32NT)
                 {
-                    collectDir = $@"{FileUtils.TempDirectory()}\4ddig\FileRepair\";
+                    collectDir = $@"{Path.GetTempPath()}\4ddig\FileRepair\";
                 }
                 else
                 {

@@ -53,7 +53,7 @@ namespace Windows4FendaToFileRepair.Helper
 		{
 			get
 			{
-				return null;
+				return GetAppSettingValue(nameof(OpenRegisterAddress), _openRegisterAddress);
 			}
 			set
 			{
