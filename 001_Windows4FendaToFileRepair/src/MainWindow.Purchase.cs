@@ -1,4 +1,3 @@
-using System.Windows;
 using Windows4FendaToFileRepair.Helper;
 
 namespace Windows4FendaToFileRepair
@@ -8,7 +7,7 @@ namespace Windows4FendaToFileRepair
     /// </summary>
     public partial class MainWindow
     {
-        public static MainWindow Instance => Application.Current?.MainWindow as MainWindow;
+        public static MainWindow Instance => _instance;
 
         public PurchaseViewModel PurchaseViewModel { get; } = new PurchaseViewModel();
 
