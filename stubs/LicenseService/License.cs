@@ -1,5 +1,5 @@
-// Stand-in for the maker's licence, account and purchase service. It answers unpaid, logged out and
-// no credits, and refuses every activation (a purchase or a sign-in). Only a test may set another state.
+// Stand-in for the maker's licence, account and purchase service. It answers unpaid and logged out (so no
+// credits or VIP resources), and refuses to activate any bought goods. Only a test may set another state.
 namespace LicenseService
 {
     public static class License
@@ -8,10 +8,8 @@ namespace LicenseService
 
         public static bool IsLogin { get; private set; }
 
-        public static int Credits { get; private set; }
-
         /// <summary>
-        /// Activates the goods of a purchase or a sign-in: the service refuses every one.
+        /// Activates bought goods: the service refuses every activation.
         /// </summary>
         public static bool Activate(string goods)
         {
@@ -19,11 +17,10 @@ namespace LicenseService
         }
 
         // Test hook: nothing in the program can reach it.
-        internal static void SetForTest(bool isPaid, bool isLogin, int credits)
+        internal static void SetForTest(bool isPaid, bool isLogin)
         {
             IsPaid = isPaid;
             IsLogin = isLogin;
-            Credits = credits;
         }
     }
 }

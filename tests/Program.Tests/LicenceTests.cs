@@ -26,7 +26,7 @@ namespace Program.Tests
         [Fact]
         public void PaidStateReads_FollowTheStandIn()
         {
-            License.SetForTest(true, true, 0);
+            License.SetForTest(true, true);
             try
             {
                 Assert.True(UserHelper.IsProLicense);
@@ -37,7 +37,7 @@ namespace Program.Tests
             }
             finally
             {
-                License.SetForTest(false, false, 0);
+                License.SetForTest(false, false);
             }
         }
     }
