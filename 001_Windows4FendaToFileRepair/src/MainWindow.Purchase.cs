@@ -1,3 +1,5 @@
+using System.ComponentModel;
+using Windows4FendaToFileRepair.Dialogs;
 using Windows4FendaToFileRepair.Helper;
 
 namespace Windows4FendaToFileRepair
@@ -25,6 +27,16 @@ namespace Windows4FendaToFileRepair
         public void OpenPurchasePage(PurchaseExtentSource currentPurchaseExtentSource, object sender)
         {
             PurchaseViewModel.InitGoodsInfos(ProductLinkType.Web, UpgradeServiceType.BuyButton);
+        }
+
+        // An unpaid user leaving the program is offered the purchase once more.
+        protected override void OnClosing(CancelEventArgs e)
+        {
+            if (!UserHelper.IsProLicense)
+            {
+                CloseDialog.ShowDialog(Title, null, Icon);
+            }
+            base.OnClosing(e);
         }
 
         public void Start_GAIdentification()
