@@ -22,6 +22,34 @@ namespace Windows4FendaToFileRepair.Models
         /// 当前修复类型下该格式是否可用。
         /// </summary>
         public bool IsEnabled { get; set; }
+
+        // The options as the callers name them; KeepOriginalFormat converts nothing.
+        public static readonly ExportConvertFormatOption KeepOriginalFormat = Of(RepairExportConvertFormat.None), MP4 = Of(RepairExportConvertFormat.MP4),
+            AVI = Of(RepairExportConvertFormat.AVI), W4V = Of(RepairExportConvertFormat.W4V), WMV = Of(RepairExportConvertFormat.WMV),
+            MKV = Of(RepairExportConvertFormat.MKV), MOV = Of(RepairExportConvertFormat.MOV), MP4H265 = Of(RepairExportConvertFormat.MP4H265),
+            MP4AV1 = Of(RepairExportConvertFormat.MP4AV1), JPG = Of(RepairExportConvertFormat.JPG), JPEG = Of(RepairExportConvertFormat.JPEG),
+            PNG = Of(RepairExportConvertFormat.PNG), BMP = Of(RepairExportConvertFormat.BMP), WAV = Of(RepairExportConvertFormat.WAV),
+            MP3 = Of(RepairExportConvertFormat.MP3);
+
+        private static ExportConvertFormatOption Of(RepairExportConvertFormat format) =>
+            RepairExportConvertFormatHelper.CreateOptions(new[] { format })[0];
+
+        public override bool Equals(object obj) => obj is ExportConvertFormatOption other && other.Format == Format;
+
+        public override int GetHashCode() => Format.GetHashCode();
+    }
+
+    /// <summary>
+    /// Every format that an export can convert to
+    /// </summary>
+    public static class ExportConvertFormats
+    {
+        public static List<RepairExportConvertFormat> ExportFormats { get; } = new List<RepairExportConvertFormat>
+        {
+            RepairExportConvertFormat.None, RepairExportConvertFormat.MP4, RepairExportConvertFormat.MOV, RepairExportConvertFormat.AVI,
+            RepairExportConvertFormat.MKV, RepairExportConvertFormat.JPG, RepairExportConvertFormat.PNG, RepairExportConvertFormat.WEBP,
+            RepairExportConvertFormat.MP3, RepairExportConvertFormat.WAV
+        };
     }
 
     /// <summary>
@@ -67,6 +95,11 @@ namespace Windows4FendaToFileRepair.Models
         public static string GetExtension(RepairExportConvertFormat format)
         {
             return format.ToString().ToLowerInvariant();
+        }
+
+        public static string GetRepairEnumDescribe(this RepairExportConvertFormat format)
+        {
+            return GetExtension(format).ToUpperInvariant();
         }
     }
 

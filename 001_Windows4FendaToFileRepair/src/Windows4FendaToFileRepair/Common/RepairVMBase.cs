@@ -14,7 +14,6 @@ using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
 using Windows4FendaToFileRepair.ViewModels;
 using NLog;
-using NLog.Fluent;
 
 namespace Windows4FendaToFileRepair.ViewModels
 {
@@ -475,6 +474,17 @@ namespace Windows4FendaToFileRepair.ViewModels
         /// </summary>
         protected virtual void OnPageLoaded()
         {
+            FullList.CollectionChanged -= FullListOnCollectionChanged;
+            FullList.CollectionChanged += FullListOnCollectionChanged;
+            _repairViewModelController.VmEvent -= RepairViewModelControllerOnVmEvent;
+            _repairViewModelController.VmEvent += RepairViewModelControllerOnVmEvent;
+            // TMPHACK: the history VM comes from the locator once ViewModelLocator is in the build:
+            // _repairHistoryVm ??= ((ViewModelLocator)Application.Current.Resources["Locator"]).GetRepairHistory(RepairType);
+            _repairHistoryVm ??= new RepairHistoryVM(RepairType);
+            _repairHistoryVm.PropertyChanged -= RepairHistoryVmOnPropertyChanged;
+            _repairHistoryVm.PropertyChanged += RepairHistoryVmOnPropertyChanged;
+            _repairHistoryVm.SetRepairPage(this);
+
             //1.Trigger a request to directly get the status from the preloaded component
             PreloadAndDownLoader preLoader = PreloadAndDownLoader.Instance;
             if (preLoader != null && preLoader.FileResult == FileResult.Success)
@@ -568,6 +578,8 @@ namespace Windows4FendaToFileRepair.ViewModels
         {
             if (file is FileRepair fileRepair && File.Exists(fileRepair.FilePath))
             {
+                fileRepair = PrepareElementRepairFile(fileRepair, fileRepair.FilePath);
+                if (fileRepair == null) return;
                 var window = new WindowOverlayDialog
                 {
                     WindowStartupLocation = WindowStartupLocation.CenterScreen,
@@ -640,9 +652,9 @@ namespace Windows4FendaToFileRepair.ViewModels
                 _repairViewModelController.HandleFileAlreadyIntact(file);
             }
 
-            if (file.FileRepairState == EnumFileRepairState.Fail)
+            if (file.RepairStatus == RepairStatus.Failed)
             {
-                RepairGAController.NoRepairGAItem?.RecordFixFormatId(file.ConversionFormat);
+                RepairGAController.NoRepairGAItem?.RecordFixFormatId(file.SelectedExportConvertFormat);
             }
         }
 
@@ -651,7 +663,7 @@ namespace Windows4FendaToFileRepair.ViewModels
             if (noUse is FileRepair file)
             {
                 file.RecheckCounter = 0;
-                file.FileRepairState = EnumFileRepairState.NoRepair;
+                file.RepairStatus = RepairStatus.None;
                 //intact File that can be seen as having been parsed, but can be re-detected
                 file.JsonProcessStatus = FileParseState.PendingPreview;
                 
@@ -673,7 +685,7 @@ namespace Windows4FendaToFileRepair.ViewModels
         private void OnHistoryRepairEntry()
         {
             RepairGAController.NoRepairGAItem?.RecordRepair2XCount();
-            if (RepairHistoryVm.IsListAllClosed && RepairHistoryVm.RepairHistoryList != null)
+            if (RepairHistoryVm.IsListAllClosed && RepairHistoryVm.HistoryFiles != null)
                 _ = OnShowHistoryRepairList(CommonFlag.OnHistoryRepairEntryForceExpand);
             else
                 OnShowHistoryRepairList();
@@ -726,17 +738,17 @@ namespace Windows4FendaToFileRepair.ViewModels
 
                 var tempPath = Path.Combine(GetRepairTempDir(false),Path.GetFileName(file.FilePath));
                 if(!File.Exists(tempPath))
-                    TSManager.Instance.CopyFile(file.FilePath, tempPath, true);
+                    DirectoryHelper.CopyFile(file.FilePath, tempPath);
                 var tempDirInfos = new DirectoryInfo(tempPath);
                 tempDirInfos.Attributes &= ~FileAttributes.ReadOnly;
                 if (!RepairMode.Instance.IsSameStorage(mediaLabFilesDir))
                 {
                     string newPath = Path.Combine(mediaLabFilesDirNew, Path.GetFileName(file.FilePath));
                     if (!FileFuncHelper.CanWriteFileStream(newPath))
-                        TSManager.Instance.CopyFile(file.FilePath, newPath, true);
+                        DirectoryHelper.CopyFile(file.FilePath, newPath);
                     newPath = DangerousFileChecker.Instance.RenamePathForSpecialChars(newPath);//去掉不可用字符
                     file.FilePath = newPath;
-                    file.OutPath = RepairElementSavePath;
+                    file.OutputRepairPath = RepairElementSavePath;
                     OfflineManualRepairFile(file, tempPath);
                     return file;
                 }
@@ -755,7 +767,7 @@ namespace Windows4FendaToFileRepair.ViewModels
             }
             if (file.IsTemplateRepair)
             {
-                return FileRepair.Create(file.FilePath);
+                return new FileRepair(file.FilePath, file.RepairType);
             }
             return file;
         }

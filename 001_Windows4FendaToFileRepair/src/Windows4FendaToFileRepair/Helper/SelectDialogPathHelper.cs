@@ -8,6 +8,11 @@ namespace Windows4FendaToFileRepair.Helper
     {
         private static Dictionary<string, string> DialogPath = new Dictionary<string, string>();
 
+        static SelectDialogPathHelper()
+        {
+            InitDir();
+        }
+
         //桌面
         private static string Desktop
         {

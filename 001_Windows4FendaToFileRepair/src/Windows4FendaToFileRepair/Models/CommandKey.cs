@@ -6,5 +6,6 @@ namespace Windows4FendaToFileRepair.Models;
 public enum CommandKey
 {
 	OnShowExportConvertPop,
-	OnShowConvertExportHpop
+	OnShowConvertExportHpop,
+	OnShowRepairTypeTip
 }

@@ -11,5 +11,13 @@ public enum RepairExportConvertFormat : byte
 	PNG,
 	WEBP,
 	MP3,
-	WAV
+	WAV,
+	W4V,
+	WMV,
+	MP4H265,
+	MP4AV1,
+	JPEG,
+	BMP,
+	EpubUnpackage,
+	EpubPackage
 }

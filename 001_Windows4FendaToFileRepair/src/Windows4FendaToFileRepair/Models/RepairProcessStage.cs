@@ -5,5 +5,7 @@ public enum RepairProcessStage : byte
 	None,
 	AnalyzingFileStructure,
 	RestoringReadableContent,
-	VerifyingRepairResult
+	VerifyingRepairResult,
+	Repairing,
+	Cancelled
 }

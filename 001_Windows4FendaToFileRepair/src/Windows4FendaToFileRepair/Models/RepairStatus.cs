@@ -14,5 +14,6 @@ public enum RepairStatus
 	AdvanceSuccess = 0x40,
 	AdvanceFailed = 0x80,
 	Abort = 0x100,
-	AdvanceAbort = 0x200
+	AdvanceAbort = 0x200,
+	Completed = Success
 }

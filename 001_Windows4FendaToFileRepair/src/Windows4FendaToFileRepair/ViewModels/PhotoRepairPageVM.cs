@@ -1,9 +1,9 @@
-using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Win32;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using Windows4FendaToFileRepair.Controls;
+using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
 using Windows4FendaToFileRepair.Views;
 using System.Windows.Threading;
@@ -19,12 +19,18 @@ namespace Windows4FendaToFileRepair.ViewModels
     /// </list></summary>
     public class PhotoRepairPageVM : RepairVMBase
     {
+        public int RepairMode { get; set; }
+
+        public Dictionary<FileRepairType, int> RepairCountDict { get; set; }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public PhotoRepairPageVM() : base()
         {
+            RepairType = RepairType.PhotoRepair;
+            _repairViewModelController = new RepairViewModelController(RepairType);
             FileAdditons = new Dictionary<string, List<XtraFileAddition>>();
             this.Entity = RepairFileEntity.CreateInstance<RepairFileEntity>();
-            this.RepairCountDict = new Dictionary<RepairFileType, int>();
+            this.RepairCountDict = new Dictionary<FileRepairType, int>();
             RepairMode = MyConfig.Instance.Int_RepairMode;
         }
 

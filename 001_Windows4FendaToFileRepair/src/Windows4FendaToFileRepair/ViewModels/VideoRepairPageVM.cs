@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Windows4FendaToFileRepair.Controls;
+using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
 using Windows4FendaToFileRepair.Views;
 using System.Windows;
-using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Win32;
 using System.Windows.Threading;
 using System.Security.Policy;
@@ -17,9 +17,13 @@ namespace Windows4FendaToFileRepair.ViewModels
     /// <para>Hàm OnPageLoaded() được gọi khi trang sửa file video đã được tải xong.</para> </summary>
     public class VideoRepairPageVM : RepairVMBase
     {
+        public int RepairMode { get; set; }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public VideoRepairPageVM() : base()
         {
+            RepairType = RepairType.VideoRepair;
+            _repairViewModelController = new RepairViewModelController(RepairType);
             FileAdditons = new Dictionary<string, List<XtraFileAddition>>();
             this.Entity = RepairFileEntity.CreateInstance<RepairFileEntity>();
             this.RepairMode = MyConfig.Instance.Int_RepairMode;

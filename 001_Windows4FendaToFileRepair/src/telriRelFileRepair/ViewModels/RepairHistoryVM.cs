@@ -16,14 +16,16 @@ using System.Collections.Specialized;
 using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Properties;
 using System.Windows.Data;
+using System.Windows.Threading;
 using TS.MvvmLight.Command;
+using CYSAREX.Language;
 
 namespace Windows4FendaToFileRepair.ViewModels
 {
     /// <summary>
     /// 历史记录界面 vm
     /// </summary>
-    public class RepairHistoryVM : CommonVMBase<FileRepair>
+    public partial class RepairHistoryVM : CommonVMBase<FileRepair>
     {
         /// <summary>
         /// 侧边栏进入 history（告警：避免显示 _HistoryChangeCommon）
@@ -107,14 +109,14 @@ namespace Windows4FendaToFileRepair.ViewModels
         public bool IsShowGoToRepair
         {
             get => _isShowGoToRepair;
-            set => this.RaiseAndSetIfChanged(ref _isShowGoToRepair, value);
+            set => this.SetValue(ref _isShowGoToRepair, value);
         }
 
 
         public ICollectionView FilteredHistoryFiles
         {
             get => _filteredHistoryFiles;
-            set => this.RaiseAndSetIfChanged(ref _filteredHistoryFiles, value);
+            set => this.SetValue(ref _filteredHistoryFiles, value);
         }
 
         /// <summary>
@@ -123,7 +125,7 @@ namespace Windows4FendaToFileRepair.ViewModels
         public ObservableCollection<HistoryRepairFilterItem> HistoryTypeFilters
         {
             get => _historyTypeFilters;
-            set => this.RaiseAndSetIfChanged(ref _historyTypeFilters, value);
+            set => this.SetValue(ref _historyTypeFilters, value);
         }
 
         public HistoryRepairFilterItem SelectedHistoryTypeFilter
@@ -131,7 +133,7 @@ namespace Windows4FendaToFileRepair.ViewModels
             get => _selectedHistoryTypeFilter;
             set
             {
-                if (!this.RaiseAndSetIfChanged(ref _selectedHistoryTypeFilter, value))
+                if (!this.SetValue(ref _selectedHistoryTypeFilter, value))
                 {
                     return;
                 }
@@ -150,12 +152,12 @@ namespace Windows4FendaToFileRepair.ViewModels
             get => selectedAllExportConvertFormat;
             set
             {
-                if (!this.RaiseAndSetIfChanged(ref selectedAllExportConvertFormat, value))
+                if (!this.SetValue(ref selectedAllExportConvertFormat, value))
                 {
                     return;
                 }
 
-                SettingUnit.CurrentUser.LastSelectedRepairExportConvertFormat = value;
+                RepairExportBoxHelper.Instance.FormatValueKey = value;
             }
         }
         public int CheckedCount
@@ -163,7 +165,7 @@ namespace Windows4FendaToFileRepair.ViewModels
             get => checkedCount;
             set
             {
-                if (!this.RaiseAndSetIfChanged<int>(ref checkedCount, value))
+                if (!this.SetValue(ref checkedCount, value))
                     return;
 
             }
@@ -174,13 +176,16 @@ namespace Windows4FendaToFileRepair.ViewModels
             get => this.isCheckedAll;
             set
             {
-                this.RaiseAndSetIfChanged(ref isCheckedAll, value);
+                this.SetValue(ref isCheckedAll, value);
             }
         }
 
         public RepairHistoryVM(RepairType repairType)
         {
-            this.repairType = repairType;
+            this.RepairType = repairType;
+            FileRepairMgr.Event += FileRepairs_OnValueChanged;
+            _attachDebounceTimer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(200) };
+            _attachDebounceTimer.Tick += (s, e) => AttachPendingRepairEntities();
             ExecuteRemoveFile = new DelegateCommand<object>(ExecuteRemoveFileMethod);
             ExecuteRemoveAllFiles = new DelegateCommand(ExecuteRemoveAllFilesMethod);
             ExecuteCheckChanged = new DelegateCommand<object>(ExecuteCheckChangedMethod);
@@ -296,7 +301,7 @@ namespace Windows4FendaToFileRepair.ViewModels
                 return;
             }
 
-            FileRepairMgr.DeleteAllFileByRepairType(repairType);
+            FileRepairMgr.DeleteAllFileByRepairType(RepairType);
 
             OnPageLoaded();
         }
@@ -377,13 +382,11 @@ namespace Windows4FendaToFileRepair.ViewModels
             {
                 case RepairType.Photo:
                     // 获取 photovm
-                    RepairPhotosWindow window = (RepairPhotosWindow)this.CenterWindowVM.Window;
-                    return window.vm;
+                    return _gotoRepairVMBase;
                 case RepairType.Video:
                     // 获取 vidoe vm
                     // 先发送给 vm 响应 往 预览页面跳 
-                    var window1 = (RepairVideoWindow)this.CenterWindowVM.Window;
-                    return window1.vm;
+                    return _gotoRepairVMBase;
                 case RepairType.Word:
                     break;
                 case RepairType.EXCEL:
@@ -397,8 +400,7 @@ namespace Windows4FendaToFileRepair.ViewModels
                 case RepairType.Audio:
                     // 获取 audio vm
                     // 先发送给 vm 响应 往 预览页面跳 
-                    var window4 = (RepairAudioWindow)this.CenterWindowVM.Window;
-                    return window4.vm;
+                    return _gotoRepairVMBase;
                 case RepairType.PDF:
                     break;
                 default:
@@ -472,7 +474,7 @@ namespace Windows4FendaToFileRepair.ViewModels
 
         RepairVMBase GetGotoVMBase()
         {
-            switch (this.repairType)
+            switch (this.RepairType)
             {
                 case RepairType.Color:
                     break;
@@ -480,13 +482,11 @@ namespace Windows4FendaToFileRepair.ViewModels
                     break;
                 case RepairType.Photo:
                     // 获取 photovm
-                    RepairPhotosWindow window = (RepairPhotosWindow)this.CenterWindowVM.Window;
-                    return window.vm;
+                    return _gotoRepairVMBase;
                 case RepairType.Video:
                     // 获取 vidoe vm
                     // 先发送给 vm 响应 往 预览页面跳 
-                    var window1 = (RepairVideoWindow)this.CenterWindowVM.Window;
-                    return window1.vm;
+                    return _gotoRepairVMBase;
                 case RepairType.Word:
                     break;
                 case RepairType.EXCEL:
@@ -606,14 +606,7 @@ namespace Windows4FendaToFileRepair.ViewModels
         // 前往指定的修复项
         private void ExecuteGoToRepairMethod(object param)
         {
-            if (this._gotoRepairVMBase is PhotosRepairVM vm)
-            {
-                this.CenterWindowVM.SelectedIndex = getThisVMsIndex - 1;
-                vm.SelectedTabIndex = 0;
-                return;
-            }
-
-            this.CenterWindowVM.SelectedIndex = this.getThisVMsIndex - 1;
+            this._gotoRepairVMBase?.ExecuteHideHistoryRepairList.Execute();
         }
 
         /// <summary>
@@ -635,7 +628,7 @@ namespace Windows4FendaToFileRepair.ViewModels
 
             var title = LanguageManager.Message.ResourceManager.GetString("Photo_SelectFolder_ToastMessageId73");
             // 打开文件夹对话框
-            var openFolderDialog = Common.Helper.ChooseFolderDialogHelper.NewDialog(title);
+            var openFolderDialog = new OpenFolderDialog { Title = title };
 
 
             if (openFolderDialog.ShowDialog() != true)
@@ -644,20 +637,13 @@ namespace Windows4FendaToFileRepair.ViewModels
             }
 
             var exportPath = openFolderDialog.FolderName;
-            var domainUrl = SettingUnit.AppConfig.APIDomain_TMP;
-            Dictionary<FileRepair, string> srcFiles = files.ToDictionary(x => x, s => s.availableFilePath);
+            Dictionary<FileRepair, string> srcFiles = files.ToDictionary(x => x, s => s.AvailableFilePath);
             Dictionary<FileRepair, string> destFiles = new Dictionary<FileRepair, string>();
-
-            var nextAction = GetPreViewNextActionFunc(this.repairType, domainUrl);
-            if (historySource == HistorySourceSidebar)
-            {
-                nextAction = null;
-            }
 
             files.ForEach(x => destFiles.Add(x, ""));
             if (isRadio)
             {
-                GA4DHelper.History_Export(FileRepairHelper.AddFileExtension(srcFiles.First().Key.fileName, srcFiles.First().Key.FileExtName));
+                GA4DHelper.History_Export(srcFiles.First().Key.FileName);
             }
             else
             {
@@ -665,17 +651,17 @@ namespace Windows4FendaToFileRepair.ViewModels
             }
 
             var contexts = files.Select(x => new List<object>() {
-                                FileRepairHelper.AddFileExtension(x.fileName, x.FileExtName),
-                                x.fileSize,
-                                Time2StrHelper.DateTime2Str(x.repairDateTime),
-                                x.convertDuration,
-                                Enum.GetName(typeof(RepairExportConvertFormat), x.convertFormat),
+                                x.FileName,
+                                x.FileSize,
+                                x.RepairDateTime.ToString("yyyy-MM-dd HH:mm:ss"),
+                                x.Duration,
+                                Enum.GetName(typeof(RepairExportConvertFormat), x.SelectedExportConvertFormat),
                             });
 
             ShowPanelPreview(destFiles, destFiles, isRadio, contexts);
             if (isRadio) // 单选 导出图片
             {
-                ExportRepairedFile.Export(destFiles.First(), selectedAllExportConvertFormat, exportPath, nextAction);
+                ExportRepairedFiles(destFiles, selectedAllExportConvertFormat, exportPath, files);
                 return;
             }
 
@@ -684,13 +670,13 @@ namespace Windows4FendaToFileRepair.ViewModels
             var file = files.FirstOrDefault();
             if (file != null)
             {
-                FileRepairTypeMessage row = FileRepairMgr.GetRepairTypeMessage(file.repairType);
+                FileRepairTypeMessage row = FileRepairMgr.GetRepairTypeMessage(file.RepairType);
                 mess = string.Format(LanguageManager.Message.ResourceManager.GetString("RepairVMBase_FilesRepairedSuccessfully_MessageId2"),
                     files.Count,
                     row.desc);
             }
 
-            ExportRepairedFiles(destFiles, this.selectedAllExportConvertFormat, exportPath, nextAction, files);
+            ExportRepairedFiles(destFiles, this.selectedAllExportConvertFormat, exportPath, files);
             ShowMessageInfo(mess);
         }
 
@@ -702,13 +688,9 @@ namespace Windows4FendaToFileRepair.ViewModels
             var filter = _selectedHistoryTypeFilter;
             return HistoryFiles.Where(e =>
                     filter?.RepairType == null
-                    || e.repairType == filter.RepairType.Value)
-                .Where(e => _historySource != HistorySourceSidebar || !e.History.Any(h =>
-                    string.Equals(h.URL, e.url, StringComparison.OrdinalIgnoreCase)
-                    && string.Equals(h.DownloadURL, e.downloadURL, StringComparison.OrdinalIgnoreCase)
-                    && string.Equals(h.PayUrl, e.buyUrl, StringComparison.OrdinalIgnoreCase))
-                || !string.IsNullOrEmpty(e.availableFileName)
-                || !string.IsNullOrEmpty(e.availableFilePath))
+                    || e.RepairType == filter.RepairType.Value)
+                .Where(e => _historySource != HistorySourceSidebar
+                || !string.IsNullOrEmpty(e.AvailableFilePath))
                 ?.ToList();
         }
 
@@ -742,13 +724,8 @@ namespace Windows4FendaToFileRepair.ViewModels
                     return false;
                 }
 
-                if (_historySource == HistorySourceSidebar && entity.History.Any(h =>
-                        string.Equals(h.URL, entity.url, StringComparison.OrdinalIgnoreCase)
-                        && string.Equals(h.DownloadURL, entity.downloadURL,
-                            StringComparison.OrdinalIgnoreCase)
-                        && string.Equals(h.PayUrl, entity.buyUrl, StringComparison.OrdinalIgnoreCase))
-                    && string.IsNullOrEmpty(entity.availableFileName)
-                    && string.IsNullOrEmpty(entity.availableFilePath))
+                if (_historySource == HistorySourceSidebar
+                    && string.IsNullOrEmpty(entity.AvailableFilePath))
                 {
                     return false;
                 }
@@ -759,7 +736,7 @@ namespace Windows4FendaToFileRepair.ViewModels
                     return true;
                 }
 
-                return entity.repairType == f.RepairType.Value;
+                return entity.RepairType == f.RepairType.Value;
             };
         }
 
@@ -838,7 +815,7 @@ namespace Windows4FendaToFileRepair.ViewModels
                 //侧边栏：该类型有效文件列表，只包含同类型文件
                 if (_historySource == HistorySourceSidebar)
                 {
-                    List<FileRepair> items = CommonFuction.HistorySidebarData(repairType);
+                    List<FileRepair> items = RepairHistoryStore.Instance.GetFiles(RepairType).ToList();
 
                     return items;
                 }
@@ -859,6 +836,7 @@ namespace Windows4FendaToFileRepair.ViewModels
         private void NotifyMoreHistoryVisible()
         {
             this.OnPropertyChanged(nameof(IsShowGoToRepair));
+            UpdateHasMoreHistoryAndNotify();
 
         }
 
@@ -866,15 +844,15 @@ namespace Windows4FendaToFileRepair.ViewModels
         {
             if (_historySource == HistorySourceHomeBottom)
             {
-                return SelectedHistoryTypeFilter?.RepairType ?? repairType;
+                return SelectedHistoryTypeFilter?.RepairType ?? RepairType;
             }
 
-            return repairType;
+            return RepairType;
         }
 
         private void RefreshCenterContent()
         {
-            CenterWindowVM?.MoreHistoryVisibilityChanged();
+            UpdateHasMoreHistoryAndNotify();
         }
 
 
@@ -901,31 +879,31 @@ namespace Windows4FendaToFileRepair.ViewModels
                 return;
             }
 
-            var ext = string.IsNullOrEmpty(file.availableFilePath)
+            var ext = string.IsNullOrEmpty(file.AvailableFilePath)
                 ? string.Empty
-                : Path.GetExtension(file.availableFilePath).ToLowerInvariant();
+                : Path.GetExtension(file.AvailableFilePath).ToLowerInvariant();
             if (!string.IsNullOrEmpty(ext) && !NeedShownExitArr.Contains(ext))
             {
-                if (file.HasGoodFState == false)
+                if (FileRepairHelper.IsTryRepair(file) == false)
                 {
                     ShowMessage(LanguageManager.Message.ResourceManager.GetString("RepairVMBase_FileInvalid_PleaseRepairFirst"));
                     return;
                 }
-                else if (file.HasBackupCopies == false)
+                else if (File.Exists(file.FilePath) == false)
                 {
                     ShowMessageInfo(LanguageManager.Message.ResourceManager.GetString("RepairVMBase_OriginalFileLost_ForbidPreview_MessageId1"));
                     return;
                 }
                 else
                 {
-                    if (file.IsBrokenHasBackupCopies == false)
+                    if (File.Exists(file.FilePath) == false)
                     {
                         ShowMessageInfo(LanguageManager.Message.ResourceManager.GetString("RepairVMBase_CurrentFileExistsBeforeRepair_TipsMessages"));
                     }
 
                     else
                     {
-                        if (CommonFuction.IsRepairedFileExsit(file) == false)
+                        if (File.Exists(file.AvailableFilePath) == false)
                         {
                             ShowMessageInfo(LanguageManager.Message.ResourceManager.GetString("RepairVMBase_RepairedFileAccidentallyDeleted_ReRepair_MessageId9"));
                             return;
@@ -945,8 +923,8 @@ namespace Windows4FendaToFileRepair.ViewModels
 
         private void GotoPreviewPage(string historySource, FileRepair fileRepair)
         {
-            string orignPath = fileRepair.filePath;
-            string fixFile = fileRepair.availableFilePath;
+            string orignPath = fileRepair.FilePath;
+            string fixFile = fileRepair.AvailableFilePath;
 
             if (orignPath == fixFile)
             {
@@ -955,8 +933,6 @@ namespace Windows4FendaToFileRepair.ViewModels
             }
 
             SaveHistoryPreviewContext(fileRepair);
-            ConvertVideo videoWindow = new ConvertVideo(orignPath, fixFile, historySource);
-            videoWindow.Show();
         }
 
 
@@ -964,18 +940,10 @@ namespace Windows4FendaToFileRepair.ViewModels
 
         private void ShowSelectConvertFormat(List<FileRepair> orign, Boolean isrd)
         {
-            var r = new RadioButtonPanelViewModel()
-            {
-                radioDataSource = getRadioItems(orign, isrd)
-            };
-            if (orign.Count > 1)
-            {
-                r.Title = LanguageManager.Message.ResourceManager.GetString("Video_SelecteExportForamt_ToastMessageId74");
-            }
 
             var title = LanguageManager.Message.ResourceManager.GetString("Common_SelectExportPath_MessageBoxTitle");
             // 打开文件夹对话框
-            var openFolderDialog = Common.Helper.ChooseFolderDialogHelper.NewDialog(title);
+            var openFolderDialog = new OpenFolderDialog { Title = title };
 
             if (openFolderDialog.ShowDialog() != true)
             {
@@ -983,8 +951,7 @@ namespace Windows4FendaToFileRepair.ViewModels
             }
 
             string folderPath = openFolderDialog.FolderName;
-            var windows = new SelectConvertFormatWindow(r);
-            windows.ShowDialog();
+            GlobalEvent.RaiseCommand(CommandKey.OnShowExportConvertPop);
             if (string.IsNullOrEmpty(folderPath))
             {
                 return;
@@ -1014,8 +981,7 @@ namespace Windows4FendaToFileRepair.ViewModels
 
         private void HandleRepairFailed(FileRepair file, string historySource)
         {
-            GA4DHelper.GaEvent_FileButtonRepairFailed("", "", file.filePath, file.repairType.ToString(), historySource);
-            CommonFuction.HandleEfficientRepairFailureWithTrack(file);
+            GA4DHelper.GaEvent_FileButtonRepairFailed("", "", file.FilePath, file.RepairType.ToString(), historySource);
             string mess = string.Format(LanguageManager.Message.ResourceManager.GetString("RepairVMBase_FilesRepairFailed_MessageId4"),
                 1);
             string messageContent = mess + LanguageManager.Message.ResourceManager.GetString("PhotosRepairVMBase_FAQContent_MessageId61");
@@ -1026,53 +992,19 @@ namespace Windows4FendaToFileRepair.ViewModels
 
             if (result == 1)
             {
-                // 跳转到 FAQ
-                CustomUri uri = new CustomUri(LanguageManager.Message.ResourceManager.GetString("H_CenterHelp"), LanguageManager.Message.ResourceManager.GetString("H_CenterHelp"),
-                    LanguageManager.Message.ResourceManager.GetString("Language_Common_FAQChapter"), "");
-
-                Web_CenterWindowVM web = new Web_CenterWindowVM();
                 // 前往帮助中心
-                string url = GlobalLink.GetFaqCenterNoticeUrl(GlobalResKeys.Link_FAQURL);
-                web.CommonUris.Add(uri);
-                web.CurrentUri = uri;
-                if (m_FAQ_Window == null)
-                {
-                    m_FAQ_Window = new FAQ_Window(url, web);
-                }
-                else
-                {
-                    m_FAQ_Window.updateUrl(url);
-                }
-
-                m_FAQ_Window.ShowDialog();
+                Utils.LoadTxFormSafeUrl(AppConfigHelper.Instance.GetAppSettingValue("Link_FAQURL", string.Empty));
             }
             else if (result == 2)
             {
                 // 反馈
-                FeedbackAction(file.repairType, file.filePath);
+                FeedbackHelper.ShowFeedback((long)FeedbackProduct.FendaToFileRepair);
             }
         }
 
         private void SaveExportSuccessLog(string newFilePath, string fileName, string fileSize, string fileFormat)
         {
-            HistoryUserLogManage.AddDraftStatus(
-                    HistoryUserLog.RepairExportStatus.Success,
-                    repairResultPath: newFilePath,
-                    fileName: fileName,
-                    exportFilePath: newFilePath,
-                    fileSize: fileSize,
-                    fileFormat: fileFormat
-                )
-                .ContinueWith(task =>
-                {
-                    if (task.Status == TaskStatus.RanToCompletion)
-                    {
-                        return HistoryUserLogManage.SaveCurrentAsync();
-                    }
-
-                    LogManager.Error($"保存修复结果日志失败:{task.Exception?.Flatten().ToString()}");
-                    return Task.FromResult(0);
-                });
+            NLog.LogManager.GetCurrentClassLogger().Info($"Exported {fileName} ({fileSize}, {fileFormat}) to {newFilePath}");
         }
 
         private void ConfirmRemoveHistory()
@@ -1088,8 +1020,7 @@ namespace Windows4FendaToFileRepair.ViewModels
             }
 
             //然后移除
-            Unregister(this);
-            OnDispose();
+            OnPageUnLoaded();
             // 移除时 防止时历史界面重新加载数据 导致显示成功按钮错误
             FileRepairMgr.Event -= FileRepairs_OnValueChanged;
         }

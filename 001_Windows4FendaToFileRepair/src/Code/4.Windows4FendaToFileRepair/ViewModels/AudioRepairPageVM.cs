@@ -1,4 +1,5 @@
 using TS.MvvmLight.Command;
+using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
 using RepairType = Windows4FendaToFileRepair.Models.RepairType;
 
@@ -9,6 +10,8 @@ namespace Windows4FendaToFileRepair.ViewModels
 
         public AudioRepairPageVM()
         {
+            RepairType = RepairType.AudioRepair;
+            _repairViewModelController = new RepairViewModelController(RepairType);
         }
 
         protected override void OnPageLoaded()

@@ -8,7 +8,6 @@ using Window = System.Windows.Window;
 using Windows4FendaToFileRepair.Models;
 using Application = System.Windows.Application;
 using MessageBox = System.Windows.MessageBox;
-using NotifyIcon = System.Windows.Forms.NotifyIcon;
 using Timer = System.Timers.Timer;
 using Windows4FendaToFileRepair.Helper;
 using FileInfo = System.IO.FileInfo;
@@ -20,6 +19,8 @@ namespace Windows4FendaToFileRepair.ViewModels
     {
         public DocRepairPageVM()
         {
+            RepairType = RepairType.DocRepair;
+            _repairViewModelController = new RepairViewModelController(RepairType);
         }
 
         protected override void OnPageLoaded()

@@ -551,5 +551,65 @@ namespace Windows4FendaToFileRepair.Models
             await FileRepairAgentSupportManager.Instance.SendData(this);
         }
 
+        #region Repair page, history and export
+
+        public FileRepair(string filePath, RepairType repairType)
+        {
+            Id = Guid.NewGuid();
+            FilePath = filePath;
+            RepairType = repairType;
+            FileSize = File.Exists(filePath) ? new FileInfo(filePath).Length : 0;
+        }
+
+        /// <summary>
+        /// Parse state of the file on the repair page
+        /// </summary>
+        public FileParseState JsonProcessStatus { get; set; }
+
+        public int RecheckCounter { get; set; }
+
+        /// <summary>
+        /// Folder that the repair or the export writes the file to
+        /// </summary>
+        public string OutputRepairPath { get; set; }
+
+        public bool IsUnauthorizedAccessOrFileInUse { get; set; }
+
+        /// <summary>
+        /// Repaired after a sample (template) file
+        /// </summary>
+        public bool IsTemplateRepair { get; set; }
+
+        /// <summary>
+        /// Where the file was exported to
+        /// </summary>
+        public string ExportAlbumPath { get; set; }
+
+        public bool ExportFix { get; set; }
+
+        /// <summary>
+        /// The file came with a folder: its export goes beside it
+        /// </summary>
+        public bool RepairFileFolder { get; set; }
+
+        /// <summary>
+        /// When the file was repaired (history)
+        /// </summary>
+        public DateTime RepairDateTime { get; set; }
+
+        /// <summary>
+        /// Whether the file's header lets it be exported (null: not known)
+        /// </summary>
+        public bool? IsHeadershowExport { get; set; }
+
+        public FilterResultType FilterResultType { get; set; }
+
+        /// <summary>
+        /// The repaired file
+        /// </summary>
+        public string AvailableFilePath => RepairFiles?.FirstOrDefault()?.FilePath;
+
+        #endregion
+
     }
 }

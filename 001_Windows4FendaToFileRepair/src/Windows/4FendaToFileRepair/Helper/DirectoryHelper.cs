@@ -31,7 +31,16 @@ namespace Windows4FendaToFileRepair.Helper
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static bool CopyFile(string sourceFile, string destFile)
 		{
-			return true;
+			try
+			{
+				System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(destFile));
+				System.IO.File.Copy(sourceFile, destFile, true);
+				return true;
+			}
+			catch (System.Exception e) when (e is System.IO.IOException || e is System.UnauthorizedAccessException)
+			{
+				return false;
+			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -83,7 +83,7 @@ namespace Windows4FendaToFileRepair.Helper
 			default:
 				return;
 			}
-			this.RemoveById(observableCollection, file.id);
+			this.RemoveById(observableCollection, file.Id);
 			this.Insert(observableCollection, file);
 		}
 
@@ -107,7 +107,7 @@ namespace Windows4FendaToFileRepair.Helper
 				return;
 			}
 			ObservableCollection<FileRepair> observableCollection = this.GetFiles(file.RepairType);
-			this.RemoveById(observableCollection, file.id);
+			this.RemoveById(observableCollection, file.Id);
 		}
 
 		public void RemoveAll(RepairType repairType)
@@ -121,7 +121,7 @@ namespace Windows4FendaToFileRepair.Helper
 
 		private void Insert(ObservableCollection<FileRepair> collection, FileRepair file)
 		{
-			if (!collection.Any((FileRepair item) => item.id == file.id))
+			if (!collection.Any((FileRepair item) => item.Id == file.Id))
 			{
 				collection.Insert(0, file);
 			}
@@ -129,7 +129,7 @@ namespace Windows4FendaToFileRepair.Helper
 
 		private void RemoveById(ObservableCollection<FileRepair> collection, Guid id)
 		{
-			foreach (FileRepair match in collection.Where((FileRepair item) => item.id == id).ToList())
+			foreach (FileRepair match in collection.Where((FileRepair item) => item.Id == id).ToList())
 			{
 				collection.Remove(match);
 			}

@@ -116,19 +116,19 @@ public partial class RepairViewModelController
 
     public bool IsVideoExportConvertFormat(FileExtension fileExtension)
     {
-        string extension = fileExtension.Extension;
+        string extension = "." + fileExtension.ToString().ToLower();
         return extension != null && extension.StartsWith(".av");
     }
 
     public bool IsPhotoExportConvertFormat(FileExtension fileExtension)
     {
-        string extension = fileExtension.Extension;
+        string extension = "." + fileExtension.ToString().ToLower();
         return extension != null && extension.StartsWith(".j");
     }
 
     public bool IsAudioExportConvertFormat(FileExtension fileExtension)
     {
-        string extension = fileExtension.Extension;
+        string extension = "." + fileExtension.ToString().ToLower();
         return extension != null && extension.StartsWith(".wav");
     }
 
