@@ -170,10 +170,7 @@ namespace Windows4FendaToFileRepair.ViewModels
         private void RepairViewModelControllerOnVmEvent(object sender, FileRepair file)
         {
             RepairAvailableStateController();
-            // The list shows the file's new state
-            int index = FullList.IndexOf(file);
-            if (index >= 0)
-                FullList[index] = file;
+            file.UpdateToDB();
         }
 
         /// <summary>

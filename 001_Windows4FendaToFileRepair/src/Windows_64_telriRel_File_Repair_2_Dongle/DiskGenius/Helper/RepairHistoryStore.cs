@@ -44,6 +44,7 @@ namespace Windows4FendaToFileRepair.Helper
 			case RepairType.WavPhoto:
 				return this.photoFiles;
 			case RepairType.WordRepair:
+			case RepairType.DocRepair:
 				return this.documentFiles;
 			case RepairType.AudioRepair:
 				return this.audioFiles;
@@ -75,6 +76,7 @@ namespace Windows4FendaToFileRepair.Helper
 				observableCollection = this.videoFiles;
 				break;
 			case RepairType.WordRepair:
+			case RepairType.DocRepair:
 				observableCollection = this.documentFiles;
 				break;
 			case RepairType.MailRepair:
@@ -100,6 +102,7 @@ namespace Windows4FendaToFileRepair.Helper
 			case RepairType.AudioRepair:
 			case RepairType.VideoRepair:
 			case RepairType.WordRepair:
+			case RepairType.DocRepair:
 			case RepairType.MailRepair:
 			case RepairType.ZipRepair:
 				break;
