@@ -19,6 +19,8 @@ namespace Windows4FendaToFileRepair.ViewModels
         private readonly AutoResetEvent autoResetEvent;
 
         private readonly CancellationTokenSource cancellationTokenSource;
+        // The thread that made the VM (the window's), which shows the progress
+        private readonly SynchronizationContext context = SynchronizationContext.Current;
         private List<FileRepair> files;
         private string exportConvertSaveTip;
         private bool isRadio;
@@ -87,27 +89,39 @@ namespace Windows4FendaToFileRepair.ViewModels
                         if (!success.IsSuccess)
                             NLogHelper.Info(string.Join("; ", success.Errors));
 
-                        return new ExportConvertResult { Success = success.IsSuccess };
+                        return new ExportConvertResult { IsSuccess = success.IsSuccess, OutputPath = outputPath };
+                    case RepairExportConvertFormat.None:
+                        File.Copy(inputPath, outputPath, true);
+                        return new ExportConvertResult { IsSuccess = true, OutputPath = outputPath };
+                    case RepairExportConvertFormat.JPG:
+                    case RepairExportConvertFormat.JPEG:
+                    case RepairExportConvertFormat.PNG:
+                    case RepairExportConvertFormat.BMP:
+                    case RepairExportConvertFormat.WEBP:
+                        var image = NamedPipeRepairImage.Instance.ConvertImage(inputPath, outputPath, RepairExportConvertFormatHelper.GetExtension(format));
+                        return new ExportConvertResult { IsSuccess = image?.err_code == 0, OutputPath = image?.outputPath };
                     default:
-                        return new ExportConvertResult { Success = false };
+                        // Video and audio formats
+                        var media = NamedPipeRepairVideo.Instance.ConvertVideo(inputPath, outputPath, RepairExportConvertFormatHelper.GetExtension(format));
+                        return new ExportConvertResult { IsSuccess = media?.err_code == 0, OutputPath = media?.outputPath };
                 }
             }
             catch (Exception ex)
             {
                 NLogHelper.Error(ex.ToString());
-                return new ExportConvertResult { Success = false };
+                return new ExportConvertResult { IsSuccess = false };
             }
         }
 
         // 获取导出格式
         private RepairExportConvertFormat GetExportFormat(FileRepair file)
         {
-            switch (FileExtension.SetFileExtension(file.ToString()))
+            switch (Path.GetExtension(file.FilePath).TrimStart('.').ToLower())
             {
                 case "epub":
                     return RepairExportConvertFormat.EpubUnpackage;
                 default:
-                    return RepairExportConvertFormat.EpubUnpackage;
+                    return file.SelectedExportConvertFormat;
             }
         }
 
@@ -117,7 +131,7 @@ namespace Windows4FendaToFileRepair.ViewModels
             try
             {
                 var filenameWithoutExt = Path.GetFileNameWithoutExtension(repaired.FileName);
-                var extension = FileExtension.SetFileExtension(filenameWithoutExt + ".epub");
+                var extension = Path.GetExtension(filenameWithoutExt + ".epub").TrimStart('.');
 
                 if (extension.ToLower() == "epub")
                     return true;
@@ -137,7 +151,7 @@ namespace Windows4FendaToFileRepair.ViewModels
             {
                 var state = new OutputPathState();
 
-                if (IsRadio || (original != null && !string.IsNullOrEmpty(original.FieType) && original.FieType.Contains("pdf")))
+                if (IsRadio || (original != null && !string.IsNullOrEmpty(original.Extension) && original.Extension.Contains("pdf")))
                 {
                     if (original != null && original.RepairFileFolder && !string.IsNullOrEmpty(scanDir))
                     {
@@ -197,7 +211,7 @@ namespace Windows4FendaToFileRepair.ViewModels
         //更新UI
         private void UpdateUIProgress(string fileName)
         {
-            Application.Current.Dispatcher.InvokeAsync(() => Status = $"{CONTENT.Executing}\"{fileName}\"");
+            Post(() => Status = $"{CONTENT.Executing}\"{fileName}\"");
         }
 
         protected override void OnLoaded()
@@ -257,9 +271,7 @@ namespace Windows4FendaToFileRepair.ViewModels
                     ConcurrentCheckFileAlbumPath();
 
                     //获取下一个导出任务
-                    foreach (var original in Files.Where(a =>
-                                 !string.IsNullOrEmpty(a.FieType) && (a.FieType.Contains("document") ||
-                                 a.FieType.Contains("ebook"))))
+                    foreach (var original in Files.Where(FileRepairHelper.IsTryRepair))
                     {
                         if (cancellationTokenSource.IsCancellationRequested)
                             break;
@@ -268,9 +280,7 @@ namespace Windows4FendaToFileRepair.ViewModels
                         original.ExportAlbumPath = default;
 
                         var format = GetExportFormat(original);
-                        foreach (var repaired in original.ExportFixs.Where(a =>
-                                     !string.IsNullOrEmpty(a.FieType) && (a.FieType.Contains("document") ||
-                                     a.FieType.Contains("ebook"))))
+                        foreach (var repaired in original.RepairFiles.Where(a => File.Exists(a.FilePath)))
                         {
                             if (cancellationTokenSource.IsCancellationRequested)
                                 break;
@@ -278,9 +288,9 @@ namespace Windows4FendaToFileRepair.ViewModels
                             if (!NeedsExportConvert(original, repaired, format)) continue;
                             repaired.ExportFix = true;
 
-                            var outputDir = repaired.Album;
+                            var outputDir = repaired.OutputRepairPath;
                             var albumDir = Settings.Default.SaveDirectory;
-                            var scanDir = original.FilePath.Substring(0, original.FilePath.LastIndexOf("\\"));
+                            var scanDir = Path.GetDirectoryName(original.FilePath);
 
                             var outputPath = GetOutputPath(original, repaired, outputDir, albumDir, scanDir, format);
                             if (outputPath == null)
@@ -326,21 +336,21 @@ namespace Windows4FendaToFileRepair.ViewModels
                             catch (Exception ex)
                             {
                                 NLogHelper.Error(ex.ToString());
-                                result = new ExportConvertResult { Success = false };
+                                result = new ExportConvertResult { IsSuccess = false };
                             }
 
-                            if (result != null && result.Success)
+                            if (result != null && result.IsSuccess)
                             {
-                                repaired.ExportAlbumPath = outputFilePath;
+                                repaired.ExportAlbumPath = result.OutputPath ?? outputFilePath;
                                 var str = string.IsNullOrWhiteSpace(repaired.ExportAlbumPath)
-                                    ? repaired.AlbumPath
+                                    ? repaired.FilePath
                                     : repaired.ExportAlbumPath;
                                 UpdateUIProgress(str);
                             }
                             else
                             {
                                 UpdateErrorStatus(repaired.FileName);
-                                repaired.Status = RepairStatus.Failed;
+                                repaired.RepairStatus = RepairStatus.Failed;
                             }
                         }
                     }
@@ -348,7 +358,7 @@ namespace Windows4FendaToFileRepair.ViewModels
                     //取消后停下任务
                     if (DoneNum >= Files.Count())
                     {
-                        Application.Current.Dispatcher.InvokeAsync(() =>
+                        Post(() =>
                         {
                             CancelInfosVisible = false;
                             CancelRepeatFilePath();
@@ -382,7 +392,7 @@ namespace Windows4FendaToFileRepair.ViewModels
 
                 if (RepairFinished != null)
                 {
-                    Application.Current.Dispatcher.InvokeAsync(
+                    Post(
                         () =>
                         {
                             TaskModeVisible = false;
@@ -402,7 +412,7 @@ namespace Windows4FendaToFileRepair.ViewModels
         // 修改错误信息
         private void UpdateErrorStatus(string fileName)
         {
-            Application.Current.Dispatcher.InvokeAsync(() =>
+            Post(() =>
             {
                 ErrorNum++;
                 DoneNum++;
@@ -425,13 +435,13 @@ namespace Windows4FendaToFileRepair.ViewModels
             foreach (var item in Files)
             {
                 var albumDir = Settings.Default.SaveDirectory ??
-                               Path.GetDirectoryName(item.AlbumPath ?? item.FilePath);
+                               Path.GetDirectoryName(item.ExportAlbumPath ?? item.FilePath);
 
                 if (!Directory.Exists(albumDir))
                     Directory.CreateDirectory(albumDir);
 
-                if (item.Status == RepairStatus.Failed ||
-                    string.IsNullOrWhiteSpace(item.ExportPath))
+                if (item.RepairStatus == RepairStatus.Failed ||
+                    string.IsNullOrWhiteSpace(item.ExportAlbumPath))
                     continue;
 
                 var name = Path.GetFileNameWithoutExtension(item.FileName);
@@ -439,6 +449,14 @@ namespace Windows4FendaToFileRepair.ViewModels
                 var tempPath = Path.Combine(albumDir, $"{name}{ext}");
                 GetRepeatFilePath(tempPath);
             }
+        }
+
+        private void Post(Action action)
+        {
+            if (context == null)
+                action();
+            else
+                context.Post(_ => action(), null);
         }
 
         private sealed class OutputPathState

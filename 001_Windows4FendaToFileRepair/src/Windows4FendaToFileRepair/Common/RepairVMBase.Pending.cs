@@ -1,7 +1,7 @@
 // TMPHACK: stand-ins for what other parts bring, so that the repair pages build until they land.
 // Remove each one when its own file is in the build:
 // AiExpandPageVM (AI pages), GARepairFile, FeedbackHelper and UserHelper (analytics, feedback and licence),
-// WindowOverlayDialog and UCAdvanceRepairResult (repair screens), MainWindow.GetInstance (main window).
+// WindowOverlayDialog and UCAdvanceRepairResult (repair screens), FileRepairType (engines).
 using System.Windows;
 using System.Windows.Controls;
 using Windows4FendaToFileRepair.Models;
@@ -57,13 +57,5 @@ namespace Windows4FendaToFileRepair.Helper
         public RepairStatus CurrentFileManualRepairState { get; set; }
 
         public Window WindowContent { get; set; }
-    }
-}
-
-namespace Windows4FendaToFileRepair
-{
-    public partial class MainWindow
-    {
-        public static MainWindow GetInstance() => (MainWindow)Application.Current.MainWindow;
     }
 }

@@ -6,7 +6,9 @@ namespace Windows4FendaToFileRepair.Models
     {
         public AdvanceVideoRepair(FileRepair file, FileRepair exampleFileRepair)
         {
-            
+            ExtensionCompare = string.Equals(file.Extension, exampleFileRepair.Extension, System.StringComparison.OrdinalIgnoreCase);
+            ResolutionCompare = file.Resolution == exampleFileRepair.Resolution;
+            FileEncodingCompare = file.FileEncoding == exampleFileRepair.FileEncoding;
         }
 
         /// <summary>
