@@ -1,0 +1,185 @@
+using System;
+using System.Buffers.Binary;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using Windows4FendaToFileRepair.Helper;
+using Windows4FendaToFileRepair.Models;
+using Windows4FendaToFileRepair.ViewModels;
+using Xunit;
+
+// The repair pages' tests serve the engines' pipes of this process: no other test may use them meanwhile.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// The repair pages as the program joins them: add, repair through the engine, save.
+    /// </summary>
+    public class RepairTests : IDisposable
+    {
+        private readonly string _dir = Directory.CreateTempSubdirectory("repair").FullName;
+
+        public void Dispose()
+        {
+            Directory.Delete(_dir, true);
+        }
+
+        [Fact]
+        public async Task PhotoRepair_AddRepairAndSaveConverted_ThroughTheImageEngine()
+        {
+            var engine = NamedPipeRepairImage.Instance;
+            var worker = Task.Run(() => RepairWorker.Serve(engine.WritePipeName, engine.ReadPipeName));
+            try
+            {
+                var vm = new PhotoRepairPageVM();
+                // A JPEG without its end
+                vm.OnAutoAddFile(new List<string> { Write("cut.jpg", new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 0, 0x10, 0x4A, 0x46, 0x49, 0x46, 0, 1, 1, 0, 0, 1, 0, 1, 0, 0 }) });
+                var file = Assert.Single(vm.FullList);
+
+                await Repair(vm, file);
+                Assert.Equal(RepairStatus.Success, file.RepairStatus);
+                Assert.Contains(RepairHealthIssueType.ImageDataIncomplete, file.BeforeRepairHealthReport.DisplayIssues);
+                Assert.True(File.Exists(file.AvailableFilePath));
+                Assert.Contains(file, FileRepairMgr.GetAll());
+
+                var saved = await Save(file, RepairExportConvertFormat.PNG);
+                Assert.Equal(".png", Path.GetExtension(saved));
+                Assert.Equal(File.ReadAllBytes(file.FilePath), File.ReadAllBytes(saved));
+            }
+            finally
+            {
+                engine.NamePipeDispose();
+                await worker.WaitAsync(TimeSpan.FromSeconds(5));
+            }
+        }
+
+        [Fact]
+        public async Task VideoRepair_AddRepairAndSave_ThroughTheVideoEngine()
+        {
+            var engine = NamedPipeRepairVideo.Instance;
+            var worker = Task.Run(() => RepairWorker.Serve(engine.WritePipeName, engine.ReadPipeName));
+            try
+            {
+                var vm = new VideoRepairPageVM();
+                vm.OnAutoAddFile(new List<string> { Write("clip.mp4", Mp4WithoutHeader(2000)) });
+                var file = Assert.Single(vm.FullList);
+
+                await Repair(vm, file);
+                Assert.Equal(RepairStatus.Success, file.RepairStatus);
+                Assert.Contains(RepairHealthIssueType.VideoHeaderCorrupt, file.BeforeRepairHealthReport.DisplayIssues);
+                Assert.EndsWith("clip_repaired.mp4", file.AvailableFilePath);
+
+                var saved = await Save(file, RepairExportConvertFormat.None);
+                Assert.Equal(File.ReadAllBytes(file.FilePath), File.ReadAllBytes(saved));
+            }
+            finally
+            {
+                engine.NamePipeDispose();
+                await worker.WaitAsync(TimeSpan.FromSeconds(5));
+            }
+        }
+
+        [Fact]
+        public void EachPage_TakesItsFormatsAndRefusesOthersWithItsSupportedTypes()
+        {
+            var pages = new (RepairVMBase Page, string Taken, string Refused)[]
+            {
+                (new VideoRepairPageVM(), "a.mov", "b.jpg"),
+                (new PhotoRepairPageVM(), "a.JPG", "b.mp4"),
+                (new DocRepairPageVM(), "a.docx", "b.mp3"),
+                (new AudioRepairPageVM(), "a.mp3", "b.docx")
+            };
+            var commands = new List<CommandKey>();
+            Action<CommandKey> onCommand = commands.Add;
+            GlobalEvent.Command += onCommand;
+            try
+            {
+                foreach (var (page, taken, refused) in pages)
+                {
+                    commands.Clear();
+                    page.OnAutoAddFile(new List<string> { Write(taken, new byte[] { 1 }), Write(refused, new byte[] { 1 }) });
+                    Assert.Equal(Path.Combine(_dir, taken), Assert.Single(page.FullList).FilePath);
+                    Assert.Equal(CommandKey.OnShowRepairTypeTip, Assert.Single(commands));
+                    Assert.Contains(Path.GetExtension(taken), page.SupportFormat, StringComparison.OrdinalIgnoreCase);
+
+                    // The same file again, or a missing one, adds nothing
+                    page.OnAutoAddFile(new List<string> { Path.Combine(_dir, taken), Path.Combine(_dir, "missing" + Path.GetExtension(taken)) });
+                    Assert.Single(page.FullList);
+                }
+            }
+            finally
+            {
+                GlobalEvent.Command -= onCommand;
+            }
+        }
+
+        [Fact]
+        public void Save_NeedsARepairedFile_AndTheFreeVersionMeetsTheBuyPrompt()
+        {
+            var vm = new PhotoRepairPageVM();
+            vm.OnAutoAddFile(new List<string> { Write("photo.jpg", new byte[] { 1 }) });
+            ICommand exportAll = vm.ExecuteExportAll;
+
+            exportAll.Execute(null);
+            Assert.False(vm.IsShowBuyToast);
+
+            var file = vm.FullList[0];
+            file.RepairStatus = RepairStatus.Success;
+            file.RepairFiles = new List<FileRepair> { new FileRepair(file.FilePath, RepairType.PhotoRepair) };
+            exportAll.Execute(null);
+            Assert.True(vm.IsShowBuyToast);
+            Assert.False(vm.IsRegistered);
+            Assert.Null(vm.ExportProgressVM);
+        }
+
+        /// <summary>
+        /// Repair all, as the page's button does, until the file's repair ends
+        /// </summary>
+        private static async Task Repair(RepairVMBase vm, FileRepair file)
+        {
+            ((ICommand)vm.ExecuteStartRepair).Execute(null);
+            for (int i = 0; i < 200 && (file.RepairStatus == RepairStatus.None || file.RepairStatus == RepairStatus.Repairing); i++)
+                await Task.Delay(50);
+        }
+
+        /// <summary>
+        /// The save after the folder is chosen: the export in the format, as the page starts it
+        /// </summary>
+        private async Task<string> Save(FileRepair file, RepairExportConvertFormat format)
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(_dir, "saved")).FullName;
+            FileRepairHelper.PrepareExport(new[] { file }, folder, format);
+            var export = new ExportProgressVM { Files = new List<FileRepair> { file }, IsRadio = true };
+            var finished = new TaskCompletionSource();
+            export.RepairFinished = (s, files) => finished.TrySetResult();
+            ((ICommand)export.ExecuteLoaded).Execute(null);
+            await finished.Task.WaitAsync(TimeSpan.FromSeconds(10));
+            var saved = file.RepairFiles[0].ExportAlbumPath;
+            Assert.Equal(folder, Path.GetDirectoryName(saved));
+            return saved;
+        }
+
+        private string Write(string name, byte[] data)
+        {
+            var path = Path.Combine(_dir, name);
+            File.WriteAllBytes(path, data);
+            return path;
+        }
+
+        /// <summary>
+        /// An MP4 whose header (ftyp) is lost: the movie box with its duration (timescale 1000) only
+        /// </summary>
+        private static byte[] Mp4WithoutHeader(int durationMs)
+        {
+            var data = new byte[8 + 108];
+            Encoding.ASCII.GetBytes("\0\0\0\u0074moov\0\0\0\u006cmvhd").CopyTo(data, 0);
+            BinaryPrimitives.WriteUInt32BigEndian(data.AsSpan(8 + 20), 1000);
+            BinaryPrimitives.WriteUInt32BigEndian(data.AsSpan(8 + 24), (uint)durationMs);
+            return data;
+        }
+    }
+}
