@@ -1,7 +1,7 @@
 // TMPHACK: stand-ins for what other parts bring, so that the repair pages build until they land.
 // Remove each one when its own file is in the build:
 // AiExpandPageVM (AI pages), GARepairFile, FeedbackHelper and UserHelper (analytics, feedback and licence),
-// WindowOverlayDialog and UCAdvanceRepairResult (repair screens), FileRepairType (engines).
+// WindowOverlayDialog and UCAdvanceRepairResult (repair screens).
 using System.Windows;
 using System.Windows.Controls;
 using Windows4FendaToFileRepair.Models;
@@ -17,11 +17,6 @@ namespace Windows4FendaToFileRepair.Helper
 {
     public class GARepairFile
     {
-    }
-
-    public enum FileRepairType
-    {
-        General
     }
 
     public enum FeedbackProduct

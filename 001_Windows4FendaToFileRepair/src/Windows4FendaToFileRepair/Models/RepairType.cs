@@ -25,6 +25,7 @@ public enum RepairType : byte
 	GoogleDrive,
 	GoProVideo,
 	DroneVideo,
+	CaseSensitive,
 	DemoPhotoRepair,
 	DemoVideoRepair,
 	DemoAudioRepair,
