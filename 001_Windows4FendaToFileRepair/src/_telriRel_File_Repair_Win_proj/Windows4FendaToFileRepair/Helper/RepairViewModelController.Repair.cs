@@ -47,7 +47,7 @@ public partial class RepairViewModelController
             var output = FileRepairHelper.GetRepairFile(files, file);
             return (files, code, output == null ? null : NamedPipeRepair.QueryRepairHealthReport(_repairType, output));
         });
-        if (file.RepairStatus != RepairStatus.Repairing)
+        if (file.RepairStatus == RepairStatus.None)
         {
             // Stopped meanwhile
             return file.IsUseAi;
