@@ -68,9 +68,10 @@ namespace Windows4FendaToFileRepair.ViewModels
             _gotoRepairVMBase = repairPage;
         }
 
+        // The history may change on the thread of a repair: the list is refreshed on the window's
         private void FileRepairs_OnValueChanged(object sender, EventArgs e)
         {
-            OnPageLoaded();
+            Application.Current.Dispatcher.Invoke(OnPageLoaded);
         }
 
         private void UpdateHasMoreHistoryAndNotify()

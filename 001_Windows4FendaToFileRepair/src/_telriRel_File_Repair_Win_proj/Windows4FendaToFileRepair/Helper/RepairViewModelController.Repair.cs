@@ -45,6 +45,12 @@ public partial class RepairViewModelController
             file.BeforeRepairHealthReport ??= NamedPipeRepair.QueryRepairHealthReport(_repairType, file.FilePath);
             var files = RepairGeneral(file, out int code);
             var output = FileRepairHelper.GetRepairFile(files, file);
+            if (_repairType == RepairType.DocRepair)
+            {
+                // A repaired document counts once TsDocument opens it
+                file.FileDecode = output != null && AsposeHelper.Instance.CanFileBeOpened(output) ? FileDecode.Success : FileDecode.Failed;
+                code = file.FileDecode == FileDecode.Success ? code : -1;
+            }
             return (files, code, output == null ? null : NamedPipeRepair.QueryRepairHealthReport(_repairType, output));
         });
         if (file.RepairStatus == RepairStatus.None)
