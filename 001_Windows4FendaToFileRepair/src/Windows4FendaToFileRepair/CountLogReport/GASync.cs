@@ -20,31 +20,4 @@ namespace Windows4FendaToFileRepair.Helper
             Logger.Info($"{code} {string.Join(", ", values)}");
         }
     }
-
-    public static class GA4DHelper
-    {
-        private static readonly Logger Logger = LogManager.GetLogger("GA");
-
-        public static void History_Export(string fileName) => Logger.Info($"History_Export {fileName}");
-
-        public static void History_Export_All() => Logger.Info("History_Export_All");
-
-        public static void GaEvent_FileButtonRepairFailed(params string[] values) => Logger.Info($"FileButtonRepairFailed {string.Join(", ", values)}");
-    }
-
-    /// <summary>
-    /// Counts of a repair that ends without a repaired file.
-    /// </summary>
-    public class RepairGAController
-    {
-        private static readonly Logger Logger = LogManager.GetLogger("GA");
-
-        public static RepairGAController NoRepairGAItem { get; } = new RepairGAController();
-
-        public void RecordExportAllFactor(int count) => Logger.Info($"ExportAllFactor {count}");
-
-        public void RecordFixFormatId(object format) => Logger.Info($"FixFormatId {format}");
-
-        public void RecordRepair2XCount() => Logger.Info("Repair2XCount");
-    }
 }
