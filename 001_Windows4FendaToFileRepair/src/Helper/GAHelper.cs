@@ -16,7 +16,7 @@ namespace Windows4FendaToFileRepair.Helper
     /// <summary>
     /// Stand-in for the analytics service: each event and record goes to the program's log, nothing is sent.
     /// </summary>
-    public class GAHelper
+    public partial class GAHelper
     {
         public static GAHelper Instance { get; } = new GAHelper();
 
