@@ -4,7 +4,7 @@ namespace Windows4FendaToFileRepair.Models
     /// <summary>
     /// 云分辨率模型
     /// </summary>
-    public class CloudResolutionModel
+    public class CloudResolutionModel : SelectedBindBase
     {
         /// <summary>
         /// 分辨率类型

@@ -251,23 +251,23 @@ namespace Windows4FendaToFileRepair.Controls
             CloudResolution = Config.RepairSettings.CloudResolution;
             foreach (var item in CloudResolutionItemsSource)
             {
-                item.IsItemSelected = item.Type == CloudResolution;
-                if (item.IsItemSelected == true)
+                item.IsSelected = item.ResolutionType == CloudResolution;
+                if (item.IsSelected == true)
                 {
-                    ResolutionControl.ResolutionWidth = item.ResolutionWidth;
-                    ResolutionControl.ResolutionHeight = item.ResolutionHeight;
+                    ResolutionControl.ResolutionWidth = CloudResolutionModel.GetWidth(item.ResolutionType);
+                    ResolutionControl.ResolutionHeight = CloudResolutionModel.GetHeight(item.ResolutionType);
                 }
             }
 
             ResolutionControl.RepairType = RepairType;
-            if (RepairType == RepairType.FileRepair)
+            if (RepairType == RepairType.File)
             {
                 if (CloudResolution != CloudResolutionType.X2)
                 {
                     var m_CloneResolutionItemsSource = new ObservableCollection<CloudResolutionModel>();
                     foreach (var item in CloudResolutionItemsSource)
                     {
-                        item.IsItemSelected = false;
+                        item.IsSelected = false;
                         m_CloneResolutionItemsSource.Add(item);
                     }
                     CloudResolutionItemsSource?.Clear();
@@ -281,13 +281,13 @@ namespace Windows4FendaToFileRepair.Controls
                 var m_CloneResolutionItemsSource = new ObservableCollection<CloudResolutionModel>();
                 foreach (var item in CloudResolutionItemsSource)
                 {
-                    if (RepairType == RepairType.AIShot || RepairType == RepairType.AIPics)
+                    if (RepairType == RepairType.PhotoColorizer || RepairType == RepairType.PhotoEnhance)
                     {
-                        item.IsItemSelected = item.Type == CloudResolutionType.X4;
+                        item.IsSelected = item.ResolutionType == CloudResolutionType.X4;
                     }
                     else
                     {
-                        item.IsItemSelected = CloudResolution == item.Type;
+                        item.IsSelected = CloudResolution == item.ResolutionType;
                     }
 
                     m_CloneResolutionItemsSource.Add(item);
@@ -309,14 +309,14 @@ namespace Windows4FendaToFileRepair.Controls
 
             foreach (var item in CloudResolutionItemsSource)
             {
-                if (item.IsItemSelected && (RepairType == RepairType.AIShot || RepairType == RepairType.AIPics || RepairType == RepairType.AIVideo || RepairType == RepairType.AiAudio))
+                if (item.IsSelected && (RepairType == RepairType.PhotoColorizer || RepairType == RepairType.PhotoEnhance || RepairType == RepairType.VideoEnhance || RepairType == RepairType.AiAudio))
                 {
-                    CloudResolution = item.Type;
+                    CloudResolution = item.ResolutionType;
                 }
                 m_CloneResolutionItemsSource.Add(item);
             }
 
-            if (CloudResolutionItemsSource.Count(a => a.IsItemSelected == true) > 0)
+            if (CloudResolutionItemsSource.Count(a => a.IsSelected == true) > 0)
             {
                 CloudResolutionItemsSource.Clear();
                 CloudResolutionItemsSource = m_CloneResolutionItemsSource;
@@ -364,7 +364,7 @@ namespace Windows4FendaToFileRepair.Controls
                 {
                     continue;
                 }
-                multiplierModel.IsItemSelected = multiplierModel.Type == view.Multiplier;
+                multiplierModel.IsSelected = multiplierModel.Multiplier == view.Multiplier;
             }
             view.m_IsPreProfessionModelSetIgnoreEvent = false;
         }
@@ -375,7 +375,7 @@ namespace Windows4FendaToFileRepair.Controls
             if (view == null)
                 return;
 
-            if (view.RepairType == RepairType.FileRepair || view.RepairType == RepairType.AIShot || view.RepairType == RepairType.AIPics)
+            if (view.RepairType == RepairType.File || view.RepairType == RepairType.PhotoColorizer || view.RepairType == RepairType.PhotoEnhance)
             {
                 if (view.m_IsPreProfessionModelSetIgnoreEvent)
                 {
@@ -385,9 +385,9 @@ namespace Windows4FendaToFileRepair.Controls
                     view.CloudResolutionListBox.SelectionChanged -= CloudResolutionListBox_SelectionChanged;
                     foreach (var item in view.CloudResolutionItemsSource)
                     {
-                        if (item.IsItemSelected)
+                        if (item.IsSelected)
                         {
-                            view.CloudResolution = item.Type;
+                            view.CloudResolution = item.ResolutionType;
                         }
                     }
                     view.CloudResolutionListBox.SelectionChanged += CloudResolutionListBox_SelectionChanged;
@@ -400,7 +400,7 @@ namespace Windows4FendaToFileRepair.Controls
             var view = d as EnhanceConfigView;
             if (view == null)
                 return;
-            if (view.RepairType == RepairType.FileRepair || view.RepairType == RepairType.AIShot || view.RepairType == RepairType.AIPics)
+            if (view.RepairType == RepairType.File || view.RepairType == RepairType.PhotoColorizer || view.RepairType == RepairType.PhotoEnhance)
             {
                 if (view.m_IsPreProfessionModelSetIgnoreEvent)
                 {
@@ -410,9 +410,9 @@ namespace Windows4FendaToFileRepair.Controls
                     view.CloudResolutionListBox.SelectionChanged -= CloudResolutionListBox_SelectionChanged;
                     foreach (var item in view.CloudResolutionItemsSource)
                     {
-                        if (item.ResolutionWidth == view.ResolutionWidth && item.ResolutionHeight == view.ResolutionHeight)
+                        if (CloudResolutionModel.GetWidth(item.ResolutionType) == view.ResolutionWidth && CloudResolutionModel.GetHeight(item.ResolutionType) == view.ResolutionHeight)
                         {
-                            view.CloudResolution = item.Type;
+                            view.CloudResolution = item.ResolutionType;
                         }
                     }
                     view.CloudResolutionListBox.SelectionChanged += CloudResolutionListBox_SelectionChanged;
@@ -425,7 +425,7 @@ namespace Windows4FendaToFileRepair.Controls
             var view = d as EnhanceConfigView;
             if (view == null)
                 return;
-            if (view.RepairType == RepairType.FileRepair || view.RepairType == RepairType.AIShot || view.RepairType == RepairType.AIPics)
+            if (view.RepairType == RepairType.File || view.RepairType == RepairType.PhotoColorizer || view.RepairType == RepairType.PhotoEnhance)
             {
                 if (view.m_IsPreProfessionModelSetIgnoreEvent)
                 {
@@ -435,9 +435,9 @@ namespace Windows4FendaToFileRepair.Controls
                     view.CloudResolutionListBox.SelectionChanged -= CloudResolutionListBox_SelectionChanged;
                     foreach (var item in view.CloudResolutionItemsSource)
                     {
-                        if (item.ResolutionWidth == view.ResolutionWidth && item.ResolutionHeight == view.ResolutionHeight)
+                        if (CloudResolutionModel.GetWidth(item.ResolutionType) == view.ResolutionWidth && CloudResolutionModel.GetHeight(item.ResolutionType) == view.ResolutionHeight)
                         {
-                            view.CloudResolution = item.Type;
+                            view.CloudResolution = item.ResolutionType;
                         }
                     }
                     view.CloudResolutionListBox.SelectionChanged += CloudResolutionListBox_SelectionChanged;
@@ -455,7 +455,7 @@ namespace Windows4FendaToFileRepair.Controls
             var view = d as EnhanceConfigView;
             if (view == null)
                 return;
-            if (view.RepairType == RepairType.FileRepair || view.RepairType == RepairType.AIShot || view.RepairType == RepairType.AIPics)
+            if (view.RepairType == RepairType.File || view.RepairType == RepairType.PhotoColorizer || view.RepairType == RepairType.PhotoEnhance)
             {
                 if (view.m_IsPreProfessionModelSetIgnoreEvent)
                 {
@@ -465,9 +465,9 @@ namespace Windows4FendaToFileRepair.Controls
                     view.CloudResolutionListBox.SelectionChanged -= CloudResolutionListBox_SelectionChanged;
                     foreach (var item in view.CloudResolutionItemsSource)
                     {
-                        if (item.ResolutionWidth == view.WaterResolutionWidth && item.ResolutionHeight == view.WaterResolutionHeight)
+                        if (CloudResolutionModel.GetWidth(item.ResolutionType) == view.WaterResolutionWidth && CloudResolutionModel.GetHeight(item.ResolutionType) == view.WaterResolutionHeight)
                         {
-                            view.CloudResolution = item.Type;
+                            view.CloudResolution = item.ResolutionType;
                         }
                     }
                     view.CloudResolutionListBox.SelectionChanged += CloudResolutionListBox_SelectionChanged;
@@ -494,7 +494,7 @@ namespace Windows4FendaToFileRepair.Controls
             var view = sender as EnhanceConfigView;
             if (view == null)
                 return;
-            if (view.RepairType == RepairType.AIShot || view.RepairType == RepairType.AIPics)
+            if (view.RepairType == RepairType.PhotoColorizer || view.RepairType == RepairType.PhotoEnhance)
             {
                 if (!view.isCloudEnhanceR())
                 {
@@ -539,24 +539,24 @@ namespace Windows4FendaToFileRepair.Controls
 
         private void ChangRepairSpB(RepairType repairType)
         {
-            if (repairType == RepairType.FileRepair)
+            if (repairType == RepairType.File)
             {
 
                 InPicZoomOutValue = 1;
                 AiEnhanceBd.Visibility = Visibility.Visible;
                 InCloudEnhanceGrid.Visibility = Visibility.Visible;
             }
-            else if (repairType == RepairType.AIShot)
+            else if (repairType == RepairType.PhotoColorizer)
             {
                 AiEnhanceBd.Visibility = Visibility.Collapsed;
                 InCloudEnhanceGrid.Visibility = Visibility.Collapsed;
             }
-            else if (repairType == RepairType.AIPics)
+            else if (repairType == RepairType.PhotoEnhance)
             {
                 AiEnhanceBd.Visibility = Visibility.Collapsed;
                 InCloudEnhanceGrid.Visibility = Visibility.Visible;
             }
-            else if (repairType == RepairType.AIVideo)
+            else if (repairType == RepairType.VideoEnhance)
             {
                 InPicZoomOutValue = 1;
                 AiEnhanceBd.Visibility = Visibility.Visible;

@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using System.Windows.Controls;
 using Windows4FendaToFileRepair.Models;
@@ -115,6 +116,80 @@ namespace Windows4FendaToFileRepair.Controls
             {
                 SetValue(WaterResolutionHeightProperty, value);
             }
+        }
+        /// <summary>
+        /// Keep the aspect ratio: a new width brings the height along and the other way round
+        /// </summary>
+        public bool isAutoResolutionReduction;
+
+        private bool _isFollowing;
+
+        public event RoutedEventHandler WidthIsChanged;
+
+        public event RoutedEventHandler HeightIsChanged;
+
+        private static void OnRepairTypeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((ResolutionControl)d).IsChangedResolution = false;
+        }
+
+        private static void OnLostKeyboardFocusWithinChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            // the user left the boxes: the values now entered are the ones to keep the ratio of
+            if ((bool)e.NewValue)
+            {
+                var control = (ResolutionControl)d;
+                control.widthValue = control.ResolutionWidth;
+                control.heightValue = control.ResolutionHeight;
+            }
+        }
+
+        private static object CoerceResolution(DependencyObject d, object baseValue)
+        {
+            return Math.Clamp((int)baseValue, 0, EnhacneHelper.GetWidth(CloudResolutionType.EightK));
+        }
+
+        private static void OnResolutionWidthChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var control = (ResolutionControl)d;
+            control.Follow((int)e.NewValue, ref control.widthValue, ref control.heightValue, ResolutionHeightProperty);
+            control.WidthIsChanged?.Invoke(control, new RoutedEventArgs());
+        }
+
+        private static void OnResolutionHeightChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var control = (ResolutionControl)d;
+            control.Follow((int)e.NewValue, ref control.heightValue, ref control.widthValue, ResolutionWidthProperty);
+            control.HeightIsChanged?.Invoke(control, new RoutedEventArgs());
+        }
+
+        private static void OnWaterResolutionWidthChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((ResolutionControl)d).ResolutionWidth = (int)e.NewValue;
+        }
+
+        private static void OnWaterResolutionHeightChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((ResolutionControl)d).ResolutionHeight = (int)e.NewValue;
+        }
+
+        /// <summary>
+        /// Takes a new side length and, when the ratio is kept, sets the other side to match
+        /// </summary>
+        private void Follow(int value, ref int own, ref int other, DependencyProperty otherProperty)
+        {
+            if (!_isFollowing)
+            {
+                IsChangedResolution = true;
+                if (isAutoResolutionReduction && own > 0 && other > 0)
+                {
+                    _isFollowing = true;
+                    other = (int)Math.Round((double)value * other / own);
+                    SetValue(otherProperty, other);
+                    _isFollowing = false;
+                }
+            }
+            own = value;
         }
     }
 }

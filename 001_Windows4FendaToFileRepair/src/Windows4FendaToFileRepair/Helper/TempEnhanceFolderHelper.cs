@@ -32,7 +32,7 @@ namespace Windows4FendaToFileRepair.Helper
             }
         }
 
-        private static string TempEnhanceFolder = string.Empty;
+        private static string TempEnhanceFolder = Path.GetTempPath();
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void CreateFrcache()
         {
@@ -70,13 +70,13 @@ namespace Windows4FendaToFileRepair.Helper
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetTempCacheFile(FileEnhance file)
         {
-            var tempPath = $@"{TempEnhanceFolder}{ConstStatus.AppName}\EnhanceCache\{file.TaskId}\{file.Id}";
+            var tempPath = $@"{TempEnhanceFolder}{ConstStatus.AppName}\EnhanceCache\{file.BatchId}\{file.Id}";
             return Path.Combine(tempPath, file.FileName);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetPhotoCacheOutPath(FileEnhance file)
         {
-            var tempPath = $@"{TempEnhanceFolder}{ConstStatus.AppName}\EnhanceCache\{file.TaskId}\{file.Id}";
+            var tempPath = $@"{TempEnhanceFolder}{ConstStatus.AppName}\EnhanceCache\{file.BatchId}\{file.Id}";
             if (!Directory.Exists(tempPath))
             {
                 Directory.CreateDirectory(tempPath);
@@ -86,7 +86,7 @@ namespace Windows4FendaToFileRepair.Helper
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetEnhanceFolder(FileEnhance file)
         {
-            var folder = $@"{TempEnhanceFolder}{ConstStatus.AppName}\EnhanceCache\{file.TaskId}\{file.Id}\enhance\{file.BigType}";
+            var folder = $@"{TempEnhanceFolder}{ConstStatus.AppName}\EnhanceCache\{file.BatchId}\{file.Id}\enhance\{file.RepairType}";
             if (!System.IO.Directory.Exists(folder))
                 System.IO.Directory.CreateDirectory(folder);
             return folder;
@@ -94,19 +94,7 @@ namespace Windows4FendaToFileRepair.Helper
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetCloudPreviewFolder(FileEnhance file)
         {
-            var folder = $@"{TempEnhanceFolder}{ConstStatus.AppName}\EnhanceCache\{file.TaskId}\{file.Id}\cloud_preview\";
-            if (!System.IO.Directory.Exists(folder))
-                System.IO.Directory.CreateDirectory(folder);
-            return folder;
-        }
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public static string GetEnhanceFolder(FileEnhance file, string exportPath)
-        {
-            var folder = $@"{TempEnhanceFolder}{ConstStatus.AppName}\EnhanceCache\{file.TaskId}\{file.Id}\enhance\{file.BigType}";
-            if (!file.SplitPathToParts().Contains("."))
-            {
-                folder = $@"{exportPath}\DDiG-Unblurry\{file.SplitPathToParts()}";
-            }
+            var folder = $@"{TempEnhanceFolder}{ConstStatus.AppName}\EnhanceCache\{file.BatchId}\{file.Id}\cloud_preview\";
             if (!System.IO.Directory.Exists(folder))
                 System.IO.Directory.CreateDirectory(folder);
             return folder;
@@ -114,7 +102,7 @@ namespace Windows4FendaToFileRepair.Helper
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetOriFolder(FileEnhance file)
         {
-            var folder = Path.Combine(TempEnhanceFolder, ConstStatus.AppName, "EnhanceCache", file.TaskId, file.Id, "ori");
+            var folder = Path.Combine(TempEnhanceFolder, ConstStatus.AppName, "EnhanceCache", file.BatchId, file.Id.ToString(), "ori");
             if (!Directory.Exists(folder))
                 Directory.CreateDirectory(folder);
             return folder;
@@ -122,19 +110,7 @@ namespace Windows4FendaToFileRepair.Helper
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetPreFolder(FileEnhance file)
         {
-            return $@"{TempEnhanceFolder}{ConstStatus.AppName}\EnhanceCache\{file.TaskId}\{file.Id}\pre";
-        }
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public static string GetOriFolder(FileEnhance file, string exportPath)
-        {
-            var folder = Path.Combine(TempEnhanceFolder, ConstStatus.AppName, "EnhanceCache", file.TaskId, file.Id, "ori");
-            if (!file.SplitPath.Contains("."))
-            {
-                folder = $@"{exportPath}\DDiG-Unblurry\{file.SplitPathToParts()}\Original";
-            }
-            if (!Directory.Exists(folder))
-                Directory.CreateDirectory(folder);
-            return folder;
+            return $@"{TempEnhanceFolder}{ConstStatus.AppName}\EnhanceCache\{file.BatchId}\{file.Id}\pre";
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void DeleteTempDir()
@@ -147,15 +123,15 @@ namespace Windows4FendaToFileRepair.Helper
         public static void DeleteOldTempFile()
         {
             FileEnhance file = new FileEnhance();
-            file.Path = Path.Combine(TempEnhanceFolder, ConstStatus.AppName, "EnhanceCache");
-            var folder = new DirectoryInfo(file.Path);
-            LoggerHelper.DebugWriteLineInfo("Main Page Before deleted getFileInfo" + file.Path);
+            file.FilePath = Path.Combine(TempEnhanceFolder, ConstStatus.AppName, "EnhanceCache");
+            var folder = new DirectoryInfo(file.FilePath);
+            LoggerHelper.DebugWriteLineInfo("Main Page Before deleted getFileInfo" + file.FilePath);
             DeleteCallBack(file);
-            if (DirectoryHelper.ExistsDirectory(Path.Combine(folder.FullName, UserInfoStatus.User.Id.ToString())))
+            if (Directory.Exists(Path.Combine(folder.FullName, ConstStatus.BatchId)))
             {
-                var dir1 = new DirectoryInfo(Path.Combine(folder.FullName, UserInfoStatus.User.Id.ToString()));
+                var dir1 = new DirectoryInfo(Path.Combine(folder.FullName, ConstStatus.BatchId));
 
-                string markFolderPath = Path.Combine(TempEnhanceFolderHelper.TempEnhancerCacheDir, UserInfoStatus.User.Id.ToString());
+                string markFolderPath = Path.Combine(TempEnhanceFolderHelper.TempEnhancerCacheDir, ConstStatus.BatchId);
                 if (System.IO.File.Exists(Path.Combine(markFolderPath, "task.json")))
                 {
                     var taskList = JsonHelper.ReadJsonFile<List<FileEnhance>>(Path.Combine(markFolderPath, "task.json"));
@@ -169,7 +145,7 @@ namespace Windows4FendaToFileRepair.Helper
                         }
                         foreach (var taskFolder in markFolder.GetDirectories())
                         {
-                            if (taskList.FirstOrDefault(c => taskFolder.Name == c.TaskId) == null)
+                            if (taskList.FirstOrDefault(c => taskFolder.Name == c.BatchId) == null)
                             {
                                 FileHelper.ClearCaches(taskFolder.FullName);
                             }
@@ -182,14 +158,14 @@ namespace Windows4FendaToFileRepair.Helper
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void DeleteCallBack(FileEnhance file)
         {
-            var folder = new DirectoryInfo(file.Path);
+            var folder = new DirectoryInfo(file.FilePath);
             if (folder.GetFiles().Length > 0 || folder.GetDirectories().Length > 0)
             {
                 try
                 {
-                    var filename = file.Path + "\\" + PathHelper.GetFileName(file.Path) + Guid.NewGuid().ToString();
-                    System.IO.Directory.Move(file.Path, filename);
-                    System.IO.Directory.CreateDirectory(file.Path);
+                    var filename = file.FilePath + "\\" + Path.GetFileName(file.FilePath) + Guid.NewGuid().ToString();
+                    System.IO.Directory.Move(file.FilePath, filename);
+                    System.IO.Directory.CreateDirectory(file.FilePath);
                     FileHelper.ClearCaches(filename);
                 }
                 catch
@@ -202,8 +178,7 @@ namespace Windows4FendaToFileRepair.Helper
                         if (files[i].Name.Contains(".ini"))
                             continue;
                         FileEnhance newfile = new FileEnhance();
-                        newfile.FileName = files[i].Name.Replace(files[i].Extension, "");
-                        newfile.Extention = files[i].Extension;
+                        newfile.FilePath = files[i].FullName;
                         newfile.Id = file.Id;
                         paths.Add(newfile);
                     }
@@ -211,12 +186,12 @@ namespace Windows4FendaToFileRepair.Helper
                     for (int i = 0; i < folders.Length; i++)
                     {
                         FileEnhance newfile = new FileEnhance();
-                        newfile.Path = folders[i].FullName;
+                        newfile.FilePath = folders[i].FullName;
                         DeleteCallBack(newfile);
                     }
                     foreach (var item in paths)
                     {
-                        var src = PathHelper.GetFilePathByJudgeResource(item);
+                        var src = item.FilePath;
                         try
                         {
                             LoggerHelper.DebugWriteLineInfo("[Main page]before delete src=" + src);
@@ -241,9 +216,9 @@ namespace Windows4FendaToFileRepair.Helper
                 finally
                 {
                     // 确保文件夹被重建
-                    if (!System.IO.Directory.Exists(file.Path))
+                    if (!System.IO.Directory.Exists(file.FilePath))
                     {
-                        System.IO.Directory.CreateDirectory(file.Path);
+                        System.IO.Directory.CreateDirectory(file.FilePath);
                     }
                 }
             }

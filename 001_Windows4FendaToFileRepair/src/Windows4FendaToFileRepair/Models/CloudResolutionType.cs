@@ -5,5 +5,11 @@ public enum CloudResolutionType
 	X2,
 	HD,
 	FullHD,
-	UltraHD
+	UltraHD,
+	TwoK,
+	FourK,
+	EightK,
+	X3,
+	X4,
+	AI_Enhance
 }

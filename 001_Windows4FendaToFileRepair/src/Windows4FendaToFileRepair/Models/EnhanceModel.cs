@@ -11,5 +11,6 @@ public enum EnhanceModel : byte
 	HP_ANIME,
 	D4_GENERAL,
 	D4_LQFACE,
-	D4_MQFACE
+	D4_MQFACE,
+	compatible
 }

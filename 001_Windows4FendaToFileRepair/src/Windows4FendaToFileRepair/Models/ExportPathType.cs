@@ -5,5 +5,6 @@ public enum ExportPathType : byte
 	None,
 	Respective,
 	Optional,
-	Default
+	Default,
+	Manual
 }

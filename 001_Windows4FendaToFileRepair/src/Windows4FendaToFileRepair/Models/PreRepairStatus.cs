@@ -7,5 +7,8 @@ public enum PreRepairStatus : byte
 	Repairing,
 	Success,
 	Fail,
-	ReRepair
+	ReRepair,
+	Pararm,
+	ComlpeteToPreView,
+	Completed
 }

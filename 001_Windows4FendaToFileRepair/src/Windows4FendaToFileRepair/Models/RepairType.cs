@@ -25,6 +25,7 @@ public enum RepairType : byte
 	GoogleDrive,
 	GoProVideo,
 	DroneVideo,
+	AiAudio,
 	Video = VideoRepair,
 	Image = PhotoRepair,
 	Doc = DocRepair,

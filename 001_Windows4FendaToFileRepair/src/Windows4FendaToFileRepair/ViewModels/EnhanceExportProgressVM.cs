@@ -1,4 +1,3 @@
-using Aliyun.OSS;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -42,7 +41,7 @@ namespace Windows4FendaToFileRepair.ViewModels
         /// <summary>
         /// 处理进度
         /// </summary>
-        private EnhanceProgress _progress;
+        private EnhanceProgress _progress = new();
         private readonly AutoResetEvent _stopReseted = new(false);
         private CancellationTokenSource _cts_stop;
         private bool isBatch;
@@ -81,23 +80,15 @@ namespace Windows4FendaToFileRepair.ViewModels
             }
             catch (Exception ex)
             {
-                LogHelper.Error(nameof(EnhanceExportProgressVM), "error", ex.ToString());
+                LogHelper.LogInstance.WriteLog(string.Join(" ", nameof(EnhanceExportProgressVM), "error", ex.ToString()));
             }
             _completionTsc.TrySetResult(result);
         }
 
         protected override void OnUnLoaded()
         {
-            SnapshotAllToHistory();
-            Register();
         }
 
-        #region 事件监听
-        private void End_OnFileEnhanceProgressChanged(object p, double Progress)
-        {
-            PublicCodeHelper.OnMainWindowProgressChangedAsync(this, Progress);
-        }
-        #endregion
 
 
         /// <summary>
@@ -107,8 +98,9 @@ namespace Windows4FendaToFileRepair.ViewModels
         {
             foreach (var file in _files)
             {
-                ExportPathType = PreviewResult == null ? PathHelper.GetImageExportPathType(RepairType.Enhance, isBatch) : (PreviewResult.IsOriginalFile ? ExportPathType.Manual : ExportPathType.Dafault);
+                ExportPathType = file.ExportPathType;
                 bool status = await RepairFile(file);
+                file.RepairStatus = status ? RepairStatus.Success : RepairStatus.Failed;
                 if (status == false)
                 {
                     OnPropertyChanged();
@@ -122,8 +114,6 @@ namespace Windows4FendaToFileRepair.ViewModels
                     if (reg.Item2)
                     {
                         _registerStatus = reg.Item2;
-                        UserManager.Instance.CurrentUser = new();
-                        PublicCodeHelper.RefreshAccountInfo();
                     }
                 }
             }
@@ -144,25 +134,17 @@ namespace Windows4FendaToFileRepair.ViewModels
                 PreRepairStatus prevstate = file.PreRepairStatus;
 
                 // 运行中
-                file.Status = RepairStatus.Repairing;
-                MainThreadHelper.Invoke(OnPropertyChanged);
-                file.IsBatch = isBatch;
-                file.InPreviewMode = isBatch == false && file.PreRepairStatus != PreRepairStatus.ComlpeteToPreView;
-                // 没有预览才计算
-                bool isPreview = file.PreRepairStatus == PreRepairStatus.ComlpeteToPreView;
-                
-                var sw = _progress.TryStart(FileEnhance.CalculatePercentage(file.Width,
-                file.FinalHeight,
-                file.XScaling,
-                file.IsPreview(),
-                file.RepairType), file.RepairType, file.FilePath);
+                file.RepairStatus = RepairStatus.Repairing;
+                OnPropertyChanged();
+
+                var sw = _progress.TryStart(file.RepairType, file.FilePath);
 
                 // 生成文件存放在
-                var outPutFileName = Path.Combine(AppConfig.AiOutPutFolder, file.Id.ToString("N") + AppConfig.AiOutPutExt);
-                if (prevstate == PreRepairStatus.ComlpeteToPreView && !file.InPreviewMode)
+                var outPutFileName = file.ExportPath;
+                if (prevstate == PreRepairStatus.ComlpeteToPreView)
                 {
                     if (File.Exists(outPutFileName)) File.Delete(outPutFileName);
-                    File.Move(file.PreviewLocalPath, outPutFileName);
+                    File.Copy(file.PreviewLocalPath, outPutFileName);
                     _outPutSize += new FileInfo(outPutFileName).Length;
                     _progress.TryEnd(sw, file.FilePath, result: FileResult.Ok);
                 }
@@ -174,12 +156,10 @@ namespace Windows4FendaToFileRepair.ViewModels
                         file.PreRepairStatus = PreRepairStatus.Waiting;
                     }
 
-                    EnhanceResponse result = null;
-                    if (AppFeatureHelper.UseLocalEnhance)
+                    EnhanceResult result = null;
                     {
-                        result = await ProcessAiHelper.Instance.ExecuteImageEnhance(file, new Progress<double>(p => { Progress.Value = p; }),
-                            new AsyncProxy<bool>(prevstate == PreRepairStatus.ComlpeteToPreView ? (_ => Task.FromResult(true)) : null));
-                        if (result.Success)
+                        result = await ProcessAiHelper.Instance.ExecuteImageEnhance(file, new Progress<double>(p => { Progress.Value = p; }), outPutFileName);
+                        if (result.error == 0)
                         {
                             _outPutSize += new FileInfo(outPutFileName).Length;
                             _progress.TryEnd(sw, file.FilePath, result: FileResult.Ok);
@@ -190,353 +170,6 @@ namespace Windows4FendaToFileRepair.ViewModels
                         else
                         {
                             return false;
-                        }
-                    }
-                    else
-                    {
-                        bool useFeatureSuccess = false;
-
-                        string cacheLocalPath = null;
-                        if (FeatureHelper.IsSupportCache(PublicCodeHelper.GetSubPageName(AppConfig.SubPageName)) && file.PreRepairStatus == PreRepairStatus.ComlpeteToFeature)
-                        {
-                            IReadOnlyList<string> cacheResultUrls = Helper.DiGFileRepairHelper.GetResultCacheUrl(file);
-                            if (cacheResultUrls?.Any() == true)
-                            {
-                                foreach (var url in cacheResultUrls)
-                                {
-                                    string cacheFilePath = Path.Combine(AppConfig.TempFolder, Guid.NewGuid().ToString("N") + ".cache");
-                                    Progress.Status = LanguageManger.Instance["ai_cache_ing"];
-                                    OnPropertyChanged(nameof(Progress));
-
-                                    var resResult = await CloudResumableDownloader.RunAsync(url,
-                                        cacheFilePath,
-                                        beginStart: default);
-
-                                    if (resResult.Success)
-                                    {
-                                        Progress.Value = 0;
-                                        cacheLocalPath = cacheFilePath;
-                                        break; // 有一个成功就退出
-                                    }
-                                }
-
-                                if (!string.IsNullOrEmpty(cacheLocalPath))
-                                {
-                                    useFeatureSuccess = true;
-                                }
-                            }
-                        }
-
-                        if (!useFeatureSuccess)
-                        {
-                            // 是否可以使用云端结果
-                            if (FeatureHelper.IsSupport(RepairType.Enhance, isPreview))
-                            {
-                                var cloudResult = await ProcessAiHelper.Instance.ExecuteImageEnhance(file,
-                                                    new Progress<double>(p =>
-                                                    {
-                                                        Progress.Value = p;
-                                                    }),
-                                                    new AsyncProxy<string>(async (u) =>
-                                                    {
-                                                        string cacheFilePath = Path.Combine(AppConfig.TempFolder, Guid.NewGuid().ToString("N") + ".cache");
-                                                        Progress.Status = LanguageManger.Instance["ai_cache_ing"];
-                                                        OnPropertyChanged(nameof(Progress));
-
-                                                        var resResult = await CloudResumableDownloader.RunAsync(u,
-                                                            cacheFilePath,
-                                                            beginStart: default);
-
-                                                        if (resResult.Success)
-                                                        {
-                                                            Progress.Value = 0;
-                                                            return resResult.LocalFilePath;
-                                                        }
-
-                                                        return null;
-                                                    }));
-                                if (cloudResult.Success)
-                                {
-                                    if (GoldUserHelper.IsGoldUserPage(PublicCodeHelper.GetSubPageName(AppConfig.SubPageName)))
-                                    {
-                                        GoldUserBenefitRecordHelper.Instance.Record(RepairType.Enhance, new FileInfo(outPutFileName).Length);
-                                    }
-                                    _outPutSize += new FileInfo(outPutFileName).Length;
-                                    _progress.TryEnd(sw, file.FilePath, result: FileResult.Ok);
-                                    // 修复成功
-                                    // 将文件信息存入历史
-                                    file.OutPutPath = file.ExportPath;
-                                }
-                                else
-                                {
-                                    return false;
-                                }
-                                return true;
-                            }
-                            else
-                            {
-                                int taotalCount = file.Width * file.Height;
-                                foreach (var type in AppFeatureHelper.AiCloudEnhanceTypes)
-                                {
-                                    var resKey = FileSize2ResolutionKeyHelper.From(taotalCount);
-
-                                    string cacheFilePath = Path.Combine(AppConfig.TempFolder, Guid.NewGuid().ToString("N") + ".cache");
-
-                                    var state = file.ThumbnailType;
-
-                                    Progress.Status = state == Windows4FendaToFileRepair.Models.ThumbnailType.Portrait ?
-                                                                        LanguageManger.Instance["ai_state_p"] :
-                                                                        state == Windows4FendaToFileRepair.Models.ThumbnailType.Anime ?
-                                                                        LanguageManger.Instance["ai_state_a"] :
-                                                                        LanguageManger.Instance["ai_state_n"];
-
-                                    var resEncryFilePath = await ProcessAiHelper.Instance.GetEnhanceModelUrl(type.Key, resKey, state);
-
-                                    if (!string.IsNullOrEmpty(resEncryFilePath))
-                                    {
-                                        Progress.Status = LanguageManger.Instance["ai_cloud_cache_ing"];
-                                        OnPropertyChanged(nameof(Progress));
-
-                                        var resResult = await CloudResumableDownloader.RunAsync(resEncryFilePath,
-                                            cacheFilePath,
-                                            beginStart: new Progress<double>(p =>
-                                            {
-                                                Progress.Value = p;
-                                                Progress.CdnUrl = resEncryFilePath;
-                                                Progress.Port = new Uri(resEncryFilePath).Port;
-                                            }));
-
-                                        if (resResult.Success)
-                                        {
-                                            Progress.Value = 0;
-                                            cacheLocalPath = cacheFilePath;
-                                            break; // 有一个成功就退出
-                                        }
-                                    }
-                                }
-
-                                if (!string.IsNullOrEmpty(cacheLocalPath))
-                                {
-                                    Progress.Status = LanguageManger.Instance["ai_cache_ing"];
-                                    DiGFileRepairHelper.MarkFeatureEnhancePath(file, new List<string> { cacheLocalPath });
-                                    OnPropertyChanged(nameof(Progress));
-
-                                    result = await ProcessAiHelper.Instance.ExecuteImageEnhance(file, new Progress<double>(p => { Progress.Value = p; }),
-                                        new AsyncProxy<bool>(prevstate == PreRepairStatus.ComlpeteToPreView ? (_ => Task.FromResult(true)) : null));
-
-                                    if (result.Success)
-                                    {
-                                        if (GoldUserHelper.IsGoldUserPage(PublicCodeHelper.GetSubPageName(AppConfig.SubPageName)))
-                                        {
-                                            GoldUserBenefitRecordHelper.Instance.Record(RepairType.Enhance, new FileInfo(outPutFileName).Length);
-                                        }
-                                        
-                                        _outPutSize += new FileInfo(outPutFileName).Length;
-                                        _progress.TryEnd(sw, file.FilePath, result: FileResult.Ok);
-                                        // 修复成功
-                                        // 将文件信息存入历史
-                                        file.OutPutPath = file.ExportPath;
-                                    }
-                                    else
-                                    {
-                                        return false;
-                                    }
-                                    return true;
-                                }
-
-
-                                foreach (var type in AppFeatureHelper.AiCloudEnhanceTypes)
-                                {
-                                    int cacheCount = FileSize2ResolutionKeyHelper.From(taotalCount, type.Value.DbResKey);
-
-                                    SemaphoreSlim semaphore = new SemaphoreSlim(1, 1);
-
-                                    var cacheResultList = new List<string>();
-
-                                    List<Task> taskLists = new();
-
-                                    int numCount = 1;
-
-                                    var sliceNums = new List<ModelSlice>();
-
-                                    for (int i = 0; i < numCount; i++)
-                                    {
-
-                                        taskLists.Add(Task.Run(async () =>
-                                        {
-                                            await semaphore.WaitAsync();
-
-                                            try
-                                            {
-                                                var state = file.ThumbnailType;
-
-                                                Progress.Status = state == Windows4FendaToFileRepair.Models.ThumbnailType.Portrait ?
-                                                                        LanguageManger.Instance["ai_state_p"] :
-                                                                        state == Windows4FendaToFileRepair.Models.ThumbnailType.Anime ?
-                                                                        LanguageManger.Instance["ai_state_a"] :
-                                                                        LanguageManger.Instance["ai_state_n"];
-
-                                                var encryFileUrl = await ProcessAiHelper.Instance.GetEnhanceModelUrl(type.Key, cacheCount, state);
-                                                if (!string.IsNullOrEmpty(encryFileUrl))
-                                                {
-                                                    var sItem = await ProcessAiHelper.Instance.GetAiSlice(encryFileUrl);
-                                                    if (sItem != null)
-                                                    {
-                                                        sliceNums.Add(sItem);
-                                                    }
-                                                    else
-                                                    {
-                                                        sliceNums.Add(new ModelSlice
-                                                        {
-                                                            FilePath = encryFileUrl,
-                                                            Start = 0,
-                                                            End = 0
-                                                        });
-                                                    }
-                                                    var outFilePath1 = Path.Combine(AppConfig.TempFolder, Guid.NewGuid().ToString("N") + ".slice." + numCount);
-                                                    Progress.Status = LanguageManger.Instance["ai_cloud_cache_ing"];
-                                                    var res = await CloudResumableDownloader.RunAsync(encryFileUrl, downloadPath: outFilePath1, new Progress<double>(p =>
-                                                    {
-                                                        OnPropertyChanged(nameof(Progress));
-                                                        Progress.Value = p;
-                                                        Progress.CdnUrl = encryFileUrl;
-                                                        Progress.Port = new Uri(encryFileUrl).Port;
-                                                    }));
-
-                                                    if (res.Success)
-                                                    {
-                                                        Progress.Value = 100;
-                                                        Progress.Status = LanguageManger.Instance["ai_cache_ing"];
-
-                                                        cacheResultList.Add(outFilePath1);
-                                                    }
-                                                }
-
-                                            }
-                                            finally
-                                            {
-                                                semaphore.Release();
-                                            }
-                                        }));
-                                    }
-
-                                    await Task.WhenAll(taskLists);
-
-                                    bool isSucess = cacheResultList.Count > 0 && cacheResultList.Count == sliceNums.Count;
-
-                                    foreach (var tunkitem in cacheResultList)
-                                    {
-                                        if (!File.Exists(tunkitem))
-                                        {
-                                            isSucess = false;
-                                        }
-                                    }
-
-                                    if (isSucess)
-                                    {
-                                        file.CacheSliceDic = null;
-                                        if (sliceNums.Count > 0)
-                                        {
-                                            Dictionary<string, List<ModelSlice>> dic = new Dictionary<string, List<ModelSlice>>
-                                            {
-                                                {"data",sliceNums }
-                                            };
-                                            file.CacheSliceDic = dic;
-                                        }
-                                        var cacheLocalPath1 = cacheResultList.ToArray();
-                                        DiGFileRepairHelper.MarkFeatureEnhancePath(file, cacheLocalPath1);
-
-                                        Progress.Status = LanguageManger.Instance["ai_cache_ing"];
-                                        OnPropertyChanged(nameof(Progress));
-
-
-                                        result = await ProcessAiHelper.Instance.ExecuteImageEnhance(file, new Progress<double>(p => { Progress.Value = p; }),
-                                                new AsyncProxy<bool>(prevstate == PreRepairStatus.ComlpeteToPreView ? (_ => Task.FromResult(true)) : null));
-
-                                        if (result.Success)
-                                        {
-                                            if (GoldUserHelper.IsGoldUserPage(PublicCodeHelper.GetSubPageName(AppConfig.SubPageName)))
-                                            {
-                                                GoldUserBenefitRecordHelper.Instance.Record(RepairType.Enhance, new FileInfo(outPutFileName).Length);
-                                            }
-                                            _outPutSize += new FileInfo(outPutFileName).Length;
-                                            _progress.TryEnd(sw, file.FilePath, result: FileResult.Ok);
-                                            file.OutPutPath = file.ExportPath;
-                                            return true;
-                                        }
-                                        else
-                                        {
-                                            return false;
-                                        }
-                                    }
-                                    else
-                                    {
-                                        result = await ProcessAiHelper.Instance.ExecuteImageEnhance(file, new Progress<double>(p => { Progress.Value = p; }),
-                                                new AsyncProxy<bool>(prevstate == PreRepairStatus.ComlpeteToPreView ? (_ => Task.FromResult(true)) : null));
-
-                                        if (result.Success)
-                                        {
-                                            if (GoldUserHelper.IsGoldUserPage(PublicCodeHelper.GetSubPageName(AppConfig.SubPageName)))
-                                            {
-                                                GoldUserBenefitRecordHelper.Instance.Record(RepairType.Enhance, new FileInfo(outPutFileName).Length);
-                                            }
-                                            _outPutSize += new FileInfo(outPutFileName).Length;
-                                            _progress.TryEnd(sw, file.FilePath, result: FileResult.Ok);
-                                            file.OutPutPath = file.ExportPath;
-                                            return true;
-                                        }
-                                        else
-                                        {
-                                            return false;
-
-                                        }
-                                    }
-                                }
-
-                                result = await ProcessAiHelper.Instance.ExecuteImageEnhance(file, new Progress<double>(p => { Progress.Value = p; }),
-                                        new AsyncProxy<bool>(prevstate == PreRepairStatus.ComlpeteToPreView ? (_ => Task.FromResult(true)) : null));
-
-                                if (result.Success)
-                                {
-                                    if (GoldUserHelper.IsGoldUserPage(PublicCodeHelper.GetSubPageName(AppConfig.SubPageName)))
-                                    {
-                                        GoldUserBenefitRecordHelper.Instance.Record(RepairType.Enhance, new FileInfo(outPutFileName).Length);
-                                    }
-                                    _outPutSize += new FileInfo(outPutFileName).Length;
-                                    _progress.TryEnd(sw, file.FilePath, result: FileResult.Ok);
-                                    // 修复成功
-                                    // 将文件信息存入历史
-                                    file.OutPutPath = file.ExportPath;
-                                }
-                                else
-                                {
-                                    return false;
-                                }
-                                return true;
-                            }
-
-                        }
-                        else
-                        {
-                            result = await ProcessAiHelper.Instance.ExecuteImageEnhance(file, new Progress<double>(p => { Progress.Value = p; }),
-                                    new AsyncProxy<bool>(prevstate == PreRepairStatus.ComlpeteToPreView ? (_ => Task.FromResult(true)) : null));
-
-                            if (result.Success)
-                            {
-                                if (GoldUserHelper.IsGoldUserPage(PublicCodeHelper.GetSubPageName(AppConfig.SubPageName)))
-                                {
-                                    GoldUserBenefitRecordHelper.Instance.Record(RepairType.Enhance, new FileInfo(outPutFileName).Length);
-                                }
-                                _outPutSize += new FileInfo(outPutFileName).Length;
-                                _progress.TryEnd(sw, file.FilePath, result: FileResult.Ok);
-                                // 修复成功
-                                // 将文件信息存入历史
-                                file.OutPutPath = file.ExportPath;
-                            }
-                            else
-                            {
-                                return false;
-                            }
                         }
                     }
                 }
@@ -550,86 +183,27 @@ namespace Windows4FendaToFileRepair.ViewModels
             }
             catch (Exception ex)
             {
-                LogHelper.Error("error", "errorMessage=" + ex.Message);
+                LogHelper.LogInstance.WriteLog(string.Join(" ", "error", "errorMessage=" + ex.Message));
                 if (file?.FilePath == null || string.IsNullOrEmpty(file.FilePath))
                 {
-                    LogHelper.Error("error", "FilePathEmpty");
+                    LogHelper.LogInstance.WriteLog(string.Join(" ", "error", "FilePathEmpty"));
                     return false;
                 }
-                if (Helper.CommonHelper.GetUnauthorizedDetail(ex, out string message))
-                {
-                    string outPutFileName = Path.Combine(AppConfig.AiOutPutFolder, Guid.NewGuid().ToString("N"));
-                    return await RepairWithInnerAiModel(outPutFileName, file);
-                }
-
-                file.Status = RepairStatus.Failed;
+                file.RepairStatus = RepairStatus.Failed;
                 file.FailedReason = ex.Message;
                 _progress.TryEnd(_progress.LastStart, file.FilePath, FileResult.Failed, ex);
-                LogHelper.Error("TS_LOG", $"运行云端修复文件名：{file.FileName},失败原因：{ex.Message}");
+                LogHelper.LogInstance.WriteLog(string.Join(" ", "TS_LOG", $"运行云端修复文件名：{file.FileName},失败原因：{ex.Message}"));
 
 
                 throw;
             }
             finally
             {
-                MainThreadHelper.Invoke(() =>
-                {
-                    OnPropertyChanged();
-                });
+                OnPropertyChanged();
             }
 
 
         }
-
-        private async Task<bool> RepairWithInnerAiModel(string outPutFileName, FileEnhance file)
-        {
-            #region 先尝试使用云端AI模型增强
-            var res = await ProcessAiHelper.Instance.ExecuteImageEnhance(file, new Progress<double>(p => { Progress.Value = p; }));
-
-            if (res.Success)
-            {
-                // 修复成功
-                // 将文件信息存入历史
-                if (new FileInfo(outPutFileName).Length > 0)
-                {
-                    file.CloudOrInnerModuelNum = 1;
-                    file.OutPutPath = file.ExportPath;
-                    return true;
-                }
-            }
-            #endregion
-            return false;
-        }
-
-
-        private void Register()
-        {
-            #region 埋点
-            if (UserManager.Instance.CurrentUser == null)
-            {
-                return;
-            }
-            if (_registerStatus)
-            {
-                TimeHelper.Instance.DelayInvoke(() =>
-                {
-                    RegisterAndLogCall.RegisterAndLog.GetInstance().RegisterAounts(
-                                        UserManager.Instance.CurrentUser.WPSUserID.ToString(),
-                                        UserManager.Instance.CurrentUser.Email,
-                                        CommonHelper.GetMAC(),
-                                        UserManager.Instance.CurrentUser.UserStatus == "FreeCrack" ? 0 :
-                                        (UserManager.Instance.CurrentUser.CampaignCode == null ? 1 : 2), 4,
-                                        UserManager.Instance.CurrentUser.CampaignCode);
-                });
-
-            }
-            if (ExportPageManager.Instance.currentBarMonitoring != null)
-            {
-                ExportPageManager.Instance.currentBarMonitoring.EnhanceCount += _files.Count(x => x.Status == RepairStatus.Ok);
-            }
-            #endregion
-        }
-
 
         /// <summary>
         /// 导出文件
@@ -637,32 +211,20 @@ namespace Windows4FendaToFileRepair.ViewModels
         /// <returns></returns>
         private Tuple<string, bool> ExportFiles()
         {
-            var isPreview = PreviewResult != null && !PreviewResult.IsOriginalFile;
-            if ((isPreview || _files.Any(x => x.Status == RepairStatus.Ok)) && ExportPathType == ExportPathType.Dafault)
+            var isPreview = PreviewResult == PreViewResult.PreView;
+            if ((isPreview || _files.Any(x => x.RepairStatus == RepairStatus.Success)) && ExportPathType == ExportPathType.Default)
             {
-                if (!Directory.Exists(AppConfig.AiDefaultOutPutFolder))
+                if (!Directory.Exists(AdvanceConfigure.Instance().ImageSettingItem.ExportRepairFilePath))
                 {
-                    Directory.CreateDirectory(AppConfig.AiDefaultOutPutFolder);
+                    Directory.CreateDirectory(AdvanceConfigure.Instance().ImageSettingItem.ExportRepairFilePath);
                 }
-                FileHelper.OpenInExplorer(AppConfig.AiDefaultOutPutFolder);
+                FileHelper.OpenInExplorer(AdvanceConfigure.Instance().ImageSettingItem.ExportRepairFilePath);
             }
             else
             {
-                string outPath;
-                bool isOk;
-                if (isPreview)
-                {
-                    isOk = TrySaveExport(PathHelper.Instance.currentfloder,
-                                       "Export_" + DateTimeHelper.GetDateTimeNow(),
-                                       PathHelper.Instance.SaveImageExt,
-                                       out outPath,
-                                       2);
-
-                }
-                else
                 {
                     // 手动导出：批量将导出文件移到本地后，挨个打开
-                    Task.WhenAll(_files.Where(file => file.Status == RepairStatus.Ok && file.OutPutPath != null).Select(async file =>
+                    Task.WhenAll(_files.Where(file => file.RepairStatus == RepairStatus.Success && file.OutPutPath != null).Select(async file =>
                     {
                         string filename = Path.GetFileNameWithoutExtension(file.OutPutPath);
                         string extension = Path.GetExtension(file.OutPutPath);
@@ -673,15 +235,15 @@ namespace Windows4FendaToFileRepair.ViewModels
                         try
                         {
                             // 拷贝同时覆盖，避免滚动导出时打开的文件被占用
-                            await CommonHelper.CopyFileAsync(file.OutPutPath, newFilePath);
-                            CommonHelper.DeleteFile(file.OutPutPath);
+                            File.Copy(file.OutPutPath, newFilePath, true);
+                            File.Delete(file.OutPutPath);
                             file.OutPutPath = null;
-                            CommonHelper.OpenInExplorer(newFilePath);
+                            FileHelper.OpenInExplorer(newFilePath);
                         }
                         catch (Exception ex)
                         {
-                            LogHelper.Error(nameof(EnhanceExportProgressVM), "error", ex.ToString());
-                            CommonHelper.DeleteFile(newFilePath); // 文件可能已部署到目标路径
+                            LogHelper.LogInstance.WriteLog(string.Join(" ", nameof(EnhanceExportProgressVM), "error", ex.ToString()));
+                            File.Delete(newFilePath); // 文件可能已部署到目标路径
                         }
                     })).Wait();
                 }
@@ -689,105 +251,6 @@ namespace Windows4FendaToFileRepair.ViewModels
             }
             return new Tuple<string, bool>(null, false);
         }
-        #region 埋点
-
-        /// <summary>
-        /// 增强开始
-        /// </summary>
-        private void OnEnhanceStart()
-        {
-            //应用周日活
-            RepairHelper.Instance.DayRepairTask();
-
-        }
-        #region 批量埋点统计
-
-        /// <summary>
-        /// 总统计结束
-        /// </summary>
-        private void OnBatchEnd()
-        {
-            RepairHelper.Instance.BatchEndNum(_files);
-
-            AppDataMonitoring.Instance.AddAiOutputSize(_outPutSize);
-
-        }
-
-
-        /// <summary>
-        /// 追加历史记录
-        /// </summary>
-        /// <returns></returns>
-        private string AppendHistory()
-        {
-            return "";
-        }
-
-        /// <summary>
-        /// 批量处理开始
-        /// </summary>
-        private void OnBatchStart()
-        {
-            RepairType repairType = FileHelper.GetManageType(_files.FirstOrDefault().FilePath);
-            RepairHelper.Instance.BatchBigin(_files, (int)repairType);
-        }
-        /// <summary>
-        /// 单个处理结束
-        /// </summary>
-        private void OnSingleEnd(long Width, long Height, DateTime TotalStart, string FilePath)
-        {
-
-
-            RepairHelper.Instance.SingleEnd(Width, Height, ExportPathType.ToString(), (int)RepairType.Enhance, (DateTime.Now - TotalStart).TotalMilliseconds / 1000, FilePath);
-
-        }
-        #endregion
-
-
-        //+++++++++++++++++++++++++++++++++++预览埋点
-        /// <summary>
-        /// 批量修复预览开始
-        /// </summary>
-        private void OnBatchPreviewStart()
-        {
-            RepairType repairType = FileHelper.GetManageType(_files.FirstOrDefault().FilePath);
-            RepairHelper.Instance.BatchPreViewBigin(_files, (int)repairType);
-        }
-        /// <summary>
-        /// 批量修复预览完成
-        /// </summary>
-        private void OnBatchPreviewEnd(long Width, long Height, DateTime TotalStart)
-        {
-
-            RepairHelper.Instance.BatchPreViewEnd(_files);
-        }
-        /// <summary>
-        /// 单个修复预览结束
-        /// </summary>
-        private void OnSinglePreviewEnd()
-        {
-
-
-            int RepairType = (int)FileHelper.GetManageType(_files.FirstOrDefault(x => x.Id == PreviewResult.Id).FilePath);
-            if (this.PreviewResult.IsOriginalFile)
-                RepairHelper.Instance.ManualFixPreView(RepairType);
-            else
-                RepairHelper.Instance.DefaultFixPreView(RepairType);
-        }
-        /// <summary>
-        /// 增强无补偿
-        /// </summary>
-        private void OnEnhanceNoCompensation(string FilePath, int PreRepairStatus)
-        {
-
-            try
-            {
-                Common.Helper.CommonHelper.StartBusiness(FilePath, 5, PreRepairStatus);
-            }
-            catch { }
-        }
-        #endregion
-
         #region 批量修复统一处理方法 异步
 
         private async Task<bool?> RunRepairAsync()

@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Windows;
+using System.Drawing;
 using Windows4FendaToFileRepair.ViewModels;
 using Newtonsoft.Json;
 using NLog;
-using Windows4FendaToFileRepair.Views;
 
 namespace Windows4FendaToFileRepair.Models
 {
@@ -190,7 +189,7 @@ namespace Windows4FendaToFileRepair.Models
                     {
                         var model = new EnhanceMdsModel()
                         {
-                            Mds = Mds.None
+                            EnhanceModel = EnhanceModel.None
                         };
                         _selectMdsModel = model;
                     }
@@ -274,7 +273,7 @@ namespace Windows4FendaToFileRepair.Models
         {
             get
             {
-                if (EnhanceType == EnhanceType.custom)
+                if (Multiplier == Multiplier.Customization)
                 {
                     return _customizationResolutionWidth; 
                 }
@@ -297,7 +296,7 @@ namespace Windows4FendaToFileRepair.Models
         {
             get
             {
-                if (EnhanceType == EnhanceType.custom)
+                if (Multiplier == Multiplier.Customization)
                 {
                     return _customizationResolutionHeight; 
                 }
@@ -319,12 +318,12 @@ namespace Windows4FendaToFileRepair.Models
         /// <summary>
         /// 预览原始分辨率
         /// </summary>
-        public string PreviewOriginalResolution => $"{EnhanceTran.DecimalToInt(ResolutionWidth)}×{EnhanceTran.DecimalToInt(ResolutionHeight)}";
+        public string PreviewOriginalResolution => $"{ResolutionWidth}×{ResolutionHeight}";
 
         /// <summary>
         /// 预览目标分辨率
         /// </summary>
-        public string PreviewEnhancedResolution => $"{EnhanceTran.DecimalToInt(CloudResolutionWidth)}×{EnhanceTran.DecimalToInt(CloudResolutionHeight)}";
+        public string PreviewEnhancedResolution => $"{CloudResolutionWidth}×{CloudResolutionHeight}";
 
         /// <summary>
         /// 当前修复的是否进行云端增强
@@ -589,17 +588,60 @@ namespace Windows4FendaToFileRepair.Models
             this.OnPropertyChanged("Progress");
         }
 
-        /// <summary>
-        /// 视频增强-保存或更新历史记录
-        /// </summary>
-        public void SaveCloudEnhanceHistory()
-        {
-            UpdateHistoryVideoEnhance(ViewModels.CategoryEnhanceHistoryRecordViewModel.Instance().HistoryEnhanceFiles);
-        }
-
         public void InitVideoEnhanceVm()
         {
             VideoFileEnhancePreviewVm = new VideoFileEnhancePreviewVM(this);
+        }
+
+        private bool _isStartPreviewRepair;
+
+        /// <summary>
+        /// The progress is running
+        /// </summary>
+        public bool IsRepairFileItemRepairing { get; set; }
+
+        /// <summary>
+        /// How many times larger the result is: the multiplier, at least 1
+        /// </summary>
+        public int Scale => Math.Max((int)Multiplier, 1);
+
+        /// <summary>
+        /// The enhanced result shown in the preview
+        /// </summary>
+        public string PreviewLocalPath { get; set; }
+
+        /// <summary>
+        /// Where the engine wrote the exported result
+        /// </summary>
+        public string OutPutPath { get; set; }
+
+        public string FailedReason { get; set; }
+
+        /// <summary>
+        /// The file is the one being previewed
+        /// </summary>
+        public bool IsStartPreviewRepair
+        {
+            get => _isStartPreviewRepair;
+            set => SetValue(ref _isStartPreviewRepair, value);
+        }
+
+        public bool IsEmptyPreview { get; set; }
+
+        public bool CanPreViewRepairEditBox { get; set; } = true;
+
+        public bool IsProcessCompleted => PreRepairStatus == PreRepairStatus.ComlpeteToPreView || PreRepairStatus == PreRepairStatus.Fail;
+
+        public bool IsSuccess => PreRepairStatus == PreRepairStatus.ComlpeteToPreView;
+
+        public bool CanPreView => System.IO.File.Exists(PreviewLocalPath);
+
+        /// <summary>
+        /// Exports beside the original: the name gets "-fixed"
+        /// </summary>
+        public void TryToFixFileName()
+        {
+            ExportPath = System.IO.Path.Combine(ExportDir, $"{FileWithOutFileName}-fixed{Extension}");
         }
     }
 }

@@ -8,6 +8,9 @@ using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Threading.Tasks;
 using System.Windows;
+using System.Windows.Data;
+using System.Windows.Input;
+using System.Windows.Media.Imaging;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -68,6 +71,7 @@ namespace Windows4FendaToFileRepair.ViewModels
         private bool _isBeforeImport = true;
         protected EnhanceVMBase()
         {
+            RepairType = CurRepairType;
         }
 
         public DelegateCommand ExecutePageLoaded => new DelegateCommand(OnPageLoaded);
@@ -173,6 +177,10 @@ namespace Windows4FendaToFileRepair.ViewModels
         {
             AdvanceConfigure.Instance().ImageSettingItem.IsExportEnhanceCriticalError = true;
             AdvanceConfigure.Instance().ImageSettingItem.IsExportEnhanceApplyError = true;
+            IsRegistered = UserHelper.IsProLicense;
+            BatchId ??= Guid.NewGuid().ToString("N");
+            ConstStatus.BatchId = BatchId;
+            TempEnhanceFolderHelper.CreateFrcache();
         }
 
         protected virtual void OnPageUnLoaded()
@@ -199,7 +207,7 @@ namespace Windows4FendaToFileRepair.ViewModels
 
         private void SelectFirstFile()
         {
-            CurFileEnhance = OneKeyRepairModel.Instance().AllEnhanceList?.FirstOrDefault(file => !file.IsViewDamageSolution);
+            CurFileEnhance = UnrepairedFiles.FirstOrDefault();
         }
 
         /// <summary>
@@ -210,36 +218,16 @@ namespace Windows4FendaToFileRepair.ViewModels
         {
             if (AdvanceConfigure.Instance().ImageSettingItem.ExportRepairFileLocation == ChoicePath.OriginalPath)
             {
-                fileEnhance.CustomRepairExportFilePath = fileEnhance.FilePath;
+                fileEnhance.ExportDir = fileEnhance.FileDir;
             }
             else
             {
-                fileEnhance.CustomRepairExportFilePath = AdvanceConfigure.Instance().ImageSettingItem.ExportRepairFilePath;
+                fileEnhance.ExportDir = AdvanceConfigure.Instance().ImageSettingItem.ExportRepairFilePath;
             }
 
             //导出路径和导入路径一致时，文件名后添加“-fixed”
-            if (Path.GetDirectoryName(fileEnhance.FilePath) != null && fileEnhance.CustomRepairExportFilePath.Equals(Path.GetDirectoryName(fileEnhance.FilePath), StringComparison.CurrentCultureIgnoreCase))
+            if (Path.GetDirectoryName(fileEnhance.FilePath) != null && fileEnhance.ExportDir.Equals(Path.GetDirectoryName(fileEnhance.FilePath), StringComparison.CurrentCultureIgnoreCase))
             { fileEnhance.TryToFixFileName(); }
-        }
-        /// <summary>
-        ///     云增强下载未取消，重新下载
-        /// </summary>
-        private bool TryContinueEnhanceDownload()
-        {
-            var isEnhanceDownloadCancel = AdvanceConfigure.Instance().ImageSettingItem.IsEnhanceDownloadCancel;
-            if (!File.Exists(EnhanceComponent.ZipPath))
-            {
-                EnhanceComponent.DownloadProgressPackage = null;
-            }
-
-            var fileSize = Tools.GetFileSize(EnhanceComponent.ZipPath);
-            AppService.Instance.AddFaSuccess(new List<(int, string)> { (-9, "file_download_error") }, null, null, (int)OperateType.ConfigViewAll, fileSize, false, isEnhanceDownloadCancel);
-            if (isEnhanceDownloadCancel && EnhanceComponent.DownloadProgressPackage != null)
-            {
-                AdvanceConfigure.Instance().ImageSettingItem.IsEnhanceDownloadCancel = false;
-                return true;
-            }
-            return false;
         }
         /// <summary>
         ///     无程序执行，只初始化
@@ -289,14 +277,14 @@ namespace Windows4FendaToFileRepair.ViewModels
                     CurFileEnhance.IsStartPreviewRepair = false;
                 }
 
-                CurFileEnhance = OneKeyRepairModel.Instance().AllEnhanceList.FirstOrDefault(file => file.IsProcessCompleted && file.IsSuccess && file.CanPreView);
+                CurFileEnhance = UnrepairedFiles.FirstOrDefault(file => file.IsProcessCompleted && file.IsSuccess && file.CanPreView);
                 if (CurFileEnhance == null)
                 {
                     return;
                 }
                 CurFileEnhance.IsStartPreviewRepair = true;
                 IsEmptyPreview = false;
-                LogHelper.Info($"{PreRepairType}-预览-OnePreView-有-成功有预览-id{CurFileEnhance?.Id}");
+                LogHelper.LogInstance.WriteLog($"{CurRepairType}-预览-OnePreView-有-成功有预览-id{CurFileEnhance?.Id}");
             }
             else
             {
@@ -307,7 +295,7 @@ namespace Windows4FendaToFileRepair.ViewModels
                 {
                     return;
                 }
-                foreach (FileEnhance allEnhanceList in OneKeyRepairModel.Instance().AllEnhanceList)
+                foreach (FileEnhance allEnhanceList in UnrepairedFiles)
                 {
                     if (allEnhanceList.IsStartPreviewRepair == true)
                     {
@@ -360,65 +348,332 @@ namespace Windows4FendaToFileRepair.ViewModels
             lock (this)
                 CounterHandler.TryPerformCounter();
         }
+        private bool _isEmptyPreview = true;
 
-        private async Task DownloadEnhanceModelAsync(FileEnhance file, CloudExportRecord exportRecord)
+        /// <summary>
+        ///     The page's work: photo or video, enhance or colorize
+        /// </summary>
+        protected virtual RepairType CurRepairType => RepairType.Enhance;
+
+        private bool IsVideo => CurRepairType == RepairType.VideoEnhance || CurRepairType == RepairType.VideoColorizer;
+
+        private bool IsColorizer => CurRepairType == RepairType.PhotoColorizer || CurRepairType == RepairType.VideoColorizer;
+
+        public FileEnhance CurFileEnhance
         {
-            EnhanceComponent componentSingle = null;
-            if (exportRecord.IsCloudResolution)
+            get => _curFileEnhance;
+            set
             {
-                componentSingle = new EnhanceComponent("#CloudEnhanceNormalImage#");
-            }
-            else
-            {
-                componentSingle = new EnhanceComponent("#OnePointRepair_ImageRestore#");
-            }
-
-            DownloadEnhanceModelControl downloadEnhanceModelControl = new DownloadEnhanceModelControl(componentSingle);
-            bool isNotRequired = await downloadEnhanceModelControl.Request();
-            _analysisComplete = true;
-            // 不需要执行 也的确下载和解压成功
-            if (isNotRequired && File.Exists(componentSingle.DefaultPath))
-            {
-                exportRecord.IsCloudResolution = true;
-                await EnCloudEnhance(file, exportRecord);
-            }
-            else
-            {
-                exportRecord.IsCloudResolution = false;
+                _curFileEnhance = value;
+                OnPropertyChanged();
+                OnPropertyChanged(nameof(SelectFileEnhance));
+                OnPropertyChanged(nameof(IsSelectedPreview));
             }
         }
+
         /// <summary>
-        /// 判断是否需要继续执行增强
+        ///     No enhanced file to show yet
         /// </summary>
-        /// <param name="file"></param>
-        /// <returns></returns>
-        private async Task<bool> NeedContinueEnhanceAsync(FileEnhance file)
+        public bool IsEmptyPreview
         {
-            if (!file.IsShow)
+            get => _isEmptyPreview;
+            set => Set(nameof(IsEmptyPreview), ref _isEmptyPreview, value);
+        }
+
+        protected bool IS_QUICK_PREVIEW { get; set; }
+
+        private Window VirtualParentWindow { get; set; }
+
+        private PopupDialog PreviewDialog { get; set; }
+
+        /// <summary>
+        ///     1 when the page's enhance formats hold the file's extension, else 0
+        /// </summary>
+        protected int IsFileSupported(string path)
+        {
+            var formats = IsVideo ? VideoHelper.GetVideoEnhanceDic() : BitmapDic.GetEnhanceImageDic();
+            return formats.ContainsKey(Path.GetExtension(path).TrimStart('.')) ? 1 : 0;
+        }
+
+        private void OnAddFile()
+        {
+            var dialog = new OpenFileDialog
             {
-                file.EnhanceStatus = PreRepairStatus.Completed;
-                return false;
+                Multiselect = true,
+                Filter = IsVideo ? VideoHelper.GetVideoEnhanceFilterFormat() : BitmapExtensions.GetImageEnhanceFilterFormat()
+            };
+            if (dialog.ShowDialog() == true)
+            {
+                OnAddFile(dialog.FileNames.ToList());
             }
+        }
 
-            CloudExportRecord cloudRecord = null;
-
-            if (AdvanceConfigure.Instance().ImageSettingItem.IsByAIResolution)
+        /// <summary>
+        ///     Adds the supported files the page doesn't hold yet, with the page's model and scale
+        /// </summary>
+        private void OnAddFile(List<string> files)
+        {
+            FilterDroppedFiles(files);
+            foreach (var path in files.Where(p => UnrepairedFiles.All(f => f.FilePath != p)))
             {
-                //扣除权益 根据一键修复获取的类型判断 人脸增强  针对JPG AI 快速增强 图像超分  针对BMP
-                cloudRecord = await ExportService.Instance().GetCloudExportRecord(CloudResolutionType.AI_Enhance, CloudExportType.Add);
-            }
-
-            if (cloudRecord != null && cloudRecord.IsCloudResolution)
-            {
-                file.Multiplier = cloudRecord.Multiplier;
-                file.CloudResolutionType = cloudRecord.CloudResolutionType;
-                //正常情况
-                if (!IsDownloadComponent && !CountdownHelper.Instance().DelayList.Any())
+                var file = new FileEnhance
                 {
-                    return false;
+                    FilePath = path,
+                    Id = Guid.NewGuid(),
+                    Sid = (int)++_fileCreateCount,
+                    BatchId = BatchId,
+                    RepairType = CurRepairType,
+                    FileSize = new FileInfo(path).Length,
+                    EnhanceModel = IsColorizer ? EnhanceModel.HP_DEOLDIFY : EnhanceModel.HP_GENERAL,
+                    Multiplier = IsColorizer ? Multiplier.NoChange : Multiplier.Double
+                };
+                if (IsVideo)
+                {
+                    file.InitVideoEnhanceVm();
                 }
+                else
+                {
+                    try
+                    {
+                        var frame = BitmapFrame.Create(new Uri(path), BitmapCreateOptions.DelayCreation, BitmapCacheOption.None);
+                        file.ResolutionWidth = frame.PixelWidth;
+                        file.ResolutionHeight = frame.PixelHeight;
+                    }
+                    catch (Exception ex)
+                    {
+                        LogHelper.LogInstance.WriteLog($"{path}: {ex.Message}");
+                    }
+                }
+                file.Resolution = $"{file.ResolutionWidth}x{file.ResolutionHeight}";
+                if (!IsColorizer)
+                {
+                    foreach (var multiplier in new[] { Multiplier.Double, Multiplier.Triple, Multiplier.Quadruple })
+                    {
+                        file.EnhanceMultiplierModels.Add(new MultiplierModel { Multiplier = multiplier, EnhanceResolution = file.Resolution });
+                    }
+                }
+                UnrepairedFiles.Add(file);
             }
-            return true;
+            FileCount = UnrepairedFiles.Count;
+            IsBeforeImport = FileCount == 0;
+            if (CurFileEnhance == null)
+            {
+                SelectFirstFile();
+            }
+        }
+
+        private void OnRemoveFiles(FileEnhance file)
+        {
+            UnrepairedFiles.Remove(file);
+            FileCount = UnrepairedFiles.Count;
+            IsBeforeImport = FileCount == 0;
+            if (CurFileEnhance == file)
+            {
+                SelectFirstFile();
+            }
+        }
+
+        private void TryOurDemo(object obj)
+        {
+            OnTryOurDemo();
+        }
+
+        /// <summary>
+        ///     Adds the page's demo file
+        /// </summary>
+        private void OnTryOurDemo()
+        {
+            var demo = CurRepairType == RepairType.PhotoEnhance ? DemoFileHelper.PhotoEnhancePath
+                : CurRepairType == RepairType.VideoEnhance ? DemoFileHelper.VideoEnhancePath
+                : CurRepairType == RepairType.PhotoColorizer ? DemoFileHelper.PhotoColorGeneralPath
+                : DemoFileHelper.VideoColorGeneralPath;
+            if (File.Exists(demo))
+            {
+                OnAddFile(new List<string> { demo });
+            }
+        }
+
+        private void OnOpenFolder(FileEnhance file)
+        {
+            FileHelper.OpenInExplorer(File.Exists(file?.ExportPath) ? file.ExportPath : file?.FilePath);
+        }
+
+        private void OnDescription()
+        {
+            Utils.LoadTxFormSafeUrl(AppTools.PRODUCT_AI_DOC);
+        }
+
+        private void OnSatisfiedYes(FileEnhance file)
+        {
+            file.Satisfied = true;
+        }
+
+        private void OnSatisfiedNo(FileEnhance file)
+        {
+            file.Satisfied = false;
+        }
+
+        /// <summary>
+        ///     The settings of the selected file go to every file
+        /// </summary>
+        private void OnCheckedConfigAll()
+        {
+            if (!IsConfigAll || SelectFileEnhance == null)
+            {
+                return;
+            }
+            foreach (var file in UnrepairedFiles)
+            {
+                file.EnhanceModel = SelectFileEnhance.EnhanceModel;
+                file.Multiplier = SelectFileEnhance.Multiplier;
+                file.CustomizationResolutionWidth = SelectFileEnhance.CustomizationResolutionWidth;
+                file.CustomizationResolutionHeight = SelectFileEnhance.CustomizationResolutionHeight;
+            }
+        }
+
+        /// <summary>
+        ///     Enhances on the engine each file not enhanced yet, then shows the first result
+        /// </summary>
+        private async void Command_StartPreviewRepairAll()
+        {
+            IsStop = false;
+            IsStartRepaired = true;
+            IsCanGobackAction = false;
+            StartTime = DateTime.Now;
+            foreach (var file in UnrepairedFiles.Where(f => f.PreRepairStatus != PreRepairStatus.ComlpeteToPreView).ToList())
+            {
+                if (IsStop)
+                {
+                    break;
+                }
+                file.PreviewLocalPath = TempEnhanceFolderHelper.GetPhotoCacheOutPath(file);
+                file.PreRepairStatus = PreRepairStatus.Repairing;
+                file.RepairStatus = RepairStatus.Repairing;
+                try
+                {
+                    var result = await ProcessAiHelper.Instance.ExecuteImageEnhance(file, new Progress<double>(file.UpdateProgress), file.PreviewLocalPath);
+                    file.FailedReason = result.message;
+                }
+                catch (Exception ex)
+                {
+                    file.FailedReason = ex.Message;
+                }
+                var isSuccess = File.Exists(file.PreviewLocalPath);
+                file.PreRepairStatus = isSuccess ? PreRepairStatus.ComlpeteToPreView : PreRepairStatus.Fail;
+                file.RepairStatus = isSuccess ? RepairStatus.Success : RepairStatus.Failed;
+                (isSuccess ? _successFileHashSet : _errorFileHashSet).Add(file);
+            }
+            IsStartRepaired = false;
+            IsCanGobackAction = true;
+            CollectionViewSource.GetDefaultView(UnrepairedFiles).Refresh();
+            SafeSetOnePreView();
+        }
+
+        private void OnStopPreviewRepairAll()
+        {
+            IsStop = true;
+        }
+
+        private void OnCloudEnhanceRetry()
+        {
+            IsCloudEnhanceNetworkError = false;
+            Command_StartPreviewRepairAll();
+        }
+
+        private void OnStopEnhanceDownload()
+        {
+            EnhanceComponent?.EnhanceUpdateStatus = EnhanceUpdateStatus.Pause;
+        }
+
+        private void OnCancelEnhanceDownload()
+        {
+            AdvanceConfigure.Instance().ImageSettingItem.IsEnhanceDownloadCancel = true;
+            EnhanceComponent?.EnhanceUpdateStatus = EnhanceUpdateStatus.Stop;
+        }
+
+        private void OnTryEnhanceDownload()
+        {
+            AdvanceConfigure.Instance().ImageSettingItem.IsEnhanceDownloadCancel = false;
+            EnhanceComponent?.EnhanceUpdateStatus = EnhanceUpdateStatus.Start;
+        }
+
+        /// <summary>
+        ///     Shows the first enhanced file before and after
+        /// </summary>
+        private void SetOnePreView()
+        {
+            SetPreviewFile(null);
+            if (!IsStop && CurFileEnhance?.IsStartPreviewRepair == true)
+            {
+                OpenPreviewDialog();
+            }
+        }
+
+        /// <summary>
+        ///     Exports every file to the chosen folder; files not enhanced yet are enhanced on the way
+        /// </summary>
+        private async void OnExportAllAsync()
+        {
+            var files = UnrepairedFiles.ToList();
+            if (!files.Any())
+            {
+                return;
+            }
+            var setting = AdvanceConfigure.Instance().ImageSettingItem;
+            setting.ExportRepairFileLocation = ExportPathType == ExportPathType.Respective ? ChoicePath.OriginalPath : ChoicePath.CustomPath;
+            setting.ExportRepairFilePath = string.IsNullOrEmpty(ExportPath) ? setting.ExportRepairFilePath : ExportPath;
+            Directory.CreateDirectory(setting.ExportRepairFilePath);
+            foreach (var file in files)
+            {
+                file.ExportPathType = ExportPathType;
+                file.ExportPath = null;
+                SetExportFilePath(file);
+                file.ExportPath ??= Path.Combine(file.ExportDir, file.FileName);
+            }
+            var export = new EnhanceExportProgressVM { Files = files, ExportPathType = ExportPathType, PreviewResult = PreviewResult };
+            ((ICommand)export.ExecuteLoaded).Execute(null);
+            await export.CompletionTask;
+            ((ICommand)export.ExecuteUnLoaded).Execute(null);
+            CollectionViewSource.GetDefaultView(UnrepairedFiles).Refresh();
+        }
+
+        /// <summary>
+        ///     Back to an empty page: stops and forgets the files and their cache
+        /// </summary>
+        private void ClearAllOnInit()
+        {
+            IsStop = true;
+            UnrepairedFiles.Clear();
+            CurFileEnhance = null;
+            IsEmptyPreview = true;
+            IsBeforeImport = true;
+            FileCount = 0;
+            _successFileHashSet.Clear();
+            _errorFileHashSet.Clear();
+            TempEnhanceFolderHelper.DeleteTempDir(BatchId);
+        }
+
+        private void PreviewDialog_DialogResult(object sender, IsSelectedArgs e)
+        {
+            PreviewResult = e.IsSelected ? PreViewResult.Export : PreViewResult.PreView;
+            if (e.IsSelected)
+            {
+                OnExportAllAsync();
+            }
+        }
+
+        private void PreviewDialog_Completed(object sender, CompletedEventArgs e)
+        {
+            if (CurFileEnhance != null)
+            {
+                CurFileEnhance.CanPreViewRepairEditBox = true;
+            }
+            VirtualParentWindow?.Close();
+        }
+
+        private void PreviewDialog_Opened(object sender, OpenedEventArgs e)
+        {
+            PreviewDialog.DataContext = CurFileEnhance;
         }
     }
 }

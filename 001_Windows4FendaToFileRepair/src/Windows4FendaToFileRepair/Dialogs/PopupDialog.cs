@@ -1,0 +1,78 @@
+using System;
+using System.Windows;
+using System.Windows.Media.Animation;
+
+namespace Windows4FendaToFileRepair.Dialogs
+{
+    /// <summary>
+    /// Window that shows a control over its owner and tells whether the user took what it offered
+    /// </summary>
+    public class PopupDialog : Window
+    {
+        public new event EventHandler<IsSelectedArgs> DialogResult;
+
+        public event EventHandler<CompletedEventArgs> Completed;
+
+        public event EventHandler<OpenedEventArgs> Opened;
+
+        public PopupDialog(Window owner)
+        {
+            Owner = owner;
+            SizeToContent = SizeToContent.WidthAndHeight;
+            WindowStartupLocation = WindowStartupLocation.CenterScreen;
+            Deactivated += (s, e) =>
+            {
+                if (CloseOnClickingOutside && IsVisible)
+                {
+                    Close();
+                }
+            };
+            Closed += (s, e) => Completed?.Invoke(this, new CompletedEventArgs());
+        }
+
+        /// <summary>
+        /// Fade the dialog in
+        /// </summary>
+        public bool PopupAnimation { get; set; }
+
+        public bool CloseOnClickingOutside { get; set; }
+
+        public void DoPopup(object content)
+        {
+            Content = content;
+            Opened?.Invoke(this, new OpenedEventArgs());
+            if (PopupAnimation)
+            {
+                BeginAnimation(OpacityProperty, new DoubleAnimation(0, 1, TimeSpan.FromMilliseconds(200)));
+            }
+            Show();
+        }
+
+        /// <summary>
+        /// Closes with the user's answer
+        /// </summary>
+        public void Close(bool isSelected)
+        {
+            DialogResult?.Invoke(this, new IsSelectedArgs(isSelected));
+            Close();
+        }
+    }
+
+    public class IsSelectedArgs : EventArgs
+    {
+        public IsSelectedArgs(bool isSelected)
+        {
+            IsSelected = isSelected;
+        }
+
+        public bool IsSelected { get; }
+    }
+
+    public class CompletedEventArgs : EventArgs
+    {
+    }
+
+    public class OpenedEventArgs : EventArgs
+    {
+    }
+}
