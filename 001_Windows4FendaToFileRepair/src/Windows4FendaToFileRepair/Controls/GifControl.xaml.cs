@@ -1,6 +1,8 @@
+using System;
 using System.Windows;
 using System.Windows.Controls;
 using Windows4FendaToFileRepair.Models;
+using Windows4FendaToFileRepair.ViewModels.Common;
 using XamlAnimatedGif;
 
 namespace Windows4FendaToFileRepair.Controls
@@ -19,7 +21,7 @@ namespace Windows4FendaToFileRepair.Controls
 
         private static void OnSourcePropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-
+            ((GifControl)d).GetGif();
         }
         public GifControl()
         {
@@ -28,7 +30,8 @@ namespace Windows4FendaToFileRepair.Controls
         }
         private void GetGif()
         {
-
+            if (Source != null)
+                AnimationBehavior.SetSourceUri(GifImage, new Uri(Source.FilePath));
         }
 
 

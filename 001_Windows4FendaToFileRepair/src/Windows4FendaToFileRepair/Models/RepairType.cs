@@ -25,9 +25,16 @@ public enum RepairType : byte
 	GoogleDrive,
 	GoProVideo,
 	DroneVideo,
+	DemoPhotoRepair,
+	DemoVideoRepair,
+	DemoAudioRepair,
+	EpubRepair,
+	WordRepair,
+	ExcelRepair,
 	AiAudio,
 	Video = VideoRepair,
 	Image = PhotoRepair,
+	Photo = PhotoRepair,
 	Doc = DocRepair,
 	Audio = AudioRepair
 }
