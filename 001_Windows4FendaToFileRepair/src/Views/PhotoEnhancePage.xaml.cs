@@ -1,5 +1,7 @@
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using Windows4FendaToFileRepair.ViewModels;
 
 namespace Windows4FendaToFileRepair.Views
@@ -12,6 +14,16 @@ namespace Windows4FendaToFileRepair.Views
         public PhotoEnhancePage()
         {
             InitializeComponent();
+            Loaded += (s, e) => ((ICommand)((EnhanceVMBase)DataContext).ExecutePageLoaded).Execute(null);
+            Unloaded += (s, e) => ((ICommand)((EnhanceVMBase)DataContext).ExecutePageUnLoaded).Execute(null);
+        }
+
+        private void Page_Drop(object sender, DragEventArgs e)
+        {
+            if (e.Data.GetData(DataFormats.FileDrop) is string[] files)
+            {
+                ((EnhanceVMBase)DataContext).OnAutoAddFile(files.ToList());
+            }
         }
     }
 }
