@@ -1,6 +1,8 @@
+using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Runtime.InteropServices;
+using NLog;
 
 namespace Windows4FendaToFileRepair.Helper
 {
@@ -40,12 +42,19 @@ namespace Windows4FendaToFileRepair.Helper
         }
 
         /// <summary>
-        /// Opens Explorer on a folder, or on the folder of a file with the file selected
+        /// Opens Explorer on a folder, or on the folder of a file with the file selected; the export stands if it can't
         /// </summary>
         public static void OpenInExplorer(string path)
         {
             var arguments = File.Exists(path) ? $"/select,\"{path}\"" : $"\"{path}\"";
-            Process.Start(new ProcessStartInfo("explorer.exe", arguments) { UseShellExecute = true });
+            try
+            {
+                Process.Start(new ProcessStartInfo("explorer.exe", arguments) { UseShellExecute = true });
+            }
+            catch (Win32Exception ex)
+            {
+                LogManager.GetCurrentClassLogger().Warn($"Explorer did not open {path}: {ex.Message}");
+            }
         }
     }
 }

@@ -36,26 +36,35 @@ namespace Windows4FendaToFileRepair.Helper
             star.Type = star.GetType().Name;
             request.Type = request.GetType().Name;
             progress?.Report(0);
-            var result = await SendAsync(file.Sid, star);
+            var result = await SendAsync(star);
             if (result.error == 0)
             {
-                result = await SendAsync(file.Sid, request);
+                result = await SendAsync(request);
+            }
+            // the engine's work is the file it writes
+            if (result.error == 0 && !File.Exists(outPath))
+            {
+                result.error = -1;
             }
             progress?.Report(100);
             return result;
         }
 
-        private static async Task<EnhanceResult> SendAsync(int sid, EnhancerBase message)
+        /// <summary>
+        /// One message to the engine; its reply envelope says whether it failed
+        /// </summary>
+        private static async Task<EnhanceResult> SendAsync(EnhancerBase message)
         {
-            var reply = await NamedPipeEnhance.Instance.SendMsgAsync(sid, JsonConvert.SerializeObject(message));
+            var reply = await NamedPipeEnhance.Instance.SendMsgAsync(message.Sid, JsonConvert.SerializeObject(message));
+            WebSocketResult envelope = null;
             try
             {
-                return JsonConvert.DeserializeObject<EnhanceResult>(reply?.Msg ?? string.Empty) ?? new EnhanceResult { error = -1, message = "no reply" };
+                envelope = JsonConvert.DeserializeObject<WebSocketResult>(reply?.Msg ?? string.Empty);
             }
-            catch (JsonException ex)
+            catch (JsonException)
             {
-                return new EnhanceResult { error = -1, message = ex.Message };
             }
+            return new EnhanceResult { cmd = (int)(message is EnhancerVideo || message is EnhancerVideoStar ? AIEnhancementCmdType.AI_CMD_VIDEO : AIEnhancementCmdType.AI_CMD_IMAGE), error = envelope == null || envelope.error ? -1 : 0, message = reply?.Msg };
         }
     }
 }

@@ -433,16 +433,7 @@ namespace Windows4FendaToFileRepair.ViewModels
                 }
                 else
                 {
-                    try
-                    {
-                        var frame = BitmapFrame.Create(new Uri(path), BitmapCreateOptions.DelayCreation, BitmapCacheOption.None);
-                        file.ResolutionWidth = frame.PixelWidth;
-                        file.ResolutionHeight = frame.PixelHeight;
-                    }
-                    catch (Exception ex)
-                    {
-                        LogHelper.LogInstance.WriteLog($"{path}: {ex.Message}");
-                    }
+                    ReadResolution(file);
                 }
                 file.Resolution = $"{file.ResolutionWidth}x{file.ResolutionHeight}";
                 if (!IsColorizer)
@@ -459,6 +450,23 @@ namespace Windows4FendaToFileRepair.ViewModels
             if (CurFileEnhance == null)
             {
                 SelectFirstFile();
+            }
+        }
+
+        /// <summary>
+        ///     The photo's size in pixels, read from its header
+        /// </summary>
+        private static void ReadResolution(FileEnhance file)
+        {
+            try
+            {
+                var frame = BitmapFrame.Create(new Uri(file.FilePath), BitmapCreateOptions.DelayCreation, BitmapCacheOption.None);
+                file.ResolutionWidth = frame.PixelWidth;
+                file.ResolutionHeight = frame.PixelHeight;
+            }
+            catch (Exception ex)
+            {
+                LogHelper.LogInstance.WriteLog($"{file.FilePath}: {ex.Message}");
             }
         }
 
