@@ -19,6 +19,27 @@ namespace Windows4FendaToFileRepair.Helper
         /// </summary>
         public async Task<EnhanceResult> ExecuteImageEnhance(FileEnhance file, IProgress<double> progress, string outPath)
         {
+            var (star, request) = GetMessages(file, outPath);
+            progress?.Report(0);
+            var result = await SendAsync(star);
+            if (result.error == 0)
+            {
+                result = await SendAsync(request);
+            }
+            // the engine's work is the file it writes
+            if (result.error == 0 && !File.Exists(outPath))
+            {
+                result.error = -1;
+            }
+            progress?.Report(100);
+            return result;
+        }
+
+        /// <summary>
+        /// The start message (model and scale) and the file message (paths, custom size, watermark for an unpaid user)
+        /// </summary>
+        public (EnhancerBase, EnhancerBase) GetMessages(FileEnhance file, string outPath)
+        {
             var isVideo = file.RepairType == RepairType.VideoEnhance || file.RepairType == RepairType.VideoColorizer;
             var data = isVideo ? new EnhancerVideoData { VideoId = file.Sid } : new EnhancerPhotoData();
             data.Inpath = file.FilePath;
@@ -35,19 +56,7 @@ namespace Windows4FendaToFileRepair.Helper
             star.Sid = request.Sid = file.Sid;
             star.Type = star.GetType().Name;
             request.Type = request.GetType().Name;
-            progress?.Report(0);
-            var result = await SendAsync(star);
-            if (result.error == 0)
-            {
-                result = await SendAsync(request);
-            }
-            // the engine's work is the file it writes
-            if (result.error == 0 && !File.Exists(outPath))
-            {
-                result.error = -1;
-            }
-            progress?.Report(100);
-            return result;
+            return (star, request);
         }
 
         /// <summary>

@@ -1,0 +1,162 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using SkiaSharp;
+using Windows4FendaToFileRepair.Helper;
+using Windows4FendaToFileRepair.Models;
+using Windows4FendaToFileRepair.ViewModels;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// Photo and video enhance and colorize: the files a page takes, the request to the Core engine stand-in and its
+    /// reply, the export of the results, and the size and scale rules of the settings.
+    /// </summary>
+    public class EnhanceTests : IDisposable
+    {
+        private readonly string _dir = Directory.CreateTempSubdirectory("enhance").FullName;
+
+        public void Dispose()
+        {
+            Directory.Delete(_dir, true);
+        }
+
+        [Fact]
+        public void AddFiles_TakesThePageFormatsOnceWithThePageSettings()
+        {
+            var clip = Write("clip.mp4", new byte[16]);
+            var enhance = new VideoEnhancePageVM();
+            enhance.OnAutoAddFile(new List<string> { clip, Write("notes.txt", new byte[1]), clip });
+
+            var file = Assert.Single(enhance.UnrepairedFiles);
+            Assert.Same(file, enhance.SelectFileEnhance);
+            Assert.Equal((RepairType.VideoEnhance, Multiplier.Double, EnhanceModel.HP_GENERAL), (file.RepairType, file.Multiplier, file.EnhanceModel));
+            Assert.Equal(clip, file.VideoFileEnhancePreviewVm.OriginalPath);
+
+            var colorize = new VideoColorizerPageVM();
+            colorize.OnAutoAddFile(new List<string> { clip });
+            Assert.Equal((Multiplier.NoChange, EnhanceModel.HP_DEOLDIFY), (colorize.UnrepairedFiles[0].Multiplier, colorize.UnrepairedFiles[0].EnhanceModel));
+            var photo = new PhotoEnhancePageVM();
+            photo.OnAutoAddFile(new List<string> { clip });
+            Assert.Empty(photo.UnrepairedFiles);
+        }
+
+        [Fact]
+        public async Task Enhance_ThroughCoreEngine_WritesTheScaledOrCustomSize()
+        {
+            var photo = new FileEnhance { FilePath = Png("photo.png", 4, 3), RepairType = RepairType.PhotoEnhance, Multiplier = Multiplier.Triple, Sid = 1 };
+            await AssertEnhanced(photo, (12, 9));
+
+            photo.Multiplier = Multiplier.Customization;
+            photo.CustomizationResolutionWidth = 10;
+            photo.CustomizationResolutionHeight = 5;
+            await AssertEnhanced(photo, (10, 5));
+
+            var colorize = new FileEnhance { FilePath = Png("grey.png", 4, 3), RepairType = RepairType.PhotoColorizer, Multiplier = Multiplier.NoChange, EnhanceModel = EnhanceModel.HP_DEOLDIFY, Sid = 2 };
+            await AssertEnhanced(colorize, (4, 3));
+        }
+
+        [Fact]
+        public async Task Enhance_FailsWhenTheEngineWritesNothing()
+        {
+            // The stand-in decodes images only: a video comes back with its error and no file.
+            var video = new FileEnhance { FilePath = Write("clip.mp4", new byte[16]), RepairType = RepairType.VideoEnhance, Multiplier = Multiplier.Double, Sid = 3 };
+            var output = Path.Combine(_dir, "out", "clip.mp4");
+
+            var result = await Enhance(video, output);
+
+            Assert.NotEqual(0, result.error);
+            Assert.Equal((int)AIEnhancementCmdType.AI_CMD_VIDEO, result.cmd);
+            Assert.False(File.Exists(output));
+        }
+
+        [Fact]
+        public async Task Export_CopiesThePreviewEnhancesTheRestAndSkipsFailures()
+        {
+            var previewed = new FileEnhance { FilePath = Png("a.png", 4, 3), RepairType = RepairType.PhotoEnhance, Multiplier = Multiplier.Double, Sid = 4 };
+            previewed.PreviewLocalPath = Png("a_preview.png", 8, 6);
+            previewed.PreRepairStatus = PreRepairStatus.ComlpeteToPreView;
+            var fresh = new FileEnhance { FilePath = Png("b.png", 4, 3), RepairType = RepairType.PhotoEnhance, Multiplier = Multiplier.Quadruple, Sid = 5 };
+            var broken = new FileEnhance { FilePath = Write("c.png", new byte[3]), RepairType = RepairType.PhotoEnhance, Multiplier = Multiplier.Double, Sid = 6 };
+            var export = Directory.CreateDirectory(Path.Combine(_dir, "export")).FullName;
+            foreach (var file in new[] { previewed, fresh, broken })
+            {
+                file.ExportPath = Path.Combine(export, file.FileName);
+            }
+            var vm = new EnhanceExportProgressVM { Files = new List<FileEnhance> { previewed, fresh, broken } };
+
+            ((ICommand)vm.ExecuteLoaded).Execute(null);
+            await vm.CompletionTask.WaitAsync(TimeSpan.FromSeconds(30));
+
+            Assert.Equal(2, vm.SuccessFileCount);
+            Assert.Equal(File.ReadAllBytes(previewed.PreviewLocalPath), File.ReadAllBytes(Path.Combine(export, "a.png")));
+            // a file enhanced on the way is handed over under the export name the code gives it
+            Assert.Equal((16, 12), Size(Path.Combine(export, "b_dfr.png")));
+            Assert.Equal((RepairStatus.Success, RepairStatus.Success, RepairStatus.Failed), (previewed.RepairStatus, fresh.RepairStatus, broken.RepairStatus));
+            Assert.Equal(new[] { "a.png", "b_dfr.png" }, Directory.GetFiles(export).Select(Path.GetFileName).OrderBy(n => n));
+        }
+
+        [Fact]
+        public void SettingsRules_SizeAndScaleOfTheTarget()
+        {
+            var file = new FileEnhance { ResolutionWidth = 400, ResolutionHeight = 300, Multiplier = Multiplier.None };
+            Assert.Equal(1, file.Scale);
+            file.Multiplier = Multiplier.Quadruple;
+            Assert.Equal(4, file.Scale);
+
+            // a fixed cloud resolution, the source itself, or the custom size
+            file.CloudResolution = CloudResolutionType.FourK;
+            Assert.Equal("3840×2160", file.PreviewEnhancedResolution);
+            Assert.True(file.IsCloudEnhance);
+            file.CloudResolution = CloudResolutionType.X2;
+            Assert.Equal("400×300", file.PreviewEnhancedResolution);
+            Assert.False(file.IsCloudEnhance);
+            file.Multiplier = Multiplier.Customization;
+            file.CustomizationResolutionWidth = 800;
+            file.CustomizationResolutionHeight = 200;
+            Assert.True(file.IsCloudEnhance);
+
+            Assert.Equal("2560x1440", new CloudResolutionModel { ResolutionType = CloudResolutionType.TwoK }.ResolutionText);
+            Assert.Equal("1200x900", new MultiplierModel { Multiplier = Multiplier.Triple, EnhanceResolution = "400x300" }.Resolution);
+        }
+
+        private async Task AssertEnhanced(FileEnhance file, (int, int) size)
+        {
+            var output = Path.Combine(_dir, "out", $"{file.Multiplier}_{file.FileName}");
+            var result = await Enhance(file, output);
+            Assert.Equal(0, result.error);
+            Assert.Equal(size, Size(output));
+        }
+
+        // The engine is shared with the other engine tests, which stop it when they end: ask again once if it went away.
+        private static async Task<EnhanceResult> Enhance(FileEnhance file, string output)
+        {
+            var result = await ProcessAiHelper.Instance.ExecuteImageEnhance(file, null, output);
+            return result.message == null ? await ProcessAiHelper.Instance.ExecuteImageEnhance(file, null, output) : result;
+        }
+
+        private static (int, int) Size(string path)
+        {
+            using var image = SKBitmap.Decode(path);
+            return (image.Width, image.Height);
+        }
+
+        private string Png(string name, int width, int height)
+        {
+            using var bitmap = new SKBitmap(width, height);
+            bitmap.Erase(SKColors.Gray);
+            return Write(name, bitmap.Encode(SKEncodedImageFormat.Png, 100).ToArray());
+        }
+
+        private string Write(string name, byte[] data)
+        {
+            var path = Path.Combine(_dir, name);
+            File.WriteAllBytes(path, data);
+            return path;
+        }
+    }
+}
