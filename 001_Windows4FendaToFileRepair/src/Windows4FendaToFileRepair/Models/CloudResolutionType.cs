@@ -10,6 +10,5 @@ public enum CloudResolutionType
 	FourK,
 	EightK,
 	X3,
-	X4,
-	AI_Enhance
+	X4
 }

@@ -9,6 +9,5 @@ public enum PreRepairStatus : byte
 	Fail,
 	ReRepair,
 	Pararm,
-	ComlpeteToPreView,
-	Completed
+	ComlpeteToPreView
 }

@@ -348,6 +348,7 @@ namespace Windows4FendaToFileRepair.ViewModels
             lock (this)
                 CounterHandler.TryPerformCounter();
         }
+
         private bool _isEmptyPreview = true;
 
         /// <summary>
