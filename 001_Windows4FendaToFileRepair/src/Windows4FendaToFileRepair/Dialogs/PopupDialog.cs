@@ -15,9 +15,11 @@ namespace Windows4FendaToFileRepair.Dialogs
 
         public event EventHandler<OpenedEventArgs> Opened;
 
+        private readonly Window _owner;
+
         public PopupDialog(Window owner)
         {
-            Owner = owner;
+            _owner = owner;
             SizeToContent = SizeToContent.WidthAndHeight;
             WindowStartupLocation = WindowStartupLocation.CenterScreen;
             Deactivated += (s, e) =>
@@ -39,6 +41,8 @@ namespace Windows4FendaToFileRepair.Dialogs
 
         public void DoPopup(object content)
         {
+            // the owner is shown by now
+            Owner = _owner;
             Content = content;
             Opened?.Invoke(this, new OpenedEventArgs());
             if (PopupAnimation)
