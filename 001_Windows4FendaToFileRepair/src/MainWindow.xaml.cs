@@ -1,9 +1,11 @@
 using System.Windows;
 using System.Windows.Controls;
+using CYSAREX.Language;
 using Windows4FendaToFileRepair.Controls;
 using Windows4FendaToFileRepair.Dialogs;
 using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
+using Windows4FendaToFileRepair.ViewModels;
 using Windows4FendaToFileRepair.Views;
 
 namespace Windows4FendaToFileRepair
@@ -20,6 +22,7 @@ namespace Windows4FendaToFileRepair
             _instance = this;
             GlobalEvent.GoHome += GoHome;
             GlobalEvent.ShowAdvanceTip += ShowAdvanceTip;
+            GlobalEvent.Command += OnCommand;
         }
 
         public static MainWindow GetInstance()
@@ -61,6 +64,26 @@ namespace Windows4FendaToFileRepair
         private void ShowAdvanceTip()
         {
             new AdvanceRepairTipDialog(_currentRepairType) { Owner = this }.ShowDialog();
+        }
+
+        /// <summary>
+        /// The pages' requests: the formats a repair page takes, the export format box and its saved tip
+        /// </summary>
+        private void OnCommand(CommandKey key)
+        {
+            var vm = (MainFrame.Content as FrameworkElement)?.DataContext as RepairVMBase;
+            switch (key)
+            {
+                case CommandKey.OnShowRepairTypeTip:
+                    RepairTypeTipDialog.ShowDialog(vm?.SupportFormat, LanguageManager.Instance["Dialog_Ok"], null);
+                    break;
+                case CommandKey.OnShowExportConvertPop:
+                    RepairExportBoxHelper.IsShowConvertFormatBox = true;
+                    break;
+                case CommandKey.OnShowConvertExportHpop:
+                    MessageBox.Show(this, vm?.ExportConvertSaveTip);
+                    break;
+            }
         }
 
         private void Menu_OnClick(object sender, RoutedEventArgs e)

@@ -758,6 +758,14 @@ namespace Windows4FendaToFileRepair.ViewModels
         {
         }
 
+        /// <summary>
+        /// The page starts with the paid state of the licence
+        /// </summary>
+        protected CommonVMBase()
+        {
+            IsRegistered = UserHelper.IsProLicense;
+        }
+
         private readonly SafeDictionary<string, string> _outfileDic = new SafeDictionary<string, string>();
 
         private string _fileLocationExpand;
