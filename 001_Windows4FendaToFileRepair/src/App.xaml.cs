@@ -16,6 +16,8 @@ namespace Windows4FendaToFileRepair
             }
             // Strings from Languages/*.xaml beside the program.
             LanguageService.Instance.Init("Windows4FendaToFileRepair");
+            // The questionnaire's settings, for whether it may show after a repair
+            QuestionnaireConfigHelper.Instance.DownloadService();
             base.OnStartup(e);
             MainWindow = new MainWindow();
             MainWindow.Show();

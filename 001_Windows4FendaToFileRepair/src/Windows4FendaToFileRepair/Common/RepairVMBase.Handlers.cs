@@ -197,6 +197,9 @@ namespace Windows4FendaToFileRepair.ViewModels
                 _repairedCount++;
             }
             _isRepairing = false;
+            // After a repair the questionnaire shows where its settings allow it, with the repaired files as its batch
+            if (_repairedCount > 0 && QuestionnaireConfigHelper.Instance.CanShow(RepairType, IsDemoFiles))
+                OnShowQuestionnaire(IsDemoFiles, FullList.Any(FileRepairHelper.IsTryRepair), new QuestionnaireResourceBatch(RepairType, FullList.Select(item => item.FilePath)));
         }
 
         /// <summary>
