@@ -1,25 +1,23 @@
+// Stand-in for the analytics service: each event is written to the program's log, nothing is sent.
 using NLog;
 
 namespace Windows4FendaToFileRepair.Helper
 {
-    /// <summary>
-    /// Analytics samples of the settings screens: written to the program's log, nothing is sent
-    /// </summary>
-    public static class GASync
-    {
-        private static readonly Logger _logger = LogManager.GetCurrentClassLogger();
-
-        public static void Sample(GA4FunCode code, params object[] values)
-        {
-            _logger.Info($"GA {code}: {string.Join(", ", values)}");
-        }
-    }
-
     public enum GA4FunCode
     {
         RepairCenter_ScreenLoad,
         RepairCenter_ScreenClose,
         RepairCenter_Quantities_Button_250115,
         RepairCenter_FilePath
+    }
+
+    public static class GASync
+    {
+        private static readonly Logger Logger = LogManager.GetLogger("GA");
+
+        public static void Sample(GA4FunCode code, params object[] values)
+        {
+            Logger.Info($"{code} {string.Join(", ", values)}");
+        }
     }
 }
