@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using LicenseService;
 using SkiaSharp;
 using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
@@ -75,6 +76,23 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void FreeLimit_AnUnpaidUserGetsTheWatermark()
+        {
+            var file = new FileEnhance { FilePath = Path.Combine(_dir, "a.png"), RepairType = RepairType.PhotoEnhance, Multiplier = Multiplier.Double, Sid = 7 };
+            var output = Path.Combine(_dir, "out.png");
+            Assert.True(((EnhancerPhoto)ProcessAiHelper.Instance.GetMessages(file, output).Item2).OpData.Watermark);
+            License.SetForTest(true, true);
+            try
+            {
+                Assert.False(((EnhancerPhoto)ProcessAiHelper.Instance.GetMessages(file, output).Item2).OpData.Watermark);
+            }
+            finally
+            {
+                License.SetForTest(false, false);
+            }
+        }
+
+        [Fact]
         public async Task Export_CopiesThePreviewEnhancesTheRestAndSkipsFailures()
         {
             var previewed = new FileEnhance { FilePath = Png("a.png", 4, 3), RepairType = RepairType.PhotoEnhance, Multiplier = Multiplier.Double, Sid = 4 };
@@ -132,11 +150,9 @@ namespace Program.Tests
             Assert.Equal(size, Size(output));
         }
 
-        // The engine is shared with the other engine tests, which stop it when they end: ask again once if it went away.
-        private static async Task<EnhanceResult> Enhance(FileEnhance file, string output)
+        private static Task<EnhanceResult> Enhance(FileEnhance file, string output)
         {
-            var result = await ProcessAiHelper.Instance.ExecuteImageEnhance(file, null, output);
-            return result.message == null ? await ProcessAiHelper.Instance.ExecuteImageEnhance(file, null, output) : result;
+            return ProcessAiHelper.Instance.ExecuteImageEnhance(file, null, output);
         }
 
         private static (int, int) Size(string path)

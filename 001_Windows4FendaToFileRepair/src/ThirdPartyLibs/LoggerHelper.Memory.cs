@@ -31,6 +31,11 @@ namespace Windows4FendaToFileRepair.Helper
     public static class ConstStatus
     {
         public const string AppName = "Windows4FendaToFileRepair";
+
+        /// <summary>
+        /// The batch of files the enhance page works on (its cache folder)
+        /// </summary>
+        public static string BatchId { get; set; } = string.Empty;
     }
 
     // Stand-in for the maker's online error log: written to the program's log, nothing is sent.

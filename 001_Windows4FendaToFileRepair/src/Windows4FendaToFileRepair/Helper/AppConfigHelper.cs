@@ -304,6 +304,17 @@ namespace Windows4FendaToFileRepair.Helper
 			}
 		}
 
+		/// <summary>
+		/// The language of the program's demo files: Chinese when the program runs in Chinese, else English
+		/// </summary>
+		public Language Lang => Properties.Settings.Default.CurrentLanguage?.StartsWith("zh", StringComparison.OrdinalIgnoreCase) == true ? Language.CN : Language.EN;
+
+		public enum Language
+		{
+			EN,
+			CN
+		}
+
 		public string ComputerVersion
 		{
 			get

@@ -630,6 +630,11 @@ namespace Windows4FendaToFileRepair.Models
 
         public bool CanPreViewRepairEditBox { get; set; } = true;
 
+        /// <summary>
+        /// The demo file can't be chosen
+        /// </summary>
+        public bool IsDisabled { get; set; }
+
         public bool IsProcessCompleted => PreRepairStatus == PreRepairStatus.ComlpeteToPreView || PreRepairStatus == PreRepairStatus.Fail;
 
         public bool IsSuccess => PreRepairStatus == PreRepairStatus.ComlpeteToPreView;

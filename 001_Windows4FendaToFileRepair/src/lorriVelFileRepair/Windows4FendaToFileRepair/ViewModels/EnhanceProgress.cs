@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using NLog;
 using TS.MvvmLight;
+using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
 
 namespace Windows4FendaToFileRepair.ViewModels
@@ -46,11 +47,5 @@ namespace Windows4FendaToFileRepair.ViewModels
             Status = result.ToString();
             _logger.Info($"{filePath}: {result} in {stopwatch?.ElapsedMilliseconds} ms {exception?.Message}");
         }
-    }
-
-    public enum FileResult
-    {
-        Ok,
-        Failed
     }
 }
