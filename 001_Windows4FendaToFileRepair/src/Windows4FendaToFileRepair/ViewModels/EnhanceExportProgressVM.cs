@@ -1,11 +1,9 @@
-using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using System.Windows;
 using TS.MvvmLight;
 using TS.MvvmLight.Command;
 using Windows4FendaToFileRepair.Helper;
