@@ -43,7 +43,7 @@ namespace Program.Tests
 
             await vm.ExpandAsync(file);
 
-            Assert.Equal(new System.Drawing.Size(128, 96), ImgHelper.GetImageWidthAndHeight(file.ExportPath));
+            Assert.Equal(new System.Drawing.Size(128, 96), ImgHelper.GetImageWidthAndHeight(file.OutPutPath));
             Assert.Equal(1, vm.UserAiCount);
         }
 

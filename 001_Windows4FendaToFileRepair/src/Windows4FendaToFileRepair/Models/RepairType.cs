@@ -48,6 +48,7 @@ public enum RepairType : byte
 	System,
 	ExtractKey,
 	EmptyFolderClear,
+	AiAudio,
 	AiVideo,
 	Video = VideoRepair,
 	Image = PhotoRepair,

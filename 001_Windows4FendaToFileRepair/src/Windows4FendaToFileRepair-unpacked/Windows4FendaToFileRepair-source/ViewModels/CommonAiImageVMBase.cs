@@ -510,7 +510,7 @@ namespace Windows4FendaToFileRepair.ViewModels
             var result = await RunAiTaskAsync(request, file.FilePath);
             if (result != null)
             {
-                file.ExportPath = result;
+                file.OutPutPath = result;
                 file.UseCount = 1;
                 SelectFileEnhance = file;
             }
