@@ -134,16 +134,24 @@ namespace Windows4FendaToFileRepairCore
 
         /// <summary>
         /// Enhance and colorize: a start message sets the scale; a file message writes its input resized to the
-        /// asked output size, or by the scale.
+        /// asked output size, or by the scale; a video is written unchanged.
         /// </summary>
         private static object Enhance(string request)
         {
             var json = JObject.Parse(request);
             _scale = Math.Max(1, (int?)Find(json, "Scale") ?? _scale);
             string input = (string)Find(json, "Inpath", "inputPath"), output = (string)Find(json, "Outpath", "outputPath");
-            if (input != null && output != null)
+            if (input != null && output != null && !File.Exists(input))
+                throw new FileNotFoundException(input);
+            if (input != null && output != null && ((string)Find(json, "Type"))?.Contains("Video") == true)
             {
-                using var bitmap = SKBitmap.Decode(input) ?? throw new FileNotFoundException(input);
+                // A video comes back unchanged.
+                Directory.CreateDirectory(Path.GetDirectoryName(output));
+                File.Copy(input, output, true);
+            }
+            else if (input != null && output != null)
+            {
+                using var bitmap = SKBitmap.Decode(input) ?? throw new InvalidDataException(input);
                 int width = (int?)Find(json, "Width") ?? 0, height = (int?)Find(json, "Height") ?? 0;
                 var info = width > 0 && height > 0 ? new SKImageInfo(width, height) : new SKImageInfo(bitmap.Width * _scale, bitmap.Height * _scale);
                 using var enhanced = bitmap.Resize(info, SKSamplingOptions.Default);

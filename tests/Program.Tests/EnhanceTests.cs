@@ -64,8 +64,8 @@ namespace Program.Tests
         [Fact]
         public async Task Enhance_FailsWhenTheEngineWritesNothing()
         {
-            // The stand-in decodes images only: a video comes back with its error and no file.
-            var video = new FileEnhance { FilePath = Write("clip.mp4", new byte[16]), RepairType = RepairType.VideoEnhance, Multiplier = Multiplier.Double, Sid = 3 };
+            // A file that is gone comes back with its error and no result.
+            var video = new FileEnhance { FilePath = Path.Combine(_dir, "gone.mp4"), RepairType = RepairType.VideoEnhance, Multiplier = Multiplier.Double, Sid = 3 };
             var output = Path.Combine(_dir, "out", "clip.mp4");
 
             var result = await Enhance(video, output);
