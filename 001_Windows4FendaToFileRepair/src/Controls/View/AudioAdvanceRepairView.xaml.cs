@@ -10,6 +10,7 @@ namespace Windows4FendaToFileRepair.Controls.View
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public AudioAdvanceRepairView()
         {
+            InitializeComponent();
         }
     }
 }

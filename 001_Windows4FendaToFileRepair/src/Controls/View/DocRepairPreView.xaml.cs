@@ -1,3 +1,8 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
+using System.Windows.Media.Imaging;
+using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
 using System.Windows;
 using System.Windows.Controls;
@@ -13,10 +18,23 @@ namespace Windows4FendaToFileRepair.Controls.View
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public DocRepairPreView()
         {
+            InitializeComponent();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void item_DataChanged(object sender, SelectionChangedEventArgs e)
+        private async void item_DataChanged(object sender, SelectionChangedEventArgs e)
         {
+            PageImage.Source = null;
+            if (!(PART_list.SelectedItem is FileRepair file))
+            {
+                return;
+            }
+            // TsDocument writes the first page to <outDir>\<file name>.png
+            var outDir = Path.Combine(Path.GetTempPath(), "DocPreview");
+            var opened = await Task.Run(() => AsposeHelper.Instance.CanFileBeOpened(file.FilePath, outDir));
+            if (opened && PART_list.SelectedItem == file)
+            {
+                PageImage.Source = new BitmapImage(new Uri(Path.Combine(outDir, file.FileName + ".png")));
+            }
         }
     }
 }

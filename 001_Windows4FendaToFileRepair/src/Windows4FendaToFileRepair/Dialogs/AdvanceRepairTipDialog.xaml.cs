@@ -1,4 +1,5 @@
 using System.Windows;
+using CYSAREX.Language;
 using Windows4FendaToFileRepair.Models;
 using Windows4FendaToFileRepair.Views;
 
@@ -17,6 +18,11 @@ namespace Windows4FendaToFileRepair.Dialogs
 
         public AdvanceRepairTipDialog(RepairType type) : this()
         {
+            // The steps of an advanced repair for this kind of file
+            TitleTextBlock.Text = LanguageManager.Instance["AdvanceRepairTip_Title"];
+            AdvanceTipOneTextBlock.Text = LanguageManager.Instance[$"AdvanceRepairTip_One_{type}"];
+            AdvanceTipTwoTextBlock.Text = LanguageManager.Instance["AdvanceRepairTip_Two"];
+            AdvanceTipTwoThreeBlock.Text = LanguageManager.Instance["AdvanceRepairTip_Three"];
         }
     }
 }

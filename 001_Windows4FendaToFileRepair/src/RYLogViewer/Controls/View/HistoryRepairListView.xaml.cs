@@ -2,6 +2,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Windows4FendaToFileRepair.Controls.Custom;
+using Windows4FendaToFileRepair.Models;
+using Windows4FendaToFileRepair.ViewModels;
 
 namespace Windows4FendaToFileRepair.Controls.View
 {
@@ -24,12 +26,12 @@ namespace Windows4FendaToFileRepair.Controls.View
         public HistoryRepairListView()
         {
             InitializeComponent();
-            DataContext = new HistoryRepairViewModel();
+            DataContext = new RepairHistoryVM(RepairType.HistoryRepair);
         }
 
         private void GoToRepair_Click(object sender, RoutedEventArgs e)
         {
-
+            (DataContext as RepairHistoryVM)?.ExecuteGoToRepair.Execute(null);
         }
         private void TreeDataGrid_SizeChanged(object sender, SizeChangedEventArgs e)
         {
@@ -41,13 +43,14 @@ namespace Windows4FendaToFileRepair.Controls.View
 
         private void GetImage_Click(object sender, RoutedEventArgs e)
         {
-
+            (DataContext as RepairHistoryVM)?.OpenPreview((sender as FrameworkElement)?.DataContext as FileRepair, HistorySource);
         }
         /// <summary>
         /// Download
         /// </summary>
         private void Download_Click(object sender, RoutedEventArgs e)
         {
+            (DataContext as RepairHistoryVM)?.ExportSingle((sender as FrameworkElement)?.DataContext as FileRepair, HistorySource);
         }
     }
 }

@@ -2,6 +2,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Windows4FendaToFileRepair.Controls.Custom;
+using Windows4FendaToFileRepair.Models;
+using Windows4FendaToFileRepair.ViewModels;
 
 namespace Windows4FendaToFileRepair.Controls.View
 {
@@ -24,12 +26,12 @@ namespace Windows4FendaToFileRepair.Controls.View
         public HistoryRepairView()
         {
             InitializeComponent();
-            DataContext = new HistoryRepairViewModel();
+            DataContext = new RepairHistoryVM(RepairType.HistoryRepair);
         }
 
         private void GoToRepair_Click(object sender, RoutedEventArgs e)
         {
-
+            (DataContext as RepairHistoryVM)?.ExecuteGoToRepair.Execute(null);
         }
 
         private void TreeDataGrid_SizeChanged(object sender, SizeChangedEventArgs e)
@@ -39,6 +41,7 @@ namespace Windows4FendaToFileRepair.Controls.View
 
         private void Refresh_Click(object sender, RoutedEventArgs e)
         {
+            (DataContext as RepairHistoryVM)?.ExecutePageLoaded.Execute();
         }
 
         private void Button_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
@@ -48,17 +51,22 @@ namespace Windows4FendaToFileRepair.Controls.View
 
         private void Video_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
+            if (e.ClickCount == 2)
+            {
+                GetImage_Click(sender, e);
+            }
         }
 
         private void GetImage_Click(object sender, RoutedEventArgs e)
         {
-
+            (DataContext as RepairHistoryVM)?.OpenPreview((sender as FrameworkElement)?.DataContext as FileRepair, HistorySource);
         }
         /// <summary>
         /// Download
         /// </summary>
         private void Download_Click(object sender, RoutedEventArgs e)
         {
+            (DataContext as RepairHistoryVM)?.ExportSingle((sender as FrameworkElement)?.DataContext as FileRepair, HistorySource);
         }
 
  

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Windows4FendaToFileRepair.Controls.Custom;
 using Windows4FendaToFileRepair.Models;
-using FileInfo = TS.Common.Context.FileInfo;
 
 namespace Windows4FendaToFileRepair.Controls.View
 {
