@@ -1,4 +1,6 @@
+using System.Windows;
 using System.Windows.Controls;
+using Windows4FendaToFileRepair.ViewModels;
 
 namespace Windows4FendaToFileRepair.Controls
 {
@@ -10,6 +12,16 @@ namespace Windows4FendaToFileRepair.Controls
         public ExportProgressBorder()
         {
             InitializeComponent();
+        }
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            (DataContext as ProgressVMBase)?.ExecuteLoaded.Execute();
+        }
+
+        private void OnUnloaded(object sender, RoutedEventArgs e)
+        {
+            (DataContext as ProgressVMBase)?.ExecuteUnLoaded.Execute();
         }
     }
 }

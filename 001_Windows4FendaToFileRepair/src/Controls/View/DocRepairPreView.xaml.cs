@@ -28,6 +28,14 @@ namespace Windows4FendaToFileRepair.Controls.View
             {
                 return;
             }
+            // An archive shows its entries, a document its first page
+            var isZip = string.Equals(file.Extension, ".zip", StringComparison.OrdinalIgnoreCase);
+            ZipViewer.Visibility = isZip ? Visibility.Visible : Visibility.Collapsed;
+            if (isZip)
+            {
+                ZipViewer.Source = file;
+                return;
+            }
             // TsDocument writes the first page to <outDir>\<file name>.png
             var outDir = Path.Combine(Path.GetTempPath(), "DocPreview");
             var opened = await Task.Run(() => AsposeHelper.Instance.CanFileBeOpened(file.FilePath, outDir));

@@ -220,6 +220,12 @@ namespace Windows4FendaToFileRepair.Controls
         private void OnPopupOpened(object sender, EventArgs e)
         {
             GridPopup.IsOpen = true;
+            // A click elsewhere closes the popup
+            if (_parentWindow == null && (_parentWindow = Window.GetWindow(this)) != null)
+            {
+                PreviewMouseLeftButtonDown += OnRootPreviewMouseLeftButtonDown;
+                _parentWindow.PreviewMouseLeftButtonDown += OnWindowPreviewMouseLeftButtonDown;
+            }
         }
 
         private void OnPopupClosed(object sender, EventArgs e)

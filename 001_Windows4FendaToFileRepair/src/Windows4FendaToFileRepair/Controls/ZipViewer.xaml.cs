@@ -1,7 +1,10 @@
 using System;
 using System.Collections.ObjectModel;
+using System.IO;
+using System.IO.Compression;
 using System.Windows;
 using System.Windows.Controls;
+using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
 
 namespace Windows4FendaToFileRepair.Controls
@@ -49,24 +52,32 @@ namespace Windows4FendaToFileRepair.Controls
 
             repair = e.NewValue as FileRepair;
 
-            us.FileNameTb.Text = repair.sample_info.file_name;
-            us.FileSizeTb.Text = repair.sample_info.file_size.FormatFileSizeReal();
+            us.FileNameTb.Text = repair.FileName;
+            us.FileSizeTb.Text = repair.FileSize.FormatFileSizeReal();
 
             us._zipFileMethods.Clear();
-            foreach (var filedecodeitem in repair.file_decode)
+            try
             {
-                ZipFileMethod fileMethod = new ZipFileMethod()
+                // The entries of the archive, read from its directory (a locked archive lists them too)
+                using (var archive = ZipFile.OpenRead(repair.FilePath))
                 {
-                    FileDecode = filedecodeitem,
-                    FileRepair = repair,
-                    FileName = filedecodeitem.name,
-                    FileNameWithSuffix = String.Format("{0}.{1}", filedecodeitem.name, filedecodeitem.ext),
-                    FilePath = AppConfig.Instance.ZipPath + "\\" + filedecodeitem.name + "." + filedecodeitem.ext,
-                    FileSize = filedecodeitem.file_size,
-                    FileSizeStr = filedecodeitem.file_size.FormatFileSizeReal(),
-                    FileLastModifiedTime = filedecodeitem.file_lasttime
-                };
-                us._zipFileMethods.Add(fileMethod);
+                    foreach (var filedecodeitem in archive.Entries)
+                    {
+                        ZipFileMethod fileMethod = new ZipFileMethod()
+                        {
+                            FileName = filedecodeitem.FullName,
+                            FileExtension = Path.GetExtension(filedecodeitem.Name),
+                            Size = filedecodeitem.Length,
+                            LastModifiedTime = filedecodeitem.LastWriteTime.ToString("g"),
+                            IsDirectory = filedecodeitem.Name.Length == 0
+                        };
+                        us._zipFileMethods.Add(fileMethod);
+                    }
+                }
+            }
+            catch (Exception ex) when (ex is InvalidDataException || ex is IOException)
+            {
+                // the archive's directory is damaged or the file is gone: nothing to list
             }
         }
     }
