@@ -1,4 +1,7 @@
 using System;
+using System.Linq;
+using CYSAREX.Language;
+using TSMonitorCLR;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -109,14 +112,14 @@ namespace Windows4FendaToFileRepair.Controls
 
             grid.Root.DataContext = new
             {
-                BeforeRepairZipPath = source.BeforeRepairZipPath,
-                BeforeFailDescription = source.BeforeRepairFailDescription,
-                BeforeThumbnailDataBase64 = source.BeforeRepairThumbnailDataBase64,
-                BeforeRepairStatus = beforeRepairStatus,
-                AfterRepairZipPath = source.AfterRepairZipPath,
-                AfterFailDescription = source.AfterRepairFailDescription,
-                AfterThumbnailDataBase64 = source.AfterRepairThumbnailDataBase64,
-                AfterRepairStatus = afterRepairStatus,
+                BeforeRepairZipPath = source.BeforeRepairThumbPath,
+                BeforeFailDescription = GetIssuesText(source.BeforeRepairHealthReport),
+                BeforeThumbnailDataBase64 = source.BeforeRepairThumbPath,
+                BeforeRepairStatus = LanguageManager.Instance[beforeRepairStatus],
+                AfterRepairZipPath = source.ThumbPath,
+                AfterFailDescription = GetIssuesText(source.AfterRepairHealthReport),
+                AfterThumbnailDataBase64 = source.ThumbPath,
+                AfterRepairStatus = LanguageManager.Instance[afterRepairStatus],
                 RepairType = source.RepairType,
             };
 
@@ -149,10 +152,10 @@ namespace Windows4FendaToFileRepair.Controls
                 }
 
                 GAPageCoreFuncName format = Source.RepairType.GetGAPageCoreFuncName();
-                FileExtension extension = ExportConvertFormatComboBox.SelectedItem as FileExtension;
+                ExportConvertFormatOption extension = ExportConvertFormatComboBox.SelectedItem as ExportConvertFormatOption;
 
                 Trace.WriteCall(TraceLevel.Info, 0, $"[Export] Export format");
-                GAHelper.Instance.SetExportFormat(format, extension.Extension, "");
+                GAHelper.Instance.SetExportFormat(format, extension.DisplayName, "");
 
             }
             catch (Exception ex)
@@ -166,10 +169,10 @@ namespace Windows4FendaToFileRepair.Controls
         {
             try
             {
-                if (!string.IsNullOrEmpty(Source.BeforeRepairZipPath))
+                if (!string.IsNullOrEmpty(Source.BeforeRepairThumbPath))
                 {
                     BigReportWindow view = new BigReportWindow();
-                    view.Source = Source.BeforeRepairZipPath;
+                    view.Source = Source.BeforeRepairThumbPath;
                     if (view.IsValidData)
                     {
                         view.ShowPreview();
@@ -193,10 +196,10 @@ namespace Windows4FendaToFileRepair.Controls
         {
             try
             {
-                if (!string.IsNullOrEmpty(Source.AfterRepairZipPath))
+                if (!string.IsNullOrEmpty(Source.ThumbPath))
                 {
                     BigReportWindow view = new BigReportWindow();
-                    view.Source = Source.AfterRepairZipPath;
+                    view.Source = Source.ThumbPath;
                     if (view.IsValidData)
                     {
                         view.ShowPreview();
@@ -218,72 +221,46 @@ namespace Windows4FendaToFileRepair.Controls
 
         private static void GetReportStatusAndMessage(FileRepair report, out string beforeRepairStatus, out string afterRepairStatus)
         {
-            beforeRepairStatus = report.BeforeFileRepairReport.RepairStatus.ToString();
-            switch (report.BeforeFileRepairReport.RepairStatus)
+            beforeRepairStatus = report.RepairStatus.ToString();
+            switch (report.RepairStatus)
             {
-                case RepairStatus.USER_CANCEL:
-                case RepairStatus.SUCCEED:
-                    switch (report.RepairType)
-                    {
-                        case RepairType.AutoRuYi:
-                            beforeRepairStatus = "Repair_Before_Status_AutoRuYi";
-                            break;
-                        case RepairType.Advance:
-                            beforeRepairStatus = "Repair_Before_Status_Advance_Sample";
-                            break;
-                        default:
-                            beforeRepairStatus = report.BeforeFileRepairReport.RepairStatus.ToString();
-                            break;
-                    }
+                case RepairStatus.AdvanceSuccess:
+                    beforeRepairStatus = "Repair_Before_Status_Advance_Sample";
                     break;
-                case RepairStatus.FAILED:
+                case RepairStatus.Failed:
                     beforeRepairStatus = "Repair_Before_Status_Error";
                     break;
-                case RepairStatus.Red:
-                    beforeRepairStatus = "Repair_Before_Status_NeedAdvance";
-                    break;
-                case RepairStatus.Low:
-                    beforeRepairStatus = "Repair_Before_Status_Normal";
-                    break;
-                case RepairStatus.Middle:
-                    beforeRepairStatus = "Repair_Before_Status_Low";
-                    break;
-                case RepairStatus.High:
-                    beforeRepairStatus = "Repair_Before_Status_High";
-                    break;
-                case RepairStatus.UNKNOWN:
+                case RepairStatus.None:
                 default:
-                    beforeRepairStatus = report.BeforeFileRepairReport.RepairStatus.ToString();
+                    beforeRepairStatus = report.RepairStatus.ToString();
                     break;
             }
 
 
-            afterRepairStatus = report.AfterFileRepairReport.RepairStatus.ToString();
-            switch (report.AfterFileRepairReport.RepairStatus)
+            afterRepairStatus = report.RepairStatus.ToString();
+            switch (report.RepairStatus)
             {
-                case RepairStatus.USER_CANCEL:
-                case RepairStatus.SUCCEED:
-                    switch (report.RepairType)
-                    {
-                        case RepairType.AutoRuYi:
-                            afterRepairStatus = "Repair_After_Status_AutoRuYi";
-                            break;
-                        case RepairType.Advance:
-                            afterRepairStatus = "Repair_After_Status_Advance_Sample";
-                            break;
-                        default:
-                            afterRepairStatus = report.AfterFileRepairReport.RepairStatus.ToString();
-                            break;
-                    }
+                case RepairStatus.AdvanceSuccess:
+                    afterRepairStatus = "Repair_After_Status_Advance_Sample";
                     break;
-                case RepairStatus.FAILED:
+                case RepairStatus.Failed:
                     afterRepairStatus = "Repair_After_Status_Error";
                     break;
-                case RepairStatus.UNKNOWN:
+                case RepairStatus.None:
                 default:
-                    afterRepairStatus = report.AfterFileRepairReport.RepairStatus.ToString();
+                    afterRepairStatus = report.RepairStatus.ToString();
                     break;
             }
+        }
+
+        /// <summary>
+        /// The issues of a health report as text, with the share of the file that is damaged
+        /// </summary>
+        private static string GetIssuesText(RepairHealthReport report)
+        {
+            if (report == null)
+                return string.Empty;
+            return $"{report.DamagePercent}% {string.Join(", ", report.DisplayIssues.Select(issue => LanguageManager.Instance[issue.ToString()]))}";
         }
     }
 }

@@ -14,14 +14,14 @@ namespace Windows4FendaToFileRepair.Controls
             InitializeComponent();
         }
 
-        private void OnLoaded(object sender, RoutedEventArgs e)
+        /// <summary>
+        /// A new run shows and starts; the border hides when there is none
+        /// </summary>
+        private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            (DataContext as ProgressVMBase)?.ExecuteLoaded.Execute();
-        }
-
-        private void OnUnloaded(object sender, RoutedEventArgs e)
-        {
-            (DataContext as ProgressVMBase)?.ExecuteUnLoaded.Execute();
+            (e.OldValue as ProgressVMBase)?.ExecuteUnLoaded.Execute();
+            Visibility = e.NewValue is ProgressVMBase ? Visibility.Visible : Visibility.Collapsed;
+            (e.NewValue as ProgressVMBase)?.ExecuteLoaded.Execute();
         }
     }
 }
