@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Windows4FendaToFileRepair.Models;
 using CYSAREX.Language;
+using Windows4FendaToFileRepair.Helper;
 
 namespace Windows4FendaToFileRepair.Dialogs
 {
@@ -29,7 +30,7 @@ namespace Windows4FendaToFileRepair.Dialogs
             set
             {
                 _file = value;
-                FileNameTextBlock.DisplayText = string.Format(LanguageManager.Instance[Constants.LANG_TEXT_ZIPPASSWORD], _file.FileName);
+                FileNameTextBlock.Text = string.Format(LanguageManager.Instance[Constants.LANG_TEXT_ZIPPASSWORD], _file.FileName);
             }
         }
         #region Static members
@@ -40,7 +41,7 @@ namespace Windows4FendaToFileRepair.Dialogs
             {
                 Owner = Application.Current.MainWindow, 
                 WindowStartupLocation = WindowStartupLocation.CenterOwner, 
-                FileNameTextBlock = { DisplayText = string.Format(LanguageManager.Instance[Constants.LANG_TEXT_ZIPPASSWORD], fileName)}
+                FileNameTextBlock = { Text = string.Format(LanguageManager.Instance[Constants.LANG_TEXT_ZIPPASSWORD], fileName)}
             };
             if (passwordError) dialog.PasswordErrorTextBlock.Visibility = Visibility.Visible;
             return dialog.ShowDialog() == true ? dialog.PasswordTextBox.Text : null;
@@ -80,10 +81,10 @@ namespace Windows4FendaToFileRepair.Dialogs
             if (AnimationButton.Visibility != Visibility.Visible && AnimationButton.IsEnabled)
             {
                 AnimationButton.IsEnabled = false;
-                string dstFileNameNoExt = File.SaveFileName;
-                string srcFilePath = File.RepairingPath;
+                string dstFileNameNoExt = File.FileWithOutFileName;
+                string srcFilePath = File.FilePath;
                 int key = await Task.Run(() => DiGFileRepairWrapper.getInstance().GetEncryptedFileInpackParam(
-                    dstFileNameNoExt, srcFilePath, password, File.DIGFileRepairMgrForget, File.Status));
+                    dstFileNameNoExt, srcFilePath, password));
                 this.Dispatcher.Invoke(() => AnimationButton.IsEnabled = true);
                 if (key == 0)
                 {
@@ -94,6 +95,8 @@ namespace Windows4FendaToFileRepair.Dialogs
                 }
                 else
                 {
+                    // the same wrong password is not tried again until it changes
+                    _lastPassword = password;
                     this.Dispatcher.Invoke(() =>
                     {
                         PasswordErrorTextBlock.Text = LanguageManager.Instance["PasswordErrorMsg_UnRightPassword"];
@@ -122,10 +125,6 @@ namespace Windows4FendaToFileRepair.Dialogs
         private void TextBox_OnTextChanged(object sender, TextChangedEventArgs e)
         {
             var text = PasswordTextBox.Text;
-            if (string.IsNullOrEmpty(_lastPassword))
-            {
-                _lastPassword = text;
-            }
 
             if (AnimationButton != null)
             {
