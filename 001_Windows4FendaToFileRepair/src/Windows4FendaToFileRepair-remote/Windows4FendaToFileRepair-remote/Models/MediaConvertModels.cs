@@ -1,9 +1,3 @@
-using Newtonsoft.Json;
-using System.Windows;
-using System.Windows.Controls;
-using System.Security.Cryptography;
-using NLog;
-
 namespace Windows4FendaToFileRepair.Models
 {
     /// <summary>
