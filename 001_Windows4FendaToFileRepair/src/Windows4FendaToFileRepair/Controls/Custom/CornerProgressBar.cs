@@ -18,8 +18,8 @@ namespace Windows4FendaToFileRepair.Controls.Custom
 
         public CornerRadius CornerRadius
         {
-            get { return new CornerRadius(); }
-            set { }
+            get { return (CornerRadius)GetValue(CornerRadiusProperty); }
+            set { SetValue(CornerRadiusProperty, value); }
         }
     }
 }
