@@ -44,6 +44,7 @@ namespace Windows4FendaToFileRepair.Helper
 			case RepairType.WavPhoto:
 				return this.photoFiles;
 			case RepairType.WordRepair:
+			case RepairType.DocRepair:
 				return this.documentFiles;
 			case RepairType.AudioRepair:
 				return this.audioFiles;
@@ -75,6 +76,7 @@ namespace Windows4FendaToFileRepair.Helper
 				observableCollection = this.videoFiles;
 				break;
 			case RepairType.WordRepair:
+			case RepairType.DocRepair:
 				observableCollection = this.documentFiles;
 				break;
 			case RepairType.MailRepair:
@@ -83,7 +85,7 @@ namespace Windows4FendaToFileRepair.Helper
 			default:
 				return;
 			}
-			this.RemoveById(observableCollection, file.id);
+			this.RemoveById(observableCollection, file.Id);
 			this.Insert(observableCollection, file);
 		}
 
@@ -100,6 +102,7 @@ namespace Windows4FendaToFileRepair.Helper
 			case RepairType.AudioRepair:
 			case RepairType.VideoRepair:
 			case RepairType.WordRepair:
+			case RepairType.DocRepair:
 			case RepairType.MailRepair:
 			case RepairType.ZipRepair:
 				break;
@@ -107,7 +110,7 @@ namespace Windows4FendaToFileRepair.Helper
 				return;
 			}
 			ObservableCollection<FileRepair> observableCollection = this.GetFiles(file.RepairType);
-			this.RemoveById(observableCollection, file.id);
+			this.RemoveById(observableCollection, file.Id);
 		}
 
 		public void RemoveAll(RepairType repairType)
@@ -121,7 +124,7 @@ namespace Windows4FendaToFileRepair.Helper
 
 		private void Insert(ObservableCollection<FileRepair> collection, FileRepair file)
 		{
-			if (!collection.Any((FileRepair item) => item.id == file.id))
+			if (!collection.Any((FileRepair item) => item.Id == file.Id))
 			{
 				collection.Insert(0, file);
 			}
@@ -129,7 +132,7 @@ namespace Windows4FendaToFileRepair.Helper
 
 		private void RemoveById(ObservableCollection<FileRepair> collection, Guid id)
 		{
-			foreach (FileRepair match in collection.Where((FileRepair item) => item.id == id).ToList())
+			foreach (FileRepair match in collection.Where((FileRepair item) => item.Id == id).ToList())
 			{
 				collection.Remove(match);
 			}
