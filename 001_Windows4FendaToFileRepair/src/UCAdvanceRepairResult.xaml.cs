@@ -1,9 +1,10 @@
-using System;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Win32;
+using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
 
 namespace Windows4FendaToFileRepair
@@ -34,11 +35,6 @@ namespace Windows4FendaToFileRepair
 
         public Window WindowContent { get; set; }
 
-        /// <summary>
-        /// Runs the advanced repair of CurrentFile with the given sample file and gives the repaired file, null on failure
-        /// </summary>
-        public Func<string, Task<string>> AdvancedRepair { get; set; }
-
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
             ShowResult();
@@ -50,7 +46,7 @@ namespace Windows4FendaToFileRepair
             RepairResultTb.Text = CurrentFileRepairResult.ToString();
             ManualRepairStateTb.Text = CurrentFileManualRepairState.ToString();
             ManualRepairResultTb.Text = CurrentFileManualRepairResult;
-            StartButton.IsEnabled = AdvancedRepair != null && File.Exists(SampleTb.Text) && CurrentFileManualRepairState != RepairStatus.AdvanceRepairing;
+            StartButton.IsEnabled = CurrentFile != null && File.Exists(SampleTb.Text) && CurrentFileManualRepairState != RepairStatus.AdvanceRepairing;
         }
 
         private void OnSelectSample(object sender, RoutedEventArgs e)
@@ -69,8 +65,10 @@ namespace Windows4FendaToFileRepair
         {
             CurrentFileManualRepairState = RepairStatus.AdvanceRepairing;
             ShowResult();
-            CurrentFileManualRepairResult = await AdvancedRepair(SampleTb.Text);
-            CurrentFileManualRepairState = CurrentFileManualRepairResult != null ? RepairStatus.AdvanceSuccess : RepairStatus.AdvanceFailed;
+            var sample = SampleTb.Text;
+            await Task.Run(() => FileRepairHelper.RepairAdvanced(CurrentFile, sample));
+            CurrentFileManualRepairState = CurrentFile.RepairStatus;
+            CurrentFileManualRepairResult = CurrentFile.RepairStatus == RepairStatus.AdvanceSuccess ? CurrentFile.RepairFiles?.FirstOrDefault()?.FilePath : null;
             ShowResult();
         }
 
