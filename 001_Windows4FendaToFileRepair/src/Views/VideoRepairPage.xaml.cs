@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Windows4FendaToFileRepair.ViewModels;
@@ -12,6 +13,27 @@ namespace Windows4FendaToFileRepair.Views
         public VideoRepairPage()
         {
             InitializeComponent();
+        }
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            (DataContext as RepairVMBase)?.ExecutePageLoaded.Execute();
+        }
+
+        private void OnUnloaded(object sender, RoutedEventArgs e)
+        {
+            (DataContext as RepairVMBase)?.ExecutePageUnLoaded.Execute();
+        }
+
+        /// <summary>
+        /// Files dropped on the page are added as the add button adds them
+        /// </summary>
+        private void OnDrop(object sender, DragEventArgs e)
+        {
+            if (e.Data.GetData(DataFormats.FileDrop) is string[] files)
+            {
+                (DataContext as RepairVMBase)?.OnAutoAddFile(files.ToList());
+            }
         }
     }
 }

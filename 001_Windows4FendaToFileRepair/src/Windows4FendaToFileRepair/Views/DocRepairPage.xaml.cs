@@ -1,43 +1,38 @@
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Automation;
 using System.Windows.Controls;
+using Windows4FendaToFileRepair.ViewModels;
 
 namespace Windows4FendaToFileRepair.Views
 {
-    public class DocRepairPage : Page, System.Windows.Markup.IComponentConnector
+    public partial class DocRepairPage : Page
     {
-        private bool _contentLoaded;
-
         public DocRepairPage()
         {
             InitializeComponent();
         }
 
-        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        public void InitializeComponent()
+        private void OnLoaded(object sender, RoutedEventArgs e)
         {
-            if (_contentLoaded)
+            (DataContext as RepairVMBase)?.ExecutePageLoaded.Execute();
+        }
+
+        private void OnUnloaded(object sender, RoutedEventArgs e)
+        {
+            (DataContext as RepairVMBase)?.ExecutePageUnLoaded.Execute();
+        }
+
+        /// <summary>
+        /// Files dropped on the page are added as the add button adds them
+        /// </summary>
+        private void OnDrop(object sender, DragEventArgs e)
+        {
+            if (e.Data.GetData(DataFormats.FileDrop) is string[] files)
             {
-                return;
+                (DataContext as RepairVMBase)?.OnAutoAddFile(files.ToList());
             }
-            _contentLoaded = true;
-            Application.LoadComponent(this, new Uri("/Windows4FendaToFileRepair;component/views/docrepairpage.xaml", UriKind.Relative));
-        }
-
-        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        internal System.Delegate _CreateDelegate(System.Type delegateType, string handler)
-        {
-            return System.Delegate.CreateDelegate(delegateType, this, handler);
-        }
-
-        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-        {
         }
     }
 }
