@@ -2,8 +2,10 @@ using System;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using Windows4FendaToFileRepair.Dialogs;
 using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
 
@@ -58,9 +60,14 @@ namespace Windows4FendaToFileRepair.Controls
             us._zipFileMethods.Clear();
             try
             {
-                // The entries of the archive, read from its directory (a locked archive lists them too)
+                // The entries of the archive, read from its directory
                 using (var archive = ZipFile.OpenRead(repair.FilePath))
                 {
+                    // A locked archive shows its entries once its password is given
+                    if (archive.Entries.Any(entry => entry.IsEncrypted) && ZipPasswordDialog.ShowPasswordDialog(repair) != 1)
+                    {
+                        return;
+                    }
                     foreach (var filedecodeitem in archive.Entries)
                     {
                         ZipFileMethod fileMethod = new ZipFileMethod()
