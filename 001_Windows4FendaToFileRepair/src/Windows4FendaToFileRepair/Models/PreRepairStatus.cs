@@ -7,5 +7,7 @@ public enum PreRepairStatus : byte
 	Repairing,
 	Success,
 	Fail,
-	ReRepair
+	ReRepair,
+	Pararm,
+	ComlpeteToPreView
 }

@@ -48,6 +48,7 @@ public enum RepairType : byte
 	System,
 	ExtractKey,
 	EmptyFolderClear,
+	AiAudio,
 	Video = VideoRepair,
 	Image = PhotoRepair,
 	Photo = PhotoRepair,
