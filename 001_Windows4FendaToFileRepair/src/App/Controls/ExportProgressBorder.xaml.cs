@@ -1,4 +1,6 @@
+using System.Windows;
 using System.Windows.Controls;
+using Windows4FendaToFileRepair.ViewModels;
 
 namespace Windows4FendaToFileRepair.Controls
 {
@@ -10,6 +12,16 @@ namespace Windows4FendaToFileRepair.Controls
         public ExportProgressBorder()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// A new run shows and starts; the border hides when there is none
+        /// </summary>
+        private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            (e.OldValue as ProgressVMBase)?.ExecuteUnLoaded.Execute();
+            Visibility = e.NewValue is ProgressVMBase ? Visibility.Visible : Visibility.Collapsed;
+            (e.NewValue as ProgressVMBase)?.ExecuteLoaded.Execute();
         }
     }
 }
