@@ -416,6 +416,7 @@ namespace Windows4FendaToFileRepair.ViewModels
 
             ExecuteAdvancedRepair = new TS.MvvmLight.Command.DelegateCommand<object>(OnSelectedAdvancedRepair);
             ExecuteExport = new TS.MvvmLight.Command.DelegateCommand<object>(OnExport);
+            ExecuteReportExport = new TS.MvvmLight.Command.DelegateCommand<object>(OnExport);
 
             ExecuteExportAll = new TS.MvvmLight.Command.DelegateCommand(OnExportAll);
             
