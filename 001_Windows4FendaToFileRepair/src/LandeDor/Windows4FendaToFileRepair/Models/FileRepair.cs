@@ -225,7 +225,13 @@ namespace Windows4FendaToFileRepair.Models
         /// <summary>
         /// 修复状态
         /// </summary>
-        public RepairStatus RepairStatus { get; set; }
+        public RepairStatus RepairStatus
+        {
+            get { return _repairStatus; }
+            set { SetValue(ref _repairStatus, value); }
+        }
+
+        private RepairStatus _repairStatus;
 
 
         /// <summary>
@@ -244,7 +250,7 @@ namespace Windows4FendaToFileRepair.Models
         public bool? IsChecked
         {
             get { return _isChecked; }
-            set { _isChecked = value; }
+            set { SetValue(ref _isChecked, value); }
         }
 
         private int _progress = 0;
@@ -255,7 +261,7 @@ namespace Windows4FendaToFileRepair.Models
         public int Progress
         {
             get { return _progress; }
-            set { _progress = value; }
+            set { SetValue(ref _progress, value); }
         }
 
         private int _repairedFileCount = 0;
