@@ -12,6 +12,7 @@ using System.Runtime.ExceptionServices;
 using System.Net.Http;
 using System.Threading.Tasks;
 using static Windows4FendaToFileRepair.Models.AICommon;
+using TSMonitorCLR;
 
 namespace Windows4FendaToFileRepair.ViewModels
 {
