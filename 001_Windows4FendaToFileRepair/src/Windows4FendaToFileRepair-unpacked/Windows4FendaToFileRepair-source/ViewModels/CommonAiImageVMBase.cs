@@ -478,7 +478,7 @@ namespace Windows4FendaToFileRepair.ViewModels
             return files.Any();
         }
 
-        protected virtual void OnLeftButton()
+        private void OnLeftButton()
         {
             if (AddFiles(SupportFormat) != null)
             {
