@@ -2,6 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using CYSAREX.Language;
 using Windows4FendaToFileRepair.Controls;
+using Windows4FendaToFileRepair.Controls.View;
 using Windows4FendaToFileRepair.Dialogs;
 using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
@@ -23,6 +24,7 @@ namespace Windows4FendaToFileRepair
             GlobalEvent.GoHome += GoHome;
             GlobalEvent.ShowAdvanceTip += ShowAdvanceTip;
             GlobalEvent.Command += OnCommand;
+            NavigationBuyBorder.IsRegistered = UserHelper.IsProLicense;
         }
 
         public static MainWindow GetInstance()
@@ -35,12 +37,22 @@ namespace Windows4FendaToFileRepair
         /// </summary>
         public void Navigate(RepairType repairType)
         {
-            Page page = repairType switch
+            var locator = (ViewModelLocator)Application.Current.Resources["Locator"];
+            object page = repairType switch
             {
                 RepairType.VideoRepair => new VideoRepairPage(),
                 RepairType.PhotoRepair => new PhotoRepairPage(),
+                RepairType.DocRepair => new DocRepairPage(),
+                RepairType.AudioRepair => new AudioRepairPage(),
                 RepairType.PhotoEnhance => new PhotoEnhancePage(),
                 RepairType.VideoEnhance => new VideoEnhancePage(),
+                RepairType.PhotoColorizer => new PhotoEnhancePage { DataContext = locator.PhotoColorizer },
+                RepairType.VideoColorizer => new VideoEnhancePage { DataContext = locator.VideoColorizer },
+                RepairType.AiImage => new AiImagePage(),
+                RepairType.AiGeneration => new AiGenerationPage(),
+                RepairType.PdfEnhance => new PdfEnhanceView(),
+                RepairType.PhotoTrans => new PhotoTransitionPreView(),
+                RepairType.HistoryRepair => new HistoryRepairView { DataContext = locator.RepairHistory },
                 _ => null
             };
             if (page == null)
@@ -49,7 +61,7 @@ namespace Windows4FendaToFileRepair
             ShowPage(page);
         }
 
-        private void ShowPage(Page page)
+        private void ShowPage(object page)
         {
             HomePanel.Visibility = Visibility.Collapsed;
             MainFrame.Navigate(page);
@@ -98,6 +110,12 @@ namespace Windows4FendaToFileRepair
                 ShowPage(new FileEnhanceNavigationPage());
             else if (sender == AiMenu)
                 ShowPage(new EnhanceNavigationPage());
+            else if (sender == PdfMenu)
+                Navigate(RepairType.PdfEnhance);
+            else if (sender == TransitionMenu)
+                Navigate(RepairType.PhotoTrans);
+            else if (sender == HistoryMenu)
+                Navigate(RepairType.HistoryRepair);
         }
 
         private void Navigation_OnClickAddFile(object sender, RoutedEventArgs e)

@@ -479,9 +479,7 @@ namespace Windows4FendaToFileRepair.ViewModels
             FullList.CollectionChanged += FullListOnCollectionChanged;
             _repairViewModelController.VmEvent -= RepairViewModelControllerOnVmEvent;
             _repairViewModelController.VmEvent += RepairViewModelControllerOnVmEvent;
-            // TMPHACK: the history VM comes from the locator once ViewModelLocator is in the build:
-            // _repairHistoryVm ??= ((ViewModelLocator)Application.Current.Resources["Locator"]).GetRepairHistory(RepairType);
-            _repairHistoryVm ??= new RepairHistoryVM(RepairType);
+            _repairHistoryVm ??= ((ViewModelLocator)Application.Current.Resources["Locator"]).GetRepairHistory(RepairType);
             _repairHistoryVm.PropertyChanged -= RepairHistoryVmOnPropertyChanged;
             _repairHistoryVm.PropertyChanged += RepairHistoryVmOnPropertyChanged;
             _repairHistoryVm.SetRepairPage(this);

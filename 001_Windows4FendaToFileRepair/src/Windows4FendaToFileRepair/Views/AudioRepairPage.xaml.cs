@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.ViewModels;
 
 namespace Windows4FendaToFileRepair.Views
@@ -32,6 +33,14 @@ namespace Windows4FendaToFileRepair.Views
             {
                 (DataContext as RepairVMBase)?.OnAutoAddFile(files.ToList());
             }
+        }
+
+        /// <summary>
+        /// The buy bar of a refused save opens the purchase
+        /// </summary>
+        private void BuyBorder_OnLockClick(object sender, RoutedEventArgs e)
+        {
+            MainWindow.Instance.OpenPurchasePage(PurchaseExtentSource.CloudEnhance, sender);
         }
     }
 }

@@ -292,7 +292,7 @@ namespace Windows4FendaToFileRepair
 			{
 				if (repairHistory == null)
 				{
-					repairHistory = new RepairHistoryVM();
+					repairHistory = new RepairHistoryVM(RepairType.HistoryRepair);
 				}
 				return repairHistory;
 			}
@@ -305,7 +305,7 @@ namespace Windows4FendaToFileRepair
 			{
 				if (videoRepairHistory == null)
 				{
-					videoRepairHistory = new RepairHistoryVM();
+					videoRepairHistory = new RepairHistoryVM(RepairType.VideoRepair);
 				}
 				return videoRepairHistory;
 			}
@@ -318,7 +318,7 @@ namespace Windows4FendaToFileRepair
 			{
 				if (photoRepairHistory == null)
 				{
-					photoRepairHistory = new RepairHistoryVM();
+					photoRepairHistory = new RepairHistoryVM(RepairType.PhotoRepair);
 				}
 				return photoRepairHistory;
 			}
@@ -331,7 +331,7 @@ namespace Windows4FendaToFileRepair
 			{
 				if (docRepairHistory == null)
 				{
-					docRepairHistory = new RepairHistoryVM();
+					docRepairHistory = new RepairHistoryVM(RepairType.DocRepair);
 				}
 				return docRepairHistory;
 			}
@@ -344,7 +344,7 @@ namespace Windows4FendaToFileRepair
 			{
 				if (audioRepairHistory == null)
 				{
-					audioRepairHistory = new RepairHistoryVM();
+					audioRepairHistory = new RepairHistoryVM(RepairType.AudioRepair);
 				}
 				return audioRepairHistory;
 			}
@@ -500,7 +500,7 @@ namespace Windows4FendaToFileRepair
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public RepairHistoryVM GetRepairHistory(RepairType repairType)
 		{
-			return (repairType == RepairType.VideoRepair) ? VideoRepairHistory : ((repairType == RepairType.PhotoRepair) ? PhotoRepairHistory : ((repairType != RepairType.DocRepair) ? VideoRepairHistory : DocRepairHistory));
+			return (repairType == RepairType.VideoRepair) ? VideoRepairHistory : ((repairType == RepairType.PhotoRepair) ? PhotoRepairHistory : ((repairType == RepairType.AudioRepair) ? AudioRepairHistory : ((repairType != RepairType.DocRepair) ? VideoRepairHistory : DocRepairHistory)));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
