@@ -1,0 +1,43 @@
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using Windows4FendaToFileRepair.Helper;
+using Windows4FendaToFileRepair.ViewModels;
+
+namespace Windows4FendaToFileRepair.Views
+{
+    /// <summary>
+    /// A repair page: its VM's load and unload, the files dropped on it and its buy bar
+    /// </summary>
+    public class RepairPage : Page
+    {
+        protected void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            (DataContext as RepairVMBase)?.ExecutePageLoaded.Execute();
+        }
+
+        protected void OnUnloaded(object sender, RoutedEventArgs e)
+        {
+            (DataContext as RepairVMBase)?.ExecutePageUnLoaded.Execute();
+        }
+
+        /// <summary>
+        /// Files dropped on the page are added as the add button adds them
+        /// </summary>
+        protected void OnDrop(object sender, DragEventArgs e)
+        {
+            if (e.Data.GetData(DataFormats.FileDrop) is string[] files)
+            {
+                (DataContext as RepairVMBase)?.OnAutoAddFile(files.ToList());
+            }
+        }
+
+        /// <summary>
+        /// The buy bar of a refused save opens the purchase
+        /// </summary>
+        protected void BuyBorder_OnLockClick(object sender, RoutedEventArgs e)
+        {
+            MainWindow.Instance.OpenPurchasePage(PurchaseExtentSource.CloudEnhance, sender);
+        }
+    }
+}
