@@ -19,7 +19,7 @@ namespace Windows4FendaToFileRepair.Converters
             else
             { 
                 var savePath = path;
-                var extension = FileHelper.GetFileExtension(filePath);
+                var extension = ConstantParameters.GetFileExtensionEnum(Path.GetExtension(filePath));
                 return Path.Combine(savePath, Path.ChangeExtension(Path.GetFileName(filePath), extension.GetDescription()));
             }
         }
