@@ -49,6 +49,7 @@ public enum RepairType : byte
 	ExtractKey,
 	EmptyFolderClear,
 	AiAudio,
+	AiVideo,
 	Video = VideoRepair,
 	Image = PhotoRepair,
 	Photo = PhotoRepair,

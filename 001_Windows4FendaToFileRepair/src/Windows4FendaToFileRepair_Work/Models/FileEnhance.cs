@@ -648,5 +648,20 @@ namespace Windows4FendaToFileRepair.Models
         {
             ExportPath = System.IO.Path.Combine(ExportDir, $"{FileWithOutFileName}-fixed{Extension}");
         }
+
+        /// <summary>
+        /// The AI pages' file state: its progress, first bytes, error, check result and what its task costs
+        /// </summary>
+        public ProgressInfo ProgressInfo { get; set; }
+
+        public string Format { get; set; }
+
+        public FileErrorType ErrorType { get; set; }
+
+        public int CheckType { get; set; }
+
+        public CostType Cost { get; set; }
+
+        public int UseCount { get; set; }
     }
 }
