@@ -6,6 +6,12 @@ namespace AccountCenterV3.Models
     public class UserInfo
     {
         public string Email { get; set; }
+
+        public long WPSUserID { get; set; }
+
+        public string UserStatus { get; set; }
+
+        public string CampaignCode { get; set; }
     }
 }
 

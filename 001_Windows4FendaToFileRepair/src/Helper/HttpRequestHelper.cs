@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net.Http;
+using System.Net.Http.Headers;
 using System.Text;
 using System.Threading.Tasks;
+using TS.Downloader;
 
 namespace Windows4FendaToFileRepair.Helper
 {
@@ -22,6 +25,88 @@ namespace Windows4FendaToFileRepair.Helper
             _hosts = new[] { host, backupHost, httpHost };
         }
 
+        [System.Security.SuppressUnmanagedCodeSecurity]
+        [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+        [System.Security.SecurityCritical]
+        public HttpResponseInfo Get(string url, Dictionary<string, string> requestHeaders, uint connectTimeout = 60 * 1000, uint requestTimeout = 60 * 1000)
+        {
+            try
+            {
+                using (Downloader downHelper = new Downloader())
+                {
+                    string downloadData;
+                    downHelper.Get(url, new Dictionary<string, string>
+                        {
+                            {"Accept","application/json,*/*"}
+                        },
+                        Convert.ToInt32(connectTimeout),
+                        Convert.ToInt32(requestTimeout),
+                        out downloadData);
+
+                    return new HttpResponseInfo()
+                    {
+                        isSuccess = true,
+                        Message = downloadData,
+                        ResponseHeaders = new Dictionary<string, string>(),
+                        HttpStatusCode = 200,
+                    };
+                }
+            }
+            catch (Exception ex)
+            {
+                return new HttpResponseInfo()
+                {
+                    isSuccess = false,
+                    Message = ex.Message,
+                    HttpStatusCode = 500,
+                };
+            }
+        }
+
+
+        [System.Security.SuppressUnmanagedCodeSecurity]
+        [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+        [System.Security.SecurityCritical]
+        public HttpResponseInfo Post(
+            string url,
+            string postData,
+            Dictionary<string, string> requestHeaders,
+            uint connectTimeout = 60 * 1000,
+            uint requestTimeout = 60 * 1000)
+        {
+            try
+            {
+                using (Downloader downHelper = new Downloader())
+                {
+                    string downloadData;
+                    downHelper.Post(url, new Dictionary<string, string>
+                        {
+                            {"Accept","application/json,*/*"}
+                        },
+                    postData, Convert.ToInt32(connectTimeout),
+                    Convert.ToInt32(requestTimeout),
+                    out downloadData);
+
+                    return new HttpResponseInfo()
+                    {
+                        isSuccess = true,
+                        Message = downloadData,
+                        ResponseHeaders = new Dictionary<string, string>(),
+                        HttpStatusCode = 200,
+                    };
+                }
+            }
+            catch (Exception ex)
+            {
+                return new HttpResponseInfo()
+                {
+                    isSuccess = false,
+                    Message = ex.Message,
+                    HttpStatusCode = 500,
+                };
+            }
+        }
+
         public Task<HttpResponseInfo> WebRequestGet(string url, Dictionary<string, string> parameters = null, Dictionary<string, string> requestHeaders = null)
         {
             if (parameters != null && parameters.Count > 0)
@@ -31,12 +116,37 @@ namespace Windows4FendaToFileRepair.Helper
             return SendAsync(HttpMethod.Get, url, requestHeaders, null);
         }
 
-        public Task<HttpResponseInfo> JsonPost(string url, Dictionary<string, string> requestHeaders, string json)
+        /// <summary>
+        /// Posts a form: the fields, and each stream as a file part under its key with its content type
+        /// </summary>
+        public Task<HttpResponseInfo> WebRequestForm(string url, Dictionary<string, string> parameters, Dictionary<string, Stream> files, Dictionary<string, string> contentTypes, Dictionary<string, string> requestHeaders)
         {
-            return SendAsync(HttpMethod.Post, url, requestHeaders, json);
+            return SendAsync(HttpMethod.Post, url, requestHeaders, () =>
+            {
+                var form = new MultipartFormDataContent();
+                foreach (var parameter in parameters)
+                {
+                    form.Add(new StringContent(parameter.Value), parameter.Key);
+                }
+                foreach (var file in files)
+                {
+                    var part = new StreamContent(file.Value);
+                    if (contentTypes.TryGetValue(file.Key, out var contentType))
+                    {
+                        part.Headers.ContentType = new MediaTypeHeaderValue(contentType);
+                    }
+                    form.Add(part, file.Key, file.Key);
+                }
+                return form;
+            });
         }
 
-        private async Task<HttpResponseInfo> SendAsync(HttpMethod method, string url, Dictionary<string, string> requestHeaders, string json)
+        public Task<HttpResponseInfo> JsonPost(string url, Dictionary<string, string> requestHeaders, string json)
+        {
+            return SendAsync(HttpMethod.Post, url, requestHeaders, () => new StringContent(json, Encoding.UTF8, "application/json"));
+        }
+
+        private async Task<HttpResponseInfo> SendAsync(HttpMethod method, string url, Dictionary<string, string> requestHeaders, Func<HttpContent> content)
         {
             var hosts = Uri.IsWellFormedUriString(url, UriKind.Absolute) ? new[] { string.Empty } : _hosts;
             for (var i = 0; ; i++)
@@ -44,10 +154,7 @@ namespace Windows4FendaToFileRepair.Helper
                 try
                 {
                     using var request = new HttpRequestMessage(method, hosts[i].TrimEnd('/') + url);
-                    if (json != null)
-                    {
-                        request.Content = new StringContent(json, Encoding.UTF8, "application/json");
-                    }
+                    request.Content = content?.Invoke();
                     foreach (var header in requestHeaders ?? new Dictionary<string, string>())
                     {
                         request.Headers.TryAddWithoutValidation(header.Key, header.Value);

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Windows4FendaToFileRepair.Helper
 {
     /// <summary>
@@ -8,6 +10,10 @@ namespace Windows4FendaToFileRepair.Helper
         public string Message { get; set; }
 
         public int HttpStatusCode { get; set; }
+
+        public bool isSuccess { get; set; }
+
+        public Dictionary<string, string> ResponseHeaders { get; set; }
 
         public HttpStatus GetStatusCode()
         {

@@ -8,6 +8,23 @@ namespace Windows4FendaToFileRepair.Models
     public class EnhanceComponent : BindBase
     {
         /// <summary>
+        /// A model package by its name; it is downloaded to ZipPath and unpacked to DefaultPath
+        /// </summary>
+        public EnhanceComponent(string name)
+        {
+            DefaultPath = System.IO.Path.Combine(Helper.TempEnhanceFolderHelper.TempEnhanceUpdateDir, name);
+        }
+
+        public string DefaultPath { get; }
+
+        public string ZipPath => DefaultPath + ".zip";
+
+        /// <summary>
+        /// The last progress of a stopped download, to resume from
+        /// </summary>
+        public DownloadProgressChangedEventArgs DownloadProgressPackage { get; set; }
+
+        /// <summary>
         /// 进度状态
         /// </summary>
         private Helper.EnhanceUpdateStatus status;

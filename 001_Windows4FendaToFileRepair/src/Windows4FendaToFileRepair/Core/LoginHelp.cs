@@ -19,6 +19,11 @@ namespace Windows4FendaToFileRepair.Core
         public string UserName { get; set; }
 
         /// <summary>
+        /// The signed-in account; null while logged out.
+        /// </summary>
+        public AccountCenterV3.Models.UserInfo CurrentUser { get; set; }
+
+        /// <summary>
         /// The VIP level of the account per AI product size; empty while logged out.
         /// </summary>
         public Dictionary<int, UserSourceStrategyModel> AIResourceDic { get; } = new Dictionary<int, UserSourceStrategyModel>();

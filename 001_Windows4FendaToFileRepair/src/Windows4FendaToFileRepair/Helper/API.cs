@@ -19,6 +19,10 @@ namespace Windows4FendaToFileRepair.Helper
 
         public const string AI_TRACKING = "/ai/tracking";
 
+        public const string CHECK_PERMISSION = "/ai/permission/{0}";
+
+        public const string GET_PRODUCT_VERSION = "/product/version/";
+
         public const string OSS_UPLOAD = "/oss/";
 
         public const string OSS_REGION = "local";

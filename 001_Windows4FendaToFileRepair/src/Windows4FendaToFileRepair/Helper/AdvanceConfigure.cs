@@ -36,6 +36,11 @@ namespace Windows4FendaToFileRepair.Helper
         public bool IsEnhanceDownloadCancel { get; set; }
 
         /// <summary>
+        /// Enhance with the cloud's AI resolution (a cloud credit); this program has none
+        /// </summary>
+        public bool IsByAIResolution { get; set; }
+
+        /// <summary>
         /// Export beside the original or into ExportRepairFilePath
         /// </summary>
         public ChoicePath ExportRepairFileLocation { get; set; } = ChoicePath.OriginalPath;

@@ -22,6 +22,11 @@ namespace Windows4FendaToFileRepair.Helper
         private bool _isAllow = false;
         private bool _isCollect = false;
 
+        private string version
+        {
+            get => VersionHelper.Instance.GetLastVersion()?.VersionNumber;
+        }
+
         public static AiCollectFileHelper Instance
         {
             get
@@ -58,6 +63,34 @@ namespace Windows4FendaToFileRepair.Helper
             set => _isCollect = value;
         }
         
+        #region  如果无权限查询则走旧的数据上传
+        
+        public async Task CheckPermission()
+        {
+            var client = new HttpRequestHelper(API.HOST_AI, API.HOST_AI, Constants.YOU_HTTP_HOST);
+            var url = String.Format(API.CHECK_PERMISSION, ConstStatus.AppName);
+            var response = await client.WebRequestGet(url);
+            var res = JsonConvert.DeserializeObject<ApiResponse>(response.GetResponseText());
+            if (res.code == "OK")
+            {
+                var data = ((Newtonsoft.Json.Linq.JObject)res.data)?.Value<bool>("enabled");
+                if (data is not null)
+                {
+                    IsAllow = (bool)data;
+                }
+            }
+            
+            if (!IsAllow)
+            {
+                new DataCollectionManager().TryCollectModels();
+                new DataCollectionManager().TryCollectColorModels();
+                new DataCollectionManager().TryCollectPdfModels();
+                
+            }
+        }
+        
+        #endregion
+
         #region OSS数据上传
 
         private bool ValidUrl(string filePath)
@@ -404,6 +437,55 @@ namespace Windows4FendaToFileRepair.Helper
 
         #endregion
         
+        /// <summary>
+        /// 上传 PDF ，每次文件名不一样
+        /// </summary>
+        /// <param name="fileNameBatchId"></param>
+        /// <returns></returns>
+        public async Task OperationImagesAsync(string fileNameBatchId)
+        {
+            try
+            {
+                WriteAliLog.Instance.DataToFileInfo("PdfReport正在执行PUT", "PdfReport", 25);
+
+                var parms = new Dictionary<string, string>();
+                parms.Add("neId", "2");
+
+
+                var requestHeaders = CommonHelper.GetDiGHeaders(); 
+
+                var client = new HttpRequestHelper(API.HOST_AI, API.HOST_AI, Constants.YOU_HTTP_HOST);
+                var tokenInfo = AiFileTokenManager.TokenInfo;
+                var response = await client.WebRequestForm("/upobj/upPdf2Url", parms,  new Dictionary<string, Stream>(), new Dictionary<string, string>(), requestHeaders);
+
+                var dataBool = JsonConvert.DeserializeObject<bool>(response.GetResponseText());
+
+                var upUrlResDictQual = PdfFileConversionManager.Instance.GetPostUrlResult(PdfFileConversionManager.Instance.pdfModel.FilePath, out _);
+
+                var fileSize = Convert.ToInt64(upUrlResDictQual["size"]);
+                var writeResultDict = PdfFileConversionManager.Instance.GetWriteResult();
+                writeResultDict["originFileUploadStatus"] = "uploading";
+                WriteAliLog.Instance.DataToFileInfo(
+                    $"PdfReport start writing resultFile.json, block#aiTransaction, alg:{writeResultDict["aiAlg"]}, conversionType:{writeResultDict["conversionType"]}, filename:{writeResultDict["filename"]}, interactionID:{writeResultDict["interactionID"]}, coefficient:{writeResultDict["coefficient"]}, command:{writeResultDict["command"]}",
+                    "PdfReport", 25);
+                var fileJson = writeResultDict.ToJsonString();
+                File.WriteAllText(PdfFileConversionManager.Instance.GetTaskWritePath(), fileJson);
+                WriteAliLog.Instance.DataToFileInfo("PdfReport end writing resultFile.json", "PdfReport", 25);
+
+
+                //source pdf
+                var upResult = await UploadFileToOssAsync(upUrlResDictQual["host"], PdfFileConversionManager.Instance.pdfModel.FilePath, CancellationToken.None);
+                if (!upResult)
+                {
+                    WriteAliLog.Instance.DataToFileInfo("PdfReport 上传oss失败" , "PdfReport", 25);
+                    return;
+                }
+            }
+            catch (Exception ex)
+            {
+                WriteAliLog.Instance.DataToFileInfo(ex.ToString(), "PdfToWord", 25);
+            }
+        }
         #region 智能图片主题
         
         public async Task<AiThemesResponse> AiThemesAsync(string language,
@@ -710,6 +792,55 @@ namespace Windows4FendaToFileRepair.Helper
             throw new HttpRequestException($"AI {url} Max retries reached");
         }
 
+        public void CollectInput(string path)
+        {
+            if (IsCollect) return;
+            IsCollect = true;
+            Task.Run(GetCollect);
+        }
+
+
+        private async Task GetCollect()
+        {
+            try
+            {
+                using var client = new HttpRequestHelper(API.HOST_AI_NO_OVERSEA, API.HOST_AI, Constants.YOU_HTTP_HOST);
+                var requestHeaders = CommonHelper.GetDiGHeaders();
+                var response = await client.WebRequestGet("/photo/putModelFilePath", requestHeaders: requestHeaders);
+                WriteAliLog.Instance.DataToFileInfo($"putModelFilePath: {response.GetStatusCode()}", "AiCollectFileHelper", 25);
+                if (response.GetStatusCode()==HttpStatus.OK)
+                {
+                    DataCollectionManager.Instance.TryCollectModels();
+                }
+                DataCollectionManager.Instance.TryCollectColorModels();
+                DataCollectionManager.Instance.TryCollectPdfModels();
+            }
+            catch (Exception ex)
+            {
+                WriteAliLog.Instance.DataToFileInfo(
+                    "AiCollectFileHelper" + ex.ToString(), "AiCollectFileHelper", 25);
+            }
+        }
+
+        /// <summary>
+        /// 随意一次不保证成功
+        /// </summary>
+        public async void GetVersion()
+        {
+            using var client = new HttpRequestHelper(API.HOST_AI_NO_OVERSEA, API.HOST_AI_NO_OVERSEA, Constants.YOU_HTTP_HOST);
+            var currentResponse = await client.WebRequestGet(API.HOST_AI + API.GET_PRODUCT_VERSION + ConstStatus.AppName);
+            if (currentResponse is not null && currentResponse.GetStatusCode() == HttpStatus.OK)
+            {
+                var dataBool = JsonConvert.DeserializeObject<ApiResponse>(currentResponse.GetResponseText());
+                if (dataBool is null || dataBool.code != "OK")
+                {
+                    Debug.Assert(false, "0010V2.1.0 1029 require latest version failed: " + dataBool?.code);
+                    return;
+                }
+                var latestPkg = JsonConvert.DeserializeObject<VersionModel>(dataBool.data.ToString());
+                VersionHelper.Instance.LatestVersion = latestPkg;
+            }
+        }
 
 
     }

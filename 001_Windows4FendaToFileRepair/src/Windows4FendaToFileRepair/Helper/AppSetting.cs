@@ -6,6 +6,8 @@ namespace Windows4FendaToFileRepair.Helper
     public static class AppSetting
     {
         public static TipInfo TipInfo { get; } = new TipInfo();
+
+        public static AdvertisementConfig AdvertisementConfig { get; } = new AdvertisementConfig();
     }
 
     /// <summary>

@@ -1,4 +1,9 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.NetworkInformation;
 using Newtonsoft.Json;
 
 namespace Windows4FendaToFileRepair.Helper
@@ -20,6 +25,25 @@ namespace Windows4FendaToFileRepair.Helper
         public static string ToJsonString(this object obj)
         {
             return JsonConvert.SerializeObject(obj);
+        }
+
+        /// <summary>
+        /// Whether the server refused the user (HTTP 401); message is the error's text
+        /// </summary>
+        public static bool GetUnauthorizedDetail(Exception ex, out string message)
+        {
+            message = ex.Message;
+            return ex is HttpRequestException http && http.StatusCode == HttpStatusCode.Unauthorized;
+        }
+
+        /// <summary>
+        /// The physical address of the first network card that is up
+        /// </summary>
+        public static string GetMAC()
+        {
+            return NetworkInterface.GetAllNetworkInterfaces()
+                .FirstOrDefault(n => n.OperationalStatus == OperationalStatus.Up && n.NetworkInterfaceType != NetworkInterfaceType.Loopback)
+                ?.GetPhysicalAddress().ToString() ?? string.Empty;
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
+using Windows4FendaToFileRepair.Models;
 
 namespace Windows4FendaToFileRepair.Helper
 {
@@ -13,6 +14,26 @@ namespace Windows4FendaToFileRepair.Helper
         private static readonly PdfFileConversionManager _instance = new PdfFileConversionManager();
 
         public static PdfFileConversionManager Instance => _instance;
+
+        private readonly Dictionary<string, string> _writeResult = new Dictionary<string, string>();
+
+        /// <summary>
+        /// The PDF being converted
+        /// </summary>
+        public FileRepair pdfModel { get; set; }
+
+        /// <summary>
+        /// The fields of the conversion's result file, and where that file is written
+        /// </summary>
+        public Dictionary<string, string> GetWriteResult()
+        {
+            return _writeResult;
+        }
+
+        public string GetTaskWritePath()
+        {
+            return Path.Combine(Path.GetTempPath(), ConstStatus.AppName, "resultFile.json");
+        }
 
         public Dictionary<string, string> GetPostUrlResult(string path, out string resultPath)
         {

@@ -10,7 +10,7 @@ namespace Windows4FendaToFileRepair.Helper
     /// <summary>
     /// Runs an enhance or colorize of one file on the Core engine through NamedPipeEnhance
     /// </summary>
-    public class ProcessAiHelper
+    public partial class ProcessAiHelper
     {
         public static ProcessAiHelper Instance { get; } = new ProcessAiHelper();
 

@@ -100,6 +100,18 @@ namespace Windows4FendaToFileRepair.Helper
             return folder;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public static string GetEnhanceFolder(FileEnhance file, string exportPath)
+        {
+            var folder = $@"{TempEnhanceFolder}{ConstStatus.AppName}\EnhanceCache\{file.BatchId}\{file.Id}\enhance\{file.RepairType}";
+            if (!file.SplitPathToParts().Contains("."))
+            {
+                folder = $@"{exportPath}\DDiG-Unblurry\{file.SplitPathToParts()}";
+            }
+            if (!System.IO.Directory.Exists(folder))
+                System.IO.Directory.CreateDirectory(folder);
+            return folder;
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetOriFolder(FileEnhance file)
         {
             var folder = Path.Combine(TempEnhanceFolder, ConstStatus.AppName, "EnhanceCache", file.BatchId, file.Id.ToString(), "ori");
@@ -111,6 +123,18 @@ namespace Windows4FendaToFileRepair.Helper
         public static string GetPreFolder(FileEnhance file)
         {
             return $@"{TempEnhanceFolder}{ConstStatus.AppName}\EnhanceCache\{file.BatchId}\{file.Id}\pre";
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static string GetOriFolder(FileEnhance file, string exportPath)
+        {
+            var folder = Path.Combine(TempEnhanceFolder, ConstStatus.AppName, "EnhanceCache", file.BatchId, file.Id.ToString(), "ori");
+            if (!file.SplitPath.Contains("."))
+            {
+                folder = $@"{exportPath}\DDiG-Unblurry\{file.SplitPathToParts()}\Original";
+            }
+            if (!Directory.Exists(folder))
+                Directory.CreateDirectory(folder);
+            return folder;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void DeleteTempDir()

@@ -186,5 +186,14 @@ namespace Windows4FendaToFileRepair.Models
         /// </summary>
         [JsonProperty("taskType")]
         public string TaskType { get; set; }
+
+        /// <summary>
+        /// The export is enhanced in the cloud, at this multiplier and resolution
+        /// </summary>
+        public bool IsCloudResolution { get; set; }
+
+        public Multiplier Multiplier { get; set; }
+
+        public CloudResolutionType CloudResolutionType { get; set; }
     }
 }

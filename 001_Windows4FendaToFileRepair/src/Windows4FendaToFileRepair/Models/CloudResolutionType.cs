@@ -10,5 +10,6 @@ public enum CloudResolutionType
 	FourK,
 	EightK,
 	X3,
-	X4
+	X4,
+	AI_Enhance
 }

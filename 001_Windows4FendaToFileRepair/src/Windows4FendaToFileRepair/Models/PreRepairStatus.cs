@@ -9,5 +9,7 @@ public enum PreRepairStatus : byte
 	Fail,
 	ReRepair,
 	Pararm,
-	ComlpeteToPreView
+	ComlpeteToPreView,
+	ComlpeteToFeature,
+	Completed
 }

@@ -588,6 +588,14 @@ namespace Windows4FendaToFileRepair.Models
             this.OnPropertyChanged("Progress");
         }
 
+        /// <summary>
+        /// 视频增强-保存或更新历史记录
+        /// </summary>
+        public void SaveCloudEnhanceHistory()
+        {
+            Helper.RepairHistoryStore.Instance.AddOrUpdate(this);
+        }
+
         public void InitVideoEnhanceVm()
         {
             VideoFileEnhancePreviewVm = new VideoFileEnhancePreviewVM(this);
@@ -663,5 +671,56 @@ namespace Windows4FendaToFileRepair.Models
         public CostType Cost { get; set; }
 
         public int UseCount { get; set; }
+
+        /// <summary>
+        /// The kind of picture (portrait, anime or other) that picks the cloud model
+        /// </summary>
+        public ThumbnailType ThumbnailType { get; set; }
+
+        /// <summary>
+        /// The downloaded slices of the cloud model, by name
+        /// </summary>
+        public Dictionary<string, List<ModelSlice>> CacheSliceDic { get; set; }
+
+        /// <summary>
+        /// 1 when the inner model made the result after the cloud refused
+        /// </summary>
+        public int CloudOrInnerModuelNum { get; set; }
+
+        public bool IsShow { get; set; }
+
+        public PreRepairStatus EnhanceStatus { get; set; }
+
+        /// <summary>
+        /// The file's path below the folder it was added with
+        /// </summary>
+        public string SplitPath { get; set; } = string.Empty;
+
+        /// <summary>
+        /// SplitPath with the separators of this system
+        /// </summary>
+        public string SplitPathToParts()
+        {
+            return System.IO.Path.Combine(SplitPath.Split('/', '\\'));
+        }
+    }
+
+    public enum ThumbnailType
+    {
+        Normal,
+        Portrait,
+        Anime
+    }
+
+    /// <summary>
+    /// A part of a cloud model file: its address and byte range
+    /// </summary>
+    public class ModelSlice
+    {
+        public string FilePath { get; set; }
+
+        public long Start { get; set; }
+
+        public long End { get; set; }
     }
 }

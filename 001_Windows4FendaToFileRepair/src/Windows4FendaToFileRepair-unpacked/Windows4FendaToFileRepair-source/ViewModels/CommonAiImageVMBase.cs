@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using TS.MvvmLight.Command;
+using TS.MvvmLight.Common.Messenger;
 using Windows4FendaToFileRepair.Helper;
 using System.Threading;
 using Windows4FendaToFileRepair.Models;
@@ -177,6 +178,11 @@ namespace Windows4FendaToFileRepair.ViewModels
             {
             }
 
+        }
+
+        protected void NoticeUpdateUserInfo()
+        {
+            MessengerInstance.Send(Core.Event.UpdateUserInfoEvent);
         }
 
         [HandleProcessCorruptedStateExceptions]
@@ -426,6 +432,15 @@ namespace Windows4FendaToFileRepair.ViewModels
                 return false;
             }
             return true;
+        }
+
+        void TryOpenAdvertisement()
+        {
+            if (AppSetting.AdvertisementConfig.DisplayType == 2 && Core.LoginHelp.Instance.IsLogin
+                && new BaseRepository().FindEntityList<AsBubble4Top>(a => !a.UserList.Contains(Core.LoginHelp.Instance.UserName))?.Any() == false)
+            {
+                MessengerInstance.Send(Core.Event.OpenAdMainPageType);
+            }
         }
 
         #region Members the page reads, the handlers and the cloud task

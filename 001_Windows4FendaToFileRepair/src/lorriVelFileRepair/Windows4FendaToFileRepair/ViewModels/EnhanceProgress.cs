@@ -29,6 +29,13 @@ namespace Windows4FendaToFileRepair.ViewModels
         }
 
         /// <summary>
+        /// The address and port of the model being downloaded
+        /// </summary>
+        public string CdnUrl { get; set; }
+
+        public int Port { get; set; }
+
+        /// <summary>
         /// The watch of the last file started
         /// </summary>
         public Stopwatch LastStart { get; private set; }

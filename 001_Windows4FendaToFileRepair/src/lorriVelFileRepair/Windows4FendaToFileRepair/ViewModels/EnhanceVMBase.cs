@@ -230,6 +230,26 @@ namespace Windows4FendaToFileRepair.ViewModels
             { fileEnhance.TryToFixFileName(); }
         }
         /// <summary>
+        ///     云增强下载未取消，重新下载
+        /// </summary>
+        private bool TryContinueEnhanceDownload()
+        {
+            var isEnhanceDownloadCancel = AdvanceConfigure.Instance().ImageSettingItem.IsEnhanceDownloadCancel;
+            if (!File.Exists(EnhanceComponent.ZipPath))
+            {
+                EnhanceComponent.DownloadProgressPackage = null;
+            }
+
+            var fileSize = File.Exists(EnhanceComponent.ZipPath) ? new FileInfo(EnhanceComponent.ZipPath).Length : 0;
+            GALogger.PingRepairEvent("AddFaSuccess", new List<(int, string)> { (-9, "file_download_error") }, null, null, "ConfigViewAll", fileSize, false, isEnhanceDownloadCancel);
+            if (isEnhanceDownloadCancel && EnhanceComponent.DownloadProgressPackage != null)
+            {
+                AdvanceConfigure.Instance().ImageSettingItem.IsEnhanceDownloadCancel = false;
+                return true;
+            }
+            return false;
+        }
+        /// <summary>
         ///     无程序执行，只初始化
         /// </summary>
         private void OnGoHomePage()
@@ -347,6 +367,66 @@ namespace Windows4FendaToFileRepair.ViewModels
             PreviewDialog.DoPopup(new ConfiguredPreviewControl(PreviewDialog));
             lock (this)
                 CounterHandler.TryPerformCounter();
+        }
+
+        private async Task DownloadEnhanceModelAsync(FileEnhance file, CloudExportRecord exportRecord)
+        {
+            EnhanceComponent componentSingle = null;
+            if (exportRecord.IsCloudResolution)
+            {
+                componentSingle = new EnhanceComponent("#CloudEnhanceNormalImage#");
+            }
+            else
+            {
+                componentSingle = new EnhanceComponent("#OnePointRepair_ImageRestore#");
+            }
+
+            DownloadEnhanceModelControl downloadEnhanceModelControl = new DownloadEnhanceModelControl(componentSingle);
+            bool isNotRequired = await downloadEnhanceModelControl.Request();
+            _analysisComplete = true;
+            // 不需要执行 也的确下载和解压成功
+            if (isNotRequired && File.Exists(componentSingle.DefaultPath))
+            {
+                exportRecord.IsCloudResolution = true;
+                await ProcessAiHelper.Instance.ExecuteImageEnhance(file, new Progress<double>(file.UpdateProgress), TempEnhanceFolderHelper.GetPhotoCacheOutPath(file));
+            }
+            else
+            {
+                exportRecord.IsCloudResolution = false;
+            }
+        }
+        /// <summary>
+        /// 判断是否需要继续执行增强
+        /// </summary>
+        /// <param name="file"></param>
+        /// <returns></returns>
+        private async Task<bool> NeedContinueEnhanceAsync(FileEnhance file)
+        {
+            if (!file.IsShow)
+            {
+                file.EnhanceStatus = PreRepairStatus.Completed;
+                return false;
+            }
+
+            CloudExportRecord cloudRecord = null;
+
+            if (AdvanceConfigure.Instance().ImageSettingItem.IsByAIResolution)
+            {
+                //扣除权益 根据一键修复获取的类型判断 人脸增强  针对JPG AI 快速增强 图像超分  针对BMP
+                cloudRecord = await ExportService.Instance().GetCloudExportRecord(CloudResolutionType.AI_Enhance, CloudExportType.Add);
+            }
+
+            if (cloudRecord != null && cloudRecord.IsCloudResolution)
+            {
+                file.Multiplier = cloudRecord.Multiplier;
+                file.CloudResolution = cloudRecord.CloudResolutionType;
+                //正常情况
+                if (!IsDownloadComponent && !CountdownHelper.Instance().DelayList.Any())
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         private bool _isEmptyPreview = true;
