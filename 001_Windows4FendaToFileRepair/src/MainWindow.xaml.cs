@@ -52,7 +52,7 @@ namespace Windows4FendaToFileRepair
                 RepairType.AiGeneration => new AiGenerationPage(),
                 RepairType.PdfEnhance => new PdfEnhanceView(),
                 RepairType.PhotoTrans => new PhotoTransitionPreView(),
-                RepairType.HistoryRepair => new HistoryRepairView { DataContext = locator.RepairHistory },
+                RepairType.HistoryRepair => new HistoryRepairView(),
                 _ => null
             };
             if (page == null)

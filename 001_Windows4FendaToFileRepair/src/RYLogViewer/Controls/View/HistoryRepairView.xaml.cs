@@ -26,7 +26,7 @@ namespace Windows4FendaToFileRepair.Controls.View
         public HistoryRepairView()
         {
             InitializeComponent();
-            DataContext = new RepairHistoryVM(RepairType.HistoryRepair);
+            DataContext = ((ViewModelLocator)Application.Current.Resources["Locator"]).RepairHistory;
         }
 
         private void GoToRepair_Click(object sender, RoutedEventArgs e)
