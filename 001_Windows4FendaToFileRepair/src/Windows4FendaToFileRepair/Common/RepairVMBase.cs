@@ -443,7 +443,7 @@ namespace Windows4FendaToFileRepair.ViewModels
         /// <summary>
         /// History repair view model
         /// </summary>
-        public RepairHistoryVM RepairHistoryVm => _repairHistoryVm;
+        public RepairHistoryVM RepairHistoryVm => _repairHistoryVm ??= ((ViewModelLocator)Application.Current.Resources["Locator"]).GetRepairHistory(RepairType);
 
         private void RepairHistoryVmOnPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
@@ -479,10 +479,9 @@ namespace Windows4FendaToFileRepair.ViewModels
             FullList.CollectionChanged += FullListOnCollectionChanged;
             _repairViewModelController.VmEvent -= RepairViewModelControllerOnVmEvent;
             _repairViewModelController.VmEvent += RepairViewModelControllerOnVmEvent;
-            _repairHistoryVm ??= ((ViewModelLocator)Application.Current.Resources["Locator"]).GetRepairHistory(RepairType);
-            _repairHistoryVm.PropertyChanged -= RepairHistoryVmOnPropertyChanged;
-            _repairHistoryVm.PropertyChanged += RepairHistoryVmOnPropertyChanged;
-            _repairHistoryVm.SetRepairPage(this);
+            RepairHistoryVm.PropertyChanged -= RepairHistoryVmOnPropertyChanged;
+            RepairHistoryVm.PropertyChanged += RepairHistoryVmOnPropertyChanged;
+            RepairHistoryVm.SetRepairPage(this);
 
             //1.Trigger a request to directly get the status from the preloaded component
             PreloadAndDownLoader preLoader = PreloadAndDownLoader.Instance;
