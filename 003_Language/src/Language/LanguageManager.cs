@@ -8,7 +8,7 @@ namespace CYSAREX.Language
     /// <summary>
     /// Serves the strings of the current language of LanguageService.
     /// </summary>
-    public class LanguageManager : ILog
+    public class LanguageManager
     {
         private static readonly LanguageManager _instance = new LanguageManager();
         public static LanguageManager Instance { get { return _instance; } }
@@ -27,11 +27,6 @@ namespace CYSAREX.Language
                 changed(this, new LanguageChangedEventArgs(LanguageService.Instance.CurrentLanguage, null));
         }
 
-        public static LanguageManager GetInstance()
-        {
-            return _instance;
-        }
-
         /// <summary>
         /// The string of the key, or the key when the language has none.
         /// </summary>
@@ -44,16 +39,6 @@ namespace CYSAREX.Language
                     return key;
                 return strings[key]?.ToString();
             }
-        }
-
-        public ILog GetLog()
-        {
-            return this;
-        }
-
-        string ILog.ReadText(string key)
-        {
-            return this[key];
         }
 
         internal void ChangeLanguage(IDictionary strings, LanguageChangedEventArgs e)

@@ -4,7 +4,7 @@ namespace CYSAREX.Language.I18N.CommonLog
     {
         public static string ReadText(string key)
         {
-            return LanguageManager.GetInstance().GetLog().ReadText(key);
+            return LanguageManager.Instance[key];
         }
     }
 }
