@@ -835,64 +835,56 @@ namespace Windows4FendaToFileRepair.ViewModels
             _questionnaireResources = null;
         }
 
-        private void GAAfterExpandAiClick() => GaLog(nameof(GAAfterExpandAiClick));
+        private void GAAfterExpandAiClick() => GALogger.PingRepairEvent(nameof(GAAfterExpandAiClick));
 
         private void GarefinedHomeOperateAdd(string position, GaFunnelAreaPageView page, GaFunnelAreaPageView source, string label, RepairType repairType,
             int startCount, int successCount, int currentCount, long elapsed) =>
-            GaLog(nameof(GarefinedHomeOperateAdd), position, page, source, label, repairType, startCount, successCount, currentCount, elapsed);
+            GALogger.PingRepairEvent(nameof(GarefinedHomeOperateAdd), position, page, source, label, repairType, startCount, successCount, currentCount, elapsed);
 
-        private void GaAddAdditionalClickRemove(bool isAll) => GaLog(nameof(GaAddAdditionalClickRemove), isAll);
+        private void GaAddAdditionalClickRemove(bool isAll) => GALogger.PingRepairEvent(nameof(GaAddAdditionalClickRemove), isAll);
 
-        private void GaAddAdditionalClickClose(bool isAll) => GaLog(nameof(GaAddAdditionalClickClose), isAll);
+        private void GaAddAdditionalClickClose(bool isAll) => GALogger.PingRepairEvent(nameof(GaAddAdditionalClickClose), isAll);
 
-        private void GaAddAdditionalClickAutoRemove(bool isAll) => GaLog(nameof(GaAddAdditionalClickAutoRemove), isAll);
+        private void GaAddAdditionalClickAutoRemove(bool isAll) => GALogger.PingRepairEvent(nameof(GaAddAdditionalClickAutoRemove), isAll);
 
-        private void GaAddHomeClickArrange(bool isAll) => GaLog(nameof(GaAddHomeClickArrange), isAll);
+        private void GaAddHomeClickArrange(bool isAll) => GALogger.PingRepairEvent(nameof(GaAddHomeClickArrange), isAll);
 
-        private void GarefinedHomeFolderPageViewAdd(string label) => GaLog(nameof(GarefinedHomeFolderPageViewAdd), label);
+        private void GarefinedHomeFolderPageViewAdd(string label) => GALogger.PingRepairEvent(nameof(GarefinedHomeFolderPageViewAdd), label);
 
-        private void GarefinedHomeAdClickAdd(string action, string label) => GaLog(nameof(GarefinedHomeAdClickAdd), action, label);
+        private void GarefinedHomeAdClickAdd(string action, string label) => GALogger.PingRepairEvent(nameof(GarefinedHomeAdClickAdd), action, label);
 
-        private void GaResultVideoAllAdd(string label, string count = null) => GaLog(nameof(GaResultVideoAllAdd), label, count);
+        private void GaResultVideoAllAdd(string label, string count = null) => GALogger.PingRepairEvent(nameof(GaResultVideoAllAdd), label, count);
 
-        private void GaResultAudioAllAdd(string label, string count = null) => GaLog(nameof(GaResultAudioAllAdd), label, count);
+        private void GaResultAudioAllAdd(string label, string count = null) => GALogger.PingRepairEvent(nameof(GaResultAudioAllAdd), label, count);
 
-        private void GaResultDocAllAdd(string label, string count = null) => GaLog(nameof(GaResultDocAllAdd), label, count);
+        private void GaResultDocAllAdd(string label, string count = null) => GALogger.PingRepairEvent(nameof(GaResultDocAllAdd), label, count);
 
-        private void GaResultPictureAllAdd(string label, string count = null) => GaLog(nameof(GaResultPictureAllAdd), label, count);
+        private void GaResultPictureAllAdd(string label, string count = null) => GALogger.PingRepairEvent(nameof(GaResultPictureAllAdd), label, count);
 
-        private void GaDrivingResultAllAdd(string label, string count = null) => GaLog(nameof(GaDrivingResultAllAdd), label, count);
+        private void GaDrivingResultAllAdd(string label, string count = null) => GALogger.PingRepairEvent(nameof(GaDrivingResultAllAdd), label, count);
 
         private void GaResultVideoSingleAdd(string result, string format = null, string size = null, string code = null) =>
-            GaLog(nameof(GaResultVideoSingleAdd), result, format, size, code);
+            GALogger.PingRepairEvent(nameof(GaResultVideoSingleAdd), result, format, size, code);
 
         private void GaResultAudioSingleAdd(string result, string format = null, string size = null, string code = null) =>
-            GaLog(nameof(GaResultAudioSingleAdd), result, format, size, code);
+            GALogger.PingRepairEvent(nameof(GaResultAudioSingleAdd), result, format, size, code);
 
         private void GaResultDocSingleAdd(string result, string format = null, string size = null, string code = null) =>
-            GaLog(nameof(GaResultDocSingleAdd), result, format, size, code);
+            GALogger.PingRepairEvent(nameof(GaResultDocSingleAdd), result, format, size, code);
 
         private void GaResultPictureSingleAdd(string result, string format = null, string size = null, string code = null) =>
-            GaLog(nameof(GaResultPictureSingleAdd), result, format, size, code);
+            GALogger.PingRepairEvent(nameof(GaResultPictureSingleAdd), result, format, size, code);
 
         private void GaDrivingResultSingleAdd(string result, string format = null, string size = null, string decodable = null, string code = null) =>
-            GaLog(nameof(GaDrivingResultSingleAdd), result, format, size, decodable, code);
+            GALogger.PingRepairEvent(nameof(GaDrivingResultSingleAdd), result, format, size, decodable, code);
 
         private void GarefinedCommonHomeExpandAdd(string fileType, string location, string product, string version, bool isExpand, bool isNew) =>
-            GaLog(nameof(GarefinedCommonHomeExpandAdd), fileType, location, product, version, isExpand, isNew);
+            GALogger.PingRepairEvent(nameof(GarefinedCommonHomeExpandAdd), fileType, location, product, version, isExpand, isNew);
 
         private void GarefinedCommonHomeExpandShow(string fileType, string location, string product, string version, bool isExpand) =>
-            GaLog(nameof(GarefinedCommonHomeExpandShow), fileType, location, product, version, isExpand);
+            GALogger.PingRepairEvent(nameof(GarefinedCommonHomeExpandShow), fileType, location, product, version, isExpand);
 
         private void GaFunnelAreaClick(string label, GaClickArea area, string product, string version) =>
-            GaLog(nameof(GaFunnelAreaClick), label, area, product, version);
-
-        /// <summary>
-        /// Analytics events go to the program's log only
-        /// </summary>
-        private static void GaLog(string eventName, params object[] values)
-        {
-            NLog.LogManager.GetCurrentClassLogger().Info($"GA {eventName}: {string.Join(", ", values)}");
-        }
+            GALogger.PingRepairEvent(nameof(GaFunnelAreaClick), label, area, product, version);
     }
 }
