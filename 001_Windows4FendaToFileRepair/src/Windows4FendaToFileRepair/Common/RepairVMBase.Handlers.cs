@@ -142,9 +142,10 @@ namespace Windows4FendaToFileRepair.ViewModels
         /// </summary>
         private void RestoreHistoryRepairResult()
         {
+            var history = FileRepairMgr.GetAll();
             foreach (var file in FullList.Where(item => item.RepairStatus == RepairStatus.None))
             {
-                var record = FileRepairMgr.GetAll().FirstOrDefault(item => item.FilePath == file.FilePath && item != file && FileRepairHelper.IsTryRepair(item));
+                var record = history.FirstOrDefault(item => item.FilePath == file.FilePath && item != file && FileRepairHelper.IsTryRepair(item));
                 if (record?.RepairFiles != null && record.RepairFiles.All(item => File.Exists(item.FilePath)))
                 {
                     file.RepairFiles = record.RepairFiles;
