@@ -40,15 +40,13 @@ namespace Windows4FendaToFileRepair.Helper
             return duration == null ? -1 : duration <= 0 ? -2 : 0;
         }
 
+        /// <summary>
+        /// The analytics name of the repair type's function; a video one for the other types.
+        /// </summary>
         public static GAPageCoreFuncName GetAdvanceGAName(RepairType repairType)
         {
-            return repairType switch
-            {
-                RepairType.PhotoRepair => GAPageCoreFuncName.PhotoRepair,
-                RepairType.AudioRepair => GAPageCoreFuncName.AudioRepair,
-                RepairType.DocRepair => GAPageCoreFuncName.DocumentRepair,
-                _ => GAPageCoreFuncName.VideoRepair
-            };
+            var name = repairType.GetGAPageCoreFuncName();
+            return name == GAPageCoreFuncName.None ? GAPageCoreFuncName.VideoRepair : name;
         }
     }
 }
