@@ -10,22 +10,7 @@ namespace Windows4FendaToFileRepair.Models
         /// </summary>
         public static int GetWidth(CloudResolutionType resolutionType)
         {
-            switch (resolutionType)
-            {
-                case CloudResolutionType.HD:
-                    return 1280;
-                case CloudResolutionType.FullHD:
-                    return 1920;
-                case CloudResolutionType.TwoK:
-                    return 2560;
-                case CloudResolutionType.UltraHD:
-                case CloudResolutionType.FourK:
-                    return 3840;
-                case CloudResolutionType.EightK:
-                    return 7680;
-                default:
-                    return 0;
-            }
+            return GetSize(resolutionType).Width;
         }
 
         /// <summary>
@@ -33,21 +18,26 @@ namespace Windows4FendaToFileRepair.Models
         /// </summary>
         public static int GetHeight(CloudResolutionType resolutionType)
         {
+            return GetSize(resolutionType).Height;
+        }
+
+        private static (int Width, int Height) GetSize(CloudResolutionType resolutionType)
+        {
             switch (resolutionType)
             {
                 case CloudResolutionType.HD:
-                    return 720;
+                    return (1280, 720);
                 case CloudResolutionType.FullHD:
-                    return 1080;
+                    return (1920, 1080);
                 case CloudResolutionType.TwoK:
-                    return 1440;
+                    return (2560, 1440);
                 case CloudResolutionType.UltraHD:
                 case CloudResolutionType.FourK:
-                    return 2160;
+                    return (3840, 2160);
                 case CloudResolutionType.EightK:
-                    return 4320;
+                    return (7680, 4320);
                 default:
-                    return 0;
+                    return (0, 0);
             }
         }
     }
