@@ -165,7 +165,7 @@ namespace Windows4FendaToFileRepair.Helper
             string dir = Path.GetDirectoryName(path ?? string.Empty);
             if (Directory.Exists(dir))
             {
-                Process.Start(new ProcessStartInfo(dir) { UseShellExecute = true });
+                FileHelper.OpenInExplorer(dir);
             }
         }
     }
