@@ -14,7 +14,8 @@ namespace Windows4FendaToFileRepair.Models.RepairAndPreview
     {
         public static bool IsImage(string path)
         {
-            return BitmapDic.GetSysImageDic().ContainsKey(Path.GetExtension(path));
+            // The table names extensions without their dot
+            return BitmapDic.GetSysImageDic().ContainsKey(Path.GetExtension(path).TrimStart('.'));
         }
 
         public static bool IsAudio(string path)
