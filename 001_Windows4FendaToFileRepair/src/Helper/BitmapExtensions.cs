@@ -122,7 +122,7 @@ namespace Windows4FendaToFileRepair.Helper
 
         public static string GetImageEnhanceFilterFormat()
         {
-            return null;
+            return string.Format("{0} {1}({2})|{2}", ExtensionString.Filter("Image files", BitmapDic.GetEnhanceImageDic().Keys), ExtensionString.AllFileFilter(), "*.*");
         }
 
         public static string GetImageEnhanceSupportFormat()
