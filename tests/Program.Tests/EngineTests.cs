@@ -66,14 +66,14 @@ namespace Program.Tests
                 var files = client.RepairGeneralVideo(video, out int errorCode);
                 Assert.Equal(0, errorCode);
                 Assert.EndsWith("clip_repaired.mp4", Assert.Single(files));
-                Assert.Equal(RepairStatus.Success, video.RepairStatus);
+                Assert.Equal(VideoState.FixSucceed, video.VideoState);
                 Assert.Equal("00:00:02", video.Duration);
 
                 // A repaired video without a duration is damaged; a missing one gives no output.
                 var noDuration = new FileRepair { FilePath = Write("broken.mp4", Encoding.ASCII.GetBytes("not a movie")), Id = Guid.NewGuid() };
                 client.RepairGeneralVideo(noDuration, out errorCode);
                 Assert.Equal(-2, errorCode);
-                Assert.Equal(RepairStatus.Failed, noDuration.RepairStatus);
+                Assert.Equal(VideoState.FileDamage, noDuration.VideoState);
                 var missing = new FileRepair { FilePath = Path.Combine(_dir, "missing.mp4"), Id = Guid.NewGuid() };
                 Assert.Empty(client.RepairGeneralVideo(missing, out errorCode));
                 Assert.Equal(-1, errorCode);

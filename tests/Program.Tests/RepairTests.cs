@@ -84,6 +84,67 @@ namespace Program.Tests
         }
 
         [Fact]
+        public async Task VideoRepair_StopDuringTheRepair_LeavesTheFileUnrepairedAndOutOfTheHistory()
+        {
+            var engine = NamedPipeRepairVideo.Instance;
+            var vm = new VideoRepairPageVM();
+            vm.OnAutoAddFile(new List<string> { Write("stopped.mp4", Mp4WithoutHeader(2000)), Write("next.mp4", Mp4WithoutHeader(2000)) });
+            var (stopped, next) = (vm.FullList[0], vm.FullList[1]);
+            stopped.BeforeRepairHealthReport = new RepairHealthReport();
+
+            // The engine starts serving only after the stop, so the stopped repair can't end before it
+            ((ICommand)vm.ExecuteStartRepair).Execute(null);
+            Assert.Equal(RepairStatus.Repairing, stopped.RepairStatus);
+            ((ICommand)vm.ExecuteStopSingleRepair).Execute(stopped);
+            var worker = Task.Run(() => RepairWorker.Serve(engine.WritePipeName, engine.ReadPipeName));
+            try
+            {
+                await Finished(next);
+                Assert.Equal(RepairStatus.Success, next.RepairStatus);
+                Assert.Equal(RepairStatus.None, stopped.RepairStatus);
+                Assert.Null(stopped.AvailableFilePath);
+                Assert.DoesNotContain(stopped, FileRepairMgr.GetAll());
+
+                // Remove all empties the page, and the files can be added again
+                ((ICommand)vm.ExecuteRemoveAllFiles).Execute(null);
+                Assert.Empty(vm.FullList);
+                vm.OnAutoAddFile(new List<string> { stopped.FilePath });
+                Assert.Single(vm.FullList);
+            }
+            finally
+            {
+                engine.NamePipeDispose();
+                await worker.WaitAsync(TimeSpan.FromSeconds(5));
+            }
+        }
+
+        [Fact]
+        public async Task VideoAdvancedRepair_WithASampleFile_ThreeInARowEachEndInAResult()
+        {
+            var engine = NamedPipeRepairVideo.Instance;
+            var worker = Task.Run(() => RepairWorker.Serve(engine.WritePipeName, engine.ReadPipeName));
+            try
+            {
+                var vm = new VideoRepairPageVM();
+                vm.OnAutoAddFile(Enumerable.Range(1, 3).Select(i => Write($"damaged{i}.mp4", Mp4WithoutHeader(2000))).ToList());
+                string sample = Write("sample.mp4", Mp4WithoutHeader(3000));
+                foreach (var file in vm.FullList)
+                {
+                    // As the advanced repair dialog starts it
+                    file.OutputRepairPath = Path.Combine(_dir, "advanced");
+                    Assert.Equal(100, FileRepairHelper.RepairAdvanced(file, sample));
+                    Assert.Equal(RepairStatus.AdvanceSuccess, file.RepairStatus);
+                    Assert.Equal(Path.Combine(_dir, "advanced", file.FileName), file.AvailableFilePath);
+                }
+            }
+            finally
+            {
+                engine.NamePipeDispose();
+                await worker.WaitAsync(TimeSpan.FromSeconds(5));
+            }
+        }
+
+        [Fact]
         public void EachPage_TakesItsFormatsAndRefusesOthersWithItsSupportedTypes()
         {
             var pages = new (RepairVMBase Page, string Taken, string Refused)[]
@@ -142,6 +203,11 @@ namespace Program.Tests
         private static async Task Repair(RepairVMBase vm, FileRepair file)
         {
             ((ICommand)vm.ExecuteStartRepair).Execute(null);
+            await Finished(file);
+        }
+
+        private static async Task Finished(FileRepair file)
+        {
             for (int i = 0; i < 200 && (file.RepairStatus == RepairStatus.None || file.RepairStatus == RepairStatus.Repairing); i++)
                 await Task.Delay(50);
         }

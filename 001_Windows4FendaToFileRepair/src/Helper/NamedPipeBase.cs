@@ -41,12 +41,18 @@ namespace Windows4FendaToFileRepair.Helper
 
         protected abstract bool CheckExistProcess();
 
+        // One request at a time on a pipe
+        private object PipeLock => _pipeLocks.GetOrAdd(WritePipeName, _ => new object());
+
         /// <summary>
         /// An empty request tells the engine to stop.
         /// </summary>
         public virtual void NamePipeDispose()
         {
-            Send(string.Empty, false);
+            lock (PipeLock)
+            {
+                Send(string.Empty, false);
+            }
             EngineProcess?.WaitForExit(1000);
         }
 
@@ -63,7 +69,7 @@ namespace Windows4FendaToFileRepair.Helper
 
         private string NamedPipeWrite(string method, params string[] args)
         {
-            lock (_pipeLocks.GetOrAdd(WritePipeName, _ => new object()))
+            lock (PipeLock)
             {
                 return Send(JsonConvert.SerializeObject(new PipeMessage { Method = method, Args = args })) ? Read() : null;
             }

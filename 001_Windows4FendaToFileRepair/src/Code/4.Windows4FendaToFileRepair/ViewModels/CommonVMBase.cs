@@ -37,7 +37,8 @@ namespace Windows4FendaToFileRepair.ViewModels
         {
             if (!IsCanGobackAction)
                 return;
-            FileNotices.Clear();
+            foreach (var item in FileNotices.ToList())
+                RemoveFile(item);
             _fileDic.Clear();
             _outfileDic.Clear();
             WaitRepairedFileCount = _fileDic.Count;

@@ -239,6 +239,11 @@ namespace Windows4FendaToFileRepair.Models
         /// </summary>
         public FileDecode FileDecode { get; set; }
 
+        /// <summary>
+        /// What the video engine found of the repaired video
+        /// </summary>
+        public VideoState VideoState { get; set; }
+
 
         #region 文件修复界面展示
 
@@ -632,6 +637,7 @@ namespace Windows4FendaToFileRepair.Models
         public FileRepair(string filePath, RepairType repairType)
         {
             Id = Guid.NewGuid();
+            BatchId = Guid.NewGuid().ToString("N");
             FilePath = filePath;
             RepairType = repairType;
             FileSize = File.Exists(filePath) ? new FileInfo(filePath).Length : 0;

@@ -281,12 +281,12 @@ namespace Windows4FendaToFileRepair.Helper
 
                     if (maxItem == null)
                     {
-                        file.RepairStatus = RepairStatus.Failed;
+                        file.VideoState = VideoState.FixFail;
                         errorCode = -1;
                     }
                     else
                     {
-                        file.RepairStatus = RepairStatus.Success;
+                        file.VideoState = VideoState.FixSucceed;
                         errorCode = 0;
                     }
 
@@ -343,11 +343,11 @@ namespace Windows4FendaToFileRepair.Helper
                                 var maxItem = repaireValidateResult.videoDetails.Values.FirstOrDefault();
 
                                 errorCode = DurationFilter(maxItem?.duration);
-                                file.RepairStatus = errorCode switch
+                                file.VideoState = errorCode switch
                                 {
-                                    -1 => RepairStatus.Failed,
-                                    -2 => RepairStatus.Failed,
-                                    _ => RepairStatus.Success,
+                                    -1 => VideoState.CorruptedDC,
+                                    -2 => VideoState.FileDamage,
+                                    _ => VideoState.FixSucceed,
                                 };
 
                                 new Task(() =>
@@ -420,6 +420,7 @@ namespace Windows4FendaToFileRepair.Helper
                 inProcessHashSets = RepairManage.repairingSet.ToDictionary(k => k, v => "1");
                 if (inProcessHashSets.Count >= Const.MaxRepairCount)
                 {
+                    RepairManage.repairingSet.Remove(file.BatchId);
                     return result;
                 }
                 //左边是有效数据
@@ -446,6 +447,7 @@ namespace Windows4FendaToFileRepair.Helper
 
                 if (inProcessVideoSets.ContainsValue(1))
                 {
+                    RepairManage.repairingSet.Remove(file.BatchId);
                     return result;
                 }
                 LogHelper.LogInstance.WriteLog($"{nameof(RepairAdvancedVideo)} Task start " + sampleFile);
@@ -499,9 +501,11 @@ namespace Windows4FendaToFileRepair.Helper
                 int similarity = AgentHelper.compareResolution(mediaInfo, file);
                 result = ((!(similarity > 98) || !(RepairManage.repairVideoSet.Count > 0)) ? 100 : similarity);
                 LogHelper.LogInstance.WriteLog("result 写进日志：" + result);
+                RepairManage.repairingSet.Remove(file.BatchId);
                 return result;
             }
 
+            RepairManage.repairingSet.Remove(file.BatchId);
             return result;
         }
     }
