@@ -1,7 +1,8 @@
 // Stand-in for the native repair library (TsRepair): takes one JSON request {Method, ...} numbered as
 // TsRepairMethod and answers in JSON. It repairs nothing: a general repair writes the damaged file unchanged
 // as the repaired one, an advanced repair copies the damaged file to the save path, a frame is a blank JPEG,
-// and information comes from the file itself (size, header, MP4 duration).
+// an image convert decodes and encodes the image (a video convert copies the file), and information comes
+// from the file itself (size, header, duration from the MP4 movie header or TagLib).
 using System;
 using System.Buffers.Binary;
 using System.Collections.Generic;
@@ -11,6 +12,7 @@ using System.Text;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SkiaSharp;
+using StbImageWriteSharp;
 
 namespace TsRepair
 {
@@ -21,6 +23,13 @@ namespace TsRepair
             (0, "\xFF\xD8\xFF", "jpg"), (0, "\x89PNG", "png"), (0, "GIF8", "gif"), (0, "BM", "bmp"), (0, "8BPS", "psd"),
             (0, "%PDF", "pdf"), (0, "PK\x03\x04", "zip"), (0, "\xD0\xCF\x11\xE0", "doc"), (0, "\x1A\x45\xDF\xA3", "mkv"),
             (8, "AVI ", "avi"), (8, "WAVE", "wav"), (4, "ftypqt", "mov"), (4, "ftyp", "mp4"), (0, "ID3", "mp3")
+        };
+
+        // Extensions whose files start with another type's signature
+        private static readonly Dictionary<string, string> SignatureOf = new()
+        {
+            { "jpeg", "jpg" }, { "docx", "zip" }, { "xlsx", "zip" }, { "pptx", "zip" }, { "epub", "zip" }, { "xls", "doc" }, { "ppt", "doc" },
+            { "m4v", "mp4" }, { "m4a", "mp4" }, { "3gp", "mp4" }
         };
 
         private static readonly string[] VideoTypes = { "mp4", "mov", "avi", "mkv", "m4v", "3gp", "mts", "flv", "wmv", "mxf", "wav", "mp3" };
@@ -108,7 +117,7 @@ namespace TsRepair
                 err_code = 0,
                 function = 107,
                 file_size = new FileInfo(file).Length,
-                duration = Mp4DurationMs(file)
+                duration = DurationMs(file)
             }))));
             var result = files.Length == 1 && !Directory.Exists(path) ? (JObject)details[path].DeepClone() : new JObject { ["err_code"] = files.Length > 0 ? 0 : -1, ["function"] = 107 };
             result["videoDetails"] = details;
@@ -123,8 +132,40 @@ namespace TsRepair
             }
             var output = string.IsNullOrEmpty(format) ? destination : Path.ChangeExtension(destination, format);
             Directory.CreateDirectory(Path.GetDirectoryName(output));
-            File.Copy(source, output, true);
-            return new { err_code = 0, function = method, outputPath = output, durationMs = Mp4DurationMs(output) };
+            if (method == 502)
+            {
+                ConvertImage(source, output);
+            }
+            else
+            {
+                File.Copy(source, output, true);
+            }
+            return new { err_code = 0, function = method, outputPath = output, durationMs = DurationMs(output) };
+        }
+
+        /// <summary>
+        /// The image in the format of the output's extension; BMP through StbImageWriteSharp, as Skia encodes none.
+        /// </summary>
+        private static void ConvertImage(string source, string output)
+        {
+            using var decoded = SKBitmap.Decode(source);
+            using var bitmap = decoded.Copy(SKColorType.Rgba8888);
+            using var stream = File.Create(output);
+            switch (Path.GetExtension(output).ToLowerInvariant())
+            {
+                case ".bmp":
+                    new ImageWriter().WriteBmp(bitmap.Bytes, bitmap.Width, bitmap.Height, ColorComponents.RedGreenBlueAlpha, stream);
+                    break;
+                case ".png":
+                    bitmap.Encode(stream, SKEncodedImageFormat.Png, 100);
+                    break;
+                case ".webp":
+                    bitmap.Encode(stream, SKEncodedImageFormat.Webp, 90);
+                    break;
+                default:
+                    bitmap.Encode(stream, SKEncodedImageFormat.Jpeg, 90);
+                    break;
+            }
         }
 
         /// <summary>
@@ -139,7 +180,7 @@ namespace TsRepair
             var type = DetectType(path);
             var extension = type ?? Path.GetExtension(path).TrimStart('.').ToLowerInvariant();
             var issues = new List<object>();
-            if (type == null)
+            if (type == null && Signatures.Any(s => s.Type == SignatureOf.GetValueOrDefault(extension, extension)))
             {
                 issues.Add(new { Code = "file_header_corrupt" });
             }
@@ -170,6 +211,28 @@ namespace TsRepair
         private static bool IsCompleteJpeg(byte[] data)
         {
             return data.Length > 4 && data[0] == 0xFF && data[1] == 0xD8 && data[^2] == 0xFF && data[^1] == 0xD9;
+        }
+
+        /// <summary>
+        /// Duration in milliseconds from an MP4/MOV movie header, else as TagLib reads it from the file; 0 when there is none.
+        /// </summary>
+        private static long DurationMs(string path)
+        {
+            long duration = Mp4DurationMs(path);
+            if (duration > 0)
+            {
+                return duration;
+            }
+            try
+            {
+                using var file = TagLib.File.Create(path);
+                return (long)file.Properties.Duration.TotalMilliseconds;
+            }
+            catch (Exception)
+            {
+                // A format TagLib doesn't read, or a file it can't make out
+                return 0;
+            }
         }
 
         /// <summary>

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using SkiaSharp;
 using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
 using Windows4FendaToFileRepair.ViewModels;
@@ -37,7 +38,9 @@ namespace Program.Tests
             {
                 var vm = new PhotoRepairPageVM();
                 // A JPEG without its end
-                vm.OnAutoAddFile(new List<string> { Write("cut.jpg", new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 0, 0x10, 0x4A, 0x46, 0x49, 0x46, 0, 1, 1, 0, 0, 1, 0, 1, 0, 0 }) });
+                using var bitmap = new SKBitmap(8, 6);
+                bitmap.Erase(SKColors.Coral);
+                vm.OnAutoAddFile(new List<string> { Write("cut.jpg", bitmap.Encode(SKEncodedImageFormat.Jpeg, 90).ToArray()[..^2]) });
                 var file = Assert.Single(vm.FullList);
 
                 await Repair(vm, file);
@@ -45,10 +48,11 @@ namespace Program.Tests
                 Assert.Contains(RepairHealthIssueType.ImageDataIncomplete, file.BeforeRepairHealthReport.DisplayIssues);
                 Assert.True(File.Exists(file.AvailableFilePath));
                 Assert.Contains(file, FileRepairMgr.GetAll());
+                Assert.Equal((file.FilePath, file.AvailableFilePath), (file.BeforeRepairThumbPath, file.ThumbPath));
 
                 var saved = await Save(file, RepairExportConvertFormat.PNG);
                 Assert.Equal(".png", Path.GetExtension(saved));
-                Assert.Equal(File.ReadAllBytes(file.FilePath), File.ReadAllBytes(saved));
+                Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes(saved)[..4]);
             }
             finally
             {
@@ -75,6 +79,29 @@ namespace Program.Tests
 
                 var saved = await Save(file, RepairExportConvertFormat.None);
                 Assert.Equal(File.ReadAllBytes(file.FilePath), File.ReadAllBytes(saved));
+            }
+            finally
+            {
+                engine.NamePipeDispose();
+                await worker.WaitAsync(TimeSpan.FromSeconds(5));
+            }
+        }
+
+        [Fact]
+        public async Task AudioRepair_AnMp3WithoutItsTag_RepairsThroughTheVideoEngine()
+        {
+            var engine = NamedPipeRepairVideo.Instance;
+            var worker = Task.Run(() => RepairWorker.Serve(engine.WritePipeName, engine.ReadPipeName));
+            try
+            {
+                var vm = new AudioRepairPageVM();
+                vm.OnAutoAddFile(new List<string> { Write("song.mp3", Mp3WithoutTag(100)) });
+                var file = Assert.Single(vm.FullList);
+
+                await Repair(vm, file);
+                Assert.Contains(RepairHealthIssueType.VideoHeaderCorrupt, file.BeforeRepairHealthReport.DisplayIssues);
+                Assert.Equal(RepairStatus.Success, file.RepairStatus);
+                Assert.EndsWith("song_repaired.mp3", file.AvailableFilePath);
             }
             finally
             {
@@ -234,6 +261,17 @@ namespace Program.Tests
             var path = Path.Combine(_dir, name);
             File.WriteAllBytes(path, data);
             return path;
+        }
+
+        /// <summary>
+        /// MPEG audio frames (MPEG-1 layer III, 128 kbit/s, 44.1 kHz, 417 bytes each) without the ID3 tag
+        /// </summary>
+        private static byte[] Mp3WithoutTag(int frames)
+        {
+            var data = new byte[417 * frames];
+            for (int i = 0; i < frames; i++)
+                new byte[] { 0xFF, 0xFB, 0x90, 0x64 }.CopyTo(data, i * 417);
+            return data;
         }
 
         /// <summary>

@@ -1,5 +1,7 @@
+using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 
 namespace Windows4FendaToFileRepair.Helper
 {
@@ -32,6 +34,14 @@ namespace Windows4FendaToFileRepair.Helper
             }
             RunTsDocument(filePath, secondParameter);
             return File.Exists(Path.Combine(secondParameter, Path.GetFileName(filePath) + ".png"));
+        }
+
+        // The formats that TsDocument reads
+        private static readonly string[] CheckedExtensions = { ".doc", ".docx", ".xls", ".xlsx", ".ppt", ".pptx", ".pdf" };
+
+        public static bool CanCheck(string filePath)
+        {
+            return CheckedExtensions.Contains(Path.GetExtension(filePath), StringComparer.OrdinalIgnoreCase);
         }
 
         // TsDocument exits with the number of pages (sheets, slides), 0 when it can't tell within 10 seconds.

@@ -37,7 +37,7 @@ namespace Windows4FendaToFileRepair.Controls.View
                 return;
             }
             // TsDocument writes the first page to <outDir>\<file name>.png
-            var outDir = Path.Combine(Path.GetTempPath(), "DocPreview");
+            var outDir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "DocPreview")).FullName;
             var opened = await Task.Run(() => AsposeHelper.Instance.CanFileBeOpened(file.FilePath, outDir));
             if (opened && PART_list.SelectedItem == file)
             {

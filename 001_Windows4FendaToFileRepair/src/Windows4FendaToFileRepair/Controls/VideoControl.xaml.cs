@@ -1,5 +1,9 @@
+using System;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Media.Imaging;
+using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
 
 namespace Windows4FendaToFileRepair.Controls
@@ -76,8 +80,17 @@ namespace Windows4FendaToFileRepair.Controls
             set { SetValue(PreRepairStatusProperty, value); }
         }
 
-		private static void OnPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+		private static async void OnPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
 		{
+            // A new source shows its first frame, which the video engine takes off the UI thread
+            if (e.Property != SourceProperty || !(d is VideoControl control))
+                return;
+            control.firstImage.Source = null;
+            if (!(e.NewValue is FileRepair file))
+                return;
+            var frame = await Task.Run(() => FileRepairHelper.GetFirstFrame(file.FilePath));
+            if (frame != null && control.Source == file)
+                control.firstImage.Source = new BitmapImage(new Uri(frame));
 		}
     }
 }

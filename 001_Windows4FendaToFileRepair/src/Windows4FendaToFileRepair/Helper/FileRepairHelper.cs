@@ -36,6 +36,15 @@ namespace Windows4FendaToFileRepair.Helper
         }
 
 
+        /// <summary>
+        /// The first frame of the video as a JPEG from the video engine; null when it gives none
+        /// </summary>
+        public static string GetFirstFrame(string video)
+        {
+            string frame = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".jpg");
+            return NamedPipeRepairVideo.Instance.GetFirstFrame(video, frame, 640) == 0 ? frame : null;
+        }
+
         public static bool IsTryRepair(FileRepair file)
         {
             return file.RepairStatus.HasFlag(RepairStatus.Success) || file.RepairStatus.HasFlag(RepairStatus.AdvanceSuccess);

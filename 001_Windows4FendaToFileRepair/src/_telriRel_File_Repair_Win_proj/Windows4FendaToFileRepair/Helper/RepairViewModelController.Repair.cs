@@ -45,7 +45,9 @@ public partial class RepairViewModelController
             file.BeforeRepairHealthReport ??= NamedPipeRepair.QueryRepairHealthReport(_repairType, file.FilePath);
             var files = RepairGeneral(file, out int code);
             var output = FileRepairHelper.GetRepairFile(files, file);
-            if (_repairType == RepairType.DocRepair)
+            file.BeforeRepairThumbPath = GetThumbPath(file.FilePath);
+            file.ThumbPath = GetThumbPath(output);
+            if (_repairType == RepairType.DocRepair && AsposeHelper.CanCheck(file.FilePath))
             {
                 // A repaired document counts once TsDocument opens it
                 file.FileDecode = output != null && AsposeHelper.Instance.CanFileBeOpened(output) ? FileDecode.Success : FileDecode.Failed;
@@ -81,6 +83,14 @@ public partial class RepairViewModelController
         file.RepairDateTime = DateTime.Now;
         FileRepairMgr.AddOrUpdate(file);
         VmEvent?.Invoke(this, file);
+    }
+
+    // The report's picture of a file: a photo is its own, a video its first frame
+    private string GetThumbPath(string path)
+    {
+        if (path == null)
+            return null;
+        return _repairType == RepairType.PhotoRepair ? path : _repairType == RepairType.VideoRepair ? FileRepairHelper.GetFirstFrame(path) : null;
     }
 
     private List<string> RepairGeneral(FileRepair file, out int errorCode)
