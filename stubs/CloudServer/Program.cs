@@ -1,5 +1,5 @@
-// Stand-in for the program's cloud service (AI image tasks, PDF enhance tasks, the object store and the
-// questionnaire). Everything is kept in memory; each result is made from the uploaded file.
+// Stand-in for the program's cloud service (AI image tasks, PDF enhance tasks, the object store, the
+// questionnaire, and the buy and feedback pages). Everything is kept in memory; each result is made from the uploaded file.
 // Start: dotnet run --project stubs/CloudServer -- --urls http://127.0.0.1:5180
 using System;
 using System.Collections.Concurrent;
@@ -28,6 +28,8 @@ string Url(HttpRequest request, string key) => $"{request.Scheme}://{request.Hos
 IResult Ok(object data) => Results.Json(new { code = "OK", message = "", data });
 IResult Fail(string code, string message, int status = 200) => Results.Json(new { code, message }, statusCode: status);
 string ETag(byte[] bytes) => Convert.ToHexString(MD5.HashData(bytes));
+string QuestionnaireConfig() => app.Configuration["Questionnaire:Config"] ?? Path.Combine(AppContext.BaseDirectory, "questionnaire.json");
+IResult Page(string title, string text) => Results.Content($"<!DOCTYPE html><html><head><title>{title}</title></head><body><h1>{title}</h1><p>{System.Net.WebUtility.HtmlEncode(text)}</p></body></html>", "text/html");
 
 async Task<byte[]> Body(HttpRequest request)
 {
@@ -245,7 +247,17 @@ app.MapPost("/pdf/cancel", (TaskRequest body) =>
 });
 
 // Questionnaire: its settings, a survey per initialisation, the answers' package upload.
-app.MapGet("/questionnaire/config", () => Results.File(app.Configuration["Questionnaire:Config"] ?? Path.Combine(AppContext.BaseDirectory, "questionnaire.json"), "application/json"));
+app.MapGet("/questionnaire/config", () => Results.File(QuestionnaireConfig(), "application/json"));
+// The questionnaire page: the repairs and languages that its settings switch on.
+app.MapGet("/questionnaire", () =>
+{
+    var config = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(QuestionnaireConfig()));
+    var repairs = config["Switch"].AsObject().Where(s => s.Key != "Enable" && s.Value.GetValue<bool>()).Select(s => s.Key);
+    var languages = config["International"].AsArray().Select(l => $"{l["Lang"]}-{l["Country"]}");
+    return config["Switch"]["Enable"].GetValue<bool>()
+        ? Page("Questionnaire", $"Tell us how the repair went. Asked after: {string.Join(", ", repairs)}; languages: {string.Join(", ", languages)}.")
+        : Page("Questionnaire", "No questionnaire is open.");
+});
 app.MapPost("/questionnaire/init", (SurveyRequest body) =>
 {
     var id = Guid.NewGuid().ToString("N");
@@ -262,10 +274,14 @@ app.MapPost("/questionnaire/upload", async (HttpRequest request) =>
     }
     using var memory = new MemoryStream();
     await file.CopyToAsync(memory);
-    var key = $"questionnaire/{form["survey_id"]}/{Path.GetFileName(file.FileName)}";
+    var key = $"questionnaire/{form["survey_id"]}/{form["repair_type"]}/{Path.GetFileName(file.FileName)}";
     store[key] = memory.ToArray();
     return Results.Json(new { code = 200, message = "ok", data = new { url = Url(request, key), appLanguageCode = form["language"].ToString() } });
 });
+
+// The buy and feedback pages that the program opens: the store sells nothing, feedback goes nowhere.
+app.MapGet("/buy", () => Page("Buy", "No licence is sold here: the program stays in its free version."));
+app.MapGet("/feedback", () => Page("Feedback", "Feedback is not collected here."));
 
 app.Run();
 

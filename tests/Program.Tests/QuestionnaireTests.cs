@@ -1,6 +1,8 @@
 using System.Globalization;
 using System.IO;
 using System.IO.Compression;
+using System.Net;
+using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
 using Windows4FendaToFileRepair.Helper;
@@ -40,6 +42,18 @@ namespace Program.Tests
             Assert.True(await client.EnsureInitializedAsync(task, CancellationToken.None));
             Assert.False(string.IsNullOrEmpty(task.ResourceId));
             Assert.True(await client.EnsureAnswersSubmittedAsync(task, CancellationToken.None));
+        }
+
+        [Fact]
+        public async Task Upload_ReachesTheServerWithTheTasksRepairType()
+        {
+            var client = new QuestionnaireSurveyClient();
+            var task = NewTask("batch3");
+            Assert.True(await client.EnsureInitializedAsync(task, CancellationToken.None));
+            Assert.True(await client.EnsureAnswersSubmittedAsync(task, CancellationToken.None));
+            using var http = new HttpClient();
+            var stored = await http.GetAsync($"{_server.Url}/oss/questionnaire/{task.ResourceId}/{(int)RepairType.PhotoRepair}/batch3.zip");
+            Assert.Equal(HttpStatusCode.OK, stored.StatusCode);
         }
 
         [Fact]

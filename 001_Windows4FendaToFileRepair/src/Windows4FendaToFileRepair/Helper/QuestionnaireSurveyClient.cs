@@ -186,7 +186,7 @@ namespace Windows4FendaToFileRepair.Helper
                             : cachedCustomDescription),
                         QuestionnaireUploadConfig.FormDataFieldNames.CustomerDescription);
 
-                    form.Add(new StringContent(((int)cachedRepairType).ToString()), QuestionnaireUploadConfig.FormDataFieldNames.RepairType);
+                    form.Add(new StringContent(((int)resourceTask.RepairType).ToString()), QuestionnaireUploadConfig.FormDataFieldNames.RepairType);
 
                     form.Add(new StringContent(resourceTask.BatchId ?? string.Empty), QuestionnaireUploadConfig.FormDataFieldNames.BatchIdentifier);
 

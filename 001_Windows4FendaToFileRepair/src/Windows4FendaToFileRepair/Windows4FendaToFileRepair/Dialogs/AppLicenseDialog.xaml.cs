@@ -77,6 +77,8 @@ public partial class AppLicenseDialog
         else
         {
             File.WriteAllText(RegUtils.Get[firstRecordKey], DateTime.Now.ToString("yyyy-MM-dd"));
+            File.WriteAllText(RegUtils.Get["PurchaseLicense_CF_Clk"], "0");
+            File.WriteAllText(RegUtils.Get["PurchaseLicense_CF_noClk"], "0");
 
             GAManager.SendGAEvent(
                 category: Helper.GAPageCategory.Home,
@@ -159,6 +161,8 @@ public partial class AppLicenseDialog
             {
                 //首次记录所有信息 并写入一个txt中变为已操作 之后的弹窗不再弹出此GA
                 File.WriteAllText(RegUtils.Get["PurchaseLicense_IsFirst"], DateTime.Now.ToString("yyyy-MM-dd"));
+                File.WriteAllText(RegUtils.Get["PurchaseLicense_CF_Clk"], "0");
+                File.WriteAllText(RegUtils.Get["PurchaseLicense_CF_noClk"], "0");
                 if (CheckBoxSelection)
                 {
                     GAManager.SendGAEvent(category: Helper.GAPageCategory.Toolbox, coreFuncName: GAPageCoreFuncName.PurchaseLicense, action: Helper.GAPageAction.BuyLicenseCheckboxSelectedWithNoTimeout);
