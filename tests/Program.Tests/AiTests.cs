@@ -70,6 +70,24 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void AddDialogs_OfTheAiTransitionAndPdfPages_GetAFilterThatTheDialogTakes()
+        {
+            // A dialog filter is pairs of text and patterns: an odd number of parts is refused
+            foreach (var (filter, patterns) in new[]
+            {
+                (new AiExpandPageVM().SupportFormat, "*.jpg;*.jpeg"),
+                (new PhotoTransitionVM().SupportFormat, "*.jpg;*.jpeg;*.png;*.webp;*.tif;*.tga;*.bmp;*.jfif"),
+                (new PdfEnhancePageVM().SupportFormat, "*.pdf")
+            })
+            {
+                var parts = filter.Split('|');
+                Assert.Equal(4, parts.Length);
+                Assert.Equal(patterns, parts[1]);
+                Assert.Equal("*.*", parts[3]);
+            }
+        }
+
+        [Fact]
         public void FreeLimit_AnUnpaidUserAddsOneImageAtATime()
         {
             var vm = new ExpandPage();

@@ -132,12 +132,12 @@ namespace Windows4FendaToFileRepair.Helper
 
         public static string GetImageTranFilterFormat()
         {
-            return null;
+            return string.Format("{0} {1}({2})|{2}", ExtensionString.Filter("Image files", BitmapDic.GetTranImageDic().Keys), ExtensionString.AllFileFilter(), "*.*");
         }
 
         public static string GetImageAiFilterFormat()
         {
-            return null;
+            return string.Format("{0} {1}({2})|{2}", ExtensionString.Filter("Image files", BitmapDic.GetAiImageDic().Keys), ExtensionString.AllFileFilter(), "*.*");
         }
 
         public static string GetImageTranSupportFormat()

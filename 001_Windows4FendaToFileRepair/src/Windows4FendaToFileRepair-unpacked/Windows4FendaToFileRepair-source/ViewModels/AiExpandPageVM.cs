@@ -11,7 +11,7 @@ namespace Windows4FendaToFileRepair.ViewModels
         public AiExpandPageVM()
         {
             RepairType = RepairType.AiImage;
-            SupportFormat = ExtensionString.Filter("Image files", BitmapDic.GetAiImageDic().Keys);
+            SupportFormat = BitmapExtensions.GetImageAiFilterFormat();
         }
     }
 }

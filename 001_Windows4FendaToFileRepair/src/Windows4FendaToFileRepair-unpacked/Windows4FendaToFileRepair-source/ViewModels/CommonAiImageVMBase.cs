@@ -215,6 +215,9 @@ namespace Windows4FendaToFileRepair.ViewModels
                 var files = dialog.ShowDialog() == true ? dialog.FileNames : new String[] { };
                 if (!files.Any())
                 {
+                    // Cancelled: Add and Start come back
+                    LeftButtonCommand.IsEnabled = true;
+                    RightButtonCommand.IsEnabled = true;
                     return null;
                 }
 

@@ -24,6 +24,7 @@ namespace Windows4FendaToFileRepair.ViewModels
         public PdfEnhanceVMBase()
         {
             RepairType = RepairType.PdfEnhance;
+            SupportFormat = string.Format("{0} {1}({2})|{2}", ExtensionString.Filter("PDF", new[] { ExtensionParameters.Pdf }), ExtensionString.AllFileFilter(), "*.*");
             ExecutePageLoaded = new DelegateCommand(OnPageLoaded);
             ExecuteAddFiles = new DelegateCommand(OnAddFiles);
             ExecuteStart = new DelegateCommand(async () => await StartAsync());
@@ -74,7 +75,7 @@ namespace Windows4FendaToFileRepair.ViewModels
 
         private void OnAddFiles()
         {
-            var dialog = new Microsoft.Win32.OpenFileDialog { Filter = ExtensionString.Filter("PDF", new[] { ExtensionParameters.Pdf }), Multiselect = true };
+            var dialog = new Microsoft.Win32.OpenFileDialog { Filter = SupportFormat, Multiselect = true };
             if (dialog.ShowDialog() == true)
             {
                 AddFiles(dialog.FileNames);

@@ -11,7 +11,7 @@ namespace Windows4FendaToFileRepair.ViewModels
         public PhotoTransitionVM()
         {
             RepairType = RepairType.PhotoTrans;
-            SupportFormat = ExtensionString.Filter("Image files", BitmapDic.GetTranImageDic().Keys);
+            SupportFormat = BitmapExtensions.GetImageTranFilterFormat();
         }
     }
 }
