@@ -70,6 +70,20 @@ namespace Program.Tests
         }
 
         [Fact]
+        public async Task PhotoTransition_ShowsTheServersResultOfAPngInTheCompareView()
+        {
+            var vm = new TransitionPage { OutputFolder = PathOf("out"), PollingInterval = Poll };
+            vm.Drop(Image(".png", 40, 30));
+            var file = vm.FileEnhance.Single();
+
+            // Start (RightButtonCommand) runs this after CanStart, whose MessageBox needs WPF
+            await vm.ExpandAsync(file);
+
+            Assert.Same(file, vm.SelectFileEnhance);
+            Assert.Equal(new System.Drawing.Size(80, 60), ImgHelper.GetImageWidthAndHeight(vm.SelectFileEnhance.OutPutPath));
+        }
+
+        [Fact]
         public void AddDialogs_OfTheAiTransitionAndPdfPages_GetAFilterThatTheDialogTakes()
         {
             // A dialog filter is pairs of text and patterns: an odd number of parts is refused
