@@ -146,13 +146,13 @@ namespace Windows4FendaToFileRepair.Controls.Custom
 
         /// <summary>
         /// Fades the video to the opacity given and the other video to the opposite;
-        /// the still image gives way while a video with a source shows.
+        /// a player without a source stays hidden and the still image shows.
         /// </summary>
         private Storyboard CreateVideoAnimation(double seconds, double opacity, CYSAREX.Media.MediaElement element, ref Image image)
         {
             var storyboard = new Storyboard();
             var other = element == mouseOverElement ? mouseLeaveElement : mouseOverElement;
-            foreach (var (target, to) in new (UIElement, double)[] { (element, opacity), (other, 1 - opacity), (image, element.AVMediaElement.Source == null ? 1 : 1 - opacity) })
+            foreach (var (target, to) in new (UIElement, double)[] { (element, element.AVMediaElement.Source == null ? 0 : opacity), (other, other.AVMediaElement.Source == null ? 0 : 1 - opacity), (image, element.AVMediaElement.Source == null ? 1 : 1 - opacity) })
             {
                 var animation = new DoubleAnimation(to, TimeSpan.FromSeconds(seconds));
                 Storyboard.SetTarget(animation, target);
