@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Navigation;
 using CYSAREX.Language;
 using Windows4FendaToFileRepair.Controls;
 using Windows4FendaToFileRepair.Controls.View;
@@ -71,6 +72,14 @@ namespace Windows4FendaToFileRepair
         {
             MainFrame.Content = null;
             HomePanel.Visibility = Visibility.Visible;
+        }
+
+        /// <summary>
+        /// Back or Forward to the empty entry that GoHome leaves in the journal shows home again
+        /// </summary>
+        private void MainFrame_OnNavigated(object sender, NavigationEventArgs e)
+        {
+            HomePanel.Visibility = MainFrame.Content == null ? Visibility.Visible : Visibility.Collapsed;
         }
 
         private void ShowAdvanceTip()
