@@ -179,7 +179,7 @@ namespace CYSAREX.Language
             _currentItem = _languages.FirstOrDefault(p => p.Culture.Name.Equals("en-US", StringComparison.OrdinalIgnoreCase));
             RegLanName = GetRegisterLanguageName();
             if (!string.IsNullOrWhiteSpace(RegLanName) && _languageDic.ContainsKey(RegLanName))
-                _currentItem = _languages.FirstOrDefault(p => p.Culture.Name.Equals(_languageDic[RegLanName]));
+                _currentItem = _languages.FirstOrDefault(p => p.Culture.Name.Equals(_languageDic[RegLanName])) ?? _currentItem;
             if (_currentItem != null)
                 ChangeLanguage(_currentItem.Culture);
         }
