@@ -1,7 +1,7 @@
 // Stand-in for the native repair library (TsRepair): takes one JSON request {Method, ...} numbered as
 // TsRepairMethod and answers in JSON. It repairs nothing: a general repair writes the damaged file unchanged
 // as the repaired one, an advanced repair copies the damaged file to the save path, a frame is a blank JPEG,
-// and information comes from the file itself (size, header, MP4 duration).
+// and information comes from the file itself (size, header, MP4 duration and video size).
 using System;
 using System.Buffers.Binary;
 using System.Collections.Generic;
@@ -103,13 +103,11 @@ namespace TsRepair
         private static JObject VideoMeta(string path)
         {
             var files = Directory.Exists(path) ? Directory.GetFiles(path) : File.Exists(path) ? new[] { path } : Array.Empty<string>();
-            var details = new JObject(files.Select(file => new JProperty(file, JObject.FromObject(new
+            var details = new JObject(files.Select(file =>
             {
-                err_code = 0,
-                function = 107,
-                file_size = new FileInfo(file).Length,
-                duration = Mp4DurationMs(file)
-            }))));
+                var (duration, width, height) = Mp4Header(file);
+                return new JProperty(file, JObject.FromObject(new { err_code = 0, function = 107, file_size = new FileInfo(file).Length, duration, width, height }));
+            }));
             var result = files.Length == 1 && !Directory.Exists(path) ? (JObject)details[path].DeepClone() : new JObject { ["err_code"] = files.Length > 0 ? 0 : -1, ["function"] = 107 };
             result["videoDetails"] = details;
             return result;
@@ -124,7 +122,7 @@ namespace TsRepair
             var output = string.IsNullOrEmpty(format) ? destination : Path.ChangeExtension(destination, format);
             Directory.CreateDirectory(Path.GetDirectoryName(output));
             File.Copy(source, output, true);
-            return new { err_code = 0, function = method, outputPath = output, durationMs = Mp4DurationMs(output) };
+            return new { err_code = 0, function = method, outputPath = output, durationMs = Mp4Header(output).DurationMs };
         }
 
         /// <summary>
@@ -173,13 +171,15 @@ namespace TsRepair
         }
 
         /// <summary>
-        /// Duration in milliseconds from an MP4/MOV movie header (moov/mvhd), 0 when there is none.
+        /// Duration in milliseconds from an MP4/MOV movie header (moov/mvhd) and the size of its first picture track
+        /// (moov/trak/tkhd), 0 for each that is not there.
         /// </summary>
-        private static long Mp4DurationMs(string path)
+        private static (long DurationMs, int Width, int Height) Mp4Header(string path)
         {
             using var stream = File.OpenRead(path);
             var reader = new BinaryReader(stream);
-            long end = stream.Length;
+            long end = stream.Length, durationMs = 0;
+            int width = 0, height = 0;
             while (stream.Position + 8 <= end)
             {
                 long start = stream.Position;
@@ -190,13 +190,25 @@ namespace TsRepair
                     end = start + size;
                     continue;
                 }
+                if (type == "trak")
+                {
+                    continue;
+                }
                 if (type == "mvhd")
                 {
                     int version = reader.ReadByte();
                     reader.ReadBytes(version == 1 ? 19 : 11);
                     long timescale = BinaryPrimitives.ReadUInt32BigEndian(reader.ReadBytes(4));
                     long duration = version == 1 ? (long)BinaryPrimitives.ReadUInt64BigEndian(reader.ReadBytes(8)) : BinaryPrimitives.ReadUInt32BigEndian(reader.ReadBytes(4));
-                    return timescale == 0 ? 0 : duration * 1000 / timescale;
+                    durationMs = timescale == 0 ? 0 : duration * 1000 / timescale;
+                }
+                if (type == "tkhd" && width == 0 && start + size <= stream.Length)
+                {
+                    // after the times, the layer, volume and matrix: width and height in 16.16 fixed point (0 for sound)
+                    int version = reader.ReadByte();
+                    reader.ReadBytes(3 + (version == 1 ? 32 : 20) + 52);
+                    width = (int)(BinaryPrimitives.ReadUInt32BigEndian(reader.ReadBytes(4)) >> 16);
+                    height = (int)(BinaryPrimitives.ReadUInt32BigEndian(reader.ReadBytes(4)) >> 16);
                 }
                 if (size < 8)
                 {
@@ -204,7 +216,7 @@ namespace TsRepair
                 }
                 stream.Position = start + size;
             }
-            return 0;
+            return (durationMs, width, height);
         }
     }
 }

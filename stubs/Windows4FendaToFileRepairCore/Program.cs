@@ -134,7 +134,7 @@ namespace Windows4FendaToFileRepairCore
 
         /// <summary>
         /// Enhance and colorize: a start message sets the scale; a file message writes its input resized to the
-        /// asked output size, or by the scale; a video is written unchanged.
+        /// asked output size, or by the scale, with a mark when it asks for the watermark; a video is written unchanged.
         /// </summary>
         private static object Enhance(string request)
         {
@@ -155,6 +155,13 @@ namespace Windows4FendaToFileRepairCore
                 int width = (int?)Find(json, "Width") ?? 0, height = (int?)Find(json, "Height") ?? 0;
                 var info = width > 0 && height > 0 ? new SKImageInfo(width, height) : new SKImageInfo(bitmap.Width * _scale, bitmap.Height * _scale);
                 using var enhanced = bitmap.Resize(info, SKSamplingOptions.Default);
+                if ((bool?)Find(json, "Watermark") == true)
+                {
+                    // The unpaid result: a plain light mark over its lower right quarter.
+                    using var canvas = new SKCanvas(enhanced);
+                    using var paint = new SKPaint { Color = new SKColor(255, 255, 255, 160) };
+                    canvas.DrawRect(enhanced.Width / 2f, enhanced.Height / 2f, enhanced.Width / 2f, enhanced.Height / 2f, paint);
+                }
                 var format = Path.GetExtension(output).ToLowerInvariant() switch
                 {
                     ".png" => SKEncodedImageFormat.Png,

@@ -1,7 +1,9 @@
 using System;
+using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using LicenseService;
@@ -27,23 +29,35 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void AddFiles_TakesThePageFormatsOnceWithThePageSettings()
+        public async Task AddFiles_TakesThePageFormatsOnceWithThePageSettings()
         {
-            var clip = Write("clip.mp4", new byte[16]);
-            var enhance = new VideoEnhancePageVM();
-            enhance.OnAutoAddFile(new List<string> { clip, Write("notes.txt", new byte[1]), clip });
+            // the video's size comes from the video engine (the program's worker mode, served here)
+            var engine = NamedPipeRepairVideo.Instance;
+            var worker = Task.Run(() => RepairWorker.Serve(engine.WritePipeName, engine.ReadPipeName));
+            try
+            {
+                var clip = Mp4("clip.mp4", 640, 360);
+                var enhance = new VideoEnhancePageVM();
+                enhance.OnAutoAddFile(new List<string> { clip, Write("notes.txt", new byte[1]), clip });
 
-            var file = Assert.Single(enhance.UnrepairedFiles);
-            Assert.Same(file, enhance.SelectFileEnhance);
-            Assert.Equal((RepairType.VideoEnhance, Multiplier.Double, EnhanceModel.HP_GENERAL), (file.RepairType, file.Multiplier, file.EnhanceModel));
-            Assert.Equal(clip, file.VideoFileEnhancePreviewVm.OriginalPath);
+                var file = Assert.Single(enhance.UnrepairedFiles);
+                Assert.Same(file, enhance.SelectFileEnhance);
+                Assert.Equal((RepairType.VideoEnhance, Multiplier.Double, EnhanceModel.HP_GENERAL), (file.RepairType, file.Multiplier, file.EnhanceModel));
+                Assert.Equal(clip, file.VideoFileEnhancePreviewVm.OriginalPath);
+                Assert.Equal(new[] { "1280x720", "1920x1080", "2560x1440" }, file.EnhanceMultiplierModels.Select(m => m.Resolution));
 
-            var colorize = new VideoColorizerPageVM();
-            colorize.OnAutoAddFile(new List<string> { clip });
-            Assert.Equal((Multiplier.NoChange, EnhanceModel.HP_DEOLDIFY), (colorize.UnrepairedFiles[0].Multiplier, colorize.UnrepairedFiles[0].EnhanceModel));
-            var photo = new PhotoEnhancePageVM();
-            photo.OnAutoAddFile(new List<string> { clip });
-            Assert.Empty(photo.UnrepairedFiles);
+                var colorize = new VideoColorizerPageVM();
+                colorize.OnAutoAddFile(new List<string> { clip });
+                Assert.Equal((Multiplier.NoChange, EnhanceModel.HP_DEOLDIFY), (colorize.UnrepairedFiles[0].Multiplier, colorize.UnrepairedFiles[0].EnhanceModel));
+                var photo = new PhotoEnhancePageVM();
+                photo.OnAutoAddFile(new List<string> { clip });
+                Assert.Empty(photo.UnrepairedFiles);
+            }
+            finally
+            {
+                engine.NamePipeDispose();
+                await worker.WaitAsync(TimeSpan.FromSeconds(5));
+            }
         }
 
         [Fact]
@@ -90,6 +104,35 @@ namespace Program.Tests
             {
                 License.SetForTest(false, false);
             }
+        }
+
+        [Fact]
+        public async Task FreeLimit_AnUnpaidEnhanceCarriesTheMark_ThroughThePageAndTheEngine()
+        {
+            var page = new PhotoEnhancePageVM();
+            page.OnAutoAddFile(new List<string> { Png("photo.png", 40, 30) });
+            var file = Assert.Single(page.UnrepairedFiles);
+            var unpaid = Path.Combine(_dir, "out", "unpaid.png");
+            var paid = Path.Combine(_dir, "out", "paid.png");
+
+            Assert.Equal(0, (await Enhance(file, unpaid)).error);
+            License.SetForTest(true, true);
+            try
+            {
+                Assert.Equal(0, (await Enhance(file, paid)).error);
+            }
+            finally
+            {
+                License.SetForTest(false, false);
+            }
+
+            // both at the page's x2; only the unpaid one carries the mark
+            Assert.Equal((80, 60), Size(unpaid));
+            Assert.Equal((80, 60), Size(paid));
+            using var marked = SKBitmap.Decode(unpaid);
+            using var clean = SKBitmap.Decode(paid);
+            Assert.Equal(clean.GetPixel(10, 10), marked.GetPixel(10, 10));
+            Assert.NotEqual(clean.GetPixel(70, 50), marked.GetPixel(70, 50));
         }
 
         [Fact]
@@ -166,6 +209,18 @@ namespace Program.Tests
             using var bitmap = new SKBitmap(width, height);
             bitmap.Erase(SKColors.Gray);
             return Write(name, bitmap.Encode(SKEncodedImageFormat.Png, 100).ToArray());
+        }
+
+        /// <summary>
+        /// A minimal MP4: the movie box with one track whose header holds the picture size (16.16 fixed point)
+        /// </summary>
+        private string Mp4(string name, int width, int height)
+        {
+            var data = new byte[8 + 8 + 92];
+            Encoding.ASCII.GetBytes("\0\0\0\u006cmoov\0\0\0\u0064trak\0\0\0\u005ctkhd").CopyTo(data, 0);
+            BinaryPrimitives.WriteUInt32BigEndian(data.AsSpan(24 + 76), (uint)width << 16);
+            BinaryPrimitives.WriteUInt32BigEndian(data.AsSpan(24 + 80), (uint)height << 16);
+            return Write(name, data);
         }
 
         private string Write(string name, byte[] data)

@@ -202,12 +202,13 @@ namespace Windows4FendaToFileRepair.Controls
 
         private void ResolutionControl_WidthIsChanged(object sender, RoutedEventArgs e)
         {
-            this.Model = EnhanceModel.None;
+            // a typed size is the custom size the file is enhanced to
+            this.Multiplier = Multiplier.Customization;
         }
 
         private void ResolutionControl_HeightIsChanged(object sender, RoutedEventArgs e)
         {
-            this.Model = EnhanceModel.None;
+            this.Multiplier = Multiplier.Customization;
         }
 
         #region Event

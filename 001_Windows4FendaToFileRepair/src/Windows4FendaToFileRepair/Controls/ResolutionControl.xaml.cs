@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using Windows4FendaToFileRepair.Models;
 
 namespace Windows4FendaToFileRepair.Controls
@@ -124,6 +125,11 @@ namespace Windows4FendaToFileRepair.Controls
 
         private bool _isFollowing;
 
+        /// <summary>
+        /// The size being set is the one the user typed (not the selected file's)
+        /// </summary>
+        private bool _isTyped;
+
         public event RoutedEventHandler WidthIsChanged;
 
         public event RoutedEventHandler HeightIsChanged;
@@ -153,14 +159,20 @@ namespace Windows4FendaToFileRepair.Controls
         {
             var control = (ResolutionControl)d;
             control.Follow((int)e.NewValue, ref control.widthValue, ref control.heightValue, ResolutionHeightProperty);
-            control.WidthIsChanged?.Invoke(control, new RoutedEventArgs());
+            if (control._isTyped)
+            {
+                control.WidthIsChanged?.Invoke(control, new RoutedEventArgs());
+            }
         }
 
         private static void OnResolutionHeightChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var control = (ResolutionControl)d;
             control.Follow((int)e.NewValue, ref control.heightValue, ref control.widthValue, ResolutionWidthProperty);
-            control.HeightIsChanged?.Invoke(control, new RoutedEventArgs());
+            if (control._isTyped)
+            {
+                control.HeightIsChanged?.Invoke(control, new RoutedEventArgs());
+            }
         }
 
         private static void OnWaterResolutionWidthChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -174,11 +186,11 @@ namespace Windows4FendaToFileRepair.Controls
         }
 
         /// <summary>
-        /// Takes a new side length and, when the ratio is kept, sets the other side to match
+        /// Takes a new side length and, when the user typed it and the ratio is kept, sets the other side to match
         /// </summary>
         private void Follow(int value, ref int own, ref int other, DependencyProperty otherProperty)
         {
-            if (!_isFollowing)
+            if (!_isFollowing && _isTyped)
             {
                 IsChangedResolution = true;
                 if (isAutoResolutionReduction && own > 0 && other > 0)
@@ -190,6 +202,16 @@ namespace Windows4FendaToFileRepair.Controls
                 }
             }
             own = value;
+        }
+
+        /// <summary>
+        /// The user leaves a box: what was typed becomes the size
+        /// </summary>
+        private void TextBox_LostKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
+        {
+            _isTyped = true;
+            (e.OriginalSource as TextBox)?.GetBindingExpression(TextBox.TextProperty)?.UpdateSource();
+            _isTyped = false;
         }
     }
 }

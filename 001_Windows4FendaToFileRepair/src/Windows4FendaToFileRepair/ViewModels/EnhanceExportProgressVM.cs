@@ -118,7 +118,8 @@ namespace Windows4FendaToFileRepair.ViewModels
         {
             foreach (var file in _files)
             {
-                ExportPathType = file.ExportPathType;
+                // after a closed preview the export goes to the default export folder, which opens; no Save-as dialog
+                ExportPathType = PreviewResult == PreViewResult.PreView ? ExportPathType.Default : file.ExportPathType;
                 bool status = await RepairFile(file);
                 file.RepairStatus = status ? RepairStatus.Success : RepairStatus.Failed;
                 if (status == false)

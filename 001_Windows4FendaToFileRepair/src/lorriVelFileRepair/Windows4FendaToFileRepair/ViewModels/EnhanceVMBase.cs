@@ -10,7 +10,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
-using System.Windows.Media.Imaging;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -511,6 +510,10 @@ namespace Windows4FendaToFileRepair.ViewModels
                 if (IsVideo)
                 {
                     file.InitVideoEnhanceVm();
+                    // the video's size, from the engine's reading of the file
+                    var meta = NamedPipeRepairVideo.Instance.GetVideoMetaInfo(path);
+                    file.ResolutionWidth = meta.width;
+                    file.ResolutionHeight = meta.height;
                 }
                 else
                 {
@@ -541,9 +544,9 @@ namespace Windows4FendaToFileRepair.ViewModels
         {
             try
             {
-                var frame = BitmapFrame.Create(new Uri(file.FilePath), BitmapCreateOptions.DelayCreation, BitmapCacheOption.None);
-                file.ResolutionWidth = frame.PixelWidth;
-                file.ResolutionHeight = frame.PixelHeight;
+                var size = ImgHelper.GetImageWidthAndHeight(file.FilePath);
+                file.ResolutionWidth = size.Width;
+                file.ResolutionHeight = size.Height;
             }
             catch (Exception ex)
             {
