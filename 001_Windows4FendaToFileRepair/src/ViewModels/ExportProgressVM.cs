@@ -211,6 +211,7 @@ namespace Windows4FendaToFileRepair.ViewModels
         //更新UI
         private void UpdateUIProgress(string fileName)
         {
+            NowNum = ++DoneNum;
             Post(() => Status = $"{CONTENT.Executing}\"{fileName}\"");
         }
 
@@ -218,7 +219,7 @@ namespace Windows4FendaToFileRepair.ViewModels
         {
             base.OnLoaded();
 
-            TotalNum = 0;
+            TotalNum = Files.Count;
             NowNum = 0;
             ErrorNum = 0;
 
@@ -386,7 +387,7 @@ namespace Windows4FendaToFileRepair.ViewModels
                 //完成
                 BottomTip = string.Empty;
                 ProgressTip = string.Empty;
-                Status = CONTENT.Light_done;
+                Post(() => Status = CONTENT.Light_done);
 
                 RetryInfosVisible = ErrorNum > 0;
 
@@ -412,10 +413,11 @@ namespace Windows4FendaToFileRepair.ViewModels
         // 修改错误信息
         private void UpdateErrorStatus(string fileName)
         {
+            // Counted here, where the end of the run reads the count
+            NowNum = ++DoneNum;
             Post(() =>
             {
                 ErrorNum++;
-                DoneNum++;
                 Status = $"{CONTENT.Filename}\"{fileName}\"{CONTENT.Export_Convert_Failed}";
             });
         }

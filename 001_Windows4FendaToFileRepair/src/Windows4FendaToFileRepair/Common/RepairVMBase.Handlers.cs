@@ -318,7 +318,7 @@ namespace Windows4FendaToFileRepair.ViewModels
         /// <summary>
         /// Null when no file is repaired; false for the free version, which saves no repaired file (the buy prompt shows); else true
         /// </summary>
-        private bool? SafeExport(IEnumerable<FileRepair> files)
+        internal bool? SafeExport(IEnumerable<FileRepair> files)
         {
             if (!files.Any(FileRepairHelper.IsTryRepair))
                 return null;

@@ -38,9 +38,13 @@ namespace Windows4FendaToFileRepair.Helper
             Event?.Invoke(null, EventArgs.Empty);
         }
 
+        /// <summary>
+        /// Deletes the records of the type; HistoryRepair (the whole history) deletes every type
+        /// </summary>
         public static void DeleteAllFileByRepairType(RepairType repairType)
         {
-            RepairHistoryStore.Instance.RemoveAll(repairType);
+            foreach (var type in repairType == RepairType.HistoryRepair ? HistoryTypes : new[] { repairType })
+                RepairHistoryStore.Instance.RemoveAll(type);
             Event?.Invoke(null, EventArgs.Empty);
         }
 

@@ -120,12 +120,15 @@ namespace Windows4FendaToFileRepair.ViewModels
         }
 
         /// <summary>
-        /// The record goes to the repair page's preview
+        /// The record goes to the preview of the repair page of its type, which the window opens
         /// </summary>
         private void SaveHistoryPreviewContext(FileRepair file)
         {
-            _gotoRepairVMBase?.ExecutePreviewChanged.Execute(file);
-            _gotoRepairVMBase?.ExecuteHideHistoryRepairList.Execute();
+            var page = GetRepairVMBase(file.RepairType);
+            if (page != _gotoRepairVMBase)
+                MainWindow.GetInstance().Navigate(file.RepairType);
+            page?.ExecutePreviewChanged.Execute(file);
+            page?.ExecuteHideHistoryRepairList.Execute();
         }
 
         private void ShowPanelPreview(Dictionary<FileRepair, string> srcFiles, Dictionary<FileRepair, string> destFiles, bool isRadio, IEnumerable<List<object>> contexts)

@@ -202,6 +202,8 @@ namespace Windows4FendaToFileRepair.ViewModels
             ExecutePageLoaded = new DelegateCommand(OnPageLoaded);
             ExecutePageUnLoaded = new DelegateCommand(OnPageUnLoaded);
             ExecuteOpenPreview = new DelegateCommand<object>(ExecuteOpenPreviewMethod);
+            // The records that exist already
+            OnPageLoaded();
         }
 
         /// <summary>
@@ -264,15 +266,20 @@ namespace Windows4FendaToFileRepair.ViewModels
         public void ExportChecked(string historySource)
         {
             EnsureSelectedRepairExportConvertFormatInited();
-            if (selectedAllExportConvertFormat == RepairExportConvertFormat.None)
-            {
-                ShowMessage(LanguageManager.Message.ResourceManager.GetString("RepairVMBase_PleaseSelectExportFormat"));
-                return;
-            }
             int selCount = HistoryFiles.Count(x => x.IsChecked == true);
             if (selCount <= 0)
             {
                 ShowMessageInfo(LanguageManager.Message.ResourceManager.GetString("Common_PromptNoItemSelected"));
+                return;
+            }
+
+            // The free version saves no repaired file: the page's buy bar, or on the menu's history the buy address
+            if (!UserHelper.IsProLicense)
+            {
+                if (_gotoRepairVMBase == null)
+                    Utils.LoadTxFormSafeUrl(AppConfigHelper.Instance.OpenRegisterAddress);
+                else
+                    _gotoRepairVMBase.SafeExport(HistoryFiles.Where(x => x.IsChecked == true));
                 return;
             }
 
@@ -301,7 +308,8 @@ namespace Windows4FendaToFileRepair.ViewModels
                 return;
             }
 
-            FileRepairMgr.DeleteAllFileByRepairType(RepairType);
+            // What the view shows: the filter's type, or every type
+            FileRepairMgr.DeleteAllFileByRepairType(_selectedHistoryTypeFilter?.RepairType ?? RepairType.HistoryRepair);
 
             OnPageLoaded();
         }
@@ -378,17 +386,18 @@ namespace Windows4FendaToFileRepair.ViewModels
         #region Private
         private RepairVMBase GetRepairVMBase(RepairType type)
         {
+            var locator = (ViewModelLocator)Application.Current.Resources["Locator"];
             switch (type)
             {
                 case RepairType.Photo:
                     // 获取 photovm
-                    return _gotoRepairVMBase;
+                    return locator.PhotoRepair;
                 case RepairType.Video:
                     // 获取 vidoe vm
                     // 先发送给 vm 响应 往 预览页面跳 
-                    return _gotoRepairVMBase;
+                    return locator.VideoRepair;
                 case RepairType.Word:
-                    break;
+                    return locator.DocRepair;
                 case RepairType.EXCEL:
                     break;
                 case RepairType.PPT:
@@ -400,7 +409,7 @@ namespace Windows4FendaToFileRepair.ViewModels
                 case RepairType.Audio:
                     // 获取 audio vm
                     // 先发送给 vm 响应 往 预览页面跳 
-                    return _gotoRepairVMBase;
+                    return locator.AudioRepair;
                 case RepairType.PDF:
                     break;
                 default:
@@ -926,7 +935,7 @@ namespace Windows4FendaToFileRepair.ViewModels
             string orignPath = fileRepair.FilePath;
             string fixFile = fileRepair.AvailableFilePath;
 
-            if (orignPath == fixFile)
+            if (orignPath == fixFile && !FileRepairHelper.IsTryRepair(fileRepair))
             {
                 ShowMessageInfo(LanguageManager.Message.ResourceManager.GetString("RepairVMBase_FileRepairFailed_Upgrade_MessageId5"));
                 return;
