@@ -1,7 +1,6 @@
 using LicenseService;
 using Windows4FendaToFileRepair.Core;
 using Windows4FendaToFileRepair.Helper;
-using Windows4FendaToFileRepair.Models;
 using Xunit;
 
 namespace Program.Tests
@@ -16,8 +15,6 @@ namespace Program.Tests
             Assert.False(UserHelper.IsProLicense);
             Assert.False(UserHelper.IsLogin());
             Assert.Equal("free", UserHelper.GetUserLoginStateString());
-            Assert.False(LicenseVM.IsPaid || LicenseVM.IsTrial);
-            Assert.Equal(LicenseType.Free, LicenseVM.LicenseInfo.LicenseType);
             Assert.Equal(PageShowType.Free, FeatureActionHelper.GetShowPageTypeFunc());
             Assert.False(LoginHelp.Instance.IsLogin);
             Assert.Empty(LoginHelp.Instance.AIResourceDic);
@@ -31,7 +28,6 @@ namespace Program.Tests
             {
                 Assert.True(UserHelper.IsProLicense);
                 Assert.Equal("paid", UserHelper.GetUserLoginStateString());
-                Assert.True(LicenseVM.IsPaid);
                 Assert.Equal(PageShowType.Paid, FeatureActionHelper.GetShowPageTypeFunc());
                 Assert.True(LoginHelp.Instance.IsLogin);
             }

@@ -1,6 +1,5 @@
 // The paid state under the names the pages read it, answered by the licence stand-in (LicenseService).
 using LicenseService;
-using Windows4FendaToFileRepair.Models;
 
 namespace Windows4FendaToFileRepair.Helper
 {
@@ -16,28 +15,6 @@ namespace Windows4FendaToFileRepair.Helper
         public static string GetUserLoginStateString()
         {
             return IsProLicense ? "paid" : IsLogin() ? "login" : "free";
-        }
-    }
-
-    public class LicenseInfo
-    {
-        public LicenseType LicenseType { get; set; }
-    }
-
-    public static class LicenseVM
-    {
-        public static bool IsPaid => License.IsPaid;
-
-        // The service grants no trial, so nothing can expire either.
-        public static bool IsTrial => false;
-
-        public static bool IsExpired => false;
-
-        public static LicenseInfo LicenseInfo => new LicenseInfo { LicenseType = IsPaid ? LicenseType.LifeTimeLicense : LicenseType.Free };
-
-        public static string GetLicenseState()
-        {
-            return UserHelper.GetUserLoginStateString();
         }
     }
 

@@ -10,8 +10,7 @@ namespace Windows4FendaToFileRepair.Models
         Free,
         OneMonthLicense,
         OneYearLicense,
-        LifeTimeLicense,
-        Office
+        LifeTimeLicense
     }
 
     public enum DiscountType
