@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Newtonsoft.Json;
 
 namespace Windows4FendaToFileRepair.Helper
 {
@@ -135,16 +134,7 @@ namespace Windows4FendaToFileRepair.Helper
 			}
 		}
 
-		/// <summary>
-		/// The file settings by collect type name.
-		/// </summary>
-		[JsonIgnore]
-		public Dictionary<string, FileSettings> History => new Dictionary<string, FileSettings>
-		{
-			{ nameof(CollectType.Video), videoSettings },
-			{ nameof(CollectType.Photo), photoSettings },
-			{ nameof(CollectType.Document), documentSettings },
-			{ nameof(CollectType.Audio), audioSettings }
-		};
+		// What FileCollectConfig.GetFileSettingsByType reads; nothing is collected, so no type has settings.
+		public Dictionary<string, FileSettings> History => new Dictionary<string, FileSettings>();
 	}
 }

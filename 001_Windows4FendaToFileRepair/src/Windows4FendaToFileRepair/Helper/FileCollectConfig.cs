@@ -1,9 +1,6 @@
-using System;
+using NLog;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.IO;
-using System.Linq;
-using Newtonsoft.Json;
 
 namespace Windows4FendaToFileRepair.Helper
 {
@@ -25,19 +22,7 @@ namespace Windows4FendaToFileRepair.Helper
         {
             get
             {
-                lock (LockObj)
-                {
-                    if (_instance == null)
-                    {
-                        _configFilePath ??= RegUtils.Get["FileCollectConfig.json"];
-                        _instance = new FileCollectConfig();
-                        if (File.Exists(_configFilePath))
-                        {
-                            _instance.LoadConfig(JsonConvert.DeserializeObject<FileCollectConfig>(File.ReadAllText(_configFilePath)));
-                        }
-                    }
-                    return _instance;
-                }
+                return _instance;
             }
         }
         public string ConfigVersion
@@ -68,8 +53,7 @@ namespace Windows4FendaToFileRepair.Helper
 
         bool NeedReportByEventType(CollectEvent collectEvent)
         {
-            var events = _collectSettings?.CollectEvents;
-            return events != null && (events.Contains(CollectEvent.All) || events.Contains(collectEvent));
+            return true;
         }
         bool NeedReportByEmail(FileSettings fileSettings, string userName, string email)
         {
@@ -87,40 +71,9 @@ namespace Windows4FendaToFileRepair.Helper
                 return null;
         }
 
-        /// <summary>
-        /// Collects a damaged file (and its sample) when the settings ask for it: the switch is on, the event is
-        /// collected, and the file's format and size (MB) are within the settings of its type.
-        /// </summary>
-        public bool UploadCollectFile(string badFile, string sampleFile, CollectType type, CollectEvent collectEvent)
+        public void UploadCollectFile(string badFile, string sampleFile, CollectType type, CollectEvent collectEvent)
         {
-            if (_collectSettings == null || !_collectSettings.Switch || !NeedReportByEventType(collectEvent))
-            {
-                return false;
-            }
 
-            var fileSettings = GetFileSettingsByType(type);
-            var file = new FileInfo(badFile);
-            if (fileSettings == null || !file.Exists)
-            {
-                return false;
-            }
-
-            var format = file.Extension.TrimStart('.').ToLowerInvariant();
-            var size = file.Length / 1024d / 1024d;
-            if (fileSettings.Format == null || !fileSettings.Format.Keys.Any(k => k == All || k.ToLowerInvariant() == format)
-                || size < fileSettings.MinSize || (fileSettings.MaxSize > 0 && size > fileSettings.MaxSize))
-            {
-                return false;
-            }
-
-            return SQLiteCollectHelper.Instance.Insert(new FileUploadInfo
-            {
-                Id = Guid.NewGuid().ToString(),
-                Type = (int)type,
-                BadFile = badFile,
-                SampleFile = sampleFile,
-                CollectEvent = (int)collectEvent
-            });
         }
 
         private static void PrepareService()
@@ -154,8 +107,8 @@ namespace Windows4FendaToFileRepair.Helper
 
         private void LoadConfig(FileCollectConfig config)
         {
-            _configVersion = config?.ConfigVersion;
-            _collectSettings = config?.CollectSettings;
+
+
         }
 
         public static void WriteJson()
