@@ -1,83 +1,30 @@
-// Stand-in for the Aliyun OSS SDK's OssClient: the multipart upload calls, sent over HTTP to the
-// object store of the cloud stand-in server (stubs/CloudServer) at <endpoint>/oss/<bucket>/<key>.
+// Stand-in for the Aliyun OSS SDK: only the multipart upload members that AliyunOssMultipartUploadHelper names, so that
+// it compiles. Nothing in the program calls that helper and no object store here takes multipart uploads: each call is refused.
+using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net.Http;
-using System.Net.Http.Json;
 
 namespace Aliyun.OSS
 {
     public class OssClient
     {
-        private static readonly HttpClient _http = new HttpClient();
-        private readonly string _endpoint;
-
         public OssClient(string endpoint, string accessKeyId, string accessKeySecret, string securityToken)
         {
-            _endpoint = (endpoint.Contains("://") ? endpoint : "http://" + endpoint).TrimEnd('/');
         }
 
-        public InitiateMultipartUploadResult InitiateMultipartUpload(InitiateMultipartUploadRequest request)
-        {
-            return new InitiateMultipartUploadResult { UploadId = Send(HttpMethod.Post, request, "?uploads", null) };
-        }
+        public InitiateMultipartUploadResult InitiateMultipartUpload(InitiateMultipartUploadRequest request) => throw new NotSupportedException();
 
-        public UploadPartResult UploadPart(UploadPartRequest request)
-        {
-            var content = new StreamContent(request.InputStream);
-            var eTag = Send(HttpMethod.Put, request, $"?partNumber={request.PartNumber}&uploadId={request.UploadId}", content);
-            return new UploadPartResult { PartETag = new PartETag(request.PartNumber.Value, eTag) };
-        }
+        public UploadPartResult UploadPart(UploadPartRequest request) => throw new NotSupportedException();
 
-        public void CompleteMultipartUpload(CompleteMultipartUploadRequest request)
-        {
-            Send(HttpMethod.Post, request, "?uploadId=" + request.UploadId, JsonContent.Create(request.PartETags));
-        }
+        public void CompleteMultipartUpload(CompleteMultipartUploadRequest request) => throw new NotSupportedException();
 
-        public void AbortMultipartUpload(AbortMultipartUploadRequest request)
-        {
-            Send(HttpMethod.Delete, request, "?uploadId=" + request.UploadId, null);
-        }
-
-        private string Send(HttpMethod method, OssRequest request, string query, HttpContent content)
-        {
-            using var message = new HttpRequestMessage(method, $"{_endpoint}/oss/{request.BucketName}/{request.Key}{query}") { Content = content };
-            using var response = _http.Send(message);
-            response.EnsureSuccessStatusCode();
-            using var reader = new StreamReader(response.Content.ReadAsStream());
-            return reader.ReadToEnd();
-        }
+        public void AbortMultipartUpload(AbortMultipartUploadRequest request) => throw new NotSupportedException();
     }
 
-    public abstract class OssRequest
+    public record InitiateMultipartUploadRequest(string BucketName, string Key);
+
+    public record UploadPartRequest(string BucketName, string Key, string UploadId)
     {
-        protected OssRequest(string bucketName, string key, string uploadId)
-        {
-            BucketName = bucketName;
-            Key = key;
-            UploadId = uploadId;
-        }
-
-        public string BucketName { get; }
-
-        public string Key { get; }
-
-        public string UploadId { get; }
-    }
-
-    public class InitiateMultipartUploadRequest : OssRequest
-    {
-        public InitiateMultipartUploadRequest(string bucketName, string key) : base(bucketName, key, null)
-        {
-        }
-    }
-
-    public class UploadPartRequest : OssRequest
-    {
-        public UploadPartRequest(string bucketName, string key, string uploadId) : base(bucketName, key, uploadId)
-        {
-        }
-
         public Stream InputStream { get; set; }
 
         public long? PartSize { get; set; }
@@ -85,21 +32,12 @@ namespace Aliyun.OSS
         public int? PartNumber { get; set; }
     }
 
-    public class CompleteMultipartUploadRequest : OssRequest
+    public record CompleteMultipartUploadRequest(string BucketName, string Key, string UploadId)
     {
-        public CompleteMultipartUploadRequest(string bucketName, string key, string uploadId) : base(bucketName, key, uploadId)
-        {
-        }
-
         public IList<PartETag> PartETags { get; } = new List<PartETag>();
     }
 
-    public class AbortMultipartUploadRequest : OssRequest
-    {
-        public AbortMultipartUploadRequest(string bucketName, string key, string uploadId) : base(bucketName, key, uploadId)
-        {
-        }
-    }
+    public record AbortMultipartUploadRequest(string BucketName, string Key, string UploadId);
 
     public class InitiateMultipartUploadResult
     {
@@ -113,14 +51,6 @@ namespace Aliyun.OSS
 
     public class PartETag
     {
-        public PartETag(int partNumber, string eTag)
-        {
-            PartNumber = partNumber;
-            ETag = eTag;
-        }
-
-        public int PartNumber { get; }
-
-        public string ETag { get; }
+        public int PartNumber { get; set; }
     }
 }

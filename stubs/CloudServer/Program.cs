@@ -3,10 +3,8 @@
 // Start: dotnet run --project stubs/CloudServer -- --urls http://127.0.0.1:5180
 using System;
 using System.Collections.Concurrent;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
 using System.Text.Json.Serialization;
 using System.Threading;
 using System.Threading.Tasks;
@@ -18,7 +16,6 @@ using SkiaSharp;
 
 var app = WebApplication.CreateBuilder(args).Build();
 var store = new ConcurrentDictionary<string, byte[]>();
-var uploads = new ConcurrentDictionary<string, ConcurrentDictionary<int, byte[]>>();
 var tasks = new ConcurrentDictionary<long, CloudTask>();
 var surveys = new ConcurrentDictionary<string, string>();
 var themes = new[] { "Watercolor", "Oil painting", "Sketch", "Anime" };
@@ -27,7 +24,6 @@ long lastId = 0;
 string Url(HttpRequest request, string key) => $"{request.Scheme}://{request.Host}/oss/{key}";
 IResult Ok(object data) => Results.Json(new { code = "OK", message = "", data });
 IResult Fail(string code, string message, int status = 200) => Results.Json(new { code, message }, statusCode: status);
-string ETag(byte[] bytes) => Convert.ToHexString(MD5.HashData(bytes));
 string QuestionnaireConfig() => app.Configuration["Questionnaire:Config"] ?? Path.Combine(AppContext.BaseDirectory, "questionnaire.json");
 IResult Page(string title, string text) => Results.Content($"<!DOCTYPE html><html><head><title>{title}</title></head><body><h1>{title}</h1><p>{System.Net.WebUtility.HtmlEncode(text)}</p></body></html>", "text/html");
 
@@ -116,44 +112,13 @@ void Start(CloudTask task, Action<CloudTask> run)
     });
 }
 
-// Object store: a whole object by PUT, or a multipart upload (?uploads, ?partNumber&uploadId, ?uploadId).
-app.MapPut("/oss/{**key}", async (string key, string uploadId, int? partNumber, HttpRequest request) =>
+// Object store: a whole object by PUT.
+app.MapPut("/oss/{**key}", async (string key, HttpRequest request) =>
 {
-    var bytes = await Body(request);
-    if (uploadId == null)
-    {
-        store[key] = bytes;
-        return Results.Ok();
-    }
-    if (!uploads.TryGetValue(uploadId, out var parts) || partNumber == null)
-    {
-        return Results.NotFound();
-    }
-    parts[partNumber.Value] = bytes;
-    return Results.Text(ETag(bytes));
+    store[key] = await Body(request);
+    return Results.Ok();
 });
 app.MapGet("/oss/{**key}", (string key) => store.TryGetValue(key, out var bytes) ? Results.Bytes(bytes, "application/octet-stream", enableRangeProcessing: true) : Results.NotFound());
-app.MapPost("/oss/{**key}", async (string key, string uploadId, HttpRequest request) =>
-{
-    if (request.Query.ContainsKey("uploads"))
-    {
-        var id = Guid.NewGuid().ToString("N");
-        uploads[id] = new ConcurrentDictionary<int, byte[]>();
-        return Results.Text(id);
-    }
-    if (uploadId == null || !uploads.TryRemove(uploadId, out var parts))
-    {
-        return Results.NotFound();
-    }
-    var list = await request.ReadFromJsonAsync<List<PartTag>>();
-    if (list.Count == 0 || list.Any(p => !parts.TryGetValue(p.PartNumber, out var part) || ETag(part) != p.ETag))
-    {
-        return Results.BadRequest("parts missing or changed");
-    }
-    store[key] = list.OrderBy(p => p.PartNumber).SelectMany(p => parts[p.PartNumber]).ToArray();
-    return Results.Text(key);
-});
-app.MapDelete("/oss/{**key}", (string key, string uploadId) => uploadId != null && uploads.TryRemove(uploadId, out _) ? Results.Ok() : Results.NotFound());
 
 // AI image tasks: create (with an upload address, or registering an uploaded PDF), confirm, completed.
 app.MapPost("/ai/create-task", (TaskRequest body, HttpRequest request) =>
@@ -324,5 +289,3 @@ record TaskRequest(
 }
 
 record SurveyRequest(string BatchIdentifier, string Language);
-
-record PartTag(int PartNumber, string ETag);

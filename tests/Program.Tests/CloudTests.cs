@@ -93,31 +93,6 @@ namespace Program.Tests
             Assert.Equal("A00014", (await _ai.UploadPdfUrlAsync(PathOf(".pdf"), CancellationToken.None)).code);
         }
 
-        [Fact]
-        public async Task MultipartUpload_StoresTheFileInParts()
-        {
-            var file = PathOf(".bin");
-            var bytes = Enumerable.Range(0, 2500).Select(i => (byte)i).ToArray();
-            File.WriteAllBytes(file, bytes);
-            var parts = 0;
-            await AliyunOssMultipartUploadHelper.UploadAsync(new AliyunOssMultipartUploadRequest
-            {
-                Endpoint = _server.Url,
-                BucketName = "bucket",
-                ObjectKey = "big/file.bin",
-                FilePath = file,
-                AccessKeyId = "id",
-                AccessKeySecret = "secret",
-                PartSize = 1000,
-                Progress = new SyncProgress(p => parts = p.PartsTotal)
-            }, CancellationToken.None);
-
-            var copy = PathOf(".bin");
-            Assert.True((await CloudResumableDownloader.RunAsync(_server.Url + "/oss/bucket/big/file.bin", copy, null)).Success);
-            Assert.Equal(bytes, File.ReadAllBytes(copy));
-            Assert.Equal(3, parts);
-        }
-
         // Waits until the status call answers 410, as a cancelled task's does.
         private static async Task WaitForAsync(Func<Task> call)
         {
@@ -137,21 +112,6 @@ namespace Program.Tests
                 await Task.Delay(Poll);
             }
             Assert.Fail("the task was not cancelled");
-        }
-
-        private sealed class SyncProgress : IProgress<AliyunOssMultipartUploadProgress>
-        {
-            private readonly Action<AliyunOssMultipartUploadProgress> _report;
-
-            public SyncProgress(Action<AliyunOssMultipartUploadProgress> report)
-            {
-                _report = report;
-            }
-
-            public void Report(AliyunOssMultipartUploadProgress value)
-            {
-                _report(value);
-            }
         }
     }
 }

@@ -379,40 +379,11 @@ namespace Windows4FendaToFileRepair.Helper
         }
     }
 
-    /// <summary>
-    /// A finished multipart upload: the reply text and the bytes sent.
-    /// </summary>
-    public sealed class AliyunOssMultipartUploadResult
+    // The result and progress that the helper above hands back.
+    public sealed record AliyunOssMultipartUploadResult(string Message, long TotalBytes);
+
+    public sealed record AliyunOssMultipartUploadProgress(string ObjectKey, int PartNumber, int PartsTotal)
     {
-        public AliyunOssMultipartUploadResult(string message, long totalBytes)
-        {
-            Message = message;
-            TotalBytes = totalBytes;
-        }
-
-        public string Message { get; }
-
-        public long TotalBytes { get; }
-    }
-
-    /// <summary>
-    /// Progress of a multipart upload after each part.
-    /// </summary>
-    public sealed class AliyunOssMultipartUploadProgress
-    {
-        public AliyunOssMultipartUploadProgress(string objectKey, int partNumber, int partsTotal)
-        {
-            ObjectKey = objectKey;
-            PartNumber = partNumber;
-            PartsTotal = partsTotal;
-        }
-
-        public string ObjectKey { get; }
-
-        public int PartNumber { get; }
-
-        public int PartsTotal { get; }
-
         public long BytesUploaded { get; set; }
     }
 }
