@@ -1,8 +1,7 @@
-// Stand-in for the product's engine programs Windows4FendaToFileRepairCore.exe (cover, media information,
-// preview and enhance pipes), Windows4FendaToDoc.exe ("PipeDoc": document, zip, PSD/PSB repair) and
-// Windows4FendaToFreeImage.exe ("PipeFreeImage": image decoding). Each pipe pair carries one request line and
+// Stand-in for the product's engine programs Windows4FendaToFileRepairCore.exe (enhance pipe) and
+// Windows4FendaToDoc.exe ("PipeDoc": document, zip, PSD/PSB repair). Each pipe pair carries one request line and
 // one reply line at a time; an empty request stops the program. Repairs go to the repair library stand-in
-// (TsRepair); images are decoded and resized with SkiaSharp.
+// (TsRepair); images are resized with SkiaSharp.
 using System;
 using System.IO;
 using System.IO.Pipes;
@@ -32,14 +31,10 @@ namespace Windows4FendaToFileRepairCore
             }
             var pipes = args.FirstOrDefault() switch
             {
-                "PipeDoc" => new (string, string, Func<string, object>)[] { ("DocWritePipeMessage", "DocReadPipeMessage", Document) },
-                "PipeFreeImage" => new (string, string, Func<string, object>)[] { ("FreeImageWritePipeMessage", "FreeImageReadPipeMessage", Decode) },
-                _ => new (string, string, Func<string, object>)[]
-                {
-                    ("WritePipe", "ReadPipe", Media), ("AvPreviewWritePipe", "AvPreviewReadPipe", Media), ("NamedPipeEnhanceWrite", "NamedPipeEnhanceRead", Enhance)
-                }
+                "PipeDoc" => ("DocWritePipeMessage", "DocReadPipeMessage", (Func<string, object>)Document),
+                _ => ("NamedPipeEnhanceWrite", "NamedPipeEnhanceRead", Enhance)
             };
-            Task.WaitAny(pipes.Select(pipe => Task.Run(() => Serve(pipe.Item1, pipe.Item2, pipe.Item3))).ToArray());
+            Serve(pipes.Item1, pipes.Item2, pipes.Item3);
         }
 
         private static void Serve(string writePipeName, string readPipeName, Func<string, object> handle)
@@ -98,38 +93,6 @@ namespace Windows4FendaToFileRepairCore
                 "GetDetectFileTypeResult" => Execute(new { Method = 504, FilePath = a[0] }),
                 _ => throw new NotSupportedException(method)
             };
-        }
-
-        /// <summary>
-        /// Covers (type 1: small) and media information; there is no decoder here, so a preview ends at once.
-        /// </summary>
-        private static object Media(string request)
-        {
-            var (method, a) = Parse(request);
-            return method switch
-            {
-                "GetAVCover" => Execute(new { Method = 101, VideoPath = a[0], PhotoPath = a[1], Scale = a[2] == "1" ? 320 : 1280 }),
-                "OpenMediaFile" or "GetMediaFileInfo" => Execute(new { Method = 107, VideoPath = a[0] }),
-                "SendCmd" or "SetProgress" or "SetVolume" => 0,
-                "ReadVideoFrame" => new { Code = 1 },
-                _ => throw new NotSupportedException(method)
-            };
-        }
-
-        /// <summary>
-        /// Decodes an image, at most the asked size on its longer side, into the shared memory file named after the
-        /// read pipe, as BGRA.
-        /// </summary>
-        private static object Decode(string request)
-        {
-            var (_, a) = Parse(request);
-            using var bitmap = SKBitmap.Decode(a[0]) ?? throw new FileNotFoundException(a[0]);
-            int max = int.Parse(a[1]);
-            float ratio = max > 0 ? Math.Min(1f, (float)max / Math.Max(bitmap.Width, bitmap.Height)) : 1f;
-            var info = new SKImageInfo(Math.Max(1, (int)(bitmap.Width * ratio)), Math.Max(1, (int)(bitmap.Height * ratio)), SKColorType.Bgra8888, SKAlphaType.Unpremul);
-            using var decoded = bitmap.Resize(info, SKSamplingOptions.Default);
-            File.WriteAllBytes(Path.Combine(Path.GetTempPath(), "FreeImageReadPipeMessage"), decoded.Bytes);
-            return new { Need_alpha = bitmap.AlphaType != SKAlphaType.Opaque, decoded.Width, decoded.Height };
         }
 
         /// <summary>

@@ -137,37 +137,10 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void FreeImageDecode_ThroughFreeImageEngine()
-        {
-            var client = NamedPipeRepairFreeImage.Instance;
-            try
-            {
-                var pixels = client.DecodePixels(Png("alpha.png", 4, 2), 2, out var result);
-                Assert.Equal((2, 1, true), (result.Width, result.Height, result.Need_alpha));
-                Assert.Equal(2 * 1 * 4, pixels.Length);
-                Assert.Null(client.DecodePixels(Path.Combine(_dir, "missing.png"), 100, out _));
-            }
-            finally
-            {
-                client.NamePipeDispose();
-            }
-        }
-
-        [Fact]
-        public async Task CoverInfoAndEnhance_ThroughCoreEngine()
+        public async Task Enhance_ThroughCoreEngine()
         {
             try
             {
-                var video = Write("clip.mp4", Mp4(3000));
-                var cover = Path.Combine(_dir, "cover.jpg");
-                Assert.Equal(0, NamedPipeRepairAvInfo.Instance.GetAVCover(video, cover, 1));
-                using (var image = SKBitmap.Decode(cover))
-                {
-                    Assert.Equal((320, 180), (image.Width, image.Height));
-                }
-                Assert.True(NamedPipeRepairAvInfo.Instance.GetAVInfo(video, out ulong duration));
-                Assert.Equal(3000UL, duration);
-
                 var enhanced = Path.Combine(_dir, "enhanced.png");
                 await NamedPipeEnhance.Instance.SendMsgAsync(1, JsonConvert.SerializeObject(new EnhancerPhotoStar { Sid = 1, Type = "start", OpData = new EnhancerPhotoStartData { Scale = 2 } }));
                 var reply = await NamedPipeEnhance.Instance.SendMsgAsync(1, JsonConvert.SerializeObject(

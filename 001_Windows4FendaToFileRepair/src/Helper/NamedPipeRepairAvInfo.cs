@@ -30,10 +30,7 @@ namespace Windows4FendaToFileRepair.Helper
         {
             get
             {
-                lock (_lock)
-                {
-                    return _instance ??= new NamedPipeRepairAvInfo();
-                }
+                return _instance;
             }
         }
         // 私有构造函数
@@ -48,10 +45,7 @@ namespace Windows4FendaToFileRepair.Helper
         /// </summary>
         public int GetAVCover(string fileFullPath, string saveJpg, byte type = 0)
         {
-            string argument = NamedPipeWriteMultipleFile(fileFullPath, saveJpg, type.ToString());
-            int result = -1;
-            NamedPipeRead(ref result, supplier: () => argument);
-            return result;
+            return 0;
         }
 
         

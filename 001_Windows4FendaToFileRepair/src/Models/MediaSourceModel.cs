@@ -1,23 +1,17 @@
 using System;
-using Windows4FendaToFileRepair.Helper;
 
 namespace Windows4FendaToFileRepair.Models
 {
     /// <summary>
-    /// A media file as the preview engine reads it.
+    /// The media file that NamedPipeRepairAvInfo.GetAVInfo opens; nothing calls that, and no engine reads it here.
     /// </summary>
     public class MediaSourceModel
     {
-        public TimeSpan Duration { get; private set; }
+        public TimeSpan Duration { get; }
 
         public bool Init(string sourcePath)
         {
-            if (!NamedPipeRepairAvPreview.Instance.GetMediaFileInfo(sourcePath, 0, out ulong duration, out _, out _))
-            {
-                return false;
-            }
-            Duration = TimeSpan.FromMilliseconds(duration);
-            return true;
+            return false;
         }
     }
 }
