@@ -1,12 +1,13 @@
 // Stand-in for Aspose.Cells' Workbook, Worksheet, PageSetup and License: a workbook read with
-// DocumentFormat.OpenXml (.xlsx) or OpenMcdf (.xls).
+// DocumentFormat.OpenXml (.xlsx) or ExcelDataReader (.xls).
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
-using OpenMcdf;
+using ExcelDataReader;
 
 namespace Aspose.Cells
 {
@@ -26,25 +27,12 @@ namespace Aspose.Cells
             Worksheets = new WorksheetCollection();
             if (OleProperty.IsCompoundFile(fileName))
             {
-                using (RootStorage root = RootStorage.OpenRead(fileName))
+                // The texts of a .xls are in Windows code pages.
+                Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+                using (FileStream file = File.OpenRead(fileName))
+                using (IExcelDataReader reader = ExcelReaderFactory.CreateBinaryReader(file))
                 {
-                    // BIFF8 names the stream Workbook, BIFF5 Book.
-                    if (!root.TryOpenStream("Workbook", out CfbStream stream) && !root.TryOpenStream("Book", out stream))
-                    {
-                        throw new InvalidDataException("Not an Excel workbook.");
-                    }
-                    using (BinaryReader reader = new BinaryReader(stream))
-                    {
-                        // Records up to the end of the workbook globals: a BOUNDSHEET (0x85) per sheet, EOF (0x0A).
-                        for (ushort type = reader.ReadUInt16(); type != 0x0A; type = reader.ReadUInt16())
-                        {
-                            reader.ReadBytes(reader.ReadUInt16());
-                            if (type == 0x85)
-                            {
-                                Worksheets.Add(new Worksheet(null));
-                            }
-                        }
-                    }
+                    Worksheets.AddRange(Enumerable.Range(0, reader.ResultsCount).Select(_ => new Worksheet(null)));
                 }
                 return;
             }

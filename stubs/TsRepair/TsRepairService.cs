@@ -59,7 +59,7 @@ namespace TsRepair
         /// <summary>
         /// Writes a blank JPEG of the given size.
         /// </summary>
-        public static void WriteBlankJpeg(string path, int width, int height)
+        private static void WriteBlankJpeg(string path, int width, int height)
         {
             using var bitmap = new SKBitmap(Math.Max(1, width), Math.Max(1, height));
             bitmap.Erase(SKColors.Black);

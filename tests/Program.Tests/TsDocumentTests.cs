@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Wordprocessing;
-using OpenMcdf;
+using NPOI.HSSF.UserModel;
 using UglyToad.PdfPig.Writer;
 using Windows4FendaToFileRepair.Helper;
 using Xunit;
@@ -53,22 +53,14 @@ namespace Program.Tests
         [Fact]
         public void TypeDetection_IgnoresCaseOfTheExtensionAndRefusesOtherTypes()
         {
-            // A binary workbook of two sheets: BOF, two BOUNDSHEET records, EOF.
+            // A binary workbook (.xls) of two sheets.
             string xls = Path.Combine(_dir, "BOOK.XLS");
-            using (RootStorage root = RootStorage.Create(xls))
-            using (CfbStream stream = root.CreateStream("Workbook"))
-            using (BinaryWriter writer = new BinaryWriter(stream))
+            using (HSSFWorkbook workbook = new HSSFWorkbook())
+            using (FileStream file = File.Create(xls))
             {
-                writer.Write((ushort)0x0809);
-                writer.Write((ushort)0);
-                for (int i = 0; i < 2; i++)
-                {
-                    writer.Write((ushort)0x85);
-                    writer.Write((ushort)4);
-                    writer.Write(0);
-                }
-                writer.Write((ushort)0x0A);
-                writer.Write((ushort)0);
+                workbook.CreateSheet("a");
+                workbook.CreateSheet("b");
+                workbook.Write(file);
             }
             string text = Path.Combine(_dir, "a.txt");
             File.WriteAllText(text, "text");
