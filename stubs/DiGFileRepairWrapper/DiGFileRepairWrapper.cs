@@ -20,18 +20,8 @@ public class DiGFileRepairWrapper
         {
             using (var archive = new ZipFile(srcFilePath) { Password = password })
             {
-                foreach (ZipEntry entry in archive)
-                {
-                    if (entry.IsFile && entry.IsCrypted)
-                    {
-                        using (var stream = archive.GetInputStream(entry))
-                        {
-                            stream.CopyTo(Stream.Null);
-                        }
-                        return 0;
-                    }
-                }
-                return 0;
+                // Decrypts every entry and checks its CRC: a wrong password fails, whatever its bytes decode to
+                return archive.TestArchive(true) ? 0 : 1;
             }
         }
         catch (ZipException)

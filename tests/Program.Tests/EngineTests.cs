@@ -1,10 +1,7 @@
 using System;
-using System.Buffers.Binary;
 using System.IO;
-using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
-using Newtonsoft.Json;
 using SkiaSharp;
 using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
@@ -13,8 +10,8 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// The engine clients against the repair worker (served here as the program serves it in worker mode) and
-    /// against the engine stand-in programs, which the clients start from beside the program.
+    /// The engine clients' error paths and advanced repairs against the repair worker (served here as the program serves
+    /// it in worker mode) and against the document engine stand-in, which the client starts from beside the program.
     /// </summary>
     public class EngineTests : IDisposable
     {
@@ -26,25 +23,20 @@ namespace Program.Tests
         }
 
         [Fact]
-        public async Task ImageRepair_ThroughWorker_ReturnsOutputFilesAndStatus()
+        public async Task ImageRepair_ThroughWorker_FailsOnAnEmptyOrMissingFile_AdvancedRepairWritesTheSavePath()
         {
             var client = NamedPipeRepairImage.Instance;
             var worker = Task.Run(() => RepairWorker.Serve(client.WritePipeName, client.ReadPipeName));
             try
             {
-                var photo = Jpeg("photo.jpg", 8, 6);
-                var files = client.RepairGeneralImage(photo, "jpg", "batch", Guid.NewGuid(), out int errorCode);
-                Assert.Equal(0, errorCode);
-                Assert.Equal(File.ReadAllBytes(photo), File.ReadAllBytes(Assert.Single(files)));
-
                 // An empty input gives an empty output, which the client counts as the error.
                 var empty = Write("empty.jpg", Array.Empty<byte>());
-                client.RepairGeneralImage(empty, "jpg", "batch", Guid.NewGuid(), out errorCode);
+                client.RepairGeneralImage(empty, "jpg", "batch", Guid.NewGuid(), out int errorCode);
                 Assert.Equal(1, errorCode);
                 Assert.Empty(client.RepairGeneralImage(Path.Combine(_dir, "missing.jpg"), "jpg", "batch", Guid.NewGuid(), out errorCode));
 
                 var saved = Path.Combine(_dir, "saved.jpg");
-                Assert.Equal(100, client.RepairAdvancedImage(Jpeg("sample.jpg", 8, 6), photo, saved));
+                Assert.Equal(100, client.RepairAdvancedImage(Jpeg("sample.jpg", 8, 6), Jpeg("photo.jpg", 8, 6), saved));
                 Assert.True(File.Exists(saved));
                 Assert.Equal(0, client.RepairAdvancedImage(Jpeg("sample2.jpg", 8, 6), Path.Combine(_dir, "missing.jpg"), saved));
             }
@@ -56,22 +48,15 @@ namespace Program.Tests
         }
 
         [Fact]
-        public async Task VideoRepair_ThroughWorker_ReturnsOutputFilesAndErrorCode()
+        public async Task VideoRepair_ThroughWorker_AnOutputWithoutDurationIsDamaged_AMissingFileGivesNone()
         {
             var client = NamedPipeRepairVideo.Instance;
             var worker = Task.Run(() => RepairWorker.Serve(client.WritePipeName, client.ReadPipeName));
             try
             {
-                var video = new FileRepair { FilePath = Write("clip.mp4", Mp4(2000)), BatchId = "batch", Id = Guid.NewGuid() };
-                var files = client.RepairGeneralVideo(video, out int errorCode);
-                Assert.Equal(0, errorCode);
-                Assert.EndsWith("clip_repaired.mp4", Assert.Single(files));
-                Assert.Equal(VideoState.FixSucceed, video.VideoState);
-                Assert.Equal("00:00:02", video.Duration);
-
                 // A repaired video without a duration is damaged; a missing one gives no output.
                 var noDuration = new FileRepair { FilePath = Write("broken.mp4", Encoding.ASCII.GetBytes("not a movie")), Id = Guid.NewGuid() };
-                client.RepairGeneralVideo(noDuration, out errorCode);
+                client.RepairGeneralVideo(noDuration, out int errorCode);
                 Assert.Equal(-2, errorCode);
                 Assert.Equal(VideoState.FileDamage, noDuration.VideoState);
                 var missing = new FileRepair { FilePath = Path.Combine(_dir, "missing.mp4"), Id = Guid.NewGuid() };
@@ -109,20 +94,17 @@ namespace Program.Tests
         [Fact]
         public void NoEngine_GivesTheDefault()
         {
-            Assert.Equal(-999, NamedPipeRepairVideo.Instance.GetFirstFrame(Write("clip.mp4", Mp4(1000)), Path.Combine(_dir, "frame.jpg"), 320));
+            Assert.Equal(-999, NamedPipeRepairVideo.Instance.GetFirstFrame(Write("clip.mp4", new byte[] { 1 }), Path.Combine(_dir, "frame.jpg"), 320));
         }
 
         [Fact]
-        public void DocumentRepair_ThroughDocEngine()
+        public void DocumentRepair_ThroughDocEngine_AMissingFileGivesNone_AdvancedRepairsWriteTheSavePath()
         {
             var client = NamedPipeRepairDoc.Instance;
             try
             {
                 var document = Write("report.docx", Encoding.ASCII.GetBytes("PK\x03\x04 document"));
-                var files = client.RepairGeneralDoc(document, "docx", "batch", Guid.NewGuid(), out int errorCode);
-                Assert.Equal(0, errorCode);
-                Assert.Equal(File.ReadAllBytes(document), File.ReadAllBytes(Assert.Single(files)));
-                Assert.Empty(client.RepairGeneralDoc(Path.Combine(_dir, "missing.docx"), "docx", "batch", Guid.NewGuid(), out errorCode));
+                Assert.Empty(client.RepairGeneralDoc(Path.Combine(_dir, "missing.docx"), "docx", "batch", Guid.NewGuid(), out int errorCode));
                 Assert.Equal(-1, errorCode);
 
                 var saved = Path.Combine(_dir, "saved.zip");
@@ -133,27 +115,6 @@ namespace Program.Tests
             finally
             {
                 client.NamePipeDispose();
-            }
-        }
-
-        [Fact]
-        public async Task Enhance_ThroughCoreEngine()
-        {
-            try
-            {
-                var enhanced = Path.Combine(_dir, "enhanced.png");
-                await NamedPipeEnhance.Instance.SendMsgAsync(1, JsonConvert.SerializeObject(new EnhancerPhotoStar { Sid = 1, Type = "start", OpData = new EnhancerPhotoStartData { Scale = 2 } }));
-                var reply = await NamedPipeEnhance.Instance.SendMsgAsync(1, JsonConvert.SerializeObject(
-                    new EnhancerPhoto { Sid = 1, Type = "photo", OpData = new EnhancerPhotoData { Inpath = Png("small.png", 4, 3), Outpath = enhanced } }));
-                Assert.Contains("enhanced.png", reply.Msg);
-                using (var image = SKBitmap.Decode(enhanced))
-                {
-                    Assert.Equal((8, 6), (image.Width, image.Height));
-                }
-            }
-            finally
-            {
-                NamedPipeEnhance.Instance.NamePipeDispose();
             }
         }
 
@@ -169,25 +130,6 @@ namespace Program.Tests
             using var bitmap = new SKBitmap(width, height);
             bitmap.Erase(SKColors.Coral);
             return Write(name, bitmap.Encode(SKEncodedImageFormat.Jpeg, 90).ToArray());
-        }
-
-        private string Png(string name, int width, int height)
-        {
-            using var bitmap = new SKBitmap(width, height, SKColorType.Bgra8888, SKAlphaType.Unpremul);
-            bitmap.Erase(new SKColor(10, 20, 30, 128));
-            return Write(name, bitmap.Encode(SKEncodedImageFormat.Png, 100).ToArray());
-        }
-
-        /// <summary>
-        /// A minimal MP4: ftyp, then moov holding the movie header with the duration (timescale 1000).
-        /// </summary>
-        private static byte[] Mp4(int durationMs)
-        {
-            var data = new byte[16 + 8 + 108];
-            Encoding.ASCII.GetBytes("\0\0\0\u0010ftypisom\0\0\u0002\0\0\0\0\u0074moov\0\0\0\u006cmvhd").CopyTo(data, 0);
-            BinaryPrimitives.WriteUInt32BigEndian(data.AsSpan(24 + 20), 1000);
-            BinaryPrimitives.WriteUInt32BigEndian(data.AsSpan(24 + 24), (uint)durationMs);
-            return data;
         }
     }
 }

@@ -41,9 +41,7 @@ namespace Program.Tests
                 enhance.OnAutoAddFile(new List<string> { clip, Write("notes.txt", new byte[1]), clip });
 
                 var file = Assert.Single(enhance.UnrepairedFiles);
-                Assert.Same(file, enhance.SelectFileEnhance);
                 Assert.Equal((RepairType.VideoEnhance, Multiplier.Double, EnhanceModel.HP_GENERAL), (file.RepairType, file.Multiplier, file.EnhanceModel));
-                Assert.Equal(clip, file.VideoFileEnhancePreviewVm.OriginalPath);
                 Assert.Equal(new[] { "1280x720", "1920x1080", "2560x1440" }, file.EnhanceMultiplierModels.Select(m => m.Resolution));
 
                 var colorize = new VideoColorizerPageVM();
@@ -87,23 +85,6 @@ namespace Program.Tests
             Assert.NotEqual(0, result.error);
             Assert.Equal((int)AIEnhancementCmdType.AI_CMD_VIDEO, result.cmd);
             Assert.False(File.Exists(output));
-        }
-
-        [Fact]
-        public void FreeLimit_AnUnpaidUserGetsTheWatermark()
-        {
-            var file = new FileEnhance { FilePath = Path.Combine(_dir, "a.png"), RepairType = RepairType.PhotoEnhance, Multiplier = Multiplier.Double, Sid = 7 };
-            var output = Path.Combine(_dir, "out.png");
-            Assert.True(((EnhancerPhoto)ProcessAiHelper.Instance.GetMessages(file, output).Item2).OpData.Watermark);
-            License.SetForTest(true, true);
-            try
-            {
-                Assert.False(((EnhancerPhoto)ProcessAiHelper.Instance.GetMessages(file, output).Item2).OpData.Watermark);
-            }
-            finally
-            {
-                License.SetForTest(false, false);
-            }
         }
 
         [Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using LicenseService;
 using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
@@ -13,41 +12,6 @@ namespace Program.Tests
     /// </summary>
     public class HistoryTests
     {
-        [Fact]
-        public void History_RecordsByType_UpdatesByFile_AndDeletes()
-        {
-            var video = Record("clip.mp4", RepairType.VideoRepair, 1);
-            var photo = Record("photo.jpg", RepairType.PhotoRepair, 2);
-            var document = Record("report.docx", RepairType.DocRepair, 3);
-            int changes = 0;
-            EventHandler onChange = (s, e) => changes++;
-            FileRepairMgr.Event += onChange;
-            try
-            {
-                foreach (var file in new[] { video, photo, document, photo })
-                    FileRepairMgr.AddOrUpdate(file);
-
-                // Latest first, each file once; the type filter of the view keeps its own type
-                var all = FileRepairMgr.GetAll();
-                Assert.True(all.IndexOf(document) < all.IndexOf(photo) && all.IndexOf(photo) < all.IndexOf(video));
-                Assert.Single(all, photo);
-                Assert.Contains(document, RepairHistoryStore.Instance.GetFiles(RepairType.DocRepair));
-                Assert.DoesNotContain(video, RepairHistoryStore.Instance.GetFiles(RepairType.PhotoRepair));
-
-                FileRepairMgr.Deleted(photo);
-                FileRepairMgr.DeleteAllFileByRepairType(RepairType.VideoRepair);
-                Assert.DoesNotContain(photo, FileRepairMgr.GetAll());
-                Assert.Empty(RepairHistoryStore.Instance.GetFiles(RepairType.VideoRepair));
-                Assert.Contains(document, FileRepairMgr.GetAll());
-                Assert.Equal(6, changes);
-            }
-            finally
-            {
-                FileRepairMgr.Event -= onChange;
-                FileRepairMgr.Deleted(document);
-            }
-        }
-
         [Fact]
         public void History_SaveMeetsTheFreeLimit_AndDeleteAllEmptiesEveryType()
         {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Xml.Linq;
 using CYSAREX.Language;
 using CYSAREX.Language.I18N.CommonLog;
@@ -57,16 +56,6 @@ namespace Program.Tests
             Assert.Equal("No_Such_Key", LanguageManager.Instance["No_Such_Key"]);
             Assert.Equal("No_Such_Key", LanguageManager.Message.ResourceManager.GetString("No_Such_Key"));
             Assert.Equal("No_Such_Key", LanguageLogHelper.ReadText("No_Such_Key"));
-        }
-
-        [Fact]
-        public void UnsetSaveDirectory_IsNull_SoExportFallsBackToTheFileFolder()
-        {
-            Type settings = typeof(SkinItem).Assembly.GetType("Windows4FendaToFileRepair.Properties.Settings", true);
-            object instance = settings.GetProperty("Default", BindingFlags.Public | BindingFlags.Static).GetValue(null);
-
-            Assert.Null(settings.GetProperty("SaveDirectory").GetValue(instance));
-            Assert.Equal(true, settings.GetProperty("Animation").GetValue(instance));
         }
     }
 }

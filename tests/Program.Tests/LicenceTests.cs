@@ -1,40 +1,31 @@
-using LicenseService;
 using Windows4FendaToFileRepair.Core;
 using Windows4FendaToFileRepair.Helper;
 using Xunit;
 
 namespace Program.Tests
 {
+    /// <summary>
+    /// The licence as the program reads it: unpaid, and a purchase is never activated.
+    /// </summary>
     public class LicenceTests
     {
         [Fact]
-        public void EveryPaidStateRead_AnswersUnpaid_AndActivationIsRefused()
+        public void Buying_ActivatesNothing_AndTheProgramStaysFree()
         {
-            Assert.False(License.Activate("upgrade_cp_cloudenhance_yearly"));
-
-            Assert.False(UserHelper.IsProLicense);
-            Assert.False(UserHelper.IsLogin());
-            Assert.Equal("free", UserHelper.GetUserLoginStateString());
-            Assert.Equal(PageShowType.Free, FeatureActionHelper.GetShowPageTypeFunc());
-            Assert.False(LoginHelp.Instance.IsLogin);
-            Assert.Empty(LoginHelp.Instance.AIResourceDic);
-        }
-
-        [Fact]
-        public void PaidStateReads_FollowTheStandIn()
-        {
-            License.SetForTest(true, true);
+            // No browser here: an empty buy address opens nothing
+            string buyAddress = AppConfigHelper.Instance.OpenRegisterAddress;
+            AppConfigHelper.Instance.SetAppSettingValue("OpenRegisterAddress", string.Empty);
             try
             {
-                Assert.True(UserHelper.IsProLicense);
-                Assert.Equal("paid", UserHelper.GetUserLoginStateString());
-                Assert.Equal(PageShowType.Paid, FeatureActionHelper.GetShowPageTypeFunc());
-                Assert.True(LoginHelp.Instance.IsLogin);
+                Assert.False(WebRequestHelper.CpBuy("upgrade_cp_cloudenhance_yearly"));
             }
             finally
             {
-                License.SetForTest(false, false);
+                AppConfigHelper.Instance.SetAppSettingValue("OpenRegisterAddress", buyAddress);
             }
+            Assert.False(UserHelper.IsProLicense);
+            Assert.Equal(PageShowType.Free, FeatureActionHelper.GetShowPageTypeFunc());
+            Assert.False(LoginHelp.Instance.IsLogin);
         }
     }
 }

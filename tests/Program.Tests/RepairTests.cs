@@ -6,6 +6,7 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using ICSharpCode.SharpZipLib.Zip;
 using SkiaSharp;
 using Windows4FendaToFileRepair.Helper;
 using Windows4FendaToFileRepair.Models;
@@ -79,6 +80,68 @@ namespace Program.Tests
 
                 var saved = await Save(file, RepairExportConvertFormat.None);
                 Assert.Equal(File.ReadAllBytes(file.FilePath), File.ReadAllBytes(saved));
+            }
+            finally
+            {
+                engine.NamePipeDispose();
+                await worker.WaitAsync(TimeSpan.FromSeconds(5));
+            }
+        }
+
+        [Fact]
+        public async Task DocRepair_TheEngineRepairs_AndTsDocumentChecksOnlyTheFormatsItReads()
+        {
+            var vm = new DocRepairPageVM();
+            try
+            {
+                // Both lost their header (PK); the engine stand-in gives them back unchanged
+                vm.OnAutoAddFile(new List<string> { Write("report.docx", Encoding.ASCII.GetBytes("XX\x03\x04 document")), Write("photos.zip", Encoding.ASCII.GetBytes("XX\x03\x04 archive")) });
+                var (document, archive) = (vm.FullList[0], vm.FullList[1]);
+
+                await Repair(vm, document);
+                await Finished(archive);
+                Assert.Contains(RepairHealthIssueType.DocumentHeaderCorrupt, document.BeforeRepairHealthReport.DisplayIssues);
+                // TsDocument can't open the document, and doesn't read archives
+                Assert.Equal((RepairStatus.Failed, FileDecode.Failed), (document.RepairStatus, document.FileDecode));
+                Assert.Equal(RepairStatus.Success, archive.RepairStatus);
+                Assert.EndsWith("photos_repaired.zip", archive.AvailableFilePath);
+            }
+            finally
+            {
+                NamedPipeRepairDoc.Instance.NamePipeDispose();
+            }
+        }
+
+        [Fact]
+        public void LockedZip_ThePasswordDialogsCheck_TakesOnlyThePasswordThatOpensIt()
+        {
+            var zip = Path.Combine(_dir, "locked.zip");
+            using (var stream = new ZipOutputStream(File.Create(zip)) { Password = "secret" })
+            {
+                stream.PutNextEntry(new ZipEntry("notes.txt"));
+                stream.Write(Encoding.ASCII.GetBytes("the locked notes"));
+            }
+
+            // As the password dialog asks the repair library
+            var library = DiGFileRepairWrapper.getInstance();
+            Assert.Equal(1, library.GetEncryptedFileInpackParam("locked", zip, "wrong"));
+            Assert.Equal(0, library.GetEncryptedFileInpackParam("locked", zip, "secret"));
+        }
+
+        [Fact]
+        public async Task WorkerMode_OtherArgumentsOpenTheWindow_AndItsPipesHandTheFrameRequestToTheLibrary()
+        {
+            Assert.False(RepairWorker.Run(new string[0]));
+            Assert.False(RepairWorker.Run(new[] { "audio", "write", "read" }));
+
+            // Served here directly: Run also ends with the standard input of the program that starts it
+            var engine = NamedPipeRepairVideo.Instance;
+            var worker = Task.Run(() => RepairWorker.Serve(engine.WritePipeName, engine.ReadPipeName));
+            try
+            {
+                // The first frame that the video preview and the report show
+                using var frame = SKBitmap.Decode(FileRepairHelper.GetFirstFrame(Write("clip.mp4", Mp4WithoutHeader(1000))));
+                Assert.Equal((640, 360), (frame.Width, frame.Height));
             }
             finally
             {

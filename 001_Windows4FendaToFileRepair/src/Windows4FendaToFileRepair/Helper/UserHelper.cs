@@ -11,11 +11,6 @@ namespace Windows4FendaToFileRepair.Helper
         {
             return License.IsLogin;
         }
-
-        public static string GetUserLoginStateString()
-        {
-            return IsProLicense ? "paid" : IsLogin() ? "login" : "free";
-        }
     }
 
     public static class WebRequestHelper
