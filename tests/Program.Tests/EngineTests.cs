@@ -26,69 +26,44 @@ namespace Program.Tests
         public async Task ImageRepair_ThroughWorker_FailsOnAnEmptyOrMissingFile_AdvancedRepairWritesTheSavePath()
         {
             var client = NamedPipeRepairImage.Instance;
-            var worker = Task.Run(() => RepairWorker.Serve(client.WritePipeName, client.ReadPipeName));
-            try
-            {
-                // An empty input gives an empty output, which the client counts as the error.
-                var empty = Write("empty.jpg", Array.Empty<byte>());
-                client.RepairGeneralImage(empty, "jpg", "batch", Guid.NewGuid(), out int errorCode);
-                Assert.Equal(1, errorCode);
-                Assert.Empty(client.RepairGeneralImage(Path.Combine(_dir, "missing.jpg"), "jpg", "batch", Guid.NewGuid(), out errorCode));
+            await using var worker = new EngineWorker(client);
+            // An empty input gives an empty output, which the client counts as the error.
+            var empty = Write("empty.jpg", Array.Empty<byte>());
+            client.RepairGeneralImage(empty, "jpg", "batch", Guid.NewGuid(), out int errorCode);
+            Assert.Equal(1, errorCode);
+            Assert.Empty(client.RepairGeneralImage(Path.Combine(_dir, "missing.jpg"), "jpg", "batch", Guid.NewGuid(), out errorCode));
 
-                var saved = Path.Combine(_dir, "saved.jpg");
-                Assert.Equal(100, client.RepairAdvancedImage(Jpeg("sample.jpg", 8, 6), Jpeg("photo.jpg", 8, 6), saved));
-                Assert.True(File.Exists(saved));
-                Assert.Equal(0, client.RepairAdvancedImage(Jpeg("sample2.jpg", 8, 6), Path.Combine(_dir, "missing.jpg"), saved));
-            }
-            finally
-            {
-                client.NamePipeDispose();
-                await worker.WaitAsync(TimeSpan.FromSeconds(5));
-            }
+            var saved = Path.Combine(_dir, "saved.jpg");
+            Assert.Equal(100, client.RepairAdvancedImage(Jpeg("sample.jpg", 8, 6), Jpeg("photo.jpg", 8, 6), saved));
+            Assert.True(File.Exists(saved));
+            Assert.Equal(0, client.RepairAdvancedImage(Jpeg("sample2.jpg", 8, 6), Path.Combine(_dir, "missing.jpg"), saved));
         }
 
         [Fact]
         public async Task VideoRepair_ThroughWorker_AnOutputWithoutDurationIsDamaged_AMissingFileGivesNone()
         {
             var client = NamedPipeRepairVideo.Instance;
-            var worker = Task.Run(() => RepairWorker.Serve(client.WritePipeName, client.ReadPipeName));
-            try
-            {
-                // A repaired video without a duration is damaged; a missing one gives no output.
-                var noDuration = new FileRepair { FilePath = Write("broken.mp4", Encoding.ASCII.GetBytes("not a movie")), Id = Guid.NewGuid() };
-                client.RepairGeneralVideo(noDuration, out int errorCode);
-                Assert.Equal(-2, errorCode);
-                Assert.Equal(VideoState.FileDamage, noDuration.VideoState);
-                var missing = new FileRepair { FilePath = Path.Combine(_dir, "missing.mp4"), Id = Guid.NewGuid() };
-                Assert.Empty(client.RepairGeneralVideo(missing, out errorCode));
-                Assert.Equal(-1, errorCode);
-            }
-            finally
-            {
-                client.NamePipeDispose();
-                await worker.WaitAsync(TimeSpan.FromSeconds(5));
-            }
+            await using var worker = new EngineWorker(client);
+            // A repaired video without a duration is damaged; a missing one gives no output.
+            var noDuration = new FileRepair { FilePath = Write("broken.mp4", Encoding.ASCII.GetBytes("not a movie")), Id = Guid.NewGuid() };
+            client.RepairGeneralVideo(noDuration, out int errorCode);
+            Assert.Equal(-2, errorCode);
+            Assert.Equal(VideoState.FileDamage, noDuration.VideoState);
+            var missing = new FileRepair { FilePath = Path.Combine(_dir, "missing.mp4"), Id = Guid.NewGuid() };
+            Assert.Empty(client.RepairGeneralVideo(missing, out errorCode));
+            Assert.Equal(-1, errorCode);
         }
 
         [Fact]
         public async Task HealthReport_ThroughWorker_ReadsTheFile()
         {
-            var client = NamedPipeRepairImage.Instance;
-            var worker = Task.Run(() => RepairWorker.Serve(client.WritePipeName, client.ReadPipeName));
-            try
-            {
-                var photo = Jpeg("photo.jpg", 8, 6);
-                Assert.Empty(NamedPipeRepair.QueryRepairHealthReport(RepairType.PhotoRepair, photo).DisplayIssues);
-                var cut = Write("cut.jpg", File.ReadAllBytes(photo)[..^2]);
-                Assert.Equal(new[] { RepairHealthIssueType.ImageDataIncomplete }, NamedPipeRepair.QueryRepairHealthReport(RepairType.PhotoRepair, cut).DisplayIssues);
-                Assert.Equal("jpg", NamedPipeRepair.DetectFileType(RepairType.PhotoRepair, cut).detectedType);
-                Assert.Null(NamedPipeRepair.QueryRepairHealthReport(RepairType.PhotoRepair, Path.Combine(_dir, "missing.jpg")));
-            }
-            finally
-            {
-                client.NamePipeDispose();
-                await worker.WaitAsync(TimeSpan.FromSeconds(5));
-            }
+            await using var worker = new EngineWorker(NamedPipeRepairImage.Instance);
+            var photo = Jpeg("photo.jpg", 8, 6);
+            Assert.Empty(NamedPipeRepair.QueryRepairHealthReport(RepairType.PhotoRepair, photo).DisplayIssues);
+            var cut = Write("cut.jpg", File.ReadAllBytes(photo)[..^2]);
+            Assert.Equal(new[] { RepairHealthIssueType.ImageDataIncomplete }, NamedPipeRepair.QueryRepairHealthReport(RepairType.PhotoRepair, cut).DisplayIssues);
+            Assert.Equal("jpg", NamedPipeRepair.DetectFileType(RepairType.PhotoRepair, cut).detectedType);
+            Assert.Null(NamedPipeRepair.QueryRepairHealthReport(RepairType.PhotoRepair, Path.Combine(_dir, "missing.jpg")));
         }
 
         [Fact]

@@ -32,30 +32,21 @@ namespace Program.Tests
         public async Task AddFiles_TakesThePageFormatsOnceWithThePageSettings()
         {
             // the video's size comes from the video engine (the program's worker mode, served here)
-            var engine = NamedPipeRepairVideo.Instance;
-            var worker = Task.Run(() => RepairWorker.Serve(engine.WritePipeName, engine.ReadPipeName));
-            try
-            {
-                var clip = Mp4("clip.mp4", 640, 360);
-                var enhance = new VideoEnhancePageVM();
-                enhance.OnAutoAddFile(new List<string> { clip, Write("notes.txt", new byte[1]), clip });
+            await using var worker = new EngineWorker(NamedPipeRepairVideo.Instance);
+            var clip = Mp4("clip.mp4", 640, 360);
+            var enhance = new VideoEnhancePageVM();
+            enhance.OnAutoAddFile(new List<string> { clip, Write("notes.txt", new byte[1]), clip });
 
-                var file = Assert.Single(enhance.UnrepairedFiles);
-                Assert.Equal((RepairType.VideoEnhance, Multiplier.Double, EnhanceModel.HP_GENERAL), (file.RepairType, file.Multiplier, file.EnhanceModel));
-                Assert.Equal(new[] { "1280x720", "1920x1080", "2560x1440" }, file.EnhanceMultiplierModels.Select(m => m.Resolution));
+            var file = Assert.Single(enhance.UnrepairedFiles);
+            Assert.Equal((RepairType.VideoEnhance, Multiplier.Double, EnhanceModel.HP_GENERAL), (file.RepairType, file.Multiplier, file.EnhanceModel));
+            Assert.Equal(new[] { "1280x720", "1920x1080", "2560x1440" }, file.EnhanceMultiplierModels.Select(m => m.Resolution));
 
-                var colorize = new VideoColorizerPageVM();
-                colorize.OnAutoAddFile(new List<string> { clip });
-                Assert.Equal((Multiplier.NoChange, EnhanceModel.HP_DEOLDIFY), (colorize.UnrepairedFiles[0].Multiplier, colorize.UnrepairedFiles[0].EnhanceModel));
-                var photo = new PhotoEnhancePageVM();
-                photo.OnAutoAddFile(new List<string> { clip });
-                Assert.Empty(photo.UnrepairedFiles);
-            }
-            finally
-            {
-                engine.NamePipeDispose();
-                await worker.WaitAsync(TimeSpan.FromSeconds(5));
-            }
+            var colorize = new VideoColorizerPageVM();
+            colorize.OnAutoAddFile(new List<string> { clip });
+            Assert.Equal((Multiplier.NoChange, EnhanceModel.HP_DEOLDIFY), (colorize.UnrepairedFiles[0].Multiplier, colorize.UnrepairedFiles[0].EnhanceModel));
+            var photo = new PhotoEnhancePageVM();
+            photo.OnAutoAddFile(new List<string> { clip });
+            Assert.Empty(photo.UnrepairedFiles);
         }
 
         [Fact]

@@ -33,59 +33,41 @@ namespace Program.Tests
         [Fact]
         public async Task PhotoRepair_AddRepairAndSaveConverted_ThroughTheImageEngine()
         {
-            var engine = NamedPipeRepairImage.Instance;
-            var worker = Task.Run(() => RepairWorker.Serve(engine.WritePipeName, engine.ReadPipeName));
-            try
-            {
-                var vm = new PhotoRepairPageVM();
-                // A JPEG without its end
-                using var bitmap = new SKBitmap(8, 6);
-                bitmap.Erase(SKColors.Coral);
-                vm.OnAutoAddFile(new List<string> { Write("cut.jpg", bitmap.Encode(SKEncodedImageFormat.Jpeg, 90).ToArray()[..^2]) });
-                var file = Assert.Single(vm.FullList);
+            await using var worker = new EngineWorker(NamedPipeRepairImage.Instance);
+            var vm = new PhotoRepairPageVM();
+            // A JPEG without its end
+            using var bitmap = new SKBitmap(8, 6);
+            bitmap.Erase(SKColors.Coral);
+            vm.OnAutoAddFile(new List<string> { Write("cut.jpg", bitmap.Encode(SKEncodedImageFormat.Jpeg, 90).ToArray()[..^2]) });
+            var file = Assert.Single(vm.FullList);
 
-                await Repair(vm, file);
-                Assert.Equal(RepairStatus.Success, file.RepairStatus);
-                Assert.Contains(RepairHealthIssueType.ImageDataIncomplete, file.BeforeRepairHealthReport.DisplayIssues);
-                Assert.True(File.Exists(file.AvailableFilePath));
-                Assert.Contains(file, FileRepairMgr.GetAll());
-                Assert.Equal((file.FilePath, file.AvailableFilePath), (file.BeforeRepairThumbPath, file.ThumbPath));
+            await Repair(vm, file);
+            Assert.Equal(RepairStatus.Success, file.RepairStatus);
+            Assert.Contains(RepairHealthIssueType.ImageDataIncomplete, file.BeforeRepairHealthReport.DisplayIssues);
+            Assert.True(File.Exists(file.AvailableFilePath));
+            Assert.Contains(file, FileRepairMgr.GetAll());
+            Assert.Equal((file.FilePath, file.AvailableFilePath), (file.BeforeRepairThumbPath, file.ThumbPath));
 
-                var saved = await Save(file, RepairExportConvertFormat.PNG);
-                Assert.Equal(".png", Path.GetExtension(saved));
-                Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes(saved)[..4]);
-            }
-            finally
-            {
-                engine.NamePipeDispose();
-                await worker.WaitAsync(TimeSpan.FromSeconds(5));
-            }
+            var saved = await Save(file, RepairExportConvertFormat.PNG);
+            Assert.Equal(".png", Path.GetExtension(saved));
+            Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes(saved)[..4]);
         }
 
         [Fact]
         public async Task VideoRepair_AddRepairAndSave_ThroughTheVideoEngine()
         {
-            var engine = NamedPipeRepairVideo.Instance;
-            var worker = Task.Run(() => RepairWorker.Serve(engine.WritePipeName, engine.ReadPipeName));
-            try
-            {
-                var vm = new VideoRepairPageVM();
-                vm.OnAutoAddFile(new List<string> { Write("clip.mp4", Mp4WithoutHeader(2000)) });
-                var file = Assert.Single(vm.FullList);
+            await using var worker = new EngineWorker(NamedPipeRepairVideo.Instance);
+            var vm = new VideoRepairPageVM();
+            vm.OnAutoAddFile(new List<string> { Write("clip.mp4", Mp4WithoutHeader(2000)) });
+            var file = Assert.Single(vm.FullList);
 
-                await Repair(vm, file);
-                Assert.Equal(RepairStatus.Success, file.RepairStatus);
-                Assert.Contains(RepairHealthIssueType.VideoHeaderCorrupt, file.BeforeRepairHealthReport.DisplayIssues);
-                Assert.EndsWith("clip_repaired.mp4", file.AvailableFilePath);
+            await Repair(vm, file);
+            Assert.Equal(RepairStatus.Success, file.RepairStatus);
+            Assert.Contains(RepairHealthIssueType.VideoHeaderCorrupt, file.BeforeRepairHealthReport.DisplayIssues);
+            Assert.EndsWith("clip_repaired.mp4", file.AvailableFilePath);
 
-                var saved = await Save(file, RepairExportConvertFormat.None);
-                Assert.Equal(File.ReadAllBytes(file.FilePath), File.ReadAllBytes(saved));
-            }
-            finally
-            {
-                engine.NamePipeDispose();
-                await worker.WaitAsync(TimeSpan.FromSeconds(5));
-            }
+            var saved = await Save(file, RepairExportConvertFormat.None);
+            Assert.Equal(File.ReadAllBytes(file.FilePath), File.ReadAllBytes(saved));
         }
 
         [Fact]
@@ -135,48 +117,29 @@ namespace Program.Tests
             Assert.False(RepairWorker.Run(new[] { "audio", "write", "read" }));
 
             // Served here directly: Run also ends with the standard input of the program that starts it
-            var engine = NamedPipeRepairVideo.Instance;
-            var worker = Task.Run(() => RepairWorker.Serve(engine.WritePipeName, engine.ReadPipeName));
-            try
-            {
-                // The first frame that the video preview and the report show
-                using var frame = SKBitmap.Decode(FileRepairHelper.GetFirstFrame(Write("clip.mp4", Mp4WithoutHeader(1000))));
-                Assert.Equal((640, 360), (frame.Width, frame.Height));
-            }
-            finally
-            {
-                engine.NamePipeDispose();
-                await worker.WaitAsync(TimeSpan.FromSeconds(5));
-            }
+            await using var worker = new EngineWorker(NamedPipeRepairVideo.Instance);
+            // The first frame that the video preview and the report show
+            using var frame = SKBitmap.Decode(FileRepairHelper.GetFirstFrame(Write("clip.mp4", Mp4WithoutHeader(1000))));
+            Assert.Equal((640, 360), (frame.Width, frame.Height));
         }
 
         [Fact]
         public async Task AudioRepair_AnMp3WithoutItsTag_RepairsThroughTheVideoEngine()
         {
-            var engine = NamedPipeRepairVideo.Instance;
-            var worker = Task.Run(() => RepairWorker.Serve(engine.WritePipeName, engine.ReadPipeName));
-            try
-            {
-                var vm = new AudioRepairPageVM();
-                vm.OnAutoAddFile(new List<string> { Write("song.mp3", Mp3WithoutTag(100)) });
-                var file = Assert.Single(vm.FullList);
+            await using var worker = new EngineWorker(NamedPipeRepairVideo.Instance);
+            var vm = new AudioRepairPageVM();
+            vm.OnAutoAddFile(new List<string> { Write("song.mp3", Mp3WithoutTag(100)) });
+            var file = Assert.Single(vm.FullList);
 
-                await Repair(vm, file);
-                Assert.Contains(RepairHealthIssueType.VideoHeaderCorrupt, file.BeforeRepairHealthReport.DisplayIssues);
-                Assert.Equal(RepairStatus.Success, file.RepairStatus);
-                Assert.EndsWith("song_repaired.mp3", file.AvailableFilePath);
-            }
-            finally
-            {
-                engine.NamePipeDispose();
-                await worker.WaitAsync(TimeSpan.FromSeconds(5));
-            }
+            await Repair(vm, file);
+            Assert.Contains(RepairHealthIssueType.VideoHeaderCorrupt, file.BeforeRepairHealthReport.DisplayIssues);
+            Assert.Equal(RepairStatus.Success, file.RepairStatus);
+            Assert.EndsWith("song_repaired.mp3", file.AvailableFilePath);
         }
 
         [Fact]
         public async Task VideoRepair_StopDuringTheRepair_LeavesTheFileUnrepairedAndOutOfTheHistory()
         {
-            var engine = NamedPipeRepairVideo.Instance;
             var vm = new VideoRepairPageVM();
             vm.OnAutoAddFile(new List<string> { Write("stopped.mp4", Mp4WithoutHeader(2000)), Write("next.mp4", Mp4WithoutHeader(2000)) });
             var (stopped, next) = (vm.FullList[0], vm.FullList[1]);
@@ -186,51 +149,34 @@ namespace Program.Tests
             ((ICommand)vm.ExecuteStartRepair).Execute(null);
             Assert.Equal(RepairStatus.Repairing, stopped.RepairStatus);
             ((ICommand)vm.ExecuteStopSingleRepair).Execute(stopped);
-            var worker = Task.Run(() => RepairWorker.Serve(engine.WritePipeName, engine.ReadPipeName));
-            try
-            {
-                await Finished(next);
-                Assert.Equal(RepairStatus.Success, next.RepairStatus);
-                Assert.Equal(RepairStatus.None, stopped.RepairStatus);
-                Assert.Null(stopped.AvailableFilePath);
-                Assert.DoesNotContain(stopped, FileRepairMgr.GetAll());
+            await using var worker = new EngineWorker(NamedPipeRepairVideo.Instance);
+            await Finished(next);
+            Assert.Equal(RepairStatus.Success, next.RepairStatus);
+            Assert.Equal(RepairStatus.None, stopped.RepairStatus);
+            Assert.Null(stopped.AvailableFilePath);
+            Assert.DoesNotContain(stopped, FileRepairMgr.GetAll());
 
-                // Remove all empties the page, and the files can be added again
-                ((ICommand)vm.ExecuteRemoveAllFiles).Execute(null);
-                Assert.Empty(vm.FullList);
-                vm.OnAutoAddFile(new List<string> { stopped.FilePath });
-                Assert.Single(vm.FullList);
-            }
-            finally
-            {
-                engine.NamePipeDispose();
-                await worker.WaitAsync(TimeSpan.FromSeconds(5));
-            }
+            // Remove all empties the page, and the files can be added again
+            ((ICommand)vm.ExecuteRemoveAllFiles).Execute(null);
+            Assert.Empty(vm.FullList);
+            vm.OnAutoAddFile(new List<string> { stopped.FilePath });
+            Assert.Single(vm.FullList);
         }
 
         [Fact]
         public async Task VideoAdvancedRepair_WithASampleFile_ThreeInARowEachEndInAResult()
         {
-            var engine = NamedPipeRepairVideo.Instance;
-            var worker = Task.Run(() => RepairWorker.Serve(engine.WritePipeName, engine.ReadPipeName));
-            try
+            await using var worker = new EngineWorker(NamedPipeRepairVideo.Instance);
+            var vm = new VideoRepairPageVM();
+            vm.OnAutoAddFile(Enumerable.Range(1, 3).Select(i => Write($"damaged{i}.mp4", Mp4WithoutHeader(2000))).ToList());
+            string sample = Write("sample.mp4", Mp4WithoutHeader(3000));
+            foreach (var file in vm.FullList)
             {
-                var vm = new VideoRepairPageVM();
-                vm.OnAutoAddFile(Enumerable.Range(1, 3).Select(i => Write($"damaged{i}.mp4", Mp4WithoutHeader(2000))).ToList());
-                string sample = Write("sample.mp4", Mp4WithoutHeader(3000));
-                foreach (var file in vm.FullList)
-                {
-                    // As the advanced repair dialog starts it
-                    file.OutputRepairPath = Path.Combine(_dir, "advanced");
-                    Assert.Equal(100, FileRepairHelper.RepairAdvanced(file, sample));
-                    Assert.Equal(RepairStatus.AdvanceSuccess, file.RepairStatus);
-                    Assert.Equal(Path.Combine(_dir, "advanced", file.FileName), file.AvailableFilePath);
-                }
-            }
-            finally
-            {
-                engine.NamePipeDispose();
-                await worker.WaitAsync(TimeSpan.FromSeconds(5));
+                // As the advanced repair dialog starts it
+                file.OutputRepairPath = Path.Combine(_dir, "advanced");
+                Assert.Equal(100, FileRepairHelper.RepairAdvanced(file, sample));
+                Assert.Equal(RepairStatus.AdvanceSuccess, file.RepairStatus);
+                Assert.Equal(Path.Combine(_dir, "advanced", file.FileName), file.AvailableFilePath);
             }
         }
 
