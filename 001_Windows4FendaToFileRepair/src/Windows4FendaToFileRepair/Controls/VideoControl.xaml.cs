@@ -82,13 +82,13 @@ namespace Windows4FendaToFileRepair.Controls
 
 		private static async void OnPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
 		{
-            // A new source shows its first frame, which the video engine takes off the UI thread
+            // A new source shows its first frame: the one its repair report took, else the video engine takes it off the UI thread
             if (e.Property != SourceProperty || !(d is VideoControl control))
                 return;
             control.firstImage.Source = null;
             if (!(e.NewValue is FileRepair file))
                 return;
-            var frame = await Task.Run(() => FileRepairHelper.GetFirstFrame(file.FilePath));
+            var frame = file.BeforeRepairThumbPath ?? await Task.Run(() => FileRepairHelper.GetFirstFrame(file.FilePath));
             if (frame != null && control.Source == file)
                 control.firstImage.Source = new BitmapImage(new Uri(frame));
 		}

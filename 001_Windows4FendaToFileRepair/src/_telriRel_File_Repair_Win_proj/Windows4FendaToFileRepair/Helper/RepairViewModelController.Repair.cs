@@ -45,7 +45,7 @@ public partial class RepairViewModelController
             file.BeforeRepairHealthReport ??= NamedPipeRepair.QueryRepairHealthReport(_repairType, file.FilePath);
             var files = RepairGeneral(file, out int code);
             var output = FileRepairHelper.GetRepairFile(files, file);
-            file.BeforeRepairThumbPath = GetThumbPath(file.FilePath);
+            file.BeforeRepairThumbPath ??= GetThumbPath(file.FilePath);
             file.ThumbPath = GetThumbPath(output);
             if (_repairType == RepairType.DocRepair && AsposeHelper.CanCheck(file.FilePath))
             {
