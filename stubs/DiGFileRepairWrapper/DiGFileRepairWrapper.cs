@@ -1,5 +1,8 @@
 // Stand-in for the product's native file repair library: checks the password of a locked archive.
+using System;
 using System.IO;
+using ICSharpCode.SharpZipLib;
+using ICSharpCode.SharpZipLib.Checksum;
 using ICSharpCode.SharpZipLib.Zip;
 
 public class DiGFileRepairWrapper
@@ -20,11 +23,32 @@ public class DiGFileRepairWrapper
         {
             using (var archive = new ZipFile(srcFilePath) { Password = password })
             {
-                // Decrypts every entry and checks its CRC: a wrong password fails, whatever its bytes decode to
-                return archive.TestArchive(true) ? 0 : 1;
+                foreach (ZipEntry entry in archive)
+                {
+                    if (!entry.IsCrypted)
+                    {
+                        continue;
+                    }
+                    // Decrypts the entry to its end and checks its CRC: a wrong password fails, whatever its bytes decode to
+                    var crc = new Crc32();
+                    using (var stream = archive.GetInputStream(entry))
+                    {
+                        var buffer = new byte[4096];
+                        int read;
+                        while ((read = stream.Read(buffer, 0, buffer.Length)) > 0)
+                        {
+                            crc.Update(new ArraySegment<byte>(buffer, 0, read));
+                        }
+                    }
+                    if (crc.Value != entry.Crc)
+                    {
+                        return 1;
+                    }
+                }
+                return 0;
             }
         }
-        catch (ZipException)
+        catch (SharpZipBaseException)
         {
             return 1;
         }

@@ -1,8 +1,9 @@
 // Stand-in for the native repair library (TsRepair): takes one JSON request {Method, ...} numbered as
-// TsRepairMethod and answers in JSON. It repairs nothing: a general repair writes the damaged file unchanged
-// as the repaired one, an advanced repair copies the damaged file to the save path, a frame is a blank JPEG,
-// an image convert decodes and encodes the image (a video convert copies the file), and information comes
-// from the file itself (size, header, MP4 duration and video size, other durations through TagLib).
+// TsRepairMethod and answers in JSON. It repairs nothing but a lost signature: a general repair writes the damaged
+// file as the repaired one, with the signature that its type's header must hold put back, an advanced repair copies
+// the damaged file to the save path, a frame is a blank JPEG, an image convert decodes and encodes the image (a video
+// convert copies the file), and information comes from the file itself (size, header, MP4 duration and video size,
+// other durations and sizes through TagLib).
 using System;
 using System.Buffers.Binary;
 using System.Collections.Generic;
@@ -31,6 +32,9 @@ namespace TsRepair
             { "jpeg", "jpg" }, { "docx", "zip" }, { "xlsx", "zip" }, { "pptx", "zip" }, { "epub", "zip" }, { "xls", "doc" }, { "ppt", "doc" },
             { "m4v", "mp4" }, { "m4a", "mp4" }, { "3gp", "mp4" }
         };
+
+        // Signatures that a whole file may lack: the ID3 tag, and the ftyp box that a movie may start without
+        private static readonly string[] OptionalSignatures = { "mp3", "mp4", "mov" };
 
         private static readonly string[] VideoTypes = { "mp4", "mov", "avi", "mkv", "m4v", "3gp", "mts", "flv", "wmv", "mxf", "wav", "mp3" };
 
@@ -76,6 +80,14 @@ namespace TsRepair
             Directory.CreateDirectory(outDirectory);
             var output = Path.Combine(outDirectory, Path.GetFileNameWithoutExtension(damagedPath) + "_repaired" + Path.GetExtension(damagedPath));
             File.Copy(damagedPath, output, true);
+            // The lost signature goes back in front of the data; a file without data stays as it is
+            var signature = LostSignature(damagedPath);
+            if (signature.Magic != null && !OptionalSignatures.Contains(signature.Type) && new FileInfo(output).Length > signature.Offset + signature.Magic.Length)
+            {
+                using var stream = File.OpenWrite(output);
+                stream.Position = signature.Offset;
+                stream.Write(Encoding.Latin1.GetBytes(signature.Magic));
+            }
             return new List<string> { output };
         }
 
@@ -115,7 +127,8 @@ namespace TsRepair
             var details = new JObject(files.Select(file =>
             {
                 var (duration, width, height) = Mp4Header(file);
-                return new JProperty(file, JObject.FromObject(new { err_code = 0, function = 107, file_size = new FileInfo(file).Length, duration = duration > 0 ? duration : TagLibDurationMs(file), width, height }));
+                var read = duration > 0 && width > 0 ? default : TagLibProperties(file);
+                return new JProperty(file, JObject.FromObject(new { err_code = 0, function = 107, file_size = new FileInfo(file).Length, duration = duration > 0 ? duration : read.DurationMs, width = width > 0 ? width : read.Width, height = width > 0 ? height : read.Height }));
             }));
             var result = files.Length == 1 && !Directory.Exists(path) ? (JObject)details[path].DeepClone() : new JObject { ["err_code"] = files.Length > 0 ? 0 : -1, ["function"] = 107 };
             result["videoDetails"] = details;
@@ -178,7 +191,7 @@ namespace TsRepair
             var type = DetectType(path);
             var extension = type ?? Path.GetExtension(path).TrimStart('.').ToLowerInvariant();
             var issues = new List<object>();
-            if (type == null && Signatures.Any(s => s.Type == SignatureOf.GetValueOrDefault(extension, extension)))
+            if (LostSignature(path).Magic != null)
             {
                 issues.Add(new { Code = "file_header_corrupt" });
             }
@@ -206,25 +219,34 @@ namespace TsRepair
             return Signatures.FirstOrDefault(s => text.Substring(s.Offset).StartsWith(s.Magic, StringComparison.Ordinal)).Type;
         }
 
+        /// <summary>
+        /// The signature that the header of the file's type must hold, where the file holds none; no Magic otherwise.
+        /// </summary>
+        private static (int Offset, string Magic, string Type) LostSignature(string path)
+        {
+            var extension = Path.GetExtension(path).TrimStart('.').ToLowerInvariant();
+            return DetectType(path) != null ? default : Signatures.FirstOrDefault(s => s.Type == SignatureOf.GetValueOrDefault(extension, extension));
+        }
+
         private static bool IsCompleteJpeg(byte[] data)
         {
             return data.Length > 4 && data[0] == 0xFF && data[1] == 0xD8 && data[^2] == 0xFF && data[^1] == 0xD9;
         }
 
         /// <summary>
-        /// Duration in milliseconds as TagLib reads it from the file; 0 when it reads none.
+        /// Duration in milliseconds and picture size as TagLib reads them from the file; 0 for each it reads none of.
         /// </summary>
-        private static long TagLibDurationMs(string path)
+        private static (long DurationMs, int Width, int Height) TagLibProperties(string path)
         {
             try
             {
                 using var file = TagLib.File.Create(path);
-                return (long)file.Properties.Duration.TotalMilliseconds;
+                return ((long)file.Properties.Duration.TotalMilliseconds, file.Properties.VideoWidth, file.Properties.VideoHeight);
             }
             catch (Exception)
             {
                 // A format TagLib doesn't read, or a file it can't make out
-                return 0;
+                return default;
             }
         }
 

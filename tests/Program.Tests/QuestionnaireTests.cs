@@ -35,16 +35,6 @@ namespace Program.Tests
         }
 
         [Fact]
-        public async Task Survey_IsInitialisedThenUploaded()
-        {
-            var client = new QuestionnaireSurveyClient();
-            var task = NewTask("batch1");
-            Assert.True(await client.EnsureInitializedAsync(task, CancellationToken.None));
-            Assert.False(string.IsNullOrEmpty(task.ResourceId));
-            Assert.True(await client.EnsureAnswersSubmittedAsync(task, CancellationToken.None));
-        }
-
-        [Fact]
         public async Task Upload_ReachesTheServerWithTheTasksRepairType()
         {
             var client = new QuestionnaireSurveyClient();

@@ -98,11 +98,15 @@ namespace Program.Tests
         public void LockedZip_ThePasswordDialogsCheck_TakesOnlyThePasswordThatOpensIt()
         {
             var zip = Path.Combine(_dir, "locked.zip");
-            using (var stream = new ZipOutputStream(File.Create(zip)) { Password = "secret" })
+            using (var stream = new ZipOutputStream(File.Create(zip)) { Password = "secret", UseZip64 = UseZip64.Off })
             {
-                stream.PutNextEntry(new ZipEntry("notes.txt"));
+                stream.PutNextEntry(new ZipEntry("notes.txt") { CompressionMethod = CompressionMethod.Stored });
                 stream.Write(Encoding.ASCII.GetBytes("the locked notes"));
             }
+            // Stored and locked as Info-ZIP locks it: version 1.0 needed to extract, in the local and the central header
+            var bytes = File.ReadAllBytes(zip);
+            bytes[4] = bytes[bytes.AsSpan().IndexOf(new byte[] { 0x50, 0x4B, 1, 2 }) + 6] = 10;
+            File.WriteAllBytes(zip, bytes);
 
             // As the password dialog asks the repair library
             var library = DiGFileRepairWrapper.getInstance();

@@ -211,7 +211,7 @@ namespace Windows4FendaToFileRepair.ViewModels
         //更新UI
         private void UpdateUIProgress(string fileName)
         {
-            NowNum = ++DoneNum;
+            NowNum++;
             Post(() => Status = $"{CONTENT.Executing}\"{fileName}\"");
         }
 
@@ -387,7 +387,9 @@ namespace Windows4FendaToFileRepair.ViewModels
                 //完成
                 BottomTip = string.Empty;
                 ProgressTip = string.Empty;
-                Post(() => Status = CONTENT.Light_done);
+                // A failed file's message stays the last status
+                if (DoneNum == 0)
+                    Post(() => Status = CONTENT.Light_done);
 
                 RetryInfosVisible = ErrorNum > 0;
 
@@ -414,7 +416,8 @@ namespace Windows4FendaToFileRepair.ViewModels
         private void UpdateErrorStatus(string fileName)
         {
             // Counted here, where the end of the run reads the count
-            NowNum = ++DoneNum;
+            DoneNum++;
+            NowNum++;
             Post(() =>
             {
                 ErrorNum++;

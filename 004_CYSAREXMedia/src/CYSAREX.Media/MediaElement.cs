@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Media;
 using System.Windows.Media.Animation;
 
 namespace CYSAREX.Media
@@ -25,7 +24,6 @@ namespace CYSAREX.Media
 
         public MediaElement()
         {
-            Background = Brushes.Black;
             AVMediaElement = new System.Windows.Controls.MediaElement { LoadedBehavior = MediaState.Manual, UnloadedBehavior = MediaState.Manual, Volume = Volume };
             AVMediaElement.MediaOpened += OnAVMediaOpened;
             AVMediaElement.MediaEnded += OnAVMediaEnded;

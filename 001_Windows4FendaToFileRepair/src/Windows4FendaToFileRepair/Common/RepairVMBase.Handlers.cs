@@ -140,7 +140,7 @@ namespace Windows4FendaToFileRepair.ViewModels
         /// <summary>
         /// A file added again gets the result of its repair in the history, while its repaired files are there
         /// </summary>
-        private void RestoreHistoryRepairResult()
+        internal void RestoreHistoryRepairResult()
         {
             var history = FileRepairMgr.GetAll();
             foreach (var file in FullList.Where(item => item.RepairStatus == RepairStatus.None))
@@ -191,7 +191,7 @@ namespace Windows4FendaToFileRepair.ViewModels
                     break;
                 _currentRepairFile = file;
                 if (IsNotRecommended(file))
-                    _repairViewModelController.HandleFileAlreadyIntact(file);
+                    await _repairViewModelController.HandleFileAlreadyIntact(file);
                 else
                     IsUserAi = await _repairViewModelController.StartSingleRepairWithOptions(file);
                 _currentRepairStatus = file.RepairStatus;

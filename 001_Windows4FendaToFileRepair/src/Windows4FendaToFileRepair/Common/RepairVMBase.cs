@@ -647,7 +647,7 @@ namespace Windows4FendaToFileRepair.ViewModels
             else
             {
                 // No fix required
-                _repairViewModelController.HandleFileAlreadyIntact(file);
+                await _repairViewModelController.HandleFileAlreadyIntact(file);
             }
 
             if (file.RepairStatus == RepairStatus.Failed)

@@ -127,7 +127,13 @@ namespace Windows4FendaToFileRepair.ViewModels
             var page = GetRepairVMBase(file.RepairType);
             if (page != _gotoRepairVMBase)
                 MainWindow.GetInstance().Navigate(file.RepairType);
-            page?.ExecutePreviewChanged.Execute(file);
+            // A file taken off the page goes back on its list with the record's result, while the page may not be loaded
+            if (page != null && page.FullList.All(item => item.FilePath != file.FilePath))
+            {
+                page.OnAutoAddFile(new List<string> { file.FilePath });
+                page.RestoreHistoryRepairResult();
+            }
+            page?.ExecutePreviewChanged.Execute(page.FullList.FirstOrDefault(item => item.FilePath == file.FilePath) ?? file);
             page?.ExecuteHideHistoryRepairList.Execute();
         }
 

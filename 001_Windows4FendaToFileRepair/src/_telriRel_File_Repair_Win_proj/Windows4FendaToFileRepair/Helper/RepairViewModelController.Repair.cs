@@ -75,8 +75,10 @@ public partial class RepairViewModelController
     /// <summary>
     /// The file needs no repair: it is its own result
     /// </summary>
-    public void HandleFileAlreadyIntact(FileRepair file)
+    public async Task HandleFileAlreadyIntact(FileRepair file)
     {
+        // The report shows the file itself before and after, a video's frame taken off the UI thread
+        file.ThumbPath = file.BeforeRepairThumbPath ??= await Task.Run(() => GetThumbPath(file.FilePath));
         file.RepairFiles = new List<FileRepair> { new FileRepair(file.FilePath, _repairType) { Parent = file, RepairStatus = RepairStatus.Success } };
         file.RepairStatus = RepairStatus.Success;
         file.AfterRepairHealthReport = file.BeforeRepairHealthReport;
