@@ -81,7 +81,7 @@ namespace TsRepair
             var output = Path.Combine(outDirectory, Path.GetFileNameWithoutExtension(damagedPath) + "_repaired" + Path.GetExtension(damagedPath));
             File.Copy(damagedPath, output, true);
             // The lost signature goes back in front of the data; a file without data stays as it is
-            var signature = LostSignature(damagedPath);
+            var signature = DetectType(damagedPath) == null ? HeaderSignature(damagedPath) : default;
             if (signature.Magic != null && !OptionalSignatures.Contains(signature.Type) && new FileInfo(output).Length > signature.Offset + signature.Magic.Length)
             {
                 using var stream = File.OpenWrite(output);
@@ -191,7 +191,7 @@ namespace TsRepair
             var type = DetectType(path);
             var extension = type ?? Path.GetExtension(path).TrimStart('.').ToLowerInvariant();
             var issues = new List<object>();
-            if (LostSignature(path).Magic != null)
+            if (type == null && HeaderSignature(path).Magic != null)
             {
                 issues.Add(new { Code = "file_header_corrupt" });
             }
@@ -220,12 +220,12 @@ namespace TsRepair
         }
 
         /// <summary>
-        /// The signature that the header of the file's type must hold, where the file holds none; no Magic otherwise.
+        /// The signature that the header of the file's type (by its extension) must hold; no Magic where there is none.
         /// </summary>
-        private static (int Offset, string Magic, string Type) LostSignature(string path)
+        private static (int Offset, string Magic, string Type) HeaderSignature(string path)
         {
             var extension = Path.GetExtension(path).TrimStart('.').ToLowerInvariant();
-            return DetectType(path) != null ? default : Signatures.FirstOrDefault(s => s.Type == SignatureOf.GetValueOrDefault(extension, extension));
+            return Signatures.FirstOrDefault(s => s.Type == SignatureOf.GetValueOrDefault(extension, extension));
         }
 
         private static bool IsCompleteJpeg(byte[] data)
