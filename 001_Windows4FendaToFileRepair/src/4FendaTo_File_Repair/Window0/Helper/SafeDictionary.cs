@@ -29,8 +29,8 @@ namespace Windows4FendaToFileRepair.Helper
             set { lock (_lock) this._dictionary[key] = value; }
         }
 
-        public IEnumerable<TKey> Keys => _dictionary.Keys;
-        public IEnumerable<TValue> Values => _dictionary.Values;
+        public IEnumerable<TKey> Keys { get { lock (_lock) return _dictionary.Keys.ToList(); } }
+        public IEnumerable<TValue> Values { get { lock (_lock) return _dictionary.Values.ToList(); } }
 
         public bool ContainsKey(TKey key)
         {
