@@ -56,7 +56,6 @@ namespace Windows4FendaToFileRepair.Helper
             }
             catch (Exception ex)
             {
-                if (File.Exists(inputFile)) File.Delete(inputFile);
                 if (File.Exists(outFile)) File.Delete(outFile);
                 if (File.Exists(outFile + ".tmp")) File.Delete(outFile + ".tmp");
                 throw;
@@ -82,7 +81,6 @@ namespace Windows4FendaToFileRepair.Helper
             }
             catch (Exception ex)
             {
-                if (File.Exists(inputFile)) File.Delete(inputFile);
                 if (File.Exists(outFile)) File.Delete(outFile);
                 if (File.Exists(outFile + ".tmp")) File.Delete(outFile + ".tmp");
                 throw;
