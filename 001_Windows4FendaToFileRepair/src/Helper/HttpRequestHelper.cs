@@ -35,10 +35,7 @@ namespace Windows4FendaToFileRepair.Helper
                 using (Downloader downHelper = new Downloader())
                 {
                     string downloadData;
-                    downHelper.Get(url, new Dictionary<string, string>
-                        {
-                            {"Accept","application/json,*/*"}
-                        },
+                    downHelper.Get(url, WithAccept(requestHeaders),
                         Convert.ToInt32(connectTimeout),
                         Convert.ToInt32(requestTimeout),
                         out downloadData);
@@ -79,10 +76,7 @@ namespace Windows4FendaToFileRepair.Helper
                 using (Downloader downHelper = new Downloader())
                 {
                     string downloadData;
-                    downHelper.Post(url, new Dictionary<string, string>
-                        {
-                            {"Accept","application/json,*/*"}
-                        },
+                    downHelper.Post(url, WithAccept(requestHeaders),
                     postData, Convert.ToInt32(connectTimeout),
                     Convert.ToInt32(requestTimeout),
                     out downloadData);
@@ -107,6 +101,16 @@ namespace Windows4FendaToFileRepair.Helper
             }
         }
 
+        private static Dictionary<string, string> WithAccept(Dictionary<string, string> requestHeaders)
+        {
+            var headers = requestHeaders == null ? new Dictionary<string, string>() : new Dictionary<string, string>(requestHeaders);
+            if (!headers.ContainsKey("Accept"))
+            {
+                headers["Accept"] = "application/json,*/*";
+            }
+            return headers;
+        }
+
         public Task<HttpResponseInfo> WebRequestGet(string url, Dictionary<string, string> parameters = null, Dictionary<string, string> requestHeaders = null)
         {
             if (parameters != null && parameters.Count > 0)
@@ -121,6 +125,7 @@ namespace Windows4FendaToFileRepair.Helper
         /// </summary>
         public Task<HttpResponseInfo> WebRequestForm(string url, Dictionary<string, string> parameters, Dictionary<string, Stream> files, Dictionary<string, string> contentTypes, Dictionary<string, string> requestHeaders)
         {
+            var buffers = files.ToDictionary(f => f.Key, f => { var ms = new MemoryStream(); f.Value.CopyTo(ms); return ms.ToArray(); });
             return SendAsync(HttpMethod.Post, url, requestHeaders, () =>
             {
                 var form = new MultipartFormDataContent();
@@ -130,7 +135,7 @@ namespace Windows4FendaToFileRepair.Helper
                 }
                 foreach (var file in files)
                 {
-                    var part = new StreamContent(file.Value);
+                    var part = new ByteArrayContent(buffers[file.Key]);
                     if (contentTypes.TryGetValue(file.Key, out var contentType))
                     {
                         part.Headers.ContentType = new MediaTypeHeaderValue(contentType);
