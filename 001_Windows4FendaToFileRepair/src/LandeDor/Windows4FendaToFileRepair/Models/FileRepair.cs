@@ -466,7 +466,7 @@ namespace Windows4FendaToFileRepair.Models
         {
             get =>
                 this.IsAllowExportConvert
-                    ? SelectedExportConvertOption.Format
+                    ? SelectedExportConvertOption?.Format ?? RepairExportConvertFormat.AVI
                     : RepairExportConvertFormat.AVI;
             set
             {
