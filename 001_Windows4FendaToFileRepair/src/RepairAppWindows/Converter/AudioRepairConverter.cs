@@ -30,27 +30,30 @@ namespace Windows4FendaToFileRepair.Converters
                     {
                         TaskEvent.WaitOne();
                     }
-                    var value = TaskQueueDictionary.Values.LastOrDefault();
+                    var values = TaskQueueDictionary.Values.ToList();
                     TaskQueueDictionary.Clear();
-                    if (value != null)
+                    foreach (var value in values)
                     {
-                        var audioDecode = value.Item1.AudioDecode ?? new FileDecode();
-                        value.Item1.AudioDecode = audioDecode;
-                        var image = value.Item2;
-                        if (audioDecode.Source == null)
+                        if (value != null)
                         {
-                            var pixel = CommonHelper.IsTemporarily ? 256 : Dpiinfo.Instance.GetPixel();
-                            audioDecode.Source = value.Item1.ThumbData?.GetWriteableBitmap(pixel, pixel);
+                            var audioDecode = value.Item1.AudioDecode ?? new FileDecode();
+                            value.Item1.AudioDecode = audioDecode;
+                            var image = value.Item2;
+                            if (audioDecode.Source == null)
+                            {
+                                var pixel = CommonHelper.IsTemporarily ? 256 : Dpiinfo.Instance.GetPixel();
+                                audioDecode.Source = value.Item1.ThumbData?.GetWriteableBitmap(pixel, pixel);
+                            }
+                            if(audioDecode.Source == null)
+                            {
+                                continue;
+                            }
+                            image.Dispatcher.InvokeAsync(() =>
+                            {
+                                image.Source = audioDecode.Source;
+                                value.Item2.Uid = ConstantData.ThumbLoad;
+                            }, System.Windows.Threading.DispatcherPriority.Loaded);
                         }
-                        if(audioDecode.Source == null)
-                        {
-                            continue;
-                        }
-                        image.Dispatcher.InvokeAsync(() =>
-                        {
-                            image.Source = audioDecode.Source;
-                            value.Item2.Uid = ConstantData.ThumbLoad;
-                        }, System.Windows.Threading.DispatcherPriority.Loaded);
                     }
                 }
             }, TaskCreationOptions.LongRunning);
