@@ -41,7 +41,7 @@ public class TaskCompletionSourcePool
 
     public void UpdateFileEnhancerProcess(int sid, int progress)
     {
-        FilesQueue.TryRemove(sid, out var fileEnhance);
+        FilesQueue.TryGetValue(sid, out var fileEnhance);
 
         if (fileEnhance != null)
         {
