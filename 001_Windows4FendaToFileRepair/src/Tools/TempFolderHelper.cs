@@ -134,10 +134,7 @@ public static class TempFolderHelper
 
         if (string.IsNullOrEmpty(file.BatchId) || count > 1)
         {
-            if (count > 1)
-            {
-                file.BatchId = Guid.NewGuid().ToString("N");
-            }
+            file.BatchId = Guid.NewGuid().ToString("N");
 
             string dir = string.Empty;
 
