@@ -400,7 +400,8 @@ namespace Windows4FendaToFileRepair.ViewModels
                         {
                             TaskModeVisible = false;
                             IsFinish = true;
-                            RepairFinished(this, this.Files);
+                            if (DoneNum < Files.Count())
+                                RepairFinished(this, this.Files);
                         });
                 }
             }
@@ -418,9 +419,9 @@ namespace Windows4FendaToFileRepair.ViewModels
             // Counted here, where the end of the run reads the count
             DoneNum++;
             NowNum++;
+            ErrorNum++;
             Post(() =>
             {
-                ErrorNum++;
                 Status = $"{CONTENT.Filename}\"{fileName}\"{CONTENT.Export_Convert_Failed}";
             });
         }
@@ -439,8 +440,9 @@ namespace Windows4FendaToFileRepair.ViewModels
         {
             foreach (var item in Files)
             {
-                var albumDir = Settings.Default.SaveDirectory ??
-                               Path.GetDirectoryName(item.ExportAlbumPath ?? item.FilePath);
+                var albumDir = !string.IsNullOrEmpty(Settings.Default.SaveDirectory)
+                               ? Settings.Default.SaveDirectory
+                               : Path.GetDirectoryName(item.ExportAlbumPath ?? item.FilePath);
 
                 if (!Directory.Exists(albumDir))
                     Directory.CreateDirectory(albumDir);
