@@ -232,7 +232,7 @@ namespace Windows4FendaToFileRepair.ViewModels
                         }
 
                         var currentFiles = FileEnhance.Where(x => x.CheckType == AICommon.AiImageSupport).ToList();
-                        if ((i + currentFiles.Count) >= Core.Constant.FileCountLimit)
+                        if (currentFiles.Count >= Core.Constant.FileCountLimit)
                         {
                             Core.AlertHelp.Instance.ShowSimpleAlert(OpenType.FileDebordment.ToLang());
                             break;
@@ -274,6 +274,11 @@ namespace Windows4FendaToFileRepair.ViewModels
             }
             catch (Exception ex)
             {
+                LeftButtonCommand.IsEnabled = true;
+                RightButtonCommand.IsEnabled = true;
+                Message = ex.Message;
+                MessageBrush = MessageError16Brush;
+                IsShowMessage = true;
                 return null;
             }
 
@@ -315,7 +320,7 @@ namespace Windows4FendaToFileRepair.ViewModels
                     }
 
                     var currentFiles = FileEnhance.Where(x => x.CheckType == AICommon.AiImageSupport).ToList();
-                    if ((i + currentFiles.Count) >= Core.Constant.FileCountLimit)
+                    if (currentFiles.Count >= Core.Constant.FileCountLimit)
                     {
                         Core.AlertHelp.Instance.ShowSimpleAlert(OpenType.FileDebordment.ToLang());
                         break;
