@@ -33,7 +33,7 @@ namespace Windows4FendaToFileRepair.Controls.Custom
         private void OnScrollChanged(object sender, ScrollChangedEventArgs e)
         {
             IsScrollToBottom = base.ScrollableHeight == 0.0 || base.ScrollableHeight == base.VerticalOffset;
-            IsScrollToRight = base.ScrollableWidth == base.ViewportWidth;
+            IsScrollToRight = base.ScrollableWidth == 0.0 || base.ScrollableWidth == base.HorizontalOffset;
         }
 
         public bool IsScrollToBottom
