@@ -11,18 +11,21 @@ namespace Windows4FendaToFileRepair.AttachProperty
         {
             if (a is Selector selector)
             {
-                selector.SelectionChanged += delegate (object sender, SelectionChangedEventArgs e)
-                {
-                    e.Handled = true;
-                    if ((e.AddedItems.Count > 0 || e.RemovedItems.Count > 0 || (e.AddedItems.Count == 0 && e.RemovedItems.Count == 0)) && (e.OriginalSource != null))
-                    {
-                        var commandParameter = new ToolCurrent(ToolCurrentType.Select).CommandParameter;
-                        ICommand command = b.NewValue as ICommand;
-                        command?.Execute(commandParameter);
-                    }
-                };
+                selector.SelectionChanged -= OnSelectionChanged;
+                selector.SelectionChanged += OnSelectionChanged;
             }
         }));
+
+        private static void OnSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            e.Handled = true;
+            if ((e.AddedItems.Count > 0 || e.RemovedItems.Count > 0 || (e.AddedItems.Count == 0 && e.RemovedItems.Count == 0)) && (e.OriginalSource != null))
+            {
+                var commandParameter = new ToolCurrent(ToolCurrentType.Select).CommandParameter;
+                ICommand command = GetSelectionChangedCommand((DependencyObject)sender);
+                command?.Execute(commandParameter);
+            }
+        }
 
         public static void SetSelectionChangedCommand(DependencyObject element, ICommand value)
         {
