@@ -562,9 +562,8 @@ namespace Windows4FendaToFileRepair.ViewModels
             RepairExportBoxHelper.Instance.FormatValueKey = SelectedAllExportConvertFormat;
             RepairExportBoxHelper.Instance.RecordGaSetting();
             
-            var flag = $"This SelectedAllExportConvertFormat = {SelectedAllExportConvertFormat}";
             SdkManager.Instance.Language.TryGetValue(CommonlanguageKey.ExportConvertSaved, out var localizeStr);
-            ExportConvertSaveTip = string.Format(localizeStr + flag);
+            ExportConvertSaveTip = string.Format(localizeStr, SelectedAllExportConvertFormat.GetRepairEnumDescribe());
             GlobalEvent.RaiseCommand(CommandKey.OnShowConvertExportHpop);
         }
 
