@@ -156,7 +156,7 @@ namespace Windows4FendaToFileRepair.Controls
                         Audio.IsChecked = false;
                         Audio.IsEnabled = false;
                         Source.StatusUpdate(RepairPreviewState.PreviewStarting);
-                        Task.Run(async () =>
+                        Dispatcher.InvokeAsync(async () =>
                         {
                             await Source
                                 .ExtractImageAsync(Source.FixType == FixType.FileRepair
@@ -174,7 +174,7 @@ namespace Windows4FendaToFileRepair.Controls
                         Audio.IsEnabled = false;
                         Source.StatusUpdate(RepairPreviewState.PreviewStarting);
                         Task task = null;
-                        task = Task.Run(async () =>
+                        task = Dispatcher.InvokeAsync(async () =>
                         {
                             if (Source.FixType == FixType.FileRepair)
                             {
@@ -222,7 +222,7 @@ namespace Windows4FendaToFileRepair.Controls
                                 }), DispatcherPriority.Normal);
                                 cover.Source = "HaveNoAudioImg".FindThemeRes<ImageSource>();
                             }
-                        });
+                        }).Task.Unwrap();
                     }
                 }
                 else
@@ -275,13 +275,13 @@ namespace Windows4FendaToFileRepair.Controls
             }
         }
 
-        private void Media_OnMediaOpenFailed(object sender, RoutedEventArgs e)
+        private async void Media_OnMediaOpenFailed(object sender, RoutedEventArgs e)
         {
             if (System.IO.File.Exists(Source.GetTempPath()))
             {
                 try
                 {
-                    var result = Task.Run(async () =>
+                    await Dispatcher.InvokeAsync(async () =>
                     {
                         Source.TempPath = await Source.TempPath.GetNonExistsFilePath();
                         Source.IsPreviewYet = false;
@@ -294,7 +294,7 @@ namespace Windows4FendaToFileRepair.Controls
                         {
                             Video_Click(sender, null);
                         }), DispatcherPriority.Normal);
-                    });
+                    }).Task.Unwrap();
                 }
                 catch
                 {
