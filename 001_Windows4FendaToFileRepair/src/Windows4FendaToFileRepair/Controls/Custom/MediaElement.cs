@@ -26,7 +26,7 @@ namespace Windows4FendaToFileRepair.Controls.Custom
 
         static MediaElement()
         {
-            VolumeProperty = DependencyProperty.Register(nameof(Volume), typeof(double), typeof(MediaElement), new PropertyMetadata(100d, OnSourcePathChanged));
+            VolumeProperty = DependencyProperty.Register(nameof(Volume), typeof(double), typeof(MediaElement), new PropertyMetadata(100d));
             PositionProperty = DependencyProperty.Register(nameof(Position), typeof(double), typeof(MediaElement), new PropertyMetadata(0d));
             IsPosDragingProperty = DependencyProperty.Register(nameof(IsPosDraging), typeof(bool), typeof(MediaElement), new PropertyMetadata(false));
             NaturalDurationProperty = DependencyProperty.Register(nameof(NaturalDuration), typeof(double), typeof(MediaElement), new PropertyMetadata(0d));
