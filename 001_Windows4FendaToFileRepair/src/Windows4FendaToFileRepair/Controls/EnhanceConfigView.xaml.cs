@@ -249,7 +249,9 @@ namespace Windows4FendaToFileRepair.Controls
         {
             Popup.IsOpen = false;
 
+            m_IsPreProfessionModelSetIgnoreEvent = true;
             CloudResolution = Config.RepairSettings.CloudResolution;
+            m_IsPreProfessionModelSetIgnoreEvent = false;
             foreach (var item in CloudResolutionItemsSource)
             {
                 item.IsSelected = item.ResolutionType == CloudResolution;
@@ -492,7 +494,7 @@ namespace Windows4FendaToFileRepair.Controls
         /// </summary>
         static void CloudResolutionListBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            var view = sender as EnhanceConfigView;
+            var view = FindView(sender as DependencyObject);
             if (view == null)
                 return;
             if (view.RepairType == RepairType.PhotoColorizer || view.RepairType == RepairType.PhotoEnhance)
@@ -505,6 +507,15 @@ namespace Windows4FendaToFileRepair.Controls
                     }
                 }
             }
+        }
+
+        private static EnhanceConfigView FindView(DependencyObject element)
+        {
+            while (element != null && !(element is EnhanceConfigView))
+            {
+                element = LogicalTreeHelper.GetParent(element);
+            }
+            return element as EnhanceConfigView;
         }
 
         static void ClickAllCheckBoxLostChecked(DependencyObject d, DependencyPropertyChangedEventArgs e)
