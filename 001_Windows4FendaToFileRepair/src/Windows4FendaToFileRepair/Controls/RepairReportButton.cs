@@ -172,6 +172,22 @@ namespace Windows4FendaToFileRepair.Controls
 
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
+            GridPopup.Opened -= OnPopupOpened;
+            GridPopup.Opened += OnPopupOpened;
+            GridPopup.Closed -= OnPopupClosed;
+            GridPopup.Closed += OnPopupClosed;
+            GridPopup.MouseEnter -= OnPopupMouseEnter;
+            GridPopup.MouseEnter += OnPopupMouseEnter;
+            GridPopup.MouseLeave -= OnPopupMouseLeave;
+            GridPopup.MouseLeave += OnPopupMouseLeave;
+
+            HoverButton.MouseEnter -= OnHoverButtonMouseEnter;
+            HoverButton.MouseEnter += OnHoverButtonMouseEnter;
+            HoverButton.MouseLeftButtonDown -= OnHoverButtonMouseLeftButtonDown;
+            HoverButton.MouseLeftButtonDown += OnHoverButtonMouseLeftButtonDown;
+            HoverButton.Click -= OnHoverButtonClick;
+            HoverButton.Click += OnHoverButtonClick;
+
             if (IsPopupOpen)
             {
                 GridPopup.IsOpen = true;
