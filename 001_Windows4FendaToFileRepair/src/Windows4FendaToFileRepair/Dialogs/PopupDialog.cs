@@ -17,14 +17,17 @@ namespace Windows4FendaToFileRepair.Dialogs
 
         private readonly Window _owner;
 
+        private bool _isClosing;
+
         public PopupDialog(Window owner)
         {
             _owner = owner;
             SizeToContent = SizeToContent.WidthAndHeight;
             WindowStartupLocation = WindowStartupLocation.CenterScreen;
+            Closing += (s, e) => _isClosing = true;
             Deactivated += (s, e) =>
             {
-                if (CloseOnClickingOutside && IsVisible)
+                if (CloseOnClickingOutside && IsVisible && !_isClosing)
                 {
                     Close();
                 }
