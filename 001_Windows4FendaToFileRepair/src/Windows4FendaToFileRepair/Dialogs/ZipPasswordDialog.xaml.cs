@@ -78,6 +78,12 @@ namespace Windows4FendaToFileRepair.Dialogs
                 return;
             }
 
+            if (File == null)
+            {
+                this.DialogResult = true;
+                return;
+            }
+
             if (AnimationButton.Visibility != Visibility.Visible && AnimationButton.IsEnabled)
             {
                 AnimationButton.IsEnabled = false;
