@@ -827,18 +827,26 @@ namespace Windows4FendaToFileRepair.Helper
         /// </summary>
         public async void GetVersion()
         {
-            using var client = new HttpRequestHelper(API.HOST_AI_NO_OVERSEA, API.HOST_AI_NO_OVERSEA, Constants.YOU_HTTP_HOST);
-            var currentResponse = await client.WebRequestGet(API.HOST_AI + API.GET_PRODUCT_VERSION + ConstStatus.AppName);
-            if (currentResponse is not null && currentResponse.GetStatusCode() == HttpStatus.OK)
+            try
             {
-                var dataBool = JsonConvert.DeserializeObject<ApiResponse>(currentResponse.GetResponseText());
-                if (dataBool is null || dataBool.code != "OK")
+                using var client = new HttpRequestHelper(API.HOST_AI_NO_OVERSEA, API.HOST_AI_NO_OVERSEA, Constants.YOU_HTTP_HOST);
+                var currentResponse = await client.WebRequestGet(API.HOST_AI + API.GET_PRODUCT_VERSION + ConstStatus.AppName);
+                if (currentResponse is not null && currentResponse.GetStatusCode() == HttpStatus.OK)
                 {
-                    Debug.Assert(false, "0010V2.1.0 1029 require latest version failed: " + dataBool?.code);
-                    return;
+                    var dataBool = JsonConvert.DeserializeObject<ApiResponse>(currentResponse.GetResponseText());
+                    if (dataBool is null || dataBool.code != "OK")
+                    {
+                        Debug.Assert(false, "0010V2.1.0 1029 require latest version failed: " + dataBool?.code);
+                        return;
+                    }
+                    var latestPkg = JsonConvert.DeserializeObject<VersionModel>(dataBool.data.ToString());
+                    VersionHelper.Instance.LatestVersion = latestPkg;
                 }
-                var latestPkg = JsonConvert.DeserializeObject<VersionModel>(dataBool.data.ToString());
-                VersionHelper.Instance.LatestVersion = latestPkg;
+            }
+            catch (Exception ex)
+            {
+                WriteAliLog.Instance.DataToFileInfo(
+                    "GetVersion," + ex, "AiCollectFileHelper", 25);
             }
         }
 
