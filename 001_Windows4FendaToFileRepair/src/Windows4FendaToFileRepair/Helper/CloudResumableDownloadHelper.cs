@@ -92,6 +92,8 @@ namespace Windows4FendaToFileRepair.Helper
                                 throw new InvalidOperationException("CDN链接无权下载：" + url);
                             }
 
+                            response.EnsureSuccessStatusCode();
+
                             if (response.StatusCode != HttpStatusCode.PartialContent && num > 0)
                             {
                                 num = 0L;
