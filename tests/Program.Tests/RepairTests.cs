@@ -172,7 +172,9 @@ namespace Program.Tests
         {
             await using var worker = new EngineWorker(NamedPipeRepairVideo.Instance);
             var vm = new VideoRepairPageVM();
-            vm.OnAutoAddFile(Enumerable.Range(1, 3).Select(i => Write($"damaged{i}.mp4", Mp4WithoutHeader(2000))).ToList());
+            // the movie box ends in a run of zeros; the media data after it must outlast the sample's zeroing
+            var damaged = Mp4WithoutHeader(2000).Concat(Enumerable.Repeat((byte)1, 400)).ToArray();
+            vm.OnAutoAddFile(Enumerable.Range(1, 3).Select(i => Write($"damaged{i}.mp4", damaged)).ToList());
             string sample = Write("sample.mp4", Mp4WithoutHeader(3000));
             foreach (var file in vm.FullList)
             {
@@ -181,6 +183,7 @@ namespace Program.Tests
                 Assert.Equal(100, FileRepairHelper.RepairAdvanced(file, sample));
                 Assert.Equal(RepairStatus.AdvanceSuccess, file.RepairStatus);
                 Assert.Equal(Path.Combine(_dir, "advanced", file.FileName), file.AvailableFilePath);
+                Assert.All(File.ReadAllBytes(file.AvailableFilePath)[^200..], b => Assert.Equal(1, b));
             }
         }
 

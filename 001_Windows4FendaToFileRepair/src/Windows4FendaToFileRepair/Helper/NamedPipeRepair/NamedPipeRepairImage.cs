@@ -265,6 +265,9 @@ namespace Windows4FendaToFileRepair.Helper
                                         array[k + 16] = 0;
                                     }
                                 }
+
+                                i += Math.Max(maxByte, 16) - 1;
+                                break;
                             }
                         }
                     }
