@@ -69,7 +69,7 @@ namespace Windows4FendaToFileRepair.Helper
                     }
                     else
                     {
-                        string str_value = newkey.GetValue(name).ToString();
+                        string str_value = newkey.GetValue(name)?.ToString();
                         newkey.Close();
                         return str_value;
                     }
