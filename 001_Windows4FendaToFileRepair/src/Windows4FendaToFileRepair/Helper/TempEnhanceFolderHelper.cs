@@ -256,7 +256,7 @@ namespace Windows4FendaToFileRepair.Helper
                 var taskPath = file.DirectoryName;
                 file.Attributes = FileAttributes.Normal;
                 file.Delete();
-                FileHelper.ClearCaches(file.Directory.Parent.FullName);
+                file.Refresh();
                 Debug.WriteLine(file.Exists);
                 var tryNum = 0;
                 while (file.Exists && tryNum < 4)
