@@ -115,12 +115,16 @@ namespace Program.Tests
             previewed.PreRepairStatus = PreRepairStatus.ComlpeteToPreView;
             var fresh = new FileEnhance { FilePath = Png("b.png", 4, 3), RepairType = RepairType.PhotoEnhance, Multiplier = Multiplier.Quadruple, Sid = 5 };
             var broken = new FileEnhance { FilePath = Write("c.png", new byte[3]), RepairType = RepairType.PhotoEnhance, Multiplier = Multiplier.Double, Sid = 6 };
+            // a preview that is gone fails its file, and the export goes on
+            var lost = new FileEnhance { FilePath = Png("d.png", 4, 3), RepairType = RepairType.PhotoEnhance, Multiplier = Multiplier.Double, Sid = 7 };
+            lost.PreviewLocalPath = Path.Combine(_dir, "gone.png");
+            lost.PreRepairStatus = PreRepairStatus.ComlpeteToPreView;
             var export = Directory.CreateDirectory(Path.Combine(_dir, "export")).FullName;
-            foreach (var file in new[] { previewed, fresh, broken })
+            foreach (var file in new[] { lost, previewed, fresh, broken })
             {
                 file.ExportPath = Path.Combine(export, file.FileName);
             }
-            var vm = new EnhanceExportProgressVM { Files = new List<FileEnhance> { previewed, fresh, broken } };
+            var vm = new EnhanceExportProgressVM { Files = new List<FileEnhance> { lost, previewed, fresh, broken } };
 
             ((ICommand)vm.ExecuteLoaded).Execute(null);
             await vm.CompletionTask.WaitAsync(TimeSpan.FromSeconds(30));
@@ -129,8 +133,22 @@ namespace Program.Tests
             Assert.Equal(File.ReadAllBytes(previewed.PreviewLocalPath), File.ReadAllBytes(Path.Combine(export, "a.png")));
             // a file enhanced on the way is handed over under the export name the code gives it
             Assert.Equal((16, 12), Size(Path.Combine(export, "b_dfr.png")));
-            Assert.Equal((RepairStatus.Success, RepairStatus.Success, RepairStatus.Failed), (previewed.RepairStatus, fresh.RepairStatus, broken.RepairStatus));
+            Assert.Equal((RepairStatus.Failed, RepairStatus.Success, RepairStatus.Success, RepairStatus.Failed), (lost.RepairStatus, previewed.RepairStatus, fresh.RepairStatus, broken.RepairStatus));
             Assert.Equal(new[] { "a.png", "b_dfr.png" }, Directory.GetFiles(export).Select(Path.GetFileName).OrderBy(n => n));
+
+            // Stop after the first file: the next one is not exported
+            var first = new FileEnhance { FilePath = previewed.FilePath, PreviewLocalPath = previewed.PreviewLocalPath, PreRepairStatus = PreRepairStatus.ComlpeteToPreView, ExportPath = Path.Combine(_dir, "first.png") };
+            var next = new FileEnhance { FilePath = fresh.FilePath, RepairType = RepairType.PhotoEnhance, Multiplier = Multiplier.Double, Sid = 8, ExportPath = Path.Combine(_dir, "next.png") };
+            var stopped = new EnhanceExportProgressVM { Files = new List<FileEnhance> { first, next } };
+            stopped.PropertyChanged += (s, e) =>
+            {
+                if (first.RepairStatus == RepairStatus.Success)
+                    ((ICommand)stopped.ExecuteStop).Execute(null);
+            };
+            ((ICommand)stopped.ExecuteLoaded).Execute(null);
+            await stopped.CompletionTask.WaitAsync(TimeSpan.FromSeconds(30));
+            Assert.Equal(1, stopped.SuccessFileCount);
+            Assert.NotEqual(RepairStatus.Success, next.RepairStatus);
         }
 
         [Fact]

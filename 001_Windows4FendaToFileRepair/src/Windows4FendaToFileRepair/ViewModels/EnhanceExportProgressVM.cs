@@ -44,7 +44,7 @@ namespace Windows4FendaToFileRepair.ViewModels
         /// </summary>
         private EnhanceProgress _progress = new();
         private readonly AutoResetEvent _stopReseted = new(false);
-        private CancellationTokenSource _cts_stop;
+        private CancellationTokenSource _cts_stop = new();
         private bool isBatch;
         private bool _manualCompleteExport;
         private readonly TaskCompletionSource<bool?> _completionTsc = new();
@@ -118,6 +118,7 @@ namespace Windows4FendaToFileRepair.ViewModels
         {
             foreach (var file in _files)
             {
+                _cts_stop.Token.ThrowIfCancellationRequested();
                 // after a closed preview the export goes to the default export folder, which opens; no Save-as dialog
                 ExportPathType = PreviewResult == PreViewResult.PreView ? ExportPathType.Default : file.ExportPathType;
                 bool status = await RepairFile(file);
@@ -141,7 +142,7 @@ namespace Windows4FendaToFileRepair.ViewModels
                 }
             }
 
-            return false;
+            return SuccessFileCount == _files.Count;
         }
 
 
@@ -557,7 +558,7 @@ namespace Windows4FendaToFileRepair.ViewModels
                 LogHelper.LogInstance.WriteLog(string.Join(" ", "TS_LOG", $"运行云端修复文件名：{file.FileName},失败原因：{ex.Message}"));
 
 
-                throw;
+                return false;
             }
             finally
             {
@@ -667,7 +668,7 @@ namespace Windows4FendaToFileRepair.ViewModels
                         catch (Exception ex)
                         {
                             LogHelper.LogInstance.WriteLog(string.Join(" ", nameof(EnhanceExportProgressVM), "error", ex.ToString()));
-                            File.Delete(newFilePath); // 文件可能已部署到目标路径
+                            try { File.Delete(newFilePath); } catch (Exception) { } // 文件可能已部署到目标路径
                         }
                     })).Wait();
                 }
