@@ -564,7 +564,10 @@ namespace Windows4FendaToFileRepair.ViewModels
 
 
                                 }
-                                file.OutputFileSize = new FileInfo(file.OutputPath).Length;
+                                if (File.Exists(file.OutputPath))
+                                {
+                                    file.OutputFileSize = new FileInfo(file.OutputPath).Length;
+                                }
                                 stopwatch.Stop();
                                 var repairTimeString = TimeFormatHelper.TimeFormat((long)stopwatch.ElapsedMilliseconds);
                                 GAHelper.Instance.GAPageLoad(GAPageCategory.ToolsUsingResults, GAPageAction.Load);
