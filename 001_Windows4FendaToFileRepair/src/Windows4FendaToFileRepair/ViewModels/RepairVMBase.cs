@@ -116,6 +116,13 @@ namespace Windows4FendaToFileRepair.ViewModels
             catch (Exception e)
             {
                 TSLogHelper.printDebugMessage("procStartRepair e"+ e.StackTrace);
+                file.Status = RepairStatus.Failed;
+                file.ErrorMsg = TR.Value("unhandled");
+                if (!repairProcessStageCancellationTokenSource.IsCancellationRequested)
+                {
+                    sendRepairResult(file);
+                    this.doFileRepaireResultOperation(file, repairProcessStageCancellationTokenSource);
+                }
             }
             finally
             {
@@ -301,7 +308,10 @@ namespace Windows4FendaToFileRepair.ViewModels
                             this.WindowService.MainWindow.isOperationRepairResult = true;
 
                         }
-                        file.Status = RepairStatus.Repaired;
+                        else
+                        {
+                            file.Status = RepairStatus.Repaired;
+                        }
                         await reloadFileRepairParams(file);
                     }
                 }
