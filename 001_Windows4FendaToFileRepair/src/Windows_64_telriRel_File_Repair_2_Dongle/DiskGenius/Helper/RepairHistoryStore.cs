@@ -80,6 +80,7 @@ namespace Windows4FendaToFileRepair.Helper
 				observableCollection = this.documentFiles;
 				break;
 			case RepairType.MailRepair:
+			case RepairType.ZipRepair:
 				observableCollection = this.mailFiles;
 				break;
 			default:
