@@ -175,7 +175,7 @@ namespace Windows4FendaToFileRepair.ViewModels
             }
 
             //如果状态state不是全新或者取消或者修复，原先的Repair类的状态需改变为已上传
-            if (this.RepairStatus != RepairStatus.Fresh && this.RepairStatus != RepairStatus.Cancel && this.RepairStatus != RepairStatus.Repair)
+            if (this.RepairStatus != RepairStatus.Fresh && this.RepairStatus != RepairStatus.Cancel && this.RepairStatus != RepairStatus.Repair && this.RepairStatus != RepairStatus.File)
             {
                 this.RepairStatus = RepairStatus.Upload;
             }
@@ -506,10 +506,12 @@ namespace Windows4FendaToFileRepair.ViewModels
                 }
                 Core.FileUploading = null;
             }
-            FileRepair[] fileRepair = await Task.WhenAll(
-                CheckAdvancedRepairStatus(FileService.Instance.GetFile(file)),
+            Task<FileRepair> checkTask = CheckAdvancedRepairStatus(FileService.Instance.GetFile(file));
+            await Task.WhenAll(
+                checkTask,
                 Task.Delay(TimeSpan.FromSeconds(2), CancelToken.Token)
             );
+            FileRepair[] fileRepair = { await checkTask };
             Core.LogInfo($"After upload, Time costs : {(DateTime.Now - start).TotalSeconds.ToString()}");
             return fileRepair[0];
         }
