@@ -44,7 +44,7 @@ namespace Windows4FendaToFileRepair.Controls
 
             IcoPathProperty = DependencyProperty.Register(nameof(IcoPath), typeof(ImageSource), typeof(RepairRecommendControl), new PropertyMetadata(null, OnIcoPathChanged));
 
-            ClickLinkEvent = EventManager.RegisterRoutedEvent("ClickLink", RoutingStrategy.Direct, typeof(RepairRecommendControl), typeof(RepairRecommendControl));
+            ClickLinkEvent = EventManager.RegisterRoutedEvent("ClickLink", RoutingStrategy.Direct, typeof(RoutedEventHandler), typeof(RepairRecommendControl));
         }
 
         public RepairRecommendControl()
