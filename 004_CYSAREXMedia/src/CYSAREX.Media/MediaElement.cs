@@ -135,7 +135,12 @@ namespace CYSAREX.Media
         public void Reset()
         {
             MediaStateIsPause = false;
-            Dispatcher.Invoke(() => AVMediaElement.Stop());
+            Dispatcher.Invoke(() =>
+            {
+                _currentPlayState = PlayState.Stop;
+                AVMediaElement.Stop();
+                SetCurrentValue(IsPlayProperty, false);
+            });
         }
 
         private void ApplyPlayState()
