@@ -54,17 +54,17 @@ namespace Windows4FendaToFileRepair.Controls
 
         private static void OnTextChanged(DependencyObject dp, DependencyPropertyChangedEventArgs arg)
         {
-            var vv = (RepairRecommendControl)dp;
+            var control = (RepairRecommendControl)dp;
             if (arg.Property == DescriptionProperty)
-                vv.DescriptionTb.Text = (string)arg.NewValue;
+                control.DescriptionTb.Text = (string)arg.NewValue;
             else
-                vv.MainTitleTb.Text = (string)arg.NewValue;
+                control.MainTitleTb.Text = (string)arg.NewValue;
         }
 
         private static void OnIcoPathChanged(DependencyObject dp, DependencyPropertyChangedEventArgs arg)
         {
-            var vv = (RepairRecommendControl)dp;
-            vv.NavigationImage.Source = (ImageSource)arg.NewValue;
+            var control = (RepairRecommendControl)dp;
+            control.NavigationImage.Source = (ImageSource)arg.NewValue;
         }
 
         private void Link_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

@@ -66,7 +66,7 @@ namespace Windows4FendaToFileRepair.Dialogs
         /// </summary>
         /// <param name="sender"></param> 
         /// <param name="e"></param>
-        private async void Catalina_OnClick(object sender, RoutedEventArgs e)
+        private async void OkButton_OnClick(object sender, RoutedEventArgs e)
         {
             DataStatisticsUtils.CollectDataEvent(DataReportHelpers.EVENT_ENTER_PASSWORD_CLICK);
             PasswordErrorTextBlock.Visibility = Visibility.Hidden;
@@ -117,7 +117,7 @@ namespace Windows4FendaToFileRepair.Dialogs
             }
         }
 
-        private void Catalina_OnClick1(object sender, RoutedEventArgs e)
+        private void CancelButton_OnClick(object sender, RoutedEventArgs e)
         {
             DataStatisticsUtils.CollectDataEvent(DataReportHelpers.EVENT_ENTER_PASSWORD_CANCEL);
             this.Close();

@@ -63,10 +63,10 @@ namespace Windows4FendaToFileRepair.Helper
                 Directory.CreateDirectory(directoryName);
             }
 
-            long num = 0L;
+            long resumedFrom = 0L;
             if (allowResume && File.Exists(destinationPath))
             {
-                num = new FileInfo(destinationPath).Length;
+                resumedFrom = new FileInfo(destinationPath).Length;
             }
 
             using (HttpClient httpClient = new HttpClient())
@@ -80,9 +80,9 @@ namespace Windows4FendaToFileRepair.Helper
                 {
                     using (HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, url))
                     {
-                        if (num > 0)
+                        if (resumedFrom > 0)
                         {
-                            request.Headers.Range = new RangeHeaderValue(num, (long?)null);
+                            request.Headers.Range = new RangeHeaderValue(resumedFrom, null);
                         }
 
                         using (HttpResponseMessage response = await httpClient.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, cancellationToken))
@@ -94,35 +94,35 @@ namespace Windows4FendaToFileRepair.Helper
 
                             response.EnsureSuccessStatusCode();
 
-                            if (response.StatusCode != HttpStatusCode.PartialContent && num > 0)
+                            if (response.StatusCode != HttpStatusCode.PartialContent && resumedFrom > 0)
                             {
-                                num = 0L;
+                                resumedFrom = 0L;
                             }
 
-                            if (response.StatusCode == HttpStatusCode.PartialContent && !IsExpectedContentRange(response, num))
+                            if (response.StatusCode == HttpStatusCode.PartialContent && !IsExpectedContentRange(response, resumedFrom))
                             {
                                 CloudResumableDownloadResult result = await DownloadAsync(url, destinationPath, progressChanged, cancellationToken, allowResume: false);
                                 return result;
                             }
 
                             bool isPartial = response.StatusCode == HttpStatusCode.PartialContent;
-                            long? totalBytes = GetTotalLength(response, isPartial, num);
-                            FileMode fileMode = num > 0 ? FileMode.Append : FileMode.Create;
-                            long num2 = num;
+                            long? totalBytes = GetTotalLength(response, isPartial, resumedFrom);
+                            FileMode fileMode = resumedFrom > 0 ? FileMode.Append : FileMode.Create;
+                            long downloadedBytes = resumedFrom;
                             using (Stream responseStream = await response.Content.ReadAsStreamAsync())
                             using (FileStream destinationStream = new FileStream(destinationPath, fileMode, FileAccess.Write, FileShare.Read))
                             {
                                 byte[] buffer = new byte[262144];
-                                int num3;
-                                while ((num3 = await responseStream.ReadAsync(buffer, 0, buffer.Length, cancellationToken)) > 0)
+                                int read;
+                                while ((read = await responseStream.ReadAsync(buffer, 0, buffer.Length, cancellationToken)) > 0)
                                 {
-                                    await destinationStream.WriteAsync(buffer, 0, num3, cancellationToken);
-                                    num2 += num3;
-                                    OnProgress(progressChanged, num2, totalBytes);
+                                    await destinationStream.WriteAsync(buffer, 0, read, cancellationToken);
+                                    downloadedBytes += read;
+                                    OnProgress(progressChanged, downloadedBytes, totalBytes);
                                 }
                             }
 
-                            return new CloudResumableDownloadResult(num, num2);
+                            return new CloudResumableDownloadResult(resumedFrom, downloadedBytes);
                         }
                     }
                 }

@@ -68,38 +68,38 @@ public partial class RepairViewModelController
             }
             dictionary.Remove(item.Key);
         }
-        string text2 = string.Join(",", list.GroupBy((string v) => v).Select((IGrouping<string, string> v) => $"{v.Key}({v.Count()})"));
-        if (!string.IsNullOrEmpty(text2) && LogicController.IsAddLog())
+        string fileTypes = string.Join(",", list.GroupBy((string v) => v).Select((IGrouping<string, string> v) => $"{v.Key}({v.Count()})"));
+        if (!string.IsNullOrEmpty(fileTypes) && LogicController.IsAddLog())
         {
-            string text3 = "";
+            string sectionScheme = "";
             switch (_repairType)
             {
                 case RepairType.RepairVideoPage:
-                    text3 = VideoTrackLogSegmentText.GetSectionScheme(text);
+                    sectionScheme = VideoTrackLogSegmentText.GetSectionScheme(text);
                     break;
                 case RepairType.RepairAudioPage:
-                    text3 = AudioTrackLogSegmentText.GetSectionScheme(text);
+                    sectionScheme = AudioTrackLogSegmentText.GetSectionScheme(text);
                     break;
                 case RepairType.RepairPhotoPage:
-                    text3 = PhotoTrackLogSegmentText.GetSectionScheme(text);
+                    sectionScheme = PhotoTrackLogSegmentText.GetSectionScheme(text);
                     break;
                 case RepairType.RepairFilePage:
-                    text3 = FileTrackLogSegmentText.GetSectionScheme(text);
+                    sectionScheme = FileTrackLogSegmentText.GetSectionScheme(text);
                     break;
                 case RepairType.GAFileRepairPage:
-                    text3 = GetGaRepairDecodableResult(repairFiles.Select(v => new FileRepair(v, _repairType)).FirstOrDefault() ?? new FileRepair("", RepairType.GAFileRepairPage));
+                    sectionScheme = GetGaRepairDecodableResult(repairFiles.Select(v => new FileRepair(v, _repairType)).FirstOrDefault() ?? new FileRepair("", RepairType.GAFileRepairPage));
                     break;
                 case RepairType.ZipPage:
-                    text3 = ZipTrackLogSegmentText.GetSectionScheme(text);
+                    sectionScheme = ZipTrackLogSegmentText.GetSectionScheme(text);
                     break;
                 case RepairType.RepairAppPage:
-                    text3 = AppTrackLogSegmentText.GetSectionScheme(text);
+                    sectionScheme = AppTrackLogSegmentText.GetSectionScheme(text);
                     break;
                 case RepairType.RepairTraceFilePage:
-                    text3 = TraceTrackLogSegmentText.GetSectionScheme(text);
+                    sectionScheme = TraceTrackLogSegmentText.GetSectionScheme(text);
                     break;
             }
-            HttpLogSingleton.GetInstance().AddLog(text3 + "Detail:" + JsonConvert.SerializeObject(new { fileType = text2, errorCode }));
+            HttpLogSingleton.GetInstance().AddLog(sectionScheme + "Detail:" + JsonConvert.SerializeObject(new { fileType = fileTypes, errorCode }));
         }
     }
 
@@ -318,17 +318,15 @@ public partial class RepairViewModelController
             }
             else
             {
-                string text2 = (string)dictionary[name];
-                string newExtension = extension2;
-                string text3 = !string.IsNullOrEmpty(text2) ? text2 : newExtension;
-                dictionary[name] = text3;
+                string existing = (string)dictionary[name];
+                dictionary[name] = !string.IsNullOrEmpty(existing) ? existing : extension2;
             }
         }
         jObject["SingleRepairSuccessed"] = JObject.FromObject(dictionary);
         Dictionary<string, string> dictionary2 = new Dictionary<string, string>();
-        foreach (KeyValuePair<string, byte> item2 in list.Where((KeyValuePair<string, byte> v) => v.Value == 2))
+        foreach (KeyValuePair<string, byte> item in list.Where((KeyValuePair<string, byte> v) => v.Value == 2))
         {
-            string extension3 = Path.GetExtension(item2.Key);
+            string extension3 = Path.GetExtension(item.Key);
             string value = extension3;
             if (LogDic.ContainsKey(extension3))
             {
@@ -340,10 +338,8 @@ public partial class RepairViewModelController
             }
             else
             {
-                string text4 = dictionary2[value];
-                string newExtension2 = extension3;
-                string text5 = !string.IsNullOrEmpty(text4) ? text4 : newExtension2;
-                dictionary2[value] = text5;
+                string existing = dictionary2[value];
+                dictionary2[value] = !string.IsNullOrEmpty(existing) ? existing : extension3;
             }
         }
         jObject["BatchRepairSuccessed"] = JObject.FromObject(dictionary2);
@@ -430,17 +426,15 @@ public partial class RepairViewModelController
             }
             else
             {
-                string text2 = (string)dictionary[name];
-                string newExtension = extension2;
-                string text3 = !string.IsNullOrEmpty(text2) ? text2 : newExtension;
-                dictionary[name] = text3;
+                string existing = (string)dictionary[name];
+                dictionary[name] = !string.IsNullOrEmpty(existing) ? existing : extension2;
             }
         }
         jObject["SingleRepairSuccessed"] = JObject.FromObject(dictionary);
         Dictionary<string, string> dictionary2 = new Dictionary<string, string>();
-        foreach (KeyValuePair<string, byte> item2 in list.Where((KeyValuePair<string, byte> v) => v.Value == 2))
+        foreach (KeyValuePair<string, byte> item in list.Where((KeyValuePair<string, byte> v) => v.Value == 2))
         {
-            string extension3 = Path.GetExtension(item2.Key);
+            string extension3 = Path.GetExtension(item.Key);
             string value = extension3;
             if (LogDic.ContainsKey(extension3))
             {
@@ -452,10 +446,8 @@ public partial class RepairViewModelController
             }
             else
             {
-                string text4 = dictionary2[value];
-                string newExtension2 = extension3;
-                string text5 = !string.IsNullOrEmpty(text4) ? text4 : newExtension2;
-                dictionary2[value] = text5;
+                string existing = dictionary2[value];
+                dictionary2[value] = !string.IsNullOrEmpty(existing) ? existing : extension3;
             }
         }
         jObject["BatchRepairSuccessed"] = JObject.FromObject(dictionary2);

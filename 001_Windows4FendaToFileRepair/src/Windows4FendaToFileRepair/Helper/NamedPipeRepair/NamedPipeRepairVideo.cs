@@ -70,11 +70,11 @@ namespace Windows4FendaToFileRepair.Helper
                 foreach (var dir in directory)
                 {
                     var id1 = Path.GetFileNameWithoutExtension(dir);
-                    int num = Directory.GetFiles(dir, $"*.{extension}", SearchOption.TopDirectoryOnly).Length;
-                    if (id == Guid.Parse(id1) && num == frameNum)
+                    int frameCount = Directory.GetFiles(dir, $"*.{extension}", SearchOption.TopDirectoryOnly).Length;
+                    if (id == Guid.Parse(id1) && frameCount == frameNum)
                     {
                         LogHelper.LogInstance.WriteLog("The screenshots have already been taken.");
-                        return num;
+                        return frameCount;
                     }
                 }
             }
