@@ -132,7 +132,7 @@ namespace Windows4FendaToFileRepair.ViewModels
             if (unExistsCnt == FileEnhance.Count && unExistsCnt != 0)
             {
 
-                Message = 0xC8DDE8.ToLang();
+                Message = Core.Constant.NoImageError.ToLang();
                 MessageBrush = MessageError16Brush;
 
                 return null;
@@ -263,7 +263,7 @@ namespace Windows4FendaToFileRepair.ViewModels
                         Message = string.Format("{0} " + TSMonitorConfigState.TryLoadStringOrReturnDefaultValue("FilesSelected", "files selected."), validFiles.Count());              
                         if (validFiles.Count() == 0)
                         {
-                            Message = 0xC8DDE8.ToLang();
+                            Message = Core.Constant.NoImageError.ToLang();
                         }
                     }
                 }
@@ -350,7 +350,7 @@ namespace Windows4FendaToFileRepair.ViewModels
                     Message = string.Format("{0} " + TSMonitorConfigState.TryLoadStringOrReturnDefaultValue("FilesSelected", "files selected."), validFiles.Count());
                     if (validFiles.Count() == 0)
                     {
-                        Message = 0xC8DDE8.ToLang();
+                        Message = Core.Constant.NoImageError.ToLang();
                     }
                 }
 
@@ -375,7 +375,7 @@ namespace Windows4FendaToFileRepair.ViewModels
                 RightButtonCommand.IsEnabled = false;
 
 
-                Message = 0xC8DDE8.ToLang();
+                Message = Core.Constant.NoImageError.ToLang();
                 MessageBrush = MessageError16Brush;
 
             }
@@ -408,7 +408,7 @@ namespace Windows4FendaToFileRepair.ViewModels
             Message = string.Format("{0} " + TSMonitorConfigState.TryLoadStringOrReturnDefaultValue("FilesSelected", "files selected."), validFiles.Count());
             if (validFiles.Count() == 0)
             {
-                Message = 0xC8DDE8.ToLang();
+                Message = Core.Constant.NoImageError.ToLang();
             }
         }
 
