@@ -69,6 +69,15 @@ namespace Windows4FendaToFileRepair.Helper
             return false;
         }
 
+        /// <summary>
+        /// Current playback position: no stream is decoded, so it stays at the start.
+        /// </summary>
+        public static bool GetStreamPos(out ulong position)
+        {
+            position = 0;
+            return _path != null;
+        }
+
         public static bool GetSteamProp(int property, out long value)
         {
             value = 0;

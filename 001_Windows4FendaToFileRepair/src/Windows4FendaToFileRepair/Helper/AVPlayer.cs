@@ -196,7 +196,8 @@ namespace Windows4FendaToFileRepair.Helper
                 }
                 if (stopwatch.ElapsedMilliseconds >= 100)
                 {
-                    MediaPosition?.Invoke((ulong)TotalDuration);
+                    if (AVNative.GetStreamPos(out var position))
+                        MediaPosition?.Invoke(position);
                     stopwatch.Restart();
                 }
                 Thread.Sleep(1);

@@ -332,11 +332,10 @@ namespace Windows4FendaToFileRepair.ViewModels
                         (string.IsNullOrEmpty(RepairFile.Path) ||
                          !string.IsNullOrEmpty(RepairFile.FileType) && ext.Equals(RepairFile.FileType)))
                     {
-                        RepairFile.FileType = ext;
-                        RepairFile.OriginalFileType = ext;
-                        RepairFile.RepairStatus = RepairStatus.File;
-                        RepairFile.IsReStartAdvanceRepair = false;
-                        RepairFile.Path = null;
+                        p.FileType = ext;
+                        p.OriginalFileType = ext;
+                        p.RepairStatus = RepairStatus.File;
+                        p.IsReStartAdvanceRepair = false;
                     }
 
                 }
